@@ -1,0 +1,66 @@
+using System;
+using FensaFen.dalredexcasloop;
+
+namespace FensaFen { 
+
+      /// <summary>
+      /// Holds one bridge client. The status summary lives in a field that the completion handler
+      /// fills in.
+      /// </summary>
+      public class _IdalredexService
+      {
+        FensaFen.dalredexcasloop.BridgeService bridge = new FensaFen.dalredexcasloop.BridgeService();
+        private string _getstatus = "";
+        private void getStatus(string getStatus, string machineId)
+        {
+            GetStatusRequestType request = new GetStatusRequestType();
+            request.Id= getStatus;
+            request.MachineId= machineId;
+            // The sequence number comes from the local clock time of day, so it repeats across
+            // days.
+            request.SequenceNumber= DateTime.Now.ToString("HHmmsss");
+            bridge.GetStatusAsync(request, 2);
+            bridge.GetStatusCompleted += Bridge_GetStatusCompleted;
+
+        }
+        private void Bridge_GetStatusCompleted(object sender, FensaFen.dalredexcasloop.GetStatusCompletedEventArgs e)
+        {
+            // The summary is built only when the call ended without error. Otherwise the error is
+            // rethrown from the handler.
+            if (e.Error == null)
+            {
+                FensaFen.dalredexcasloop.GetStatusResponseType result = e.Result;
+                _getstatus= "---------machine status----------" +
+                                       "ID: " + result.Id + " " +
+                                       "User: " + result.User + " " +
+                                       "MachineId:" + result.MachineId + " " +
+                                       "Result:" + result.Status.Controller;
+            }
+            else {
+                throw e.Error;
+            }
+            // This detaches the handler so repeated calls do not stack subscribers. It is reached
+            // only on success.
+            bridge.GetStatusCompleted -= Bridge_GetStatusCompleted;
+        }
+
+        public string machineStatus(string getStatus, string machineId)
+        {
+            this.getStatus(getStatus, machineId);
+            // Returns the current field value, which stays empty until a completion has run.
+            return _getstatus;
+        }
+      
+        public void sentTransection() 
+        {
+        
+        }
+
+        public void checktransection() 
+        { 
+        
+        }
+
+      }
+       
+}

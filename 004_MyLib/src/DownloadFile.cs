@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+using System.Data.SqlClient;
+
+namespace MyLib
+{
+}

@@ -1,0 +1,640 @@
+using System.Data;
+using System.Text;
+
+namespace VELRETEC {
+    public partial class _transProcessUserControl
+    {
+        private bool _processByDist(_accountDistType distType, _accountDetailType accountType, DataTable icTransDetail, DataTable depaermentTransDetailTable, string docNo, string accountCode, string departmentcode, _g.g._transControlTypeEnum transFlagCompare, _glStruct glTemp, string accountDescription, bool isDebit, string custCode, string custName, string extraWhere)
+        {
+            this._lineNumberDepartment = 1;
+            accountCode = accountCode.Replace(" ", "");
+            if (accountCode.IndexOf("&") == -1 || icTransDetail.Rows.Count == 0)
+            {
+                return false;
+            }
+            string text = "";
+            if (accountCode.IndexOf(',') != -1)
+            {
+                string[] array = accountCode.Split(new char[]{','});
+                accountCode = array[0];
+                text = array[1];
+            }
+            bool result = false;
+            DataRow[] array2 = (icTransDetail.Rows.Count == 0) ? null : icTransDetail.Select(_g.d.ic_trans_detail._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail._doc_no + " = '" + docNo + "' " + extraWhere);
+            if (array2 != null && array2.Length != 0)
+            {
+                for (int i = 0; i < array2.Length; i++)
+                {
+                    DataRow row = array2[i];
+                    var accountCodeFound = "";
+                    string empty = accountDescription;
+                    decimal amount = 0.0m;
+                    string text2;
+                    switch(accountType)
+                    {
+                        case _accountDetailType.ธนาคาร_โอนเงินระหว่างธนาคาร_ออก:
+                        {
+                            text2 = row["pass_book_code"].ToString().Trim();
+                            DataRow[] array3 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                            if (array3.Length != 0)
+                            {
+                                decimal num2 = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._fee_amount].ToString());
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    accountCodeFound = array3[0][_g.d.erp_pass_book._account_code_1].ToString().Trim().ToUpper();
+                                    amount = num2;
+                                    break;
+                                    case "&ACCBANK2&":
+                                    accountCodeFound = array3[0][_g.d.erp_pass_book._account_code_2].ToString().Trim().ToUpper();
+                                    amount = num2;
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ธนาคาร_โอนเงินระหว่างธนาคาร_เข้า:
+                        {
+                            text2 = row["pass_book_code"].ToString().Trim();
+                            DataRow[] array4 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                            if (array4.Length != 0)
+                            {
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    accountCodeFound = array4[0][_g.d.erp_pass_book._account_code_1].ToString().Trim().ToUpper();
+                                    amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString());
+                                    break;
+                                    case "&ACCBANK2&":
+                                    accountCodeFound = array4[0][_g.d.erp_pass_book._account_code_2].ToString().Trim().ToUpper();
+                                    amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString());
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ธนาคาร_บัตรเครดิต:
+                        {
+                            text2 = row["credit_card_ref"].ToString().Trim();
+                            if (this._creditCardAccount.Rows.Count > 0)
+                            {
+                                DataRow[] array5 = this._creditCardAccount.Select(_g.d.erp_credit_type._code + " = '" + text2 + "'");
+                                if (accountCode.ToUpper() == "&ACCBANK&" && array5.Length != 0 && array5.Length != 0)
+                                {
+                                    accountCodeFound = array5[0][_g.d.erp_credit_type._account_code].ToString().Trim();
+                                    amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount].ToString());
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ธนาคาร_เช็ครับล่วงหน้า:
+                        {
+                            text2 = row["chq_bank_ref"].ToString().Trim();
+                            if (this._bankIncomeAccount.Rows.Count > 0)
+                            {
+                                DataRow[] array6 = this._bankIncomeAccount.Select(_g.d.erp_bank._code + " = '" + text2 + "'");
+                                if (accountCode.ToUpper() == "&ACCBANK&" && array6.Length != 0 && array6.Length != 0)
+                                {
+                                    accountCodeFound = array6[0][_g.d.erp_bank._chq_income_account_code].ToString().Trim();
+                                    amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._price].ToString());
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ธนาคาร_เช็คจ่ายล่วงหน้า:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._passBook.Rows.Count > 0)
+                            {
+                                DataRow[] array7 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    if (array7.Length != 0 && array7.Length != 0)
+                                    {
+                                        accountCodeFound = array7[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                    case "&ACCBANK2&":
+                                    if (array7.Length != 0)
+                                    {
+                                        accountCodeFound = array7[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ค่าใช้จ่ายอื่น:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._otherExpense.Rows.Count > 0)
+                            {
+                                DataRow[] array8 = this._otherExpense.Select(_g.d.erp_expenses_list._code + " = '" + text2 + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && array8.Length != 0 && array8.Length != 0)
+                                {
+                                    accountCodeFound = array8[0][_g.d.erp_expenses_list._gl_account_code].ToString().Trim();
+                                    amount = MyLib._myGlobal._decimalPhase(row["sum_amount_exclude_vat"].ToString());
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.รายได้อื่น:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._otherIncome.Rows.Count > 0)
+                            {
+                                DataRow[] array9 = this._otherIncome.Select(_g.d.erp_income_list._code + " = '" + text2 + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && array9.Length != 0 && array9.Length != 0)
+                                {
+                                    accountCodeFound = array9[0][_g.d.erp_income_list._gl_account_code].ToString().Trim();
+                                    amount = MyLib._myGlobal._decimalPhase(row["sum_amount_exclude_vat"].ToString());
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.สินค้า_ราคา:
+                        {
+                            text2 = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
+                            if (this._icInventory.Rows.Count > 0)
+                            {
+                                DataRow[] array10 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + text2 + "'");
+                                if (array10.Length != 0)
+                                {
+                                    switch(accountCode.ToUpper())
+                                    {
+                                        case "&ACC1&":
+                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
+                                        break;
+                                        case "&ACC2&":
+                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
+                                        break;
+                                        case "&ACC3&":
+                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
+                                        break;
+                                        case "&ACC4&":
+                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
+                                        break;
+                                    }
+                                }
+                            }
+                            if (accountCodeFound.Length == 0)
+                            {
+                                accountCodeFound = "blank";
+                                empty = text2;
+                            }
+                            break;
+                        }
+                        case _accountDetailType.สินค้า_ต้นทุน:
+                        {
+                            text2 = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
+                            if (this._icInventory.Rows.Count > 0)
+                            {
+                                DataRow[] array11 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + text2 + "'");
+                                if (array11.Length != 0)
+                                {
+                                    switch(accountCode.ToUpper())
+                                    {
+                                        case "&ACC1&":
+                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
+                                        break;
+                                        case "&ACC2&":
+                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
+                                        break;
+                                        case "&ACC3&":
+                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
+                                        break;
+                                        case "&ACC4&":
+                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
+                                        if (accountCodeFound.Length == 0)
+                                        {
+                                            accountCodeFound = text;
+                                        }
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
+                                        break;
+                                    }
+                                }
+                            }
+                            if (accountCodeFound.Length == 0)
+                            {
+                                accountCodeFound = "blank";
+                                empty = text2;
+                            }
+                            break;
+                        }
+                        case _accountDetailType.เงินสดย่อย:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._trans_number].ToString().Trim();
+                            if (this._pettyCash.Rows.Count > 0)
+                            {
+                                DataRow[] array12 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + text2 + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && array12.Length != 0 && array12.Length != 0)
+                                {
+                                    accountCodeFound = array12[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
+                                    amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.รายวันเงินสดย่อย:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._pettyCash.Rows.Count > 0)
+                            {
+                                DataRow[] array13 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + text2 + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && array13.Length != 0 && array13.Length != 0)
+                                {
+                                    accountCodeFound = array13[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
+                                    amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ธนาคาร:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._passBook.Rows.Count > 0)
+                            {
+                                DataRow[] array14 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    if (array14.Length != 0 && array14.Length != 0)
+                                    {
+                                        accountCodeFound = array14[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                    case "&ACCBANK2&":
+                                    if (array14.Length != 0)
+                                    {
+                                        accountCodeFound = array14[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.ธนาคาร_เช็ครับคืน:
+                        {
+                            decimal num4 = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._passBook.Rows.Count > 0)
+                            {
+                                DataRow[] array15 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    if (array15.Length != 0 && array15.Length != 0)
+                                    {
+                                        accountCodeFound = array15[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        amount = num4;
+                                        break;
+                                    }
+                                    break;
+                                    case "&ACCBANK2&":
+                                    if (array15.Length != 0)
+                                    {
+                                        accountCodeFound = array15[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        amount = num4;
+                                    }
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.เช็ครับ:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._passBook.Rows.Count > 0)
+                            {
+                                DataRow[] array16 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array17 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    if (array17.Length != 0 && array17.Length != 0)
+                                    {
+                                        accountCodeFound = array17[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                    case "&ACCBANK2&":
+                                    if (array16.Length != 0)
+                                    {
+                                        accountCodeFound = array16[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                        case _accountDetailType.เช็คจ่าย:
+                        {
+                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            if (this._passBook.Rows.Count > 0)
+                            {
+                                DataRow[] array18 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array19 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
+                                switch(accountCode.ToUpper())
+                                {
+                                    case "&ACCBANK1&":
+                                    if (array19.Length != 0 && array19.Length != 0)
+                                    {
+                                        accountCodeFound = array19[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                    case "&ACCBANK2&":
+                                    if (array18.Length != 0)
+                                    {
+                                        accountCodeFound = array18[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
+                                    }
+                                    break;
+                                }
+                            }
+                            break;
+                        }
+                    }
+                    if (accountCodeFound.Length > 0 || row[_g.d.cb_trans_detail._remark].ToString().Trim().Length > 0)
+                    {
+                        DataRow[] array20;
+                        result = true;
+                        decimal num5 = 0.0m;
+                        decimal num6 = 0.0m;
+                        string str = "";
+                        if ((array20 = this._chatOfAccount.Select("code='" + accountCodeFound.Trim() + "'")).Length != 0)
+                        {
+                            str = array20[0][_g.d.gl_chart_of_account._name_1].ToString();
+                        }
+                        string st2 = empty;
+                        try
+                        {
+                            st2 = st2.Replace("&ACC_NAME&", _g.g._companyProfile._gl_trans_type == 0 ? str : "");
+                        }
+                        catch
+                        {
+                        }
+                        StringBuilder stringBuilder = new StringBuilder(_transRemark.Trim() + " " + row[_g.d.cb_trans_detail._remark].ToString());
+                        while (stringBuilder.Length > 0 && stringBuilder[0] == ' ')
+                        {
+                            stringBuilder.Remove(0, 1);
+                        }
+                        st2 = st2.Replace("&REMARK&", stringBuilder.ToString());
+                        st2 = st2.Replace("&CUST_CODE&", custCode);
+                        st2 = st2.Replace("&CUST_NAME&", custName);
+                        st2 = st2.Replace("&AP_CODE&", custCode);
+                        st2 = st2.Replace("&AP_NAME&", custName);
+                        st2 = st2.Replace("&AR_CODE&", custCode);
+                        st2 = st2.Replace("&AR_NAME&", custName);
+                        if (isDebit)
+                        {
+                            num5 = amount;
+                        }
+                        else
+                        {
+                            num6 = amount;
+                        }
+                        if (accountCodeFound.Trim().Length > 0 && (num5 != 0.0m || num6 != 0.0m))
+                        {
+                            if (distType != _accountDistType.แผนก)
+                            {
+                                if (distType != _accountDistType.โครงการ)
+                                {
+                                    if (distType == _accountDistType.การจัดสรร)
+                                    {
+                                        DataRow[] array22 = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_allocate._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_allocate._doc_no + " = '" + docNo + "' " + extraWhere);
+                                        if (array22 != null && array22.Length != 0 || departmentcode.Length > 0)
+                                        {
+                                            if (array22 != null && array22.Length != 0)
+                                            {
+                                                for (int l = 0; l < array22.Length; l++)
+                                                {
+                                                    decimal num7 = MyLib._myGlobal._decimalPhase(array22[l][_g.d.ic_trans_detail_allocate._ratio].ToString());
+                                                    decimal num8 = MyLib._myGlobal._decimalPhase(array22[l][_g.d.ic_trans_detail_allocate._amount].ToString());
+                                                    string text5 = array22[l][_g.d.ic_trans_detail_allocate._allocate_code].ToString();
+                                                    string text6 = "";
+                                                    string filterExpression = _g.d.erp_allocate_list._code + "='" + text5 + "'";
+                                                    DataRow[] array23 = this._allocateTable.Select(filterExpression);
+                                                    if (array23.Length != 0)
+                                                    {
+                                                        text6 = array23[0][_g.d.erp_allocate_list._name_1].ToString();
+                                                    }
+                                                    _glDetailOtherStruct _glDetailOtherStruct = new _glDetailOtherStruct();
+                                                    _glDetailOtherStruct._accountCode = accountCodeFound;
+                                                    _glDetailOtherStruct._accountName = str;
+                                                    _glDetailOtherStruct._code = text5;
+                                                    _glDetailOtherStruct._name_1 = text6;
+                                                    _glDetailOtherStruct._accountDescription = st2;
+                                                    _glDetailOtherStruct._debitOrCredit = (isDebit ? 0 : 1);
+                                                    _glDetailOtherStruct._lineNumber = this._lineNumber - 1;
+                                                    _glDetailOtherStruct._percent = num7;
+                                                    _glDetailOtherStruct._amount = num8;
+                                                    _glDetailOtherStruct._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                                    _glDetailOtherStruct._lineNumberDetail = this._lineNumberDepartment;
+                                                    this._lineNumberDepartment++;
+                                                    glTemp._glAllocateDetail.Add(_glDetailOtherStruct);
+                                                }
+                                            }
+                                            else if (departmentcode.Length > 0)
+                                            {
+                                                string text7 = "";
+                                                string filterExpression2 = _g.d.erp_allocate_list._code + "='" + departmentcode + "' ";
+                                                DataRow[] array24 = this._allocateTable.Select(filterExpression2);
+                                                if (array24.Length != 0)
+                                                {
+                                                    text7 = array24[0][_g.d.erp_allocate_list._name_1].ToString();
+                                                }
+                                                _glDetailOtherStruct _glDetailOtherStruct2 = new _glDetailOtherStruct();
+                                                _glDetailOtherStruct2._accountCode = accountCodeFound;
+                                                _glDetailOtherStruct2._accountName = str;
+                                                _glDetailOtherStruct2._code = departmentcode;
+                                                _glDetailOtherStruct2._name_1 = text7;
+                                                _glDetailOtherStruct2._accountDescription = st2;
+                                                _glDetailOtherStruct2._debitOrCredit = (isDebit ? 0 : 1);
+                                                _glDetailOtherStruct2._lineNumber = this._lineNumber - 1;
+                                                _glDetailOtherStruct2._percent = 100.0m;
+                                                _glDetailOtherStruct2._amount = amount;
+                                                _glDetailOtherStruct2._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                                _glDetailOtherStruct2._lineNumberDetail = this._lineNumberDepartment;
+                                                this._lineNumberDepartment++;
+                                                glTemp._glAllocateDetail.Add(_glDetailOtherStruct2);
+                                            }
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    DataRow[] array25 = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_project._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_project._doc_no + " = '" + docNo + "' " + extraWhere);
+                                    if (array25 != null && array25.Length != 0 || departmentcode.Length > 0)
+                                    {
+                                        if (array25 != null && array25.Length != 0)
+                                        {
+                                            for (int m = 0; m < array25.Length; m++)
+                                            {
+                                                decimal num9 = MyLib._myGlobal._decimalPhase(array25[m][_g.d.ic_trans_detail_project._ratio].ToString());
+                                                decimal num10 = MyLib._myGlobal._decimalPhase(array25[m][_g.d.ic_trans_detail_project._amount].ToString());
+                                                string text8 = array25[m][_g.d.ic_trans_detail_project._project_code].ToString();
+                                                string text9 = "";
+                                                string filterExpression3 = _g.d.erp_project_list._code + "='" + text8 + "'";
+                                                DataRow[] array26 = this._projectTable.Select(filterExpression3);
+                                                if (array26.Length != 0)
+                                                {
+                                                    text9 = array26[0][_g.d.erp_project_list._name_1].ToString();
+                                                }
+                                                _glDetailOtherStruct _glDetailOtherStruct3 = new _glDetailOtherStruct();
+                                                _glDetailOtherStruct3._accountCode = accountCodeFound;
+                                                _glDetailOtherStruct3._accountName = str;
+                                                _glDetailOtherStruct3._code = text8;
+                                                _glDetailOtherStruct3._name_1 = text9;
+                                                _glDetailOtherStruct3._accountDescription = st2;
+                                                _glDetailOtherStruct3._debitOrCredit = (isDebit ? 0 : 1);
+                                                _glDetailOtherStruct3._lineNumber = this._lineNumber - 1;
+                                                _glDetailOtherStruct3._percent = num9;
+                                                _glDetailOtherStruct3._amount = num10;
+                                                _glDetailOtherStruct3._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                                _glDetailOtherStruct3._lineNumberDetail = this._lineNumberDepartment;
+                                                this._lineNumberDepartment++;
+                                                glTemp._glProjectDetail.Add(_glDetailOtherStruct3);
+                                            }
+                                        }
+                                        else if (departmentcode.Length > 0)
+                                        {
+                                            string text10 = "";
+                                            string filterExpression4 = _g.d.erp_project_list._code + "='" + departmentcode + "' ";
+                                            DataRow[] array27 = this._projectTable.Select(filterExpression4);
+                                            if (array27.Length != 0)
+                                            {
+                                                text10 = array27[0][_g.d.erp_project_list._name_1].ToString();
+                                            }
+                                            _glDetailOtherStruct _glDetailOtherStruct4 = new _glDetailOtherStruct();
+                                            _glDetailOtherStruct4._accountCode = accountCodeFound;
+                                            _glDetailOtherStruct4._accountName = str;
+                                            _glDetailOtherStruct4._code = departmentcode;
+                                            _glDetailOtherStruct4._name_1 = text10;
+                                            _glDetailOtherStruct4._accountDescription = st2;
+                                            _glDetailOtherStruct4._debitOrCredit = (isDebit ? 0 : 1);
+                                            _glDetailOtherStruct4._lineNumber = this._lineNumber - 1;
+                                            _glDetailOtherStruct4._percent = 100.0m;
+                                            _glDetailOtherStruct4._amount = amount;
+                                            _glDetailOtherStruct4._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                            _glDetailOtherStruct4._lineNumberDetail = this._lineNumberDepartment;
+                                            this._lineNumberDepartment++;
+                                            glTemp._glProjectDetail.Add(_glDetailOtherStruct4);
+                                        }
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                DataRow[] array28 = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_department._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_department._doc_no + " = '" + docNo + "' " + extraWhere);
+                                if (array28 != null && array28.Length != 0 || departmentcode.Length > 0)
+                                {
+                                    if (array28 != null && array28.Length != 0)
+                                    {
+                                        for (int k = 0; k < array28.Length; k++)
+                                        {
+                                            decimal num11 = MyLib._myGlobal._decimalPhase(array28[k][_g.d.ic_trans_detail_department._ratio].ToString());
+                                            decimal num12 = MyLib._myGlobal._decimalPhase(array28[k][_g.d.ic_trans_detail_department._amount].ToString());
+                                            string text11 = array28[k][_g.d.ic_trans_detail_department._department_code].ToString();
+                                            string text12 = "";
+                                            string filterExpression5 = _g.d.erp_department_list._code + "='" + text11 + "'";
+                                            DataRow[] array29 = this._departmentTable.Select(filterExpression5);
+                                            if (array29.Length != 0)
+                                            {
+                                                text12 = array29[0][_g.d.erp_department_list._name_1].ToString();
+                                            }
+                                            _glDetailOtherStruct _glDetailOtherStruct5 = new _glDetailOtherStruct();
+                                            _glDetailOtherStruct5._accountCode = accountCodeFound;
+                                            _glDetailOtherStruct5._accountName = str;
+                                            _glDetailOtherStruct5._code = text11;
+                                            _glDetailOtherStruct5._name_1 = text12;
+                                            _glDetailOtherStruct5._accountDescription = st2;
+                                            _glDetailOtherStruct5._debitOrCredit = (isDebit ? 0 : 1);
+                                            _glDetailOtherStruct5._lineNumber = i + 1;
+                                            _glDetailOtherStruct5._percent = num11;
+                                            _glDetailOtherStruct5._amount = num12;
+                                            _glDetailOtherStruct5._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                            _glDetailOtherStruct5._lineNumberDetail = this._lineNumberDepartment;
+                                            this._lineNumberDepartment++;
+                                            glTemp._glDepartmentDetail.Add(_glDetailOtherStruct5);
+                                        }
+                                    }
+                                    else if (departmentcode.Length > 0)
+                                    {
+                                        string text13 = "";
+                                        string filterExpression6 = _g.d.erp_department_list._code + "='" + departmentcode + "' ";
+                                        DataRow[] array30 = this._departmentTable.Select(filterExpression6);
+                                        if (array30.Length != 0)
+                                        {
+                                            text13 = array30[0][_g.d.erp_department_list._name_1].ToString();
+                                        }
+                                        _glDetailOtherStruct _glDetailOtherStruct6 = new _glDetailOtherStruct();
+                                        _glDetailOtherStruct6._accountCode = accountCodeFound;
+                                        _glDetailOtherStruct6._accountName = str;
+                                        _glDetailOtherStruct6._code = departmentcode;
+                                        _glDetailOtherStruct6._name_1 = text13;
+                                        _glDetailOtherStruct6._accountDescription = st2;
+                                        _glDetailOtherStruct6._debitOrCredit = (isDebit ? 0 : 1);
+                                        _glDetailOtherStruct6._lineNumber = i + 1;
+                                        _glDetailOtherStruct6._percent = 100.0m;
+                                        _glDetailOtherStruct6._amount = amount;
+                                        _glDetailOtherStruct6._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                        _glDetailOtherStruct6._lineNumberDetail = this._lineNumberDepartment;
+                                        this._lineNumberDepartment++;
+                                        glTemp._glDepartmentDetail.Add(_glDetailOtherStruct6);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            if (!result)
+            {
+                return false;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace NorreRel.DataComponent
+{
+    public partial class CreditCardRepository : NorreRel.DataComponent.ICreditCardRepository
+    {
+        public CreditCardRepository()
+        {
+        }
+    }
+
+}

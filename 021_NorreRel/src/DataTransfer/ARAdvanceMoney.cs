@@ -1,0 +1,122 @@
+using System.Collections;
+using System.Linq;
+using System.Text;
+using NorreRel.Transaction;
+using System.Data;
+using MyLib;
+
+namespace NorreRel.DataTransfer
+{
+    public class ARAdvanceMoney : BaseDataProcess
+    {
+        public ARAdvanceMoney()
+        {
+            this.processName = "รับเงินล่วงหน้า";
+        }
+
+        public override void LoadPage(int page)
+        {
+            string jLeftJoin =
+              " join " +
+          " ( " +
+          "  select doc_no, trans_flag from ic_trans " +
+          "  join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
+          "  where ic_trans.trans_flag = 40 and last_status = 0 " +
+          "  and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "  + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand( false) +
+          " order by doc_date, doc_no limit " + this.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString() +
+          " ) as ic_trans on ic_trans.doc_no = {0} and ic_trans.trans_flag = {1} "
+          ;
+
+            StringBuilder query = new StringBuilder();
+            query.Append(MyLib._myGlobal._xmlHeader + "<node>");
+
+            string queryTrans = "select ic_trans.* from ic_trans join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
+          " where ic_trans.trans_flag = 40 and last_status = 0 " +
+          "  and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "  + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand( false) +
+          " order by ic_trans.doc_date, ic_trans.doc_no limit " + this.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString();
+
+            query.Append(MyLib._myUtil._convertTextToXmlForQuery(queryTrans));
+
+            string queryTransDetail =
+             " select ap_ar_trans_detail.* from ap_ar_trans_detail " + string.Format(jLeftJoin, "ap_ar_trans_detail.doc_no", "ap_ar_trans_detail.trans_flag");
+            query.Append(MyLib._myUtil._convertTextToXmlForQuery(queryTransDetail));
+           
+            string queryCashBank =
+               " select cb_trans.* from cb_trans " + string.Format(jLeftJoin, "cb_trans.doc_no", "cb_trans.trans_flag");
+            query.Append(MyLib._myUtil._convertTextToXmlForQuery(queryCashBank));
+
+            string queryCashBankDetail =
+             " select cb_trans_detail.* from cb_trans_detail " + string.Format(jLeftJoin, "cb_trans_detail.doc_no", "cb_trans_detail.trans_flag");
+
+            query.Append(MyLib._myUtil._convertTextToXmlForQuery(queryCashBankDetail));
+
+            
+
+            query.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans",this.transferOption.fromDate, this.transferOption.toDate,this.addTransferFilterCommand( false),40, this.recordPerPage, this.offsetPage(page)));
+
+
+            query.Append("</node>");
+
+            ArrayList resultData = new _myFrameWork()._queryListGetData(_myGlobal._databaseName, query.ToString());
+            if (resultData.Count > 0)
+            {
+                DataTable tableTrans = ((DataSet)resultData[0]).Tables[0];
+
+                DataTable tableTransDetail = ((DataSet)resultData[1]).Tables[0];
+
+                DataTable tableCashBank = ((DataSet)resultData[2]).Tables[0];
+                DataTable tableCashBankDetail = ((DataSet)resultData[3]).Tables[0];
+
+                NorreRel.Transaction.DataJournal dataJ = new NorreRel.Transaction.DataJournal(resultData, 3);
+
+                for (int r = 0; r < tableTrans.Rows.Count; r++)
+                {
+                    DataRow row = tableTrans.Rows[r];
+
+                    string docNo = row["doc_no"].ToString();
+
+                    DepositTransaction doc = new DepositTransaction();
+                    doc.LoadFromDataRow(row);
+
+                    if (tableTransDetail.Rows.Count > 0)
+                    {
+                        DataRow[] selectDetailRow = tableTransDetail.Select("doc_no = '" + docNo + "' ");
+                        doc.SetDataRowDetail(selectDetailRow);
+                    }
+
+                    if (tableCashBank.Rows.Count > 0)
+                    {
+                        DataRow[] selectPaymentRow = tableCashBank.Select("doc_no = '" + docNo + "' ");
+                        doc.SetPayment(selectPaymentRow);
+                    }
+
+                    if (tableCashBankDetail.Rows.Count > 0)
+                    {
+                        doc.SetPaymentDetail(tableCashBankDetail, docNo);
+                    }
+
+
+                    doc.journal = dataJ.getDocNo(docNo, 40);
+
+                    this.dataList.Add(doc);
+                }
+            }
+
+        }
+
+        public override string queryCheckTransferModeOption(string docNoList)
+        {
+            return " SELECT doc_no from ic_trans where doc_no in (" + docNoList.ToString() + ") AND trans_flag = 40 " + this.addTransferFilterCommand( false);
+        }
+
+
+
+        protected override string DocCountQuery()
+        {
+            return "select count(ic_trans.doc_no) from ic_trans " +
+                " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
+                " where ic_trans.trans_flag = 40 " +
+                " and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "  + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand( false);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+
+namespace NorreRel.GLProcess
+{
+    /// <summary>
+    /// A list of GL entries with at most one entry per account code, as long as only these Add
+    /// methods are used.
+    /// </summary>
+    public class GeneralLedgerDataCollection: List<GeneralLedgerData>
+    {
+        public void AddGLDataBalance(GeneralLedgerData data)
+        {
+            GeneralLedgerData findResult = this.Find(delegate(GeneralLedgerData x)
+            {
+                return x.AccontCode == data.AccontCode;
+            });
+
+            if (findResult != null)
+            {
+                // Opening balances from repeated entries for the same account are added together.
+                findResult.DebitBalanceAmount += data.DebitBalanceAmount;
+                findResult.CreditBalanceAmount += data.CreditBalanceAmount;
+            }
+            else
+            {
+                this.Add(data);
+            }
+        }
+
+        public void AddGLData(GeneralLedgerData data)
+        {
+            GeneralLedgerData findResult = this.Find(delegate(GeneralLedgerData x)
+            {
+                return x.AccontCode == data.AccontCode;
+            });
+
+            if (findResult != null)
+            {
+                // Unlike the balances, movements are replaced, so the last entry added for an
+                // account is the one kept.
+                findResult.DebitAmount = data.DebitAmount;
+                findResult.CreditAmount = data.CreditAmount;
+            }
+            else
+            {
+                this.Add(data);
+            }
+        }
+    }
+}

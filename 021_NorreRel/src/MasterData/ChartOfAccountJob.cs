@@ -1,0 +1,28 @@
+using MyLib;
+
+namespace NorreRel.MasterData
+{
+    /// <summary>
+    /// Child row of gl_chart_of_account_job_list, saved through ChartOfAccount.
+    /// </summary>
+    public class ChartOfAccountJob : NorreRel.Transaction.TransactionBase
+    {
+        /// <summary>
+        /// รหัสผังบัญชี
+        /// </summary>
+        public string account_code { get; set; }
+
+        /// <summary>
+        /// รหัสกิจการ
+        /// </summary>
+        public string job_code { get; set; }
+
+        /// <summary>
+        /// Empty filter; deletion goes through the parent account.
+        /// </summary>
+        public override string DocNoFilter()
+        {
+            return "";
+        }
+    }
+}

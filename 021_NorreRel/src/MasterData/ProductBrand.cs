@@ -1,0 +1,39 @@
+using MyLib;
+
+namespace NorreRel.MasterData
+{
+    /// <summary>
+    /// Product brand row in ic_brand, keyed and sorted by code.
+    /// </summary>
+    public class ProductBrand : NorreRel.Transaction.MasterDataTransactionBase
+    {
+        public string code { get; set; }
+        public string name_1 { get; set; }
+        public string name_2 { get; set; }
+        public int status { get; set; }
+        public string guid_code { get; set; }
+
+        public override string TableName()
+        {
+            return "ic_brand";
+        }
+        public override string OrderBy()
+        {
+            return "code";
+        }
+        public override string PrimaryKey()
+        {
+            return "code";
+        }
+        public override string DataProcessName()
+        {
+            return "ยี่ห้อสินค้า";
+        }
+        public override string DocNoFilter()
+        {
+            // Code alone is the filter, the same value as the primary key.
+            return this.code;
+        }
+
+    }
+}
