@@ -14,4 +14,20 @@ namespace MyLib
     /// </summary>
     public delegate bool TotalCheckEventHandler(object sender, int row, int column);
     public delegate void SearchEventHandler(object sender, GridCellEventArgs e);
+
+    public partial class _myGrid
+    {
+        /// <summary>
+        /// A click on a data cell.
+        /// </summary>
+        public event MouseClickHandler _mouseClick;
+        /// <summary>
+        /// A click on a column title; the row is -1.
+        /// </summary>
+        public event MouseClickHandler _mouseClickHeader;
+        /// <summary>
+        /// The search button of the cell editor (_inputTextBox) of a search column was pressed.
+        /// </summary>
+        public event SearchEventHandler _clickSearchButton;
+    }
 }
