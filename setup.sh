@@ -13,6 +13,7 @@ command -v mono >/dev/null 2>&1 || need="$need mono-devel"
 command -v xvfb-run >/dev/null 2>&1 || need="$need xvfb"
 command -v xauth >/dev/null 2>&1 || need="$need xauth"
 command -v pg_ctlcluster >/dev/null 2>&1 || need="$need postgresql"
+[ -d /usr/share/fonts/truetype/tlwg ] || need="$need fonts-thai-tlwg"
 if [ -n "$need" ]; then
     $SUDO apt-get update -q
     DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y -q $need

@@ -46,11 +46,19 @@ namespace MyLib
         #region Settings
 
         /// <summary>
-        /// A setting: the appSettings entry of the program's config file, else the environment
-        /// variable, else the default.
+        /// A setting: the environment variable if set, else the appSettings entry of the program's
+        /// config file (ErpMain.exe.config), else the default.
         /// </summary>
         public static string _setting(string key, string environmentName, string defaultValue)
         {
+            if (environmentName != null)
+            {
+                string value = Environment.GetEnvironmentVariable(environmentName);
+                if (value != null && value.Trim().Length > 0)
+                {
+                    return value.Trim();
+                }
+            }
             try
             {
                 string value = ConfigurationManager.AppSettings[key];
@@ -61,14 +69,6 @@ namespace MyLib
             }
             catch (ConfigurationErrorsException)
             {
-            }
-            if (environmentName != null)
-            {
-                string value = Environment.GetEnvironmentVariable(environmentName);
-                if (value != null && value.Trim().Length > 0)
-                {
-                    return value.Trim();
-                }
             }
             return defaultValue;
         }
@@ -137,7 +137,8 @@ namespace MyLib
 
         static void _writeError(string method, string database, Exception ex, string query)
         {
-            Console.Error.WriteLine("_myFrameWork." + method + " [" + database + "]: " + ex.Message + ((query != null) ? Environment.NewLine + "  " + query : ""));
+            string cause = (ex.GetBaseException() != ex) ? " (" + ex.GetBaseException().Message + ")" : "";
+            Console.Error.WriteLine("_myFrameWork." + method + " [" + database + "]: " + ex.Message + cause + ((query != null) ? Environment.NewLine + "  " + query : ""));
         }
 
         #endregion

@@ -75,12 +75,12 @@ namespace MyLib
 
         #region Database and connection state
 
-        /// <summary>Database of the current company; set by the start or a login.</summary>
-        public static string _databaseName = _myFrameWork._setting("Database", "ERP_DATABASE", "erp");
-        /// <summary>Database holding the users and sessions (sml_user_list, sml_guid).</summary>
-        public static string _mainDatabase = _myFrameWork._setting("MainDatabase", "ERP_MAIN_DATABASE", _databaseName);
-        /// <summary>Database the journal logs (erp_logs) are written to.</summary>
-        public static string _logsDatabaseName = _myFrameWork._setting("LogsDatabase", "ERP_LOGS_DATABASE", _databaseName);
+        /// <summary>Database of the current company; set by the start (setting Database) or a login.</summary>
+        public static string _databaseName = "erp";
+        /// <summary>Database holding the users and sessions (sml_user_list, sml_guid); setting MainDatabase.</summary>
+        public static string _mainDatabase = "erp";
+        /// <summary>Database the journal logs (erp_logs) are written to; setting LogsDatabase.</summary>
+        public static string _logsDatabaseName = "erp";
         /// <summary>Declaration put in front of every batch document: _xmlHeader + "&lt;node&gt;" + ... + "&lt;/node&gt;".</summary>
         public static string _xmlHeader = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
         /// <summary>Name of the server configuration (the key of the own server's settings).</summary>
