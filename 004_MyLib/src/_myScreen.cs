@@ -10,9 +10,6 @@ using Newtonsoft.Json.Linq;
 
 namespace MyLib
 {
-    public delegate void AfterClearHandler(object sender);
-    public delegate void ComboBoxSelectIndexChangedHandler(object sender, string name);
-
     /// <summary>
     /// Input screen built from code: each _addXxx places a labelled box at a row and column of a
     /// grid of _maxColumn columns, and every value is read and written by its field name.
