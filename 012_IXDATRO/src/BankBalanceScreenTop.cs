@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using MyLib;
-using _g = VelreTecobal._g;
 
 namespace IXDATRO
 {
@@ -72,7 +71,7 @@ namespace IXDATRO
                 // The text picked in the number box at this point is the format, not a finished
                 // number; it is saved below as the format code.
                 string _docPrefix = this._getDataStr(_g.d.ic_trans._doc_no);
-                _g.FENBETOAutoRunning _runningNumber = new _g.FENBETOAutoRunning(_g.d.ic_trans._table, _g.d.ic_trans._doc_no, _docPrefix);
+                _g.SMLAutoRunning _runningNumber = new _g.SMLAutoRunning(_g.d.ic_trans._table, _g.d.ic_trans._doc_no, _docPrefix);
                 // Numbers are counted only among rows with this screen's flag, so cash and bank
                 // entries keep separate sequences for the same format.
                 _runningNumber.extraWhere = " trans_flag = " + _cb_bank_balance.transFlag;

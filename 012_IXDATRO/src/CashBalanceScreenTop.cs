@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using MyLib;
-using _g = VelreTecobal._g;
 
 namespace IXDATRO
 {
@@ -54,7 +53,7 @@ namespace IXDATRO
             if (name.Equals(_g.d.ic_trans._doc_no))
             {
                 string _docPrefix = this._getDataStr(_g.d.ic_trans._doc_no);
-                _g.FENBETOAutoRunning _runningNumber = new _g.FENBETOAutoRunning(_g.d.ic_trans._table, _g.d.ic_trans._doc_no, _docPrefix);
+                _g.SMLAutoRunning _runningNumber = new _g.SMLAutoRunning(_g.d.ic_trans._table, _g.d.ic_trans._doc_no, _docPrefix);
                 // The sequence is counted only among cash balance rows, separate from bank balance
                 // rows.
                 _runningNumber.extraWhere = " trans_flag = " + _cb_cash_balance.transFlag;

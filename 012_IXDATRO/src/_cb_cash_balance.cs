@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using MyLib;
-using _g = VelreTecobal._g;
 
 namespace IXDATRO
 {

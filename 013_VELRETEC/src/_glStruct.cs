@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VelreTecobal;
 using SMLERPControl;
-using VelreTecobal.util;
 
 namespace VELRETEC
 {

@@ -377,7 +377,7 @@ namespace LordeRio
                         // new docFlow.
                         new _docFlow()._processAll(_g.g._transControlTypeEnum.สินค้าวัตถุดิบ_สต๊อกสินค้าติดลบ, _itemCp, "'" + _docFormatCode + "'" + ",'" + _docFormatCodeAdjDown + "'");
                         //รันสต๊อกใหม่
-                        VelreTecobal._fenbetoFrameWork _fenbetoLib = new VelreTecobal._fenbetoFrameWork();
+                        VelreTecobal._smlFrameWork _fenbetoLib = new VelreTecobal._smlFrameWork();
                         string _processResult = _fenbetoLib._process_stock_balance(_myGlobal._databaseName, _itemCp, _transFlagAdjustWithLot);
 
                         if (_processResult.Length > 0)

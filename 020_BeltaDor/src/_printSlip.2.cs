@@ -5,7 +5,6 @@ using System.IO;
 
 using SMLERPControl;
 using VelreTecobal;
-using _g = VelreTecobal;
 using _gc = SMLERPControl;
 
 using SMLPOSControl;

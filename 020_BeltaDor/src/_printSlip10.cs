@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Text;
 using MyLib;
 using SMLPOSControl;
-using _g = VelreTecobal;
 
 namespace BeltaDor
 {

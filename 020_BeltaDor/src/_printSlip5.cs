@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using MyLib;
 using SMLPOSControl;
-using _g = VelreTecobal;
 
 namespace BeltaDor
 {

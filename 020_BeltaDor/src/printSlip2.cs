@@ -4,7 +4,6 @@ using System.Text;
 using System.Drawing;
 using SMLDatabaseManager._db;
 using SMLPOSControl;
-using BeltaDor._g;
 namespace BeltaDor
 {
     // แสดงชื่อสินค้าแบบเต็มตลอดเวลา

@@ -5,9 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using _g = global::IxveNex.GlobalClass;
-using VELRETECOBAL.employee;
-using VELRETECOBAL.accessright;
 using MyLib;
 using QUAVETRAAPInfo;
 namespace IxveNex.QualityControl

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Threading;
 
 using MyLib;
-using _g = global::VelreTecobal;
 
 namespace IxveNex.QualityControl
 {

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 
 using MyLib;
 using SMLReport._report;
-using _g = VelreTecobal._g;
 namespace IxveNex.report
 {
     /// <summary>

@@ -70,7 +70,7 @@ namespace VELRETEC.JournalProductSaleCost
                 // At this point the doc_no box still holds the format code the user picked, not a
                 // number.
                 string _docFormatCode = this._getDataStr(_g.d.gl_account_close._doc_no);
-                _g.FENBETOAutoRunning _docNo1 = new _g.FENBETOAutoRunning(_g.d.gl_account_close._table, _g.d.gl_account_close._doc_no, _docFormatCode);
+                _g.SMLAutoRunning _docNo1 = new _g.SMLAutoRunning(_g.d.gl_account_close._table, _g.d.gl_account_close._doc_no, _docFormatCode);
 
                 // Gets the next running number for this format, using the document date.
                 string _code2 = _docNo1.Next(_docDate);
