@@ -28,7 +28,8 @@ namespace Tests
             }
             Drop(name);
             _admin("create database " + name);
-            string schema = Path.Combine(Path.GetDirectoryName(typeof(TestDb).Assembly.Location), "schema.sql");
+            // The test run may shadow-copy Tests.dll elsewhere; schema.sql stays in the output folder.
+            string schema = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql");
             if (File.Exists(schema) && new FileInfo(schema).Length > 0)
             {
                 _psql(name, schema);
