@@ -13,9 +13,20 @@ command -v mono >/dev/null 2>&1 || need="$need mono-devel"
 command -v xvfb-run >/dev/null 2>&1 || need="$need xvfb"
 command -v xauth >/dev/null 2>&1 || need="$need xauth"
 command -v pg_ctlcluster >/dev/null 2>&1 || need="$need postgresql"
+command -v lpadmin >/dev/null 2>&1 || need="$need cups cups-client"
 if [ -n "$need" ]; then
     $SUDO apt-get update -q
     DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y -q $need
+fi
+
+# Mono's PrintDocument needs an installed printer: a CUPS queue "erp_file" that prints to /dev/null.
+if ! lpstat -p erp_file >/dev/null 2>&1; then
+    $SUDO sed -i 's/^#\?FileDevice.*/FileDevice Yes/' /etc/cups/cups-files.conf
+    grep -q '^FileDevice Yes' /etc/cups/cups-files.conf || echo 'FileDevice Yes' | $SUDO tee -a /etc/cups/cups-files.conf >/dev/null
+    $SUDO service cups restart >/dev/null
+    for i in $(seq 1 30); do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
+    $SUDO lpadmin -p erp_file -E -v file:///dev/null
+    $SUDO lpadmin -d erp_file
 fi
 
 ERP_DB_USER="${ERP_DB_USER:-erp}"

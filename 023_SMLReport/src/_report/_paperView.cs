@@ -30,6 +30,8 @@ namespace SMLReport._report
         private Bitmap _measureBitmap;
         private Graphics _measureGraphics;
         private const float _margin = 20f;
+        private float _fontScale = 1f;
+        private readonly System.Collections.Generic.Dictionary<Font, Font> _scaledFonts = new System.Collections.Generic.Dictionary<Font, Font>();
 
         public _paperView(_view view)
         {
@@ -117,11 +119,13 @@ namespace SMLReport._report
             GraphicsState __state = graphics.Save();
             try
             {
-                graphics.PageUnit = GraphicsUnit.Inch;
-                graphics.PageScale = 0.01f;
+                // Hundredths of an inch as world units. Fonts are sized down by the same factor
+                // that the transform scales them up, so text keeps the size it was measured at.
+                graphics.PageUnit = GraphicsUnit.Pixel;
+                graphics.ScaleTransform(graphics.DpiX / 100f, graphics.DpiY / 100f);
                 graphics.TranslateTransform(left, top);
-                graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                int __pageCount = Math.Max(this._view._pageList.Count, this._pageMax);
+                this._fontScale = 100f / graphics.DpiY;
+                                int __pageCount = Math.Max(this._view._pageList.Count, this._pageMax);
                 if (__page._positioned)
                 {
                     this._drawPositioned(graphics, __page, pageIndex, __pageCount);
@@ -134,6 +138,11 @@ namespace SMLReport._report
             finally
             {
                 graphics.Restore(__state);
+                foreach (Font __font in this._scaledFonts.Values)
+                {
+                    __font.Dispose();
+                }
+                this._scaledFonts.Clear();
                 // On screen the page shown stays the current one; the printer moves it back.
                 this._pageCurrent = __pageCurrent;
             }
@@ -212,15 +221,27 @@ namespace SMLReport._report
                 if (underline && !font.Underline)
                 {
                     using (Font __font = new Font(font, font.Style | FontStyle.Underline))
+                    using (Font __scaled = new Font(__font.FontFamily, __font.SizeInPoints * this._fontScale, __font.Style, GraphicsUnit.Point))
                     {
-                        graphics.DrawString(text, __font, __brush, rect, __format);
+                        graphics.DrawString(text, __scaled, __brush, rect, __format);
                     }
                 }
                 else
                 {
-                    graphics.DrawString(text, font, __brush, rect, __format);
+                    graphics.DrawString(text, this._scaledFont(font), __brush, rect, __format);
                 }
             }
+        }
+
+        private Font _scaledFont(Font font)
+        {
+            Font __result;
+            if (!this._scaledFonts.TryGetValue(font, out __result))
+            {
+                __result = new Font(font.FontFamily, font.SizeInPoints * this._fontScale, font.Style, GraphicsUnit.Point);
+                this._scaledFonts[font] = __result;
+            }
+            return __result;
         }
 
         private void _drawPositioned(Graphics graphics, _pageListType page, int pageIndex, int pageCount)

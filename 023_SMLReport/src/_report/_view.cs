@@ -670,7 +670,7 @@ namespace SMLReport._report
                 __col._widthPercent = __templateColumn._widthPercent;
                 __col._border = __templateColumn._border;
                 _cellListType __cell = new _cellListType();
-                __cell._text = (__templateColumn._show && __templateColumn._showTitle) ? __templateColumn._title : "";
+                __cell._text = (__templateColumn._show && __templateColumn._showTitle) ? MyLib._myGlobal._resource(__templateColumn._title) : "";
                 __cell._alignCell = (__templateColumn._align == _cellAlign.Default) ? _cellAlign.Left : __templateColumn._align;
                 __cell._font = this._fontStandard;
                 __col._cellList.Add(__cell);
