@@ -13,7 +13,7 @@ namespace MyLib
     /// Program-wide state and helpers: the current database and session, SQL text helpers, number
     /// and date conversion, resources. The start (ErpMain) fills the session fields.
     /// </summary>
-    public static class _myGlobal
+    public static partial class _myGlobal
     {
         #region Nested types
 
