@@ -736,6 +736,16 @@ create table erp_wallet_list (
 );
 create unique index erp_wallet_list_code on erp_wallet_list (code);
 
+-- Designed print forms (labels, product tags) by code, read by SMLReport._formReport._formDesignLabelPrint:
+-- form_xml is <form width height> (hundredths of an inch) with <label>, <field> and <image> objects.
+create table form_design (
+    roworder serial primary key,
+    code varchar default '',
+    name_1 varchar default '',
+    form_xml text default ''
+);
+create unique index form_design_code on form_design (code);
+
 create table gl_account_close (
     roworder serial primary key,
     account_month varchar default '',

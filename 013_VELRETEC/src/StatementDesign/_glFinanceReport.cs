@@ -10,10 +10,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MyLib;
-using FENBETOReport;
-using FENBETOReport._report;
-using FENBETOReport._paper;
-using FENBETOReport.Tool;
+using SMLReport._report;
 using NorreRel;
 using BarcodeLib;
 using MyDocumentLayout;
@@ -53,7 +50,7 @@ namespace VELRETEC.StatementDesign
 
         public _glFinanceReport()
         {            
-            this._loadDataByThread += new FENBETOReport._report.LoadDataByThreadEventHandle(_glFinanceReport__loadDataByThread);
+            this._loadDataByThread += new SMLReport._report.LoadDataByThreadEventHandle(_glFinanceReport__loadDataByThread);
         }
 
         private static string escapeSqlText(string value)
@@ -931,7 +928,7 @@ order by c.code, c.account_type "
         {
             if (content.coluums != null && content.coluums.Count > 0)
             {
-                FENBETOReport._report._objectListType tableListRow = new FENBETOReport._report._objectListType();
+                SMLReport._report._objectListType tableListRow = new SMLReport._report._objectListType();
                 tableListRow._columnList = new ArrayList();
                 tableListRow._position = Point.Round(new PointF(0, this.getCurrentYPosition()));
 
@@ -941,7 +938,7 @@ order by c.code, c.account_type "
 
                 foreach (_financialContent contentGrid in content.coluums)
                 {
-                    FENBETOReport._report._columnListType columnList = new FENBETOReport._report._columnListType();
+                    SMLReport._report._columnListType columnList = new SMLReport._report._columnListType();
 
                     // The font is the column's own when it has a name and a positive size, else
                     // the row's, else the document default.
@@ -961,7 +958,7 @@ order by c.code, c.account_type "
                         }
                     }
 
-                    FENBETOReport._report._cellListType cellList = new FENBETOReport._report._cellListType();
+                    SMLReport._report._cellListType cellList = new SMLReport._report._cellListType();
                     // A formula result is written back to the content's text before it is
                     // formatted, so formula cells never get placeholder replacement.
                     if (contentGrid.formula != null && contentGrid.formula.FoundFormula)
@@ -998,7 +995,7 @@ order by c.code, c.account_type "
             }
             else if (content.text != null && content.text != "")
             {
-                FENBETOReport._report._columnListType columnList = new FENBETOReport._report._columnListType();
+                SMLReport._report._columnListType columnList = new SMLReport._report._columnListType();
 
                 if (content.fontName != null && content.fontName.Length > 0 && content.fontSize > 0)
                 {
@@ -1011,7 +1008,7 @@ order by c.code, c.account_type "
 
                 columnList._width = this._pageWidth;
 
-                FENBETOReport._report._cellListType cellList = new FENBETOReport._report._cellListType();
+                SMLReport._report._cellListType cellList = new SMLReport._report._cellListType();
                 
                 if (content.formula != null && content.formula.FoundFormula)
                 {
@@ -1032,7 +1029,7 @@ order by c.code, c.account_type "
                 columnList._text = "";
                 SizeF cellSizeF = cellList.cellSize(this._paper._graphicSystem);
 
-                FENBETOReport._report._objectListType tableListRow = new FENBETOReport._report._objectListType();
+                SMLReport._report._objectListType tableListRow = new SMLReport._report._objectListType();
                 tableListRow._columnList = new ArrayList();
                 tableListRow._columnList.Add(columnList);
                 tableListRow._size = Size.Round(new SizeF(columnList._width, cellSizeF.Height));
@@ -1255,25 +1252,25 @@ order by c.code, c.account_type "
 
         private float getCurrentYPosition()
         {
-            return ((FENBETOReport._report._pageListType)_pageList[buildPage]).CurrentYPointer;
+            return ((SMLReport._report._pageListType)_pageList[buildPage]).CurrentYPointer;
         }
 
-        private void addPageRow(FENBETOReport._report._objectListType row)
+        private void addPageRow(SMLReport._report._objectListType row)
         {
             float height = row.calcHeight(this._paper._graphicSystem);
 
             // A row that does not fit moves to a new page, and its column and first-cell Y are
             // reset to the page top. A row taller than a whole page is still placed.
-            if (((FENBETOReport._report._pageListType)_pageList[buildPage]).CurrentYPointer + height > this._pageHeight)
+            if (((SMLReport._report._pageListType)_pageList[buildPage]).CurrentYPointer + height > this._pageHeight)
             {
                 this.addNewPage();
 
                 for (int i = 0; i < row._columnList.Count; i++)
                 {
-                    ((FENBETOReport._report._columnListType)row._columnList[i])._position.Y = 0;
-                    if (((FENBETOReport._report._columnListType)row._columnList[i])._cellList.Count > 0)
+                    ((SMLReport._report._columnListType)row._columnList[i])._position.Y = 0;
+                    if (((SMLReport._report._columnListType)row._columnList[i])._cellList.Count > 0)
                     {
-                        ((FENBETOReport._report._cellListType)((FENBETOReport._report._columnListType)row._columnList[i])._cellList[0])._position.Y = 0;
+                        ((SMLReport._report._cellListType)((SMLReport._report._columnListType)row._columnList[i])._cellList[0])._position.Y = 0;
                     }
                 }
             }
@@ -1281,50 +1278,50 @@ order by c.code, c.account_type "
             // Every column gets the full row height, so borders line up across the row.
             for (int i = 0; i < row._columnList.Count; i++)
             {
-                ((FENBETOReport._report._columnListType)row._columnList[i])._height = height;
+                ((SMLReport._report._columnListType)row._columnList[i])._height = height;
             }
 
-            ((FENBETOReport._report._pageListType)_pageList[buildPage]).CurrentYPointer += height;
-            ((FENBETOReport._report._pageListType)_pageList[buildPage])._objectList.Add(row);
+            ((SMLReport._report._pageListType)_pageList[buildPage]).CurrentYPointer += height;
+            ((SMLReport._report._pageListType)_pageList[buildPage])._objectList.Add(row);
         }
 
         public void addNewPage()
         {
-            FENBETOReport._report._pageListType page = new FENBETOReport._report._pageListType();
+            SMLReport._report._pageListType page = new SMLReport._report._pageListType();
             _pageList.Add(page);
             buildPage++;
         }
 
-        private FENBETOReport._report._columnBorder getColumnBorder(string border)
+        private SMLReport._report._columnBorder getColumnBorder(string border)
         {
             if (border == null)
             {
-                return FENBETOReport._report._columnBorder.none;
+                return SMLReport._report._columnBorder.none;
             }
 
             // Matching ignores case; unknown or null names give no border.
             switch (border.ToLower())
             {
                 case "all":
-                    return FENBETOReport._report._columnBorder.all;
+                    return SMLReport._report._columnBorder.all;
                 case "top":
-                    return FENBETOReport._report._columnBorder.top;
+                    return SMLReport._report._columnBorder.top;
                 case "left":
-                    return FENBETOReport._report._columnBorder.left;
+                    return SMLReport._report._columnBorder.left;
                 case "right":
-                    return FENBETOReport._report._columnBorder.right;
+                    return SMLReport._report._columnBorder.right;
                 case "bottom":
-                    return FENBETOReport._report._columnBorder.bottom;
+                    return SMLReport._report._columnBorder.bottom;
                 case "leftright":
-                    return FENBETOReport._report._columnBorder.leftright;
+                    return SMLReport._report._columnBorder.leftright;
                 case "leftrightbottom":
-                    return FENBETOReport._report._columnBorder.leftrightbottom;
+                    return SMLReport._report._columnBorder.leftrightbottom;
                 case "topbottom":
-                    return FENBETOReport._report._columnBorder.topbottom;
+                    return SMLReport._report._columnBorder.topbottom;
                 case "rightbottom":
-                    return FENBETOReport._report._columnBorder.rightbottom;
+                    return SMLReport._report._columnBorder.rightbottom;
                 default:
-                    return FENBETOReport._report._columnBorder.none;
+                    return SMLReport._report._columnBorder.none;
             }
         }
     }

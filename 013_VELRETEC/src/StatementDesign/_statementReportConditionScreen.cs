@@ -7,7 +7,6 @@ using System.Drawing.Imaging;
 using MyLib;
 using VELRETEC.StatementDesign;
 using TalviTor.StatementDesign;
-using FENBETOReport;
 
 namespace VELRETEC.StatementDesign
 {

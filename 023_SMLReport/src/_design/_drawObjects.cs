@@ -117,6 +117,20 @@ namespace SMLReport._design
             return __width + charSpace * text.Length;
         }
 
+        /// <summary>Size of a text in hundredths of an inch.</summary>
+        internal static SizeF _measure(string text, Font font)
+        {
+            lock (_measureBitmap)
+            {
+                using (Graphics __graphics = Graphics.FromImage(_measureBitmap))
+                {
+                    __graphics.PageUnit = GraphicsUnit.Inch;
+                    __graphics.PageScale = 0.01f;
+                    return SMLReport._formReport._formPrint._getTextSize(text, font, __graphics);
+                }
+            }
+        }
+
         /// <summary>
         /// Breaks a text into the lines that fit the width of a box (less its padding), at spaces
         /// where it can and between characters otherwise; line breaks in the text are kept. Gives
@@ -157,21 +171,22 @@ namespace SMLReport._design
 
     /// <summary>
     /// A data field: its text comes from column _getFieldName of the printed row, or from the
-    /// &amp;tag&amp; text in _asField, shown through its pattern and format.
+    /// &amp;tag&amp; text in _asField, then its replacement and, for a Decimal, its number format.
     /// </summary>
     public class _drawTextField : _drawLabel
     {
         public string _getFieldName = "";
         public string _asField = "";
-        /// <summary>Pattern of the shown text, &amp;value&amp; standing for the field's value; empty shows the value.</summary>
-        public string _replaceText = "";
+        /// <summary>Text replaced in the field's value by _replaceWith (e.g. a separator), none when empty.</summary>
+        public string _replaceFind = "";
+        public string _replaceWith = "";
         public _FieldType FieldType = _FieldType.Text;
         /// <summary>.NET number format of a Decimal field, e.g. #,##0.00.</summary>
         public string FieldFormat = "";
 
         public string _getReplaceText(string text)
         {
-            return (this._replaceText.Length == 0) ? text : this._replaceText.Replace("&value&", text);
+            return (this._replaceFind.Length == 0) ? text : text.Replace(this._replaceFind, this._replaceWith);
         }
     }
 

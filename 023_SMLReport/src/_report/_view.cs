@@ -236,7 +236,7 @@ namespace SMLReport._report
         }
 
         /// <param name="fit">Cut the text to one line of the column's width instead of wrapping it.</param>
-        public void _addDataColumn(_objectListType template, _objectListType row, int column, string text, Font font, _cellAlign align, float indent, _columnBorder border, _cellType cellType, Color color, bool fit)
+        public void _addDataColumn(_objectListType template, _objectListType row, int column, string text, Font font, _cellAlign align, float indent, _columnBorder border, _cellType cellType, Color color, bool fit = false)
         {
             while (row._columnList.Count <= column)
             {

@@ -3,7 +3,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using MyLib;
-using FENBETOReport._report;
+using SMLReport._report;
 
 namespace VELRETEC._report._tax
 {
