@@ -20,7 +20,11 @@ create table ap_ar_trans (
     remark varchar default '',
     sale_code varchar default '',
     side_code varchar default '',
-    trans_flag int default 0
+    trans_flag int default 0,
+    doc_ref varchar default '',
+    doc_time varchar default '',
+    trans_type int default 0,
+    is_cancel smallint default 0
 );
 create unique index ap_ar_trans_doc_no_trans_flag on ap_ar_trans (doc_no, trans_flag);
 
@@ -779,6 +783,14 @@ create table gl_account_close_detail (
 );
 create index gl_account_close_detail_doc_no_line_number on gl_account_close_detail (doc_no, line_number);
 
+create table gl_account_group (
+    roworder serial primary key,
+    code varchar default '',
+    name_1 varchar default '',
+    name_2 varchar default ''
+);
+create unique index gl_account_group_code on gl_account_group (code);
+
 create table gl_chart_of_account (
     roworder serial primary key,
     account_close varchar default '',
@@ -1072,7 +1084,14 @@ create table gl_journal_vat_buy (
     vat_doc_no varchar default '',
     vat_effective_period numeric default 0,
     vat_effective_year numeric default 0,
-    vat_type int default 0
+    vat_type int default 0,
+    doc_date date,
+    vat_date date,
+    vat_base_amount numeric default 0,
+    vat_amount numeric default 0,
+    tax_rate numeric default 0,
+    trans_type int default 0,
+    is_add smallint default 0
 );
 create index gl_journal_vat_buy_doc_no_trans_flag on gl_journal_vat_buy (doc_no, trans_flag);
 
@@ -1089,8 +1108,15 @@ create table gl_journal_vat_sale (
     tax_no varchar default '',
     trans_flag int default 0,
     vat_date date,
-    vat_number numeric default 0,
-    vat_type int default 0
+    vat_number varchar default '',
+    vat_type int default 0,
+    trans_type int default 0,
+    vat_calc int default 0,
+    tax_rate numeric default 0,
+    vat_effective_period int default 0,
+    vat_effective_year int default 0,
+    ar_code varchar default '',
+    ar_name varchar default ''
 );
 create index gl_journal_vat_sale_doc_no_trans_flag on gl_journal_vat_sale (doc_no, trans_flag);
 
