@@ -45,6 +45,17 @@ namespace Tests.Report
             this._view1._loadDataByThreadSuccess = true;
         }
 
+        /// <summary>A header declared as a Text object, as the profit and loss report does.</summary>
+        protected override bool _getHeaderObject()
+        {
+            _objectListType __header = this._view1._addObject(this._view1._objectList, _objectType.Text, true, 0, true);
+            int __column = this._view1._addColumn(__header, 100);
+            this._view1._addCell(__header, __column, true, 0, -1, _cellType.Text, this._reportName, _cellAlign.Center, this._view1._fontHeader1);
+            this._view1._addCell(__header, __column, true, 0, -1, _cellType.Text, "หน้า " + _reportValueDefault._pageNumber + "/" + _reportValueDefault._pageTotal, _cellAlign.Right, this._view1._fontStandard);
+            this._view1._addCell(__header, __column, true, 1, -1, _cellType.Text, this._conditionText, _cellAlign.Center, this._view1._fontStandard);
+            return true;
+        }
+
         protected override bool _getDetailObject()
         {
             this._detail = this._view1._addObject(this._view1._objectList, _objectType.Row, true, 0, true, _columnBorder.Bottom);
@@ -112,6 +123,12 @@ namespace Tests.Report
 
             List<_pageListType> pages = report._view1._pageList.Cast<_pageListType>().ToList();
             Assert.Equal(3, pages.Count);
+            // Each page: the header (declared in _getHeaderObject as Text), the column titles, the rows.
+            _objectListType header = (_objectListType)pages[1]._objectList[0];
+            Assert.Equal("Two levels", ((_cellListType)((_columnListType)header._columnList[0])._cellList[0])._text);
+            _objectListType titles = (_objectListType)pages[1]._objectList[1];
+            Assert.Equal("Amount", ((_cellListType)((_columnListType)titles._columnList[1])._cellList[0])._text);
+            Assert.Equal("item 1.0", report.Text((_objectListType)pages[1]._objectList[2], 0));
             Assert.Equal(new[] { 1, 2, 3 }, report.BuiltPages);
             for (int g = 0; g < 3; g++)
             {

@@ -27,6 +27,11 @@ namespace SMLReport._report
         public Size _size;
         /// <summary>Running x of a caller that places its columns itself.</summary>
         public float currentXPosition;
+        /// <summary>
+        /// Block of the page the object was declared for (Header, Footer, pageFooter, or Row for a
+        /// row template), set from the _getXxxObject method that added it; null goes by _type.
+        /// </summary>
+        internal _objectType? _block;
 
         /// <summary>
         /// Height of the row: the tallest cell of its columns, each measured at its own width.

@@ -253,7 +253,6 @@ namespace SMLReport._report
             {
                 _objectListType __object = (_objectListType)__item;
                 RectangleF __objectRect = new RectangleF(__object._position.X, __object._position.Y, __object._size.Width, __object._size.Height);
-                bool __isRow = __object._type != _objectType.Header && __object._type != _objectType.Footer && __object._type != _objectType.pageFooter;
                 __width = Math.Max(__width, __objectRect.Width);
                 using (Pen __pen = this._pen(Color.Black, true))
                 {
@@ -285,7 +284,7 @@ namespace SMLReport._report
                     }
                     this._drawBorder(graphics, __pen, __objectRect, __object._border);
                 }
-                if (__isRow && __object._columnList.Count > 0 && __object._columnList[0] is _columnDataListType)
+                if (__object._columnList.Count > 0 && __object._columnList[0] is _columnDataListType)
                 {
                     __lastRowBottom = Math.Max(__lastRowBottom, __objectRect.Bottom);
                 }

@@ -679,14 +679,23 @@ namespace SMLReport._report
             return __title;
         }
 
+        private static _objectType _blockOf(_objectListType objectList)
+        {
+            if (objectList._block.HasValue)
+            {
+                return objectList._block.Value;
+            }
+            return (objectList._type == _objectType.Header || objectList._type == _objectType.Footer || objectList._type == _objectType.pageFooter) ? objectList._type : _objectType.Row;
+        }
+
         private static bool _isHeader(_objectListType objectList)
         {
-            return objectList._type == _objectType.Header;
+            return _blockOf(objectList) == _objectType.Header;
         }
 
         private static bool _isFooter(_objectListType objectList)
         {
-            return objectList._type == _objectType.Footer || objectList._type == _objectType.pageFooter;
+            return _blockOf(objectList) == _objectType.Footer || _blockOf(objectList) == _objectType.pageFooter;
         }
 
         /// <summary>
@@ -710,11 +719,11 @@ namespace SMLReport._report
                 {
                     __headers.Add(__object);
                 }
-                else if (__object._type == _objectType.Footer)
+                else if (_blockOf(__object) == _objectType.Footer)
                 {
                     __footers.Add(__object);
                 }
-                else if (__object._type == _objectType.pageFooter)
+                else if (_blockOf(__object) == _objectType.pageFooter)
                 {
                     __pageFooters.Add(__object);
                 }

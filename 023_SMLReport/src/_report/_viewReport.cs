@@ -109,10 +109,29 @@ namespace SMLReport._report
             {
                 this._addDefaultHeader();
             }
+            this._markBlock(0, _objectType.Header);
+            int __start = this._view1._objectList.Count;
             this._getObject(this._view1._objectList, _objectType.Row);
+            this._markBlock(__start, _objectType.Row);
+            __start = this._view1._objectList.Count;
             this._getObject(this._view1._objectList, _objectType.Footer);
+            this._markBlock(__start, _objectType.Footer);
+            __start = this._view1._objectList.Count;
             this._getObject(this._view1._objectList, _objectType.pageFooter);
+            this._markBlock(__start, _objectType.pageFooter);
             this._getDataObject();
+        }
+
+        /// <summary>
+        /// Objects go to the block of the method that added them, whatever their type says (a
+        /// report's header may be declared as a Text object).
+        /// </summary>
+        private void _markBlock(int start, _objectType block)
+        {
+            for (int __loop = start; __loop < this._view1._objectList.Count; __loop++)
+            {
+                ((_objectListType)this._view1._objectList[__loop])._block = block;
+            }
         }
 
         /// <summary>Report name, company name, condition, print date and page x/y.</summary>
