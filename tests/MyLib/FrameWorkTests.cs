@@ -130,6 +130,22 @@ namespace Tests.MyLib
             Assert.Equal("why?", row["note"].ToString());
         }
 
+        [Fact]
+        public void LoginChecksTheUserAndRecordsTheSession()
+        {
+            _myFrameWork frameWork = new _myFrameWork();
+            _myGlobal._mainDatabase = _db;
+            Assert.Equal("", frameWork._queryInsertOrUpdate(_db, "insert into sml_user_list (user_code, user_name, user_password) values ('ADMIN', 'Admin', 'secret')"));
+
+            Assert.Equal("", frameWork._loginProcess("SMLConfigDATA.xml", _db, "admin", "wrong", "pc1", _db));
+            string guid = frameWork._loginProcess("SMLConfigDATA.xml", _db, "admin", "secret", "pc1", _db);
+            Assert.NotEqual("", guid);
+            Assert.Equal(1, _count(_db, "select count(*) from sml_guid where user_code = 'ADMIN' and computer_name = 'pc1'"));
+
+            frameWork._logoutProcess("SMLConfigDATA.xml", guid);
+            Assert.Equal(0, _count(_db, "select count(*) from sml_guid"));
+        }
+
         [Theory]
         [InlineData("")]
         [InlineData("en-US")]
