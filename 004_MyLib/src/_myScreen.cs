@@ -147,7 +147,8 @@ namespace MyLib
         public void _addNumberBox(int row, int column, int rowSpan, int option4, string fieldName, int columnSpan, int decimals, bool isQuery, string format = null, bool option10 = false, string labelName = null)
         {
             _myNumberBox _box = new _myNumberBox();
-            _box._format = (format != null && format.Length > 0) ? format : ((decimals > 0) ? "#,##0." + new string('0', decimals) : "#,##0");
+            // A format from _myGlobal._getFormatNumber comes as a composite "{0:#,##0.00}".
+            _box._format = (format != null && format.Length > 0) ? ((format.StartsWith("{0:") && format.EndsWith("}")) ? format.Substring(3, format.Length - 4) : format) : ((decimals > 0) ? "#,##0." + new string('0', decimals) : "#,##0");
             _box._numberValue = 0M;
             _setUpTextBox(_box, fieldName, 0);
             _addItem(new _screenItem() { _name = fieldName, _kind = _kindNumber, _control = _box, _row = row, _column = column, _rowSpan = 1, _columnSpan = Math.Max(1, columnSpan), _isQuery = isQuery, _labelKey = labelName });
@@ -698,6 +699,11 @@ namespace MyLib
             finally
             {
                 _settingValue = _before;
+            }
+            // A value set by code is not the user's change: leaving the box must not report it.
+            if (item._control is _myTextBox)
+            {
+                ((_myTextBox)item._control)._acceptValue();
             }
         }
 

@@ -234,6 +234,17 @@ namespace MyLib
             }
         }
 
+        /// <summary>
+        /// Takes the current value as the one the user starts from (after a value set by code).
+        /// </summary>
+        internal void _acceptValue()
+        {
+            if (_valueOnEnter != null)
+            {
+                _valueOnEnter = _valueText();
+            }
+        }
+
         internal virtual void _iconPressed()
         {
             if (_iconClick != null)

@@ -98,7 +98,8 @@ namespace MyLib
         {
             if (keyData == Keys.Escape)
             {
-                this.Close();
+                // Hidden, not closed: a window shown beside a screen is used again.
+                this.Hide();
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
@@ -152,7 +153,7 @@ namespace MyLib
         {
             string _code = this._dataList._columnText(row, 0);
             string _name = this._dataList._columnText(row, 1);
-            this.Close();
+            this.Hide();
             if (_afterSelectedSearch != null)
             {
                 _afterSelectedSearch(_code, _name);
