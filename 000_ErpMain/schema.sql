@@ -1824,6 +1824,7 @@ create index ic_wh_shelf_ic_code_wh_code_shelf_code on ic_wh_shelf (ic_code, wh_
 create table images (
     roworder serial primary key,
     guid_code varchar default '',
+    image_file bytea,
     image_id varchar default ''
 );
 

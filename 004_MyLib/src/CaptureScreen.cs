@@ -9,6 +9,17 @@ namespace MyLib
     {
         public static Bitmap GetDesktopImage()
         {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // No user32/gdi32 here: the X server's screen, copied through System.Drawing.
+                Rectangle bounds = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+                Bitmap screen = new Bitmap(bounds.Width, bounds.Height);
+                using (Graphics g = Graphics.FromImage(screen))
+                {
+                    g.CopyFromScreen(bounds.Location, Point.Empty, bounds.Size);
+                }
+                return screen;
+            }
             SIZE size;
             IntPtr hBitmap;
             IntPtr hDC = PlatformInvokeUSER32.GetDC(PlatformInvokeUSER32.GetDesktopWindow());

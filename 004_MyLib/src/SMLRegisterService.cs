@@ -6,7 +6,8 @@ namespace MyLib
 {
     public class SMLRegisterService
     {
-        protected string _smlRegisterServiceUrl = "http://licenses.registry.example/v1";
+        // Setting RegisterServiceUrl (variable ERP_REGISTER_SERVICE_URL).
+        protected string _smlRegisterServiceUrl = _myFrameWork._setting("RegisterServiceUrl", "ERP_REGISTER_SERVICE_URL", "http://licenses.registry.example/v1");
         public string RegisterServiceURL
         {
             get

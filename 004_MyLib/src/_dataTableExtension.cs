@@ -5,12 +5,12 @@ namespace MyLib
 {
     public static class _dataTableExtension
     {
-        public static DataTable _selectDistinct(DataTable SourceTable, string FieldName)
+        public static DataTable _selectDistinct(this DataTable SourceTable, string FieldName)
         {
             return _selectDistinct(SourceTable, FieldName, string.Empty);
         }
 
-        public static DataTable _selectDistinct(DataTable SourceTable, string FieldNames, string Filter)
+        public static DataTable _selectDistinct(this DataTable SourceTable, string FieldNames, string Filter)
         {
             DataTable dt = new DataTable();
             // A source with no columns gives an empty table with no columns, not null.

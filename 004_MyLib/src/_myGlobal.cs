@@ -521,7 +521,8 @@ namespace MyLib
         public static string _ltdFax = "";
         public static string _productCode = "";
         public static string _OEMVersion = "";
-        public static string _fenbetoEorderUrl = "";
+        /// <summary>Address of the e-order service; setting FenbetoEorderUrl (variable ERP_FENBETO_EORDER_URL).</summary>
+        public static string _fenbetoEorderUrl = _myFrameWork._setting("FenbetoEorderUrl", "ERP_FENBETO_EORDER_URL", "http://127.0.0.1:8090");
         public static _versionType _isVersionEnum = _versionType.ICVersion;
         public static bool _isVersionAccount = true;
         public static bool _isVersionTomYumGoong = false;

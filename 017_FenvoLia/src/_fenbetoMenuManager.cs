@@ -11,7 +11,7 @@ namespace FenvoLia
         /// Left null by the parameterless constructor and by empty menu data. AllChildMenu and
         /// ListResourceFromMenu need it set.
         /// </summary>
-        List<_fenbetoMenuObject> menuList;
+        List<_smlMenuObject> menuList;
 
         public _fenbetoMenuManager()
         {
@@ -20,25 +20,25 @@ namespace FenvoLia
 
         public _fenbetoMenuManager(string fileName)
         {
-            _fenbetoMenuObject[] _menuData = _loadMenuJson(fileName);
+            _smlMenuObject[] _menuData = _loadMenuJson(fileName);
             if (_menuData != null && _menuData.Length > 0)
             {
-                menuList = new List<_fenbetoMenuObject>();
+                menuList = new List<_smlMenuObject>();
                 menuList.AddRange(_menuData);
             }
         }
 
         public _fenbetoMenuManager(StreamReader stream)
         {
-            _fenbetoMenuObject[] _menuData = _loadMenuFromStream(stream);
+            _smlMenuObject[] _menuData = _loadMenuFromStream(stream);
             if (_menuData != null && _menuData.Length > 0)
             {
-                menuList = new List<_fenbetoMenuObject>();
+                menuList = new List<_smlMenuObject>();
                 menuList.AddRange(_menuData);
             }
         }
 
-        public _fenbetoMenuObject[] _loadMenuJson(string fileName)
+        public _smlMenuObject[] _loadMenuJson(string fileName)
         {
             // The reader is closed once the content has been read.
             using (StreamReader r = new StreamReader(fileName))
@@ -50,7 +50,7 @@ namespace FenvoLia
         /// <summary>
         /// An empty stream gives null rather than an empty array.
         /// </summary>
-        public _fenbetoMenuObject[] _loadMenuFromStream(StreamReader sr)
+        public _smlMenuObject[] _loadMenuFromStream(StreamReader sr)
         {
             string _result;
 
@@ -61,22 +61,22 @@ namespace FenvoLia
             return null;
         }
 
-        public _fenbetoMenuObject[] _loadFromJson(string json)
+        public _smlMenuObject[] _loadFromJson(string json)
         {
-            return JsonConvert.DeserializeObject<List<_fenbetoMenuObject>>(json).ToArray();
+            return JsonConvert.DeserializeObject<List<_smlMenuObject>>(json).ToArray();
         }
 
         /// <summary>
         /// Gathers ListAllChild of every top-level entry into one flat array, skipping entries with
         /// no children.
         /// </summary>
-        public _fenbetoMenuObject[] AllChildMenu()
+        public _smlMenuObject[] AllChildMenu()
         {
-            List<_fenbetoMenuObject> _list = new List<_fenbetoMenuObject>();
+            List<_smlMenuObject> _list = new List<_smlMenuObject>();
 
-            foreach (_fenbetoMenuObject _menuData in menuList)
+            foreach (_smlMenuObject _menuData in menuList)
             {
-                _fenbetoMenuObject[] _childData = _menuData.ListAllChild();
+                _smlMenuObject[] _childData = _menuData.ListAllChild();
                 if (_childData.Length > 0)
                 {
                     _list.AddRange(_childData);
@@ -89,8 +89,8 @@ namespace FenvoLia
         public _resourceStruct[] ListResourceFromMenu()
         {
             List<_resourceStruct> list = new List<_resourceStruct>();
-            _fenbetoMenuObject[] _menuAll = AllChildMenu();
-            foreach (_fenbetoMenuObject menuData in _menuAll)
+            _smlMenuObject[] _menuAll = AllChildMenu();
+            foreach (_smlMenuObject menuData in _menuAll)
             {
                 // Name becomes the resource code and Text the first name. Length is always 0.
                 list.Add(new _resourceStruct() { Code = menuData.Name, Name1 = menuData.Text, Length = 0 });

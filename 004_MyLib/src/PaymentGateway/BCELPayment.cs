@@ -54,7 +54,8 @@ namespace MyLib.PaymentGateway
         const string _LAOAR_PAYMENT_TYPE = "0203002";
 
         //Transaction Info
-        const string _BCEL_CHECKING_PAYMENT_URL = "https://bcel.la:8083/onepay/gettransaction.php?";
+        // Setting BcelCheckingPaymentUrl (variable ERP_BCEL_CHECKING_PAYMENT_URL); the default is BCEL's own address.
+        static string _BCEL_CHECKING_PAYMENT_URL { get { return _myFrameWork._setting("BcelCheckingPaymentUrl", "ERP_BCEL_CHECKING_PAYMENT_URL", "https://bcel.la:8083/onepay/gettransaction.php?"); } }
         
 
         private string _mcid = "";

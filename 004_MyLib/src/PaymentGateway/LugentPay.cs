@@ -13,7 +13,8 @@ namespace MyLib.PaymentGateway
     public class LugentPay
     {
 
-        private const String LUGENTPAY_SERVICE_URL = "https://production.lugentpay.com:44083";
+        // Setting LugentPayUrl (variable ERP_LUGENTPAY_URL); the default is the production address.
+        private static String LUGENTPAY_SERVICE_URL { get { return _myFrameWork._setting("LugentPayUrl", "ERP_LUGENTPAY_URL", "https://production.lugentpay.com:44083"); } }
         private const String LUGENTPAY_SERVICE_URL_TEST = "https://develop.lugentpay.com:44093";
 
         private const string JSON_KEY_BILLER_CODE = "billerCode";

@@ -1307,6 +1307,7 @@ namespace _g
         {
             public const string _table = "images";
             public const string _guid_code = "guid_code";
+            public const string _image_file = "image_file";
             public const string _image_id = "image_id";
         }
 
