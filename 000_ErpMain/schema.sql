@@ -20,7 +20,11 @@ create table ap_ar_trans (
     remark varchar default '',
     sale_code varchar default '',
     side_code varchar default '',
-    trans_flag int default 0
+    trans_flag int default 0,
+    doc_ref varchar default '',
+    doc_time varchar default '',
+    trans_type int default 0,
+    is_cancel smallint default 0
 );
 create unique index ap_ar_trans_doc_no_trans_flag on ap_ar_trans (doc_no, trans_flag);
 
@@ -736,6 +740,16 @@ create table erp_wallet_list (
 );
 create unique index erp_wallet_list_code on erp_wallet_list (code);
 
+-- Designed print forms (labels, product tags) by code, read by SMLReport._formReport._formDesignLabelPrint:
+-- form_xml is <form width height> (hundredths of an inch) with <label>, <field> and <image> objects.
+create table form_design (
+    roworder serial primary key,
+    code varchar default '',
+    name_1 varchar default '',
+    form_xml text default ''
+);
+create unique index form_design_code on form_design (code);
+
 create table gl_account_close (
     roworder serial primary key,
     account_month varchar default '',
@@ -778,6 +792,14 @@ create table gl_account_close_detail (
     ref_doc_type int default 0
 );
 create index gl_account_close_detail_doc_no_line_number on gl_account_close_detail (doc_no, line_number);
+
+create table gl_account_group (
+    roworder serial primary key,
+    code varchar default '',
+    name_1 varchar default '',
+    name_2 varchar default ''
+);
+create unique index gl_account_group_code on gl_account_group (code);
 
 create table gl_chart_of_account (
     roworder serial primary key,
@@ -1072,7 +1094,14 @@ create table gl_journal_vat_buy (
     vat_doc_no varchar default '',
     vat_effective_period numeric default 0,
     vat_effective_year numeric default 0,
-    vat_type int default 0
+    vat_type int default 0,
+    doc_date date,
+    vat_date date,
+    vat_base_amount numeric default 0,
+    vat_amount numeric default 0,
+    tax_rate numeric default 0,
+    trans_type int default 0,
+    is_add smallint default 0
 );
 create index gl_journal_vat_buy_doc_no_trans_flag on gl_journal_vat_buy (doc_no, trans_flag);
 
@@ -1089,8 +1118,15 @@ create table gl_journal_vat_sale (
     tax_no varchar default '',
     trans_flag int default 0,
     vat_date date,
-    vat_number numeric default 0,
-    vat_type int default 0
+    vat_number varchar default '',
+    vat_type int default 0,
+    trans_type int default 0,
+    vat_calc int default 0,
+    tax_rate numeric default 0,
+    vat_effective_period int default 0,
+    vat_effective_year int default 0,
+    ar_code varchar default '',
+    ar_name varchar default ''
 );
 create index gl_journal_vat_sale_doc_no_trans_flag on gl_journal_vat_sale (doc_no, trans_flag);
 
