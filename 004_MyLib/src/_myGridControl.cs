@@ -75,6 +75,16 @@ namespace MyLib
                 }
                 return base.ProcessDialogKey(keyData);
             }
+
+            protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+            {
+                if (e.KeyData == Keys.Enter || e.KeyData == Keys.F2)
+                {
+                    _owner._enterKey();
+                    return true;
+                }
+                return base.ProcessDataGridViewKey(e);
+            }
         }
 
         _gridView _dgv;
@@ -923,6 +933,14 @@ namespace MyLib
             _syncGrid();
         }
 
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            // Header and row heights follow the font.
+            _builtColumnsKey = null;
+            _syncGrid();
+        }
+
         bool _newRowLine
         {
             get { return __isEdit && __addRow && _columnList.Count > 0; }
@@ -1266,6 +1284,18 @@ namespace MyLib
                     _afterSelectRow(this, _row);
                 }
             }
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            // Tab in the cell editor moves on to the next editable cell, not out of the grid.
+            if (_editRow != -1 && (keyData == Keys.Tab || keyData == (Keys.Tab | Keys.Shift)))
+            {
+                _endEdit(true, true);
+                cellFlowNextColumn();
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         void _enterKey()

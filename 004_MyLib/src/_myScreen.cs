@@ -694,6 +694,10 @@ namespace MyLib
                         _box._textFirst = (value is DateTime) ? _myDateBox._dateText((DateTime)value) : ((value == null) ? "" : Convert.ToString(value, CultureInfo.InvariantCulture));
                         break;
                 }
+                if (item._control is _myTextBox)
+                {
+                    ((_myTextBox)item._control)._valueSetByCode();
+                }
             }
             finally
             {

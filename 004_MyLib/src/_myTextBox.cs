@@ -31,20 +31,30 @@ namespace MyLib
         /// </summary>
         internal event EventHandler _valueCommitted;
 
+        /// <summary>
+        /// Icon button that never takes the focus, so pressing it leaves the text box in edit.
+        /// </summary>
+        class _iconButton : Button
+        {
+            public _iconButton()
+            {
+                this.SetStyle(ControlStyles.Selectable, false);
+            }
+        }
+
         Button _button;
         Label _secondLabel;
         int __iconNumber = 0;
         string __textSecond = "";
         string __textLast = "";
         string _valueOnEnter = null;
+        bool _committing = false;
 
         public _myTextBox()
         {
             textBox = new TextBox();
-            _button = new Button();
-            _button.Text = "...";
-            _button.FlatStyle = FlatStyle.Flat;
-            _button.FlatAppearance.BorderSize = 0;
+            _button = new _iconButton();
+            _button.Paint += new PaintEventHandler(_button_Paint);
             _button.TabStop = false;
             _button.Visible = false;
             _button.Click += new EventHandler(_button_Click);
@@ -72,7 +82,6 @@ namespace MyLib
             {
                 __iconNumber = value;
                 _button.Visible = value != 0;
-                _button.Text = _iconText;
                 this.PerformLayout();
                 this.Invalidate();
             }
@@ -125,16 +134,22 @@ namespace MyLib
         {
             string _text = (__textSecond + " " + __textLast).Trim();
             _secondLabel.Text = _text;
-            _secondLabel.Visible = _text.Length > 0 && !textBox.Multiline;
+            _secondLabel.Visible = _secondShown;
             this.PerformLayout();
+        }
+
+        bool _secondShown
+        {
+            get { return (__textSecond + __textLast).Trim().Length > 0 && !textBox.Multiline; }
         }
 
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            int _buttonWidth = (_button.Visible) ? Math.Min(22, this.Width / 3) : 0;
+            // Visible reads false until the form is shown, so the layout goes by the settings.
+            int _buttonWidth = (__iconNumber != 0) ? Math.Min(22, this.Width / 3) : 0;
             int _width = this.Width - _buttonWidth;
-            int _textWidth = (_secondLabel.Visible) ? Math.Max(40, _width * 2 / 5) : _width;
+            int _textWidth = (_secondShown) ? Math.Max(40, _width * 2 / 5) : _width;
             int _height = (textBox.Multiline) ? this.Height : textBox.PreferredHeight;
             textBox.SetBounds(0, 0, Math.Max(10, _textWidth), _height);
             _secondLabel.SetBounds(_textWidth + 2, 0, Math.Max(0, _width - _textWidth - 2), textBox.PreferredHeight);
@@ -204,18 +219,37 @@ namespace MyLib
         /// </summary>
         void _commit()
         {
-            if (_valueOnEnter == null)
+            if (_valueOnEnter == null || _committing)
             {
                 return;
             }
-            string _value = _valueText();
-            if (!_value.Equals(_valueOnEnter))
+            if (!_valueText().Equals(_valueOnEnter))
             {
-                _valueOnEnter = _value;
-                if (_valueCommitted != null)
+                _committing = true;
+                try
                 {
-                    _valueCommitted(this, EventArgs.Empty);
+                    if (_valueCommitted != null)
+                    {
+                        _valueCommitted(this, EventArgs.Empty);
+                    }
                 }
+                finally
+                {
+                    _committing = false;
+                }
+                // What the handlers wrote is the new starting point, not a change of the user's.
+                _valueOnEnter = (textBox.Focused) ? _valueText() : null;
+            }
+        }
+
+        /// <summary>
+        /// A value set by code while the user is in the box is not a change of the user's.
+        /// </summary>
+        internal void _valueSetByCode()
+        {
+            if (_valueOnEnter != null)
+            {
+                _valueOnEnter = _valueText();
             }
         }
 
@@ -240,6 +274,12 @@ namespace MyLib
             {
                 _iconClick(this, EventArgs.Empty);
             }
+        }
+
+        void _button_Paint(object sender, PaintEventArgs e)
+        {
+            // The glyph is drawn here: a button this narrow clips its own text.
+            TextRenderer.DrawText(e.Graphics, _iconText, this.Font, _button.ClientRectangle, (_button.Enabled) ? SystemColors.ControlText : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
         }
 
         void _button_Click(object sender, EventArgs e)
