@@ -87,7 +87,8 @@ namespace Tests.IXDATRO
                 // (formats of screen CAB only), counted among cash rows only.
                 top._setDataDate(_g.d.ic_trans._doc_date, new DateTime(2024, 1, 15));
                 _myTextBox docNoBox = (_myTextBox)top._getControl(_g.d.ic_trans._doc_no);
-                _find<Button>(docNoBox).PerformClick();
+                // The search button of the box (it takes no focus, so it is clicked as the mouse does).
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_find<Button>(docNoBox), new object[] { EventArgs.Empty });
                 _searchDataFull search = null;
                 foreach (Form open in Application.OpenForms)
                 {
