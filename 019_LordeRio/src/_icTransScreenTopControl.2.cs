@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using MyLib;
-using LordeRio._icTransScreen;
-using SMLPOSInventoryControl;
 using LordeRio;
 using _g;
 using SMLERPControl;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using MyLib;
-using SMLERPControl._utils;
 using LordeRio._utils;
 
 namespace LordeRio._utils
