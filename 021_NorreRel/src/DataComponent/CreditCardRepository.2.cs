@@ -1,0 +1,24 @@
+using System.Data;
+
+namespace NorreRel.DataComponent
+{
+    public partial class CreditCardRepository
+    {
+        /// <summary>
+        /// The credit card lines (cb_trans_detail, doc_type 3) of one card number on one document:
+        /// the document that took the card (doc_no) and those that refer to it (doc_ref), oldest
+        /// first. No line gives an empty table.
+        /// </summary>
+        public DataTable findCreditCardMovement(string creditCardNumber, string docRef)
+        {
+            string docRefQuery = MyLib._myGlobal._convertStrToQuery(docRef ?? "");
+            string query = "select * from cb_trans_detail where doc_type = 3 and trans_number = '" + MyLib._myGlobal._convertStrToQuery(creditCardNumber ?? "") + "' and (doc_no = '" + docRefQuery + "' or doc_ref = '" + docRefQuery + "') order by doc_date, doc_no, line_number";
+            DataSet result = new MyLib._myFrameWork()._query(MyLib._myGlobal._databaseName, query);
+            if (result.Tables.Count == 0)
+            {
+                return new DataTable();
+            }
+            return result.Tables[0];
+        }
+    }
+}
