@@ -167,7 +167,7 @@ namespace PelraTec
 
                 MessageBox.Show("Success");
 
-                NorreRel.FENBETOStockProcess _syncStockFromInvoic = new NorreRel.FENBETOStockProcess(_g.g._transControlTypeEnum.คำนวณร้านค้า, _itemList, _invoiceList.ToString());
+                NorreRel.SMLStockProcess _syncStockFromInvoic = new NorreRel.SMLStockProcess(_g.g._transControlTypeEnum.คำนวณร้านค้า, _itemList, _invoiceList.ToString());
                 // The stock recalculation runs off the UI thread. As a background thread, it does
                 // not keep the process alive on exit.
                 System.Threading.Thread _thread = new System.Threading.Thread(_syncStockFromInvoic._run);

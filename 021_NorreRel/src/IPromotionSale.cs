@@ -1,7 +1,6 @@
 namespace NorreRel
 {
     using MyLib;
-    using _g = NorreRel._g;
 
     /// <summary>
     /// Sale items are processed against the promotion passed in through LoadPromotion.

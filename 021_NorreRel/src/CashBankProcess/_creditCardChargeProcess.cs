@@ -3,7 +3,6 @@ namespace NorreRel.CashBankProcess
     using MyLib;
     using System;
     using System.Data;
-    using _g = NorreRel._g;
 
     /// <summary>
     /// Works out a credit card charge and total from an amount and a charging rate text.

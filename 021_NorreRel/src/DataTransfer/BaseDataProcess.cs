@@ -150,7 +150,7 @@ namespace NorreRel.DataTransfer
         }
         /// <param name="from">ฐานข้อมูลต้นทาง</param>
         /// <param name="to">ฐานข้อมูลปลายทาง</param>
-        public void StartProcess(SMLConnection from, SMLConnection to, TransferOption option)
+        public void StartProcess(FENBETOConnection from, FENBETOConnection to, TransferOption option)
         {
             this.connectFrom = from;
             this.connectTo = to;
@@ -371,8 +371,8 @@ namespace NorreRel.DataTransfer
         abstract public string queryCheckTransferModeOption(string docNoList);
         #endregion
 
-        protected SMLConnection connectFrom;
-        protected SMLConnection connectTo;
+        protected FENBETOConnection connectFrom;
+        protected FENBETOConnection connectTo;
         protected TransferOption transferOption;
         #region IDataProcess MapData Members
 

@@ -85,7 +85,7 @@ namespace NorreRel.DataTransfer
                     DataRow dr = dt.Rows[loop];
                     string code = dr["code"].ToString();
                     
-                    MasterData.ChartOfAccount returnValue = new MasterData.ChartOfAccount();
+                    NorreRel.MasterData.ChartOfAccount returnValue = new NorreRel.MasterData.ChartOfAccount();
                     returnValue.LoadFromDataRow(dr);
 
                     if (dtdepartment.Rows.Count > 0)

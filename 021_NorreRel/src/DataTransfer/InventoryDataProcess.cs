@@ -83,7 +83,7 @@ namespace NorreRel.DataTransfer
                         if (_rowDetail.Length > 0)
                         {
                             _inventory.enable_ic_inventory_detail = true;
-                            _inventory.InventoryDetail = new MasterData.InventoryDetail();
+                            _inventory.InventoryDetail = new NorreRel.MasterData.InventoryDetail();
                             _inventory.InventoryDetail.LoadFromDataRow(_rowDetail[0]);
                         }
                     }
