@@ -33,9 +33,8 @@ namespace NorreRel
                 }
             }
 
-            // A group condition numbered 9999 makes every item qualify, whatever its code;
-            // GroupConditions must not be null here, unlike Conditions.
-            if (promotion.GroupConditions.FindIndex(g => g.GroupNumber == 9999) != -1)
+            // A group condition numbered 9999 makes every item qualify, whatever its code.
+            if (promotion.GroupConditions != null && promotion.GroupConditions.FindIndex(g => g.GroupNumber == 9999) != -1)
             {
                 return true;
             }

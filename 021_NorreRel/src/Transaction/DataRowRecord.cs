@@ -66,7 +66,8 @@ namespace NorreRel.Transaction
             foreach (string column in this._columns)
             {
                 object value = this._values[column];
-                if (value is byte[])
+                // roworder is the target table's own serial number.
+                if (value is byte[] || column == "roworder")
                 {
                     continue;
                 }

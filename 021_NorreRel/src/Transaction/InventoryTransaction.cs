@@ -37,7 +37,6 @@ namespace NorreRel.Transaction
         public decimal total_before_vat { get; set; }
         public decimal total_vat_value { get; set; }
         public decimal total_except_vat { get; set; }
-        public decimal total_after_vat { get; set; }
         public decimal total_amount { get; set; }
         public decimal advance_amount { get; set; }
         public string wh_from { get; set; }
@@ -178,25 +177,26 @@ namespace NorreRel.Transaction
             }
             decimal vatBase = afterDiscount - exceptVat;
             this.total_except_vat = exceptVat;
+            decimal afterVat;
             switch (this.vat_type)
             {
                 case 0:
                     this.total_vat_value = Math.Round(vatBase * this.vat_rate / 100M, 2, MidpointRounding.AwayFromZero);
                     this.total_before_vat = vatBase;
-                    this.total_after_vat = vatBase + this.total_vat_value;
+                    afterVat = vatBase + this.total_vat_value;
                     break;
                 case 1:
                     this.total_vat_value = Math.Round(vatBase * this.vat_rate / (100M + this.vat_rate), 2, MidpointRounding.AwayFromZero);
                     this.total_before_vat = vatBase - this.total_vat_value;
-                    this.total_after_vat = vatBase;
+                    afterVat = vatBase;
                     break;
                 default:
                     this.total_vat_value = 0M;
                     this.total_before_vat = vatBase;
-                    this.total_after_vat = vatBase;
+                    afterVat = vatBase;
                     break;
             }
-            this.total_amount = this.total_after_vat + exceptVat;
+            this.total_amount = afterVat + exceptVat;
         }
 
         public override string Insert(bool deleteFirst = false)

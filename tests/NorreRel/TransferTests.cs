@@ -1,0 +1,178 @@
+using System;
+using System.Data;
+using System.IO;
+using Xunit;
+
+namespace Tests.NorreRel
+{
+    /// <summary>
+    /// The verb "transfer" of the start (ErpMain.TransferCommand) moving a customer, a product and
+    /// documents with their journals from database A to database B.
+    /// </summary>
+    public class TransferTests : IDisposable
+    {
+        const string A = "t_nr_a";
+        const string B = "t_nr_b";
+
+        public TransferTests()
+        {
+            TestDb.Create(B);
+            TestDb.Create(A);
+            Exec(A, "insert into sml_user_list (user_code, user_name, user_password) values ('ADMIN', 'admin', 'pw')");
+            Exec(A, "insert into ar_customer (code, name_1, status) values ('C01', 'Cust1', 0), ('C02', 'Cust2', 0), ('C05', 'Cust5', 0), ('C07', 'Cust7', 0)");
+            Exec(A, "insert into ar_customer_detail (ar_code, branch_type, branch_code) values ('C01', 0, '00000')");
+            Exec(A, "insert into ic_inventory (code, name_1, unit_standard, item_type) values ('A001', 'Item1', 'PCS', 0)");
+            Exec(A, "insert into ic_unit_use (ic_code, code, stand_value, divide_value) values ('A001', 'PCS', 1, 1)");
+            // A sale invoice (44), an AR deposit (110) and a goods receipt (310), each with its journal.
+            _document(44, "SI2401-0001", "SI");
+            _document(110, "DR2401-0001", "SI");
+            _document(310, "RP2401-0001", "SI");
+            Exec(B, "insert into ar_customer (code, name_1, status) values ('C01', 'Old', 0)");
+        }
+
+        public void Dispose()
+        {
+            MyLib._myGlobal._databaseName = A;
+        }
+
+        static void _document(int transFlag, string docNo, string format)
+        {
+            Exec(A, "insert into ic_trans (doc_no, trans_flag, trans_type, doc_date, doc_time, doc_format_code, cust_code, last_status, vat_type, vat_rate, total_value, total_before_vat, total_vat_value, total_amount) values ('" + docNo + "', " + transFlag + ", 2, '2024-01-15', '10:00', '" + format + "', 'C01', 0, 0, 7, 200, 200, 14, 214)");
+            Exec(A, "insert into ic_trans_detail (doc_no, trans_flag, doc_date, item_code, unit_code, qty, price, sum_amount, stand_value, divide_value, line_number, last_status) values ('" + docNo + "', " + transFlag + ", '2024-01-15', 'A001', 'PCS', 1, 100, 100, 1, 1, 0, 0), ('" + docNo + "', " + transFlag + ", '2024-01-15', 'A001', 'PCS', 1, 100, 100, 1, 1, 1, 0)");
+            Exec(A, "insert into ap_ar_trans_detail (doc_no, trans_flag, doc_date, cust_code) values ('" + docNo + "', " + transFlag + ", '2024-01-15', 'C01')");
+            Exec(A, "insert into gl_journal (doc_no, trans_flag, doc_date, doc_format_code, debit, credit) values ('" + docNo + "', " + transFlag + ", '2024-01-15', '" + format + "', 214, 214)");
+            Exec(A, "insert into gl_journal_detail (doc_no, trans_flag, doc_date, account_code, debit, credit, line_number) values ('" + docNo + "', " + transFlag + ", '2024-01-15', '1100', 214, 0, 0), ('" + docNo + "', " + transFlag + ", '2024-01-15', '4100', 0, 214, 1)");
+        }
+
+        static void Exec(string database, string sql)
+        {
+            Assert.Equal("", new MyLib._myFrameWork()._queryInsertOrUpdate(database, sql));
+        }
+
+        static DataTable Query(string database, string sql)
+        {
+            return new MyLib._myFrameWork()._query(database, sql).Tables[0];
+        }
+
+        static string Scalar(string database, string sql)
+        {
+            DataTable table = Query(database, sql);
+            return (table.Rows.Count == 0) ? null : table.Rows[0][0].ToString();
+        }
+
+        static int Transfer(int option, string errors = null, params string[] extra)
+        {
+            string[] args = new string[] { A, B, option.ToString(), "2024-01-01", "2024-01-31", "ADMIN", "pw" };
+            if (extra.Length > 0)
+            {
+                string[] all = new string[args.Length + extra.Length];
+                args.CopyTo(all, 0);
+                extra.CopyTo(all, args.Length);
+                args = all;
+            }
+            TextWriter error = Console.Error;
+            StringWriter capture = new StringWriter();
+            Console.SetError(capture);
+            try
+            {
+                int result = ErpMain.TransferCommand.Run(args);
+                if (errors == null)
+                {
+                    Assert.True(result == 0, capture.ToString());
+                }
+                return result;
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+        }
+
+        [Fact]
+        public void OptionZeroReplacesAndAddsEverything()
+        {
+            Transfer(0);
+            Transfer(0);
+
+            Assert.Equal("Cust1", Scalar(B, "select name_1 from ar_customer where code = 'C01'"));
+            Assert.Equal("4", Scalar(B, "select count(*) from ar_customer"));
+            Assert.Equal("00000", Scalar(B, "select branch_code from ar_customer_detail where ar_code = 'C01'"));
+            Assert.Equal("Item1", Scalar(B, "select name_1 from ic_inventory where code = 'A001'"));
+            Assert.Equal("1", Scalar(B, "select count(*) from ic_unit_use where ic_code = 'A001'"));
+            Assert.Equal("214", Scalar(B, "select total_amount::int from ic_trans where doc_no = 'SI2401-0001' and trans_flag = 44"));
+            Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'SI2401-0001' and trans_flag = 44"));
+            foreach (string doc in new string[] { "SI2401-0001", "DR2401-0001", "RP2401-0001" })
+            {
+                Assert.Equal("1", Scalar(B, "select count(*) from gl_journal where doc_no = '" + doc + "'"));
+                Assert.Equal("2", Scalar(B, "select count(*) from gl_journal_detail where doc_no = '" + doc + "'"));
+            }
+            Assert.Equal("1", Scalar(B, "select count(*) from ap_ar_trans_detail where doc_no = 'DR2401-0001'"));
+        }
+
+        [Fact]
+        public void OptionOneAddsOnlyWhatTheTargetLacks()
+        {
+            Transfer(1);
+
+            Assert.Equal("Old", Scalar(B, "select name_1 from ar_customer where code = 'C01'"));
+            Assert.Equal("Cust2", Scalar(B, "select name_1 from ar_customer where code = 'C02'"));
+            Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'SI2401-0001'"));
+        }
+
+        [Fact]
+        public void OptionTwoReplacesOnlyWhatTheTargetHas()
+        {
+            Transfer(2);
+
+            Assert.Equal("Cust1", Scalar(B, "select name_1 from ar_customer where code = 'C01'"));
+            Assert.Equal("1", Scalar(B, "select count(*) from ar_customer"));
+            Assert.Equal("0", Scalar(B, "select count(*) from ic_trans"));
+        }
+
+        [Fact]
+        public void CodeRangesKeepEveryRange()
+        {
+            Transfer(0, null, "--codes", "C01:C02,C05:C06");
+
+            Assert.Equal("C01,C02,C05", Scalar(B, "select string_agg(code, ',' order by code) from ar_customer"));
+        }
+
+        [Fact]
+        public void SqlErrorOfTheTargetIsReported()
+        {
+            Exec(B, "alter table ar_customer drop column name_1");
+            TextWriter error = Console.Error;
+            StringWriter capture = new StringWriter();
+            Console.SetError(capture);
+            int result;
+            try
+            {
+                result = ErpMain.TransferCommand.Run(new string[] { A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "pw" });
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.Equal(1, result);
+            Assert.Contains("Error Transfer : ", capture.ToString());
+            Assert.Contains("name_1", capture.ToString());
+            Assert.Equal("Old", Query(B, "select * from ar_customer where code = 'C01'").Rows.Count == 1 ? "Old" : "gone");
+        }
+
+        [Fact]
+        public void WrongPasswordStopsBeforeAnyRowMoves()
+        {
+            TextWriter error = Console.Error;
+            Console.SetError(new StringWriter());
+            try
+            {
+                Assert.Equal(1, ErpMain.TransferCommand.Run(new string[] { A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "bad" }));
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.Equal("1", Scalar(B, "select count(*) from ar_customer"));
+        }
+    }
+}
