@@ -99,7 +99,8 @@ create table ar_customer (
     name_1 varchar default '',
     name_eng_1 varchar default '',
     province varchar default '',
-    status int default 0
+    status int default 0,
+    point_balance numeric default 0
 );
 create unique index ar_customer_code on ar_customer (code);
 
@@ -1625,7 +1626,7 @@ create table ic_trans_detail (
     chq_number varchar default '',
     cust_code varchar default '',
     date_expire date,
-    discount numeric default 0,
+    discount varchar default '',
     discount_amount numeric default 0,
     divide_value numeric default 0,
     doc_date date,
@@ -1658,7 +1659,7 @@ create table ic_trans_detail (
     ref_guid varchar default '',
     ref_row int default 0,
     remark varchar default '',
-    set_ref_line int default 0,
+    set_ref_line varchar default '',
     set_ref_price numeric default 0,
     set_ref_qty numeric default 0,
     shelf_code varchar default '',

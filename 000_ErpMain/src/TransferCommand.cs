@@ -11,7 +11,8 @@ namespace ErpMain
     /// OPTION 0 copies everything (rows already in the target are replaced), 1 only what the
     /// target does not have, 2 only what it already has. Dates are yyyy-MM-dd. --doc-t keeps only
     /// the documents whose format is marked T (form_code_5). Both databases are on the server of
-    /// the settings (DbHost, DbPort, DbUser, DbPassword); the user logs in to the source.
+    /// the settings (DbHost, DbPort, DbUser, DbPassword); USER and PASSWORD are checked in the
+    /// sml_user_list of the source (defaults: settings TransferUser, TransferPassword).
     /// </summary>
     public static class TransferCommand
     {
@@ -49,10 +50,8 @@ namespace ErpMain
             string password = (values.Count > 6) ? values[6] : MyLib._myFrameWork._setting("TransferPassword", "ERP_TRANSFER_PASSWORD", "");
             FENBETOConnection from = new FENBETOConnection("", "ERP", "", user, password, values[0]);
             FENBETOConnection to = new FENBETOConnection("", "ERP", "", user, password, values[1]);
-            if (MyLib._myGlobal._mainDatabase == null || MyLib._myGlobal._mainDatabase.Length == 0)
-            {
-                MyLib._myGlobal._mainDatabase = values[0];
-            }
+            // Both databases are on one server: the user list of the source stands for its login.
+            MyLib._myGlobal._mainDatabase = values[0];
             if (to.testConnect() == false)
             {
                 Console.Error.WriteLine("cannot connect to the target database " + values[1]);

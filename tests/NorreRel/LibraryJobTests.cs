@@ -4,7 +4,7 @@ using NorreRel;
 using NorreRel.GLProcess;
 using Xunit;
 
-namespace Tests.NorreRel
+namespace Tests.Part021
 {
     /// <summary>
     /// The library jobs of part 021 that work in memory: account tree and trial balance, asset

@@ -5,7 +5,7 @@ using System.Data;
 using NorreRel;
 using Xunit;
 
-namespace Tests.NorreRel
+namespace Tests.Part021
 {
     /// <summary>
     /// The library jobs of part 021 that read and write the database: the stock process after a
@@ -24,12 +24,12 @@ namespace Tests.NorreRel
 
         static void Exec(string sql)
         {
-            Assert.Equal("", new MyLib._myFrameWork()._queryInsertOrUpdate(Db, sql));
+            Assert.Equal("", new global::MyLib._myFrameWork()._queryInsertOrUpdate(Db, sql));
         }
 
         static string Scalar(string sql)
         {
-            DataTable table = new MyLib._myFrameWork()._query(Db, sql).Tables[0];
+            DataTable table = new global::MyLib._myFrameWork()._query(Db, sql).Tables[0];
             return (table.Rows.Count == 0) ? null : table.Rows[0][0].ToString();
         }
 
@@ -134,8 +134,8 @@ namespace Tests.NorreRel
             Exec("insert into erp_credit_type (code, name_1, charge_rate) values ('VISA', 'Visa', '3%')");
             Exec("insert into cb_trans_detail (doc_no, trans_flag, doc_date, doc_type, trans_number, amount, line_number) values ('CC001', 44, '2024-03-01', 3, '4111', 1000, 0), ('CC001', 44, '2024-03-01', 3, '5500', 200, 1)");
 
-            Assert.Equal("3%", global::NorreRel.CashBankProcess._creditCardChargeProcess.GetCreditChargingRate(new MyLib._myFrameWork(), Db, "VISA"));
-            Assert.Equal("", global::NorreRel.CashBankProcess._creditCardChargeProcess.GetCreditChargingRate(new MyLib._myFrameWork(), Db, "AMEX"));
+            Assert.Equal("3%", global::NorreRel.CashBankProcess._creditCardChargeProcess.GetCreditChargingRate(new global::MyLib._myFrameWork(), Db, "VISA"));
+            Assert.Equal("", global::NorreRel.CashBankProcess._creditCardChargeProcess.GetCreditChargingRate(new global::MyLib._myFrameWork(), Db, "AMEX"));
 
             global::NorreRel.DataComponent.ICreditCardRepository repository = new global::NorreRel.DataComponent.CreditCardRepository();
             DataTable movement = repository.findCreditCardMovement("4111", "CC001");

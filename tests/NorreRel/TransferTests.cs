@@ -3,7 +3,7 @@ using System.Data;
 using System.IO;
 using Xunit;
 
-namespace Tests.NorreRel
+namespace Tests.Part021
 {
     /// <summary>
     /// The verb "transfer" of the start (ErpMain.TransferCommand) moving a customer, a product and
@@ -13,6 +13,7 @@ namespace Tests.NorreRel
     {
         const string A = "t_nr_a";
         const string B = "t_nr_b";
+        static readonly int[] _journalFlags = new int[] { 44, 110, 300, 301, 310, 311, 315, 316, 317 };
 
         public TransferTests()
         {
@@ -23,16 +24,18 @@ namespace Tests.NorreRel
             Exec(A, "insert into ar_customer_detail (ar_code, branch_type, branch_code) values ('C01', 0, '00000')");
             Exec(A, "insert into ic_inventory (code, name_1, unit_standard, item_type) values ('A001', 'Item1', 'PCS', 0)");
             Exec(A, "insert into ic_unit_use (ic_code, code, stand_value, divide_value) values ('A001', 'PCS', 1, 1)");
-            // A sale invoice (44), an AR deposit (110) and a goods receipt (310), each with its journal.
-            _document(44, "SI2401-0001", "SI");
-            _document(110, "DR2401-0001", "SI");
-            _document(310, "RP2401-0001", "SI");
+            // A sale invoice (44), an AR deposit (110), petty cash issue and return (300, 301) and
+            // the goods receipts and their notes (310, 311, 315, 316, 317), each with its journal.
+            foreach (int transFlag in _journalFlags)
+            {
+                _document(transFlag, "D" + transFlag.ToString(), "SI");
+            }
             Exec(B, "insert into ar_customer (code, name_1, status) values ('C01', 'Old', 0)");
         }
 
         public void Dispose()
         {
-            MyLib._myGlobal._databaseName = A;
+            global::MyLib._myGlobal._databaseName = A;
         }
 
         static void _document(int transFlag, string docNo, string format)
@@ -46,12 +49,12 @@ namespace Tests.NorreRel
 
         static void Exec(string database, string sql)
         {
-            Assert.Equal("", new MyLib._myFrameWork()._queryInsertOrUpdate(database, sql));
+            Assert.Equal("", new global::MyLib._myFrameWork()._queryInsertOrUpdate(database, sql));
         }
 
         static DataTable Query(string database, string sql)
         {
-            return new MyLib._myFrameWork()._query(database, sql).Tables[0];
+            return new global::MyLib._myFrameWork()._query(database, sql).Tables[0];
         }
 
         static string Scalar(string database, string sql)
@@ -99,14 +102,11 @@ namespace Tests.NorreRel
             Assert.Equal("00000", Scalar(B, "select branch_code from ar_customer_detail where ar_code = 'C01'"));
             Assert.Equal("Item1", Scalar(B, "select name_1 from ic_inventory where code = 'A001'"));
             Assert.Equal("1", Scalar(B, "select count(*) from ic_unit_use where ic_code = 'A001'"));
-            Assert.Equal("214", Scalar(B, "select total_amount::int from ic_trans where doc_no = 'SI2401-0001' and trans_flag = 44"));
-            Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'SI2401-0001' and trans_flag = 44"));
-            foreach (string doc in new string[] { "SI2401-0001", "DR2401-0001", "RP2401-0001" })
-            {
-                Assert.Equal("1", Scalar(B, "select count(*) from gl_journal where doc_no = '" + doc + "'"));
-                Assert.Equal("2", Scalar(B, "select count(*) from gl_journal_detail where doc_no = '" + doc + "'"));
-            }
-            Assert.Equal("1", Scalar(B, "select count(*) from ap_ar_trans_detail where doc_no = 'DR2401-0001'"));
+            Assert.Equal("214", Scalar(B, "select total_amount::int from ic_trans where doc_no = 'D44' and trans_flag = 44"));
+            Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'D44' and trans_flag = 44"));
+            Assert.Equal("44:1:2 110:1:2 300:1:2 301:1:2 310:1:2 311:1:2 315:1:2 316:1:2 317:1:2",
+                Scalar(B, "select string_agg(trans_flag || ':' || (select count(*) from gl_journal j where j.doc_no = t.doc_no and j.trans_flag = t.trans_flag) || ':' || (select count(*) from gl_journal_detail j where j.doc_no = t.doc_no and j.trans_flag = t.trans_flag), ' ' order by trans_flag) from ic_trans t"));
+            Assert.Equal("1", Scalar(B, "select count(*) from ap_ar_trans_detail where doc_no = 'D110'"));
         }
 
         [Fact]
@@ -116,7 +116,7 @@ namespace Tests.NorreRel
 
             Assert.Equal("Old", Scalar(B, "select name_1 from ar_customer where code = 'C01'"));
             Assert.Equal("Cust2", Scalar(B, "select name_1 from ar_customer where code = 'C02'"));
-            Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'SI2401-0001'"));
+            Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'D44'"));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace NorreRel.DataTransfer
             query.Append(MyLib._myUtil._convertTextToXmlForQuery(cmdWHTDetail));
 
             // journal
-            query.Append(Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, addTransferFilterCommand(false), 11, recordPerPage, offsetPage(page)));
+            query.Append(Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, addTransferFilterCommand(false), 110, recordPerPage, offsetPage(page)));
 
             query.Append("</node>");
 
@@ -123,9 +123,9 @@ namespace NorreRel.DataTransfer
                         }
                     }
 
-                    // The journal lookup uses flag 11, the same value passed to the journal query
-                    // above, not 110.
-                    doc.journal = journalHead.getDocNo(doc_no, 11);
+                    // The journal lookup uses the document's flag, the same value passed to the
+                    // journal query above.
+                    doc.journal = journalHead.getDocNo(doc_no, 110);
                     dataList.Add(doc);
                 }
             }

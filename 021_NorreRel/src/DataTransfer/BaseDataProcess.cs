@@ -94,11 +94,16 @@ namespace NorreRel.DataTransfer
 
             if (ExtraFilter.Length > 0)
             {
+                if (sCondition.Length > 0)
+                    sCondition.Append(" AND ");
                 sCondition.Append(ExtraFilter);
             }
 
             if (_codeList.Length > 0)
             {
+                // The ranges and the single codes of the list are alternatives (OR), together one
+                // condition beside the other filters (AND).
+                StringBuilder codeCondition = new StringBuilder();
                 List<string> mutipleFilter = new List<string>();
                 foreach (string filter in _codeList.Split(new char[] { ',' }))
                 {
@@ -107,13 +112,13 @@ namespace NorreRel.DataTransfer
                         string[] beTwenFilter = filter.Split(new char[] { ':' });
                         if (beTwenFilter.Length > 1)
                         {
-                            if (sCondition.Length > 0)
-                                sCondition.Append(" AND ");
+                            if (codeCondition.Length > 0)
+                                codeCondition.Append(" OR ");
 
-                            sCondition.Append("(");
-                            sCondition.Append(this.fieldConditionName() + " between ");
-                            sCondition.Append("'" + beTwenFilter[0].Replace("'", "''") + "'").Append(" AND ").Append("'" + beTwenFilter[1].Replace("'", "''") + "'");
-                            sCondition.Append(")");
+                            codeCondition.Append("(");
+                            codeCondition.Append(this.fieldConditionName() + " between ");
+                            codeCondition.Append("'" + beTwenFilter[0].Replace("'", "''") + "'").Append(" AND ").Append("'" + beTwenFilter[1].Replace("'", "''") + "'");
+                            codeCondition.Append(")");
                         }
                     }
                     else
@@ -123,12 +128,18 @@ namespace NorreRel.DataTransfer
                 }
                 if (mutipleFilter.Count > 0)
                 {
+                    if (codeCondition.Length > 0)
+                        codeCondition.Append(" OR ");
+                    codeCondition.Append("(");
+                    codeCondition.Append(this.fieldConditionName() + " IN ");
+                    codeCondition.Append("('").Append(string.Join("','", mutipleFilter.ToArray())).Append("')");
+                    codeCondition.Append(")");
+                }
+                if (codeCondition.Length > 0)
+                {
                     if (sCondition.Length > 0)
-                        sCondition.Append(" OR ");
-                    sCondition.Append("(");
-                    sCondition.Append(this.fieldConditionName() + " IN ");
-                    sCondition.Append("('").Append(string.Join("','", mutipleFilter.ToArray())).Append("')");
-                    sCondition.Append(")");
+                        sCondition.Append(" AND ");
+                    sCondition.Append("(" + codeCondition.ToString() + ")");
                 }
             }
 

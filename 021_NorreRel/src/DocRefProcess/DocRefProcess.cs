@@ -108,7 +108,7 @@ namespace NorreRel.DocRefProcess
                     // references are ignored.
                     if (OriginalQuantity)
                     {
-                        qtyQuery = _g.d.ic_trans_detail._qty;
+                        qtyQuery = _g.d.ic_trans_detail._qty + "*(" + _g.d.ic_trans_detail._stand_value + "/" + _g.d.ic_trans_detail._divide_value + ")";
                     }
 
                     getRefQuery = "select " +

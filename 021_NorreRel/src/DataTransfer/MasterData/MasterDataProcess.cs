@@ -33,6 +33,11 @@ namespace NorreRel.DataTransfer.MasterData
         }
 
 
+        protected override string fieldConditionName()
+        {
+            return this.primaryKey;
+        }
+
         public override void LoadPage(int page)
         {
 
