@@ -741,6 +741,16 @@ create table erp_wallet_list (
 );
 create unique index erp_wallet_list_code on erp_wallet_list (code);
 
+-- Designed print forms (labels, product tags) by code, read by SMLReport._formReport._formDesignLabelPrint:
+-- form_xml is <form width height> (hundredths of an inch) with <label>, <field> and <image> objects.
+create table form_design (
+    roworder serial primary key,
+    code varchar default '',
+    name_1 varchar default '',
+    form_xml text default ''
+);
+create unique index form_design_code on form_design (code);
+
 create table gl_account_close (
     roworder serial primary key,
     account_month varchar default '',
@@ -1851,6 +1861,7 @@ create index ic_wh_shelf_ic_code_wh_code_shelf_code on ic_wh_shelf (ic_code, wh_
 create table images (
     roworder serial primary key,
     guid_code varchar default '',
+    image_file bytea,
     image_id varchar default ''
 );
 
