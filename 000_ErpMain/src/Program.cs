@@ -23,6 +23,7 @@ namespace ErpMain
                 switch (args[0].ToLowerInvariant())
                 {
                     // Processes that nothing else starts come here as verbs, one case each.
+                    case "transfer": return TransferCommand.Run(args);
                     default:
                         Console.Error.WriteLine("Unknown command: " + args[0]);
                         Console.Error.WriteLine("Usage: ErpMain.exe [verb arguments...]; without a verb the main window opens.");

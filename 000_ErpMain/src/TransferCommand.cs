@@ -16,12 +16,15 @@ namespace ErpMain
     /// </summary>
     public static class TransferCommand
     {
+        /// <summary>
+        /// args as the start gets them: args[0] is the verb.
+        /// </summary>
         public static int Run(string[] args)
         {
             List<string> values = new List<string>();
             bool docTFilter = false;
             string codeList = "";
-            for (int index = 0; index < args.Length; index++)
+            for (int index = 1; index < args.Length; index++)
             {
                 if (args[index] == "--doc-t")
                 {

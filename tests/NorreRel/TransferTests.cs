@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using Xunit;
@@ -65,7 +66,7 @@ namespace Tests.Part021
 
         static int Transfer(int option, string errors = null, params string[] extra)
         {
-            string[] args = new string[] { A, B, option.ToString(), "2024-01-01", "2024-01-31", "ADMIN", "pw" };
+            string[] args = new string[] { "transfer", A, B, option.ToString(), "2024-01-01", "2024-01-31", "ADMIN", "pw" };
             if (extra.Length > 0)
             {
                 string[] all = new string[args.Length + extra.Length];
@@ -78,7 +79,7 @@ namespace Tests.Part021
             Console.SetError(capture);
             try
             {
-                int result = ErpMain.TransferCommand.Run(args);
+                int result = global::ErpMain.TransferCommand.Run(args);
                 if (errors == null)
                 {
                     Assert.True(result == 0, capture.ToString());
@@ -147,7 +148,7 @@ namespace Tests.Part021
             int result;
             try
             {
-                result = ErpMain.TransferCommand.Run(new string[] { A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "pw" });
+                result = global::ErpMain.TransferCommand.Run(new string[] { "transfer", A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "pw" });
             }
             finally
             {
@@ -166,13 +167,58 @@ namespace Tests.Part021
             Console.SetError(new StringWriter());
             try
             {
-                Assert.Equal(1, ErpMain.TransferCommand.Run(new string[] { A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "bad" }));
+                Assert.Equal(1, global::ErpMain.TransferCommand.Run(new string[] { "transfer", A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "bad" }));
             }
             finally
             {
                 Console.SetError(error);
             }
             Assert.Equal("1", Scalar(B, "select count(*) from ar_customer"));
+        }
+
+        [Fact]
+        public void EveryDocumentFamilyAndMasterTableMoves()
+        {
+            int[] icFlags = new int[] { 6, 8, 10, 11, 12, 14, 16, 36, 40, 46, 48, 52, 56, 58, 60, 70, 72, 87, 89, 91, 93, 97, 99, 101, 103, 250, 252, 254, 260, 262, 264, 405, 406, 410, 411, 412, 413, 416, 418, 420, 422, 451, 452, 453, 456, 461, 462 };
+            foreach (int transFlag in icFlags)
+            {
+                _document(transFlag, "D" + transFlag.ToString(), "SI");
+            }
+            foreach (int transFlag in new int[] { 19, 213, 235, 239 })
+            {
+                string docNo = "'P" + transFlag.ToString() + "', " + transFlag.ToString() + ", '2024-01-15'";
+                Exec(A, "insert into ap_ar_trans (doc_no, trans_flag, doc_date, doc_format_code, cust_code, last_status) values (" + docNo + ", 'SI', 'C01', 0)");
+                Exec(A, "insert into ap_ar_trans_detail (doc_no, trans_flag, doc_date, billing_no) values (" + docNo + ", 'D44')");
+                Exec(A, "insert into gl_journal (doc_no, trans_flag, doc_date, doc_format_code, debit, credit) values (" + docNo + ", 'SI', 100, 100)");
+            }
+            foreach (string table in new string[] { "gl_journal_vat_buy", "gl_journal_vat_sale", "cb_trans", "cb_trans_detail", "gl_wht_list", "gl_wht_list_detail", "ic_trans_shipment" })
+            {
+                Exec(A, "insert into " + table + " (doc_no, trans_flag) select doc_no, trans_flag from ic_trans union all select doc_no, trans_flag from ap_ar_trans");
+            }
+            Exec(A, "insert into erp_doc_format (code, name_1, screen_code, format, form_code_5) values ('JV', 'Journal', 'JV', '@YYMM-####', 'T')");
+            Exec(A, "insert into gl_journal (doc_no, trans_flag, doc_date, doc_format_code, debit, credit) values ('JV001', 0, '2024-01-15', 'JV', 100, 100)");
+            List<string> masterTables = new List<string>();
+            foreach (Type type in typeof(global::NorreRel.MasterData.Bank).Assembly.GetTypes())
+            {
+                if (type.IsAbstract == false && type.IsSubclassOf(typeof(global::NorreRel.Transaction.MasterDataTransactionBase)))
+                {
+                    global::NorreRel.Transaction.MasterDataTransactionBase master = (global::NorreRel.Transaction.MasterDataTransactionBase)Activator.CreateInstance(type);
+                    masterTables.Add(master.TableName());
+                    Exec(A, "insert into " + master.TableName() + " (" + master.PrimaryKey() + ") values ('X1')");
+                }
+            }
+
+            Transfer(0);
+
+            masterTables.AddRange(new string[] { "ic_trans", "ap_ar_trans" });
+            foreach (string table in masterTables)
+            {
+                Assert.Equal(table + ":" + Scalar(A, "select count(*) from " + table), table + ":" + Scalar(B, "select count(*) from " + table));
+            }
+            // Orders, their approvals and payment notices carry no journal.
+            string withJournal = " where trans_flag not in (6, 8, 36, 52, 213, 235)";
+            Assert.Equal(Scalar(A, "select count(*) from gl_journal" + withJournal), Scalar(B, "select count(*) from gl_journal" + withJournal));
+            Assert.Equal(Scalar(A, "select count(*) from gl_journal_detail" + withJournal), Scalar(B, "select count(*) from gl_journal_detail" + withJournal));
         }
     }
 }
