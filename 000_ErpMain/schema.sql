@@ -1368,25 +1368,25 @@ create table ic_promotion_formula_action (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_action_code on ic_promotion_formula_action (code);
+create index ic_promotion_formula_action_code on ic_promotion_formula_action (code);
 
 create table ic_promotion_formula_condition (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_condition_code on ic_promotion_formula_condition (code);
+create index ic_promotion_formula_condition_code on ic_promotion_formula_condition (code);
 
 create table ic_promotion_formula_group_qty (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_group_qty_code on ic_promotion_formula_group_qty (code);
+create index ic_promotion_formula_group_qty_code on ic_promotion_formula_group_qty (code);
 
 create table ic_promotion_formula_price_discount (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_price_discount_code on ic_promotion_formula_price_discount (code);
+create index ic_promotion_formula_price_discount_code on ic_promotion_formula_price_discount (code);
 
 create table ic_qc_config (
     roworder serial primary key,

@@ -96,5 +96,16 @@ namespace Tests.Part021
             Assert.True(sale.IsContainItem(new ProductItem() { _itemCode = "A001" }));
             Assert.False(sale.IsContainItem(new ProductItem() { _itemCode = "B001" }));
         }
+
+        [Fact]
+        public void PosLineTakesVatOutOfAnIncludedAmount()
+        {
+            ProductItem item = new ProductItem() { _qty = 1, _price = 107, _vatRate = 7, _taxType = 0, _vat_type = 1, _discountWord = "10%", discountTopup = "5" };
+            item.CalcItemAmount();
+            Assert.Equal(107M, item._amount);
+            Assert.Equal(100M, item._sumAmountExcludeVat);
+            Assert.Equal(7M, item._totalVatValue);
+            Assert.Equal("10%,T:5", item.DiscountDescription);
+        }
     }
 }

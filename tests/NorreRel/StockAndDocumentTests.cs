@@ -12,14 +12,19 @@ namespace Tests.Part021
     /// save, the stock-count difference, open quantities of referenced documents, the credit card
     /// lookups.
     /// </summary>
-    public class StockAndDocumentTests
+    public class StockAndDocumentTests : IDisposable
     {
-        const string Db = "t_nr_stock";
+        static readonly string Db = "t_nr_stock_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
 
         public StockAndDocumentTests()
         {
             TestDb.Create(Db);
             Exec("insert into ic_inventory (code, name_1, unit_standard, item_type) values ('A001', 'Item1', 'PCS', 0), ('B001', 'Item2', 'PCS', 0)");
+        }
+
+        public void Dispose()
+        {
+            TestDb.Drop(Db);
         }
 
         static void Exec(string sql)
@@ -142,6 +147,26 @@ namespace Tests.Part021
             Assert.Single(movement.Rows);
             Assert.Equal(1000M, decimal.Parse(movement.Rows[0]["amount"].ToString()));
             Assert.Empty(repository.findCreditCardMovement("4111", "CC002").Rows);
+        }
+
+        [Fact]
+        public void NewInvoiceSavesHeaderLinesAndVat()
+        {
+            global::NorreRel.Transaction.InventoryTransaction trans = new global::NorreRel.Transaction.InventoryTransaction() { doc_date = new DateTime(2024, 5, 2), doc_time = "14:05", trans_flag = 44, cust_code = "C01", vat_rate = 7, vat_type = 0, doc_format_code = "SI" };
+            trans.details = new List<global::NorreRel.Transaction.InventoryTransactionDetail>();
+            trans.details.Add(new global::NorreRel.Transaction.InventoryTransactionDetail() { item_code = "A001", qty = 2, price = 100, sum_amount = 200, stand_value = 1, divide_value = 1, calc_flag = -1, trans_flag = 44 });
+            trans.details.Add(new global::NorreRel.Transaction.InventoryTransactionDetail() { item_code = "B001", qty = 1, price = 50, sum_amount = 50, stand_value = 1, divide_value = 1, calc_flag = -1, tax_type = 1, trans_flag = 44 });
+            trans.setDocNo("SI2405-0001", true);
+            trans.Calc();
+            trans.vatSales = new List<global::NorreRel.Transaction.VatSale>();
+            trans.vatSales.Add(new global::NorreRel.Transaction.VatSale() { doc_no = trans.doc_no, vat_number = trans.doc_no, doc_date = trans.doc_date, trans_flag = 44, base_caltax_amount = trans.total_before_vat, amount = trans.total_vat_value, tax_rate = 7, vat_effective_period = 5, vat_effective_year = 2567 });
+
+            string error = new global::MyLib._myFrameWork()._queryList(Db, global::MyLib._myGlobal._xmlHeader + "<node>" + ((global::NorreRel.Transaction.TransactionBase)trans).Insert(false) + "</node>");
+
+            Assert.Equal("", error);
+            Assert.Equal("SI2405-0001:250.00:200.00:14.00:50.00:264.00:14:05", Scalar("select doc_no || ':' || round(total_value, 2) || ':' || round(total_before_vat, 2) || ':' || round(total_vat_value, 2) || ':' || round(total_except_vat, 2) || ':' || round(total_amount, 2) || ':' || doc_time from ic_trans"));
+            Assert.Equal("2", Scalar("select count(*) from ic_trans_detail where doc_no = 'SI2405-0001' and trans_flag = 44"));
+            Assert.Equal("SI2405-0001:200.00:14.00:2567", Scalar("select vat_number || ':' || round(base_caltax_amount, 2) || ':' || round(amount, 2) || ':' || vat_effective_year from gl_journal_vat_sale"));
         }
     }
 }

@@ -12,8 +12,9 @@ namespace Tests.Part021
     /// </summary>
     public class TransferTests : IDisposable
     {
-        const string A = "t_nr_a";
-        const string B = "t_nr_b";
+        // Named per test process, since every helper's test run on this machine runs these too.
+        static readonly string A = "t_nr_a_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+        static readonly string B = "t_nr_b_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
         static readonly int[] _journalFlags = new int[] { 44, 110, 300, 301, 310, 311, 315, 316, 317 };
 
         public TransferTests()
@@ -36,7 +37,8 @@ namespace Tests.Part021
 
         public void Dispose()
         {
-            global::MyLib._myGlobal._databaseName = A;
+            TestDb.Drop(A);
+            TestDb.Drop(B);
         }
 
         static void _document(int transFlag, string docNo, string format)
@@ -113,11 +115,14 @@ namespace Tests.Part021
         [Fact]
         public void OptionOneAddsOnlyWhatTheTargetLacks()
         {
+            Exec(A, "insert into ic_inventory_price_formula (ic_code, unit_code, price_1) values ('A001', 'PCS', '50')");
+            Exec(B, "insert into ic_inventory_price_formula (ic_code, unit_code, price_1) values ('A001', 'PCS', '45')");
             Transfer(1);
 
             Assert.Equal("Old", Scalar(B, "select name_1 from ar_customer where code = 'C01'"));
             Assert.Equal("Cust2", Scalar(B, "select name_1 from ar_customer where code = 'C02'"));
             Assert.Equal("2", Scalar(B, "select count(*) from ic_trans_detail where doc_no = 'D44'"));
+            Assert.Equal("45", Scalar(B, "select string_agg(price_1, ',') from ic_inventory_price_formula"));
         }
 
         [Fact]
@@ -208,8 +213,13 @@ namespace Tests.Part021
                 }
             }
 
+            Exec(A, "insert into ic_promotion_formula (code) values ('PR1')");
+            Exec(A, "insert into ic_promotion_formula_condition (code) values ('PR1'), ('PR1')");
+
             Transfer(0);
 
+            Assert.Equal("2", Scalar(B, "select count(*) from ic_promotion_formula_condition where code = 'PR1'"));
+            Assert.Equal("0", Scalar(B, "select count(*) from ic_inventory_purchase_price"));
             masterTables.AddRange(new string[] { "ic_trans", "ap_ar_trans" });
             foreach (string table in masterTables)
             {
@@ -219,6 +229,31 @@ namespace Tests.Part021
             string withJournal = " where trans_flag not in (6, 8, 36, 52, 213, 235)";
             Assert.Equal(Scalar(A, "select count(*) from gl_journal" + withJournal), Scalar(B, "select count(*) from gl_journal" + withJournal));
             Assert.Equal(Scalar(A, "select count(*) from gl_journal_detail" + withJournal), Scalar(B, "select count(*) from gl_journal_detail" + withJournal));
+        }
+
+        [Fact]
+        public void SaleOfFormatRBecomesTWithVatIncludedAndRaisedPrices()
+        {
+            Exec(A, "insert into erp_doc_format (code, name_1, screen_code, format, form_code_5) values ('RS', 'Sale R', 'SI', '@YYMM-####', 'R')");
+            Exec(A, "insert into ic_trans (doc_no, trans_flag, doc_date, doc_format_code, cust_code, last_status, vat_type, vat_rate, tax_doc_no) values ('R0001', 44, '2024-01-20', 'RS', 'C01', 0, 0, 7, 'R0001')");
+            Exec(A, "insert into ic_trans_detail (doc_no, trans_flag, doc_date, item_code, qty, price, sum_amount, stand_value, divide_value, line_number, last_status) values ('R0001', 44, '2024-01-20', 'A001', 2, 100, 200, 1, 1, 0, 0)");
+            Exec(A, "insert into gl_journal_vat_sale (doc_no, trans_flag, doc_date, vat_number, base_caltax_amount, amount) values ('R0001', 44, '2024-01-20', 'R0001', 200, 14)");
+            global::NorreRel.DataTransfer.FENBETOConnection from = new global::NorreRel.DataTransfer.FENBETOConnection("", "ERP", "", "ADMIN", "pw", A);
+            global::NorreRel.DataTransfer.FENBETOConnection to = new global::NorreRel.DataTransfer.FENBETOConnection("", "ERP", "", "ADMIN", "pw", B);
+            global::MyLib._myGlobal._mainDatabase = A;
+            global::NorreRel.DataTransfer.FENBETODataTransferConnection connection = new global::NorreRel.DataTransfer.FENBETODataTransferConnection() { FromConnection = from, ToConnection = to };
+            Assert.True(connection.Login());
+            global::NorreRel.DataTransfer.TransferProcess process = new global::NorreRel.DataTransfer.TransferProcess(from, to, new global::NorreRel.DataTransfer.TransferOption() { transferOption = 0, fromDate = "2024-01-01", toDate = "2024-01-31" });
+            process.AddDataProcess(new global::NorreRel.DataTransfer.SaleRDataProcess() { AdjustSalePricePercent = "10%" });
+            string errors = "";
+            process.processMessageError += (message) => errors += message;
+            process.Start();
+            connection.LogOut();
+
+            Assert.Equal("", errors);
+            Assert.Equal("T0001:1:T0001:220.00:14.39", Scalar(B, "select doc_no || ':' || vat_type || ':' || tax_doc_no || ':' || round(total_amount, 2) || ':' || round(total_vat_value, 2) from ic_trans where trans_flag = 44"));
+            Assert.Equal("T0001:110.00:220.00", Scalar(B, "select doc_no || ':' || round(price, 2) || ':' || round(sum_amount, 2) from ic_trans_detail where trans_flag = 44"));
+            Assert.Equal("T0001:T0001:205.61:14.39", Scalar(B, "select doc_no || ':' || vat_number || ':' || round(base_caltax_amount, 2) || ':' || round(amount, 2) from gl_journal_vat_sale"));
         }
     }
 }

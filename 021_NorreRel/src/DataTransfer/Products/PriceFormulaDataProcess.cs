@@ -68,7 +68,7 @@ namespace NorreRel.DataTransfer.Products
 
         public override string queryCheckTransferModeOption(string docNoList)
         {
-            return " SELECT code from ic_inventory_price_formula where ic_code in (" + docNoList.ToString() + ") " + this.addTransferFilterCommand(false);
+            return " SELECT ic_code from ic_inventory_price_formula where ic_code in (" + docNoList.ToString() + ") " + this.addTransferFilterCommand(false);
         }
     
 

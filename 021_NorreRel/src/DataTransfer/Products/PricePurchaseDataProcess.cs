@@ -72,7 +72,7 @@ namespace NorreRel.DataTransfer.Products
 
         public override string queryCheckTransferModeOption(string docNoList)
         {
-            return " SELECT code from ic_inventory_purchase_price where ic_code in (" + docNoList.ToString() + ") " + this.addTransferFilterCommand(false);
+            return " SELECT ic_code from ic_inventory_purchase_price where ic_code in (" + docNoList.ToString() + ") " + this.addTransferFilterCommand(false);
         }
 
         protected override string DocCountQuery()

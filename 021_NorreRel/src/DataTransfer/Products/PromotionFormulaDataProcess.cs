@@ -81,17 +81,6 @@ namespace NorreRel.DataTransfer.Products
                 {
                     DataRow dataRow = MasterTable.Rows[row];
 
-                    // Every master row is also added here as a PricePurchase object, so dataList
-                    // holds two entries per formula.
-                    PricePurchase p = new PricePurchase();
-                    p.LoadFromDataRow(dataRow);
-                    dataList.Add(p);
-                }
-
-                for (int row = 0; row < MasterTable.Rows.Count; row++)
-                {
-                    DataRow dataRow = MasterTable.Rows[row];
-
                     string docNo = dataRow["code"].ToString();
 
 
