@@ -24,7 +24,27 @@ namespace Tests.Part021
 
         public void Dispose()
         {
-            TestDb.Drop(Db);
+            _drop(Db);
+        }
+
+        /// <summary>
+        /// Drops a test database; a drop refused while the server's autovacuum works in it is
+        /// tried again.
+        /// </summary>
+        static void _drop(string name)
+        {
+            for (int tries = 0; ; tries++)
+            {
+                try
+                {
+                    TestDb.Drop(name);
+                    return;
+                }
+                catch (Npgsql.PostgresException) when (tries < 5)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                }
+            }
         }
 
         static void Exec(string sql)
