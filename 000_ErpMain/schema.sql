@@ -1251,7 +1251,7 @@ create table ic_inventory (
     qc_product_retest_day int default 0,
     remark varchar default '',
     tax_type int default 0,
-    unit_cost numeric default 0,
+    unit_cost varchar default '',
     unit_standard varchar default '',
     unit_standard_name varchar default '',
     unit_type int default 0,
@@ -1663,7 +1663,7 @@ create table ic_trans_detail (
     price numeric default 0,
     price_default numeric default 0,
     profit_lost_cost_amount numeric default 0,
-    qty numeric default 0,
+    qty numeric(18,4) default 0,
     ratio numeric default 0,
     ref_doc_no varchar default '',
     ref_guid varchar default '',
@@ -2240,6 +2240,9 @@ insert into erp_doc_format (code, name_1, screen_code, format, doc_running, vat_
 ('QCR', 'ตรวจสอบคุณภาพซ้ำ', 'QCR', '@YYMM-####', '', 0),
 ('QCLAB', 'ผลตรวจสอบคุณภาพ', 'QCLAB', '@YYMM-####', '', 0),
 ('QCVDA', 'อนุมัติผู้จำหน่าย', 'QCVDA', '@YYMM-####', '', 0);
+-- The asset sale screen (016) numbers its documents and tax invoices by screen code AS.
+insert into erp_doc_format (code, name_1, screen_code, format, tax_format, doc_running, vat_type) values
+('AS', 'ขายทรัพย์สิน', 'AS', '@YYMM-####', '@YYMM-####', '', 1);
 
 -- One unit, warehouse and shelf (the condition screens preset the first shelf row).
 insert into ic_unit (code, name_1, status) values ('PCS', 'ชิ้น', 0);

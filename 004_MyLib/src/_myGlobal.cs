@@ -431,6 +431,12 @@ namespace MyLib
             if (dateText != null)
             {
                 DateTime result;
+                // A DateTime's own ToString() (a grid cell, a DataSet cell) is read in this
+                // machine's culture first: under the invariant culture it is MM/dd/yyyy HH:mm:ss.
+                if (DateTime.TryParseExact(dateText.Trim(), CultureInfo.CurrentCulture.DateTimeFormat.GetAllDateTimePatterns('G'), CultureInfo.CurrentCulture, DateTimeStyles.None, out result))
+                {
+                    return result;
+                }
                 if (DateTime.TryParseExact(dateText.Trim(), new string[] { "dd/MM/yyyy", "d/M/yyyy", "dd/MM/yyyy HH:mm:ss" }, _invariant, DateTimeStyles.None, out result))
                 {
                     return result;

@@ -1051,9 +1051,10 @@ namespace MyLib
             switch (_column._type)
             {
                 case 2:
-                    return (_column._format.Length > 0) ? ((int)_value).ToString(_column._format, CultureInfo.InvariantCulture) : ((int)_value).ToString(CultureInfo.InvariantCulture);
+                    // A format is a .NET format, a composite one or a number format code ("m02").
+                    return (_column._format.Length > 0) ? string.Format(CultureInfo.InvariantCulture, _myGlobal._getFormatNumber(_column._format), (int)_value) : ((int)_value).ToString(CultureInfo.InvariantCulture);
                 case 3:
-                    return ((decimal)_value).ToString((_column._format.Length > 0) ? _column._format : "#,##0.00", CultureInfo.InvariantCulture);
+                    return string.Format(CultureInfo.InvariantCulture, _myGlobal._getFormatNumber((_column._format.Length > 0) ? _column._format : "#,##0.00"), (decimal)_value);
                 case 4:
                     DateTime _date = (DateTime)_value;
                     return (_date.Year < 1000) ? "" : _date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
@@ -1199,7 +1200,7 @@ namespace MyLib
                         continue;
                     }
                     Rectangle _rect = new Rectangle(_cell.X + _dgv.Left, 1, _cell.Width - 3, _totalPanel.Height - 1);
-                    string _text = _columnList[_column]._total.ToString((_columnList[_column]._format.Length > 0) ? _columnList[_column]._format : "#,##0.00", CultureInfo.InvariantCulture);
+                    string _text = string.Format(CultureInfo.InvariantCulture, _myGlobal._getFormatNumber((_columnList[_column]._format.Length > 0) ? _columnList[_column]._format : "#,##0.00"), _columnList[_column]._total);
                     e.Graphics.DrawString(_text, _font, _brush, _rect, _format);
                 }
             }

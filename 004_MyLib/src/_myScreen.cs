@@ -573,7 +573,8 @@ namespace MyLib
         {
             if (_textBoxChanged != null)
             {
-                _textBoxChanged(box, box._name);
+                // The callers take the sender as the inner text box (its Parent is the _myTextBox).
+                _textBoxChanged(box.textBox, box._name);
             }
         }
 

@@ -308,7 +308,7 @@ namespace LordeRio
                                                 "'" + _trans_type_1 + "'", "'" + _myGlobal._convertDateToQuery(_docDate) + "'", "'" + _time + "'",
                                                 _transFlagAdjustWithLot,
                                                 "3", "0", "'" + _myGlobal._convertStrToQuery(result[i].item_code) + "'", "'" + _costQuery + "'", "'" + _myGlobal._convertStrToQuery(_itemName) + "'", i.ToString(),
-                                                result[i].qty.ToString(), "1", "1", "1", "'" + _myGlobal._convertStrToQuery(result[i].wh_code ?? "") + "'", "'" + _myGlobal._convertStrToQuery(result[i].shelf_code ?? "") + "'", "1", _itemType.ToString(),
+                                                result[i].qty.ToString(), "1", "1", "1", "'" + _myGlobal._convertStrToQuery(result[i].wh_code ?? "") + "'", "'" + _myGlobal._convertStrToQuery(result[i].shelf_code ?? "") + "'", result[i].processFlag.ToString(), _itemType.ToString(),
                                                 "'" + _myGlobal._branchCode + "'", "'" + _myGlobal._convertStrToQuery(result[i].lot_number ?? "") + "'",
                                                 (((result[i].expire_date != null) && (result[i].expire_date.Length > 0)) ? ("'" + _myGlobal._convertStrToQuery(result[i].expire_date) + "'") : "null"),
                                                 (((result[i].mfd_date != null) && (result[i].mfd_date.Length > 0)) ? ("'" + _myGlobal._convertStrToQuery(result[i].mfd_date) + "'") : ("null")),

@@ -234,7 +234,7 @@ namespace Tests.MyLib
             screen._textBoxChanged += delegate (object sender, string name)
             {
                 changed.Add(name);
-                Assert.Equal(name, ((_myTextBox)sender)._name);
+                Assert.Equal(name, ((_myTextBox)((System.Windows.Forms.Control)sender).Parent)._name);
                 // Like CashBalanceScreenTop: the handler replaces the text with the 4-argument
                 // form, which must not raise the event again.
                 if (name == "doc_no")

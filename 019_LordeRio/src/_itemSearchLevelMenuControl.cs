@@ -1,4 +1,4 @@
-namespace SMLERPControl
+namespace LordeRio
 {
     /// <summary>
     /// The option menu of an item with options in up to six levels (colour, size, ...): the name
