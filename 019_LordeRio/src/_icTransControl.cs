@@ -25,6 +25,9 @@ namespace LordeRio
         Label _titleLabel;
         /// <summary>Number of the document on the screen as it was saved; "" for a new one.</summary>
         string _oldDocNo = "";
+        /// <summary>Who made the document on the screen and when (kept when it is saved again).</summary>
+        string _creatorCode = "";
+        object _createDateTime = DBNull.Value;
 
         public MyLib._myManageData _myManageData1;
         public _icTransScreenTopControl _icTransScreenTop;
@@ -178,6 +181,8 @@ namespace LordeRio
         public void _newDocument()
         {
             _oldDocNo = "";
+            _creatorCode = "";
+            _createDateTime = DBNull.Value;
             _icTransScreenTop._newDocument();
             _icTransItemGrid._clear();
             _icTransScreenBottom._clear();
@@ -260,6 +265,8 @@ namespace LordeRio
                 _icTransItemGrid._clear();
             }
             _oldDocNo = docNo;
+            _creatorCode = _header.Tables[0].Rows[0][_g.d.ic_trans._creator_code].ToString();
+            _createDateTime = _header.Tables[0].Rows[0][_g.d.ic_trans._create_datetime];
             return true;
         }
 
@@ -343,7 +350,7 @@ namespace LordeRio
                 _values.Add(_screenValue(_icTransScreenBottom, _field));
             }
             string[] _more = new string[] { _g.d.ic_trans._trans_flag, _g.d.ic_trans._trans_type, _g.d.ic_trans._last_status, _g.d.ic_trans._branch_code, _g.d.ic_trans._creator_code, _g.d.ic_trans._create_datetime, _g.d.ic_trans._last_editor_code, _g.d.ic_trans._lastedit_datetime };
-            object[] _moreValues = new object[] { _transFlag, _transType, 0, _myGlobal._branchCode, _myGlobal._userCode, DateTime.Now, _myGlobal._userCode, DateTime.Now };
+            object[] _moreValues = new object[] { _transFlag, _transType, 0, _myGlobal._branchCode, (_oldDocNo.Length > 0) ? _creatorCode : _myGlobal._userCode, (_oldDocNo.Length > 0) ? _createDateTime : DateTime.Now, _myGlobal._userCode, DateTime.Now };
             _fields.AddRange(_more);
             _values.AddRange(_moreValues);
             _batch._add("insert into " + _g.d.ic_trans._table + " (" + string.Join(",", _fields.ToArray()) + ") values (" + _marks(_fields.Count) + ")", _values.ToArray());

@@ -116,11 +116,14 @@ namespace Tests.LordeRio
                 Assert.Equal(2, grid._rowData.Count);
                 Assert.Equal(1203.75M, screen._icTransScreenBottom._getDataNumber(_g.d.ic_trans._total_amount));
                 top._setComboBox(_g.d.ic_trans._vat_type, 1);
+                _myGlobal._userCode = "EDITOR";
                 Assert.Equal(1125M, screen._icTransScreenBottom._getDataNumber(_g.d.ic_trans._total_amount));
                 Assert.Equal("", screen._saveDocument());
                 screen._processThreadLast.Join();
-                header = _rows("select vat_type, total_vat_value, total_amount from ic_trans where doc_no = 'AS2405-0001'");
+                header = _rows("select vat_type, total_vat_value, total_amount, creator_code, last_editor_code from ic_trans where doc_no = 'AS2405-0001'");
                 Assert.Equal(1, header.Rows.Count);
+                Assert.Equal("CLERK", header.Rows[0]["creator_code"]);
+                Assert.Equal("EDITOR", header.Rows[0]["last_editor_code"]);
                 Assert.Equal(1, Convert.ToInt32(header.Rows[0]["vat_type"]));
                 Assert.Equal(73.60M, header.Rows[0]["total_vat_value"]);
                 Assert.Equal(1125M, header.Rows[0]["total_amount"]);
@@ -180,6 +183,7 @@ namespace Tests.LordeRio
             // Book: lot L1 7 and lot L2 3; the count on 1 May finds 10 of L1 and no L2.
             _exec("insert into ic_trans_detail (doc_no, doc_date, doc_date_calc, trans_flag, item_code, wh_code, shelf_code, lot_number_1, qty, stand_value, divide_value, calc_flag, last_status) values "
                 + "('P1', '2024-04-01', '2024-04-01', 12, 'A', 'WH01', 'SH01', 'L1', 7, 1, 1, 1, 0), ('P1', '2024-04-01', '2024-04-01', 12, 'A', 'WH01', 'SH01', 'L2', 3, 1, 1, 1, 0), "
+                + "('P2', '2024-04-02', '2024-04-02', 12, 'B', 'WH01', 'SH01', '', 5, 1, 1, 1, 0), "
                 + "('SC001', '2024-05-01', '2024-05-01', 76, 'A', 'WH01', 'SH01', 'L1', 10, 1, 1, 0, 0)");
             _exec("insert into ic_trans (doc_no, doc_date, doc_time, trans_flag, last_status) values ('SC001', '2024-05-01', '10:00', 76, 0)");
             using (Form form = new Form())
@@ -199,9 +203,29 @@ namespace Tests.LordeRio
                 condition._setDataStr(_g.d.ic_resource._doc_format_code_adjust_down, "IS");
                 screen._loadButton.PerformClick();
                 Assert.Equal(1, screen._docGrid._rowData.Count);
-                Assert.Equal(2, screen._balanceGrid._rowData.Count);
+                Assert.Equal(3, screen._balanceGrid._rowData.Count);
                 screen._docGrid._cellUpdate(0, "check", 1, true);
                 Assert.Equal("'SC001'", screen._docNoPack());
+                // B has stock on the counted shelf but the count left it out.
+                string notCounted = null;
+                Timer timer = new Timer() { Interval = 50 };
+                timer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        SMLERPControl._stockAutoAdjustProductNotFoundForm list = open as SMLERPControl._stockAutoAdjustProductNotFoundForm;
+                        if (list != null && list.Visible && notCounted == null)
+                        {
+                            notCounted = list._resultGrid._rowData.Count + ":" + list._resultGrid._cellGet(0, _g.d.ic_resource._ic_code) + ":" + ((decimal)list._resultGrid._cellGet(0, _g.d.ic_resource._balance_qty)).ToString("0.##");
+                            list.Close();
+                            break;
+                        }
+                    }
+                };
+                timer.Start();
+                screen._productNotFoundButton.PerformClick();
+                timer.Stop();
+                Assert.Equal("1:B:5", notCounted);
                 screen._processButton.PerformClick();
                 Assert.Contains("ประมวลผลสำเร็จ", messages.Texts);
 
