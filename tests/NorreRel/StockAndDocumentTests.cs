@@ -188,5 +188,30 @@ namespace Tests.Part021
             Assert.Equal("2", Scalar("select count(*) from ic_trans_detail where doc_no = 'SI2405-0001' and trans_flag = 44"));
             Assert.Equal("SI2405-0001:200.00:14.00:2567", Scalar("select vat_number || ':' || round(base_caltax_amount, 2) || ':' || round(amount, 2) || ':' || vat_effective_year from gl_journal_vat_sale"));
         }
+
+        [Fact]
+        public void PointBalanceIsEarnedLessUsedOnLiveDocuments()
+        {
+            Exec("insert into ar_customer (code, name_1) values ('M01', 'Member'), ('M02', 'Other')");
+            Exec("insert into ic_trans (doc_no, trans_flag, doc_date, cust_code, last_status, sum_point) values ('POS1', 44, '2024-03-01', 'M01', 0, 10), ('POS2', 44, '2024-03-02', 'M01', 0, 5), ('POS3', 44, '2024-03-03', 'M01', 1, 100), ('POS4', 44, '2024-03-03', 'M02', 0, 7)");
+            Exec("insert into cb_trans (doc_no, trans_flag, doc_date, ap_ar_code, point_qty) values ('POS2', 44, '2024-03-02', 'M01', 3)");
+
+            Assert.Equal(12M, new _posProcess()._pointBalance("M01", true));
+            Assert.Equal(0M, new _posProcess()._pointBalance("NONE", true));
+            Assert.Equal("", new global::MyLib._myFrameWork()._queryInsertOrUpdate(Db, _posProcess._processPointBalanceQuery("", "", "", true)));
+            Assert.Equal("7.00", Scalar("select round(point_balance, 2) from ar_customer where code = 'M02'"));
+        }
+
+        [Fact]
+        public void JournalSumsPerAccountFollowTheCondition()
+        {
+            Exec("insert into gl_journal_detail (doc_no, trans_flag, doc_date, account_code, debit, credit, journal_type) values ('JV1', 0, '2024-01-10', '1100', 500, 0, 0), ('JV1', 0, '2024-01-10', '4100', 0, 500, 0), ('JV2', 0, '2024-02-10', '1100', 0, 200, 0), ('OB1', 0, '2023-12-31', '1100', 1000, 0, 1)");
+
+            string query = new _glProcess().processDataGLQueryCreate("doc_date>='2024-01-01' and journal_type<>1 ") + " order by account_code";
+            DataTable sums = new global::MyLib._myFrameWork()._query(Db, query).Tables[0];
+
+            Assert.Equal(2, sums.Rows.Count);
+            Assert.Equal("1100:500:200", sums.Rows[0]["account_code"] + ":" + decimal.Parse(sums.Rows[0]["debit"].ToString()).ToString("0") + ":" + decimal.Parse(sums.Rows[0]["credit"].ToString()).ToString("0"));
+        }
     }
 }
