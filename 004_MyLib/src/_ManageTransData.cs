@@ -153,7 +153,7 @@ namespace MyLib
                 _dataList._extraWhere = DataListExtraWhere();
                 _dataList._refreshData();
                 // The designers give the list side only a narrow strip.
-                _form1.Width = Math.Max(_form1.Width, Math.Max(280, this.Width / 3));
+                _form1.Width = Math.Max(_form1.Width, Math.Max(400, this.Width * 2 / 5));
                 _newData();
             }
         }

@@ -60,6 +60,7 @@ namespace MyLib
         }
 
         ToolStrip _toolStrip;
+        ToolStrip _searchStrip;
         ToolStripButton _buttonRefresh;
         ToolStripButton _buttonDelete;
         ToolStripButton _buttonPrevious;
@@ -89,7 +90,7 @@ namespace MyLib
 
             _searchText = new ToolStripTextBox();
             _searchText.AutoSize = false;
-            _searchText.Width = 160;
+            _searchText.Width = 200;
             _searchText.KeyDown += new KeyEventHandler(_searchText_KeyDown);
             _buttonRefresh = new ToolStripButton(_myGlobal._resource("ค้นหา"), null, delegate { _page = 0; _refreshData(); });
             _buttonDelete = new ToolStripButton(_myGlobal._resource("ลบ"), null, delegate { _deleteSelected(); });
@@ -97,14 +98,22 @@ namespace MyLib
             _buttonPrevious = new ToolStripButton("<", null, delegate { if (_page > 0) { _page--; _refreshData(); } });
             _buttonNext = new ToolStripButton(">", null, delegate { if (_hasNextPage) { _page++; _refreshData(); } });
             _labelPage = new ToolStripLabel("");
-            _toolStrip = new ToolStrip(new ToolStripItem[] { _searchText, _buttonRefresh, _buttonDelete, new ToolStripSeparator(), _buttonPrevious, _labelPage, _buttonNext });
+            _toolStrip = new ToolStrip();
+            _toolStrip.Items.AddRange(new ToolStripItem[] { _buttonRefresh, _buttonDelete, new ToolStripSeparator(), _buttonPrevious, _labelPage, _buttonNext });
             _toolStrip.GripStyle = ToolStripGripStyle.Hidden;
             _toolStrip.Dock = DockStyle.Top;
+            // The search box has a strip of its own: Mono lays a text box out over the buttons
+            // beside it.
+            _searchStrip = new ToolStrip();
+            _searchStrip.Items.Add(_searchText);
+            _searchStrip.GripStyle = ToolStripGripStyle.Hidden;
+            _searchStrip.Dock = DockStyle.Top;
 
             // The grid stays a direct child: callers reach this list as ((_myGrid)sender).Parent.
             this.Controls.Add(_gridData);
             this.Controls.Add(_selectedGrid);
             this.Controls.Add(_toolStrip);
+            this.Controls.Add(_searchStrip);
             this.Size = new Size(300, 300);
         }
 
@@ -141,7 +150,7 @@ namespace MyLib
                 _gridData._addColumn(_column.column_field_name, _gridType(_column.column_type), 0, _column.column_width, false, false, true, false, _column.column_format ?? "", "", "", _title ?? "");
                 _selectedGrid._addColumn(_column.column_field_name, _gridType(_column.column_type), 0, _column.column_width, false, false, true, false, _column.column_format ?? "", "", "", _title ?? "");
             }
-            _selectedGrid.Visible = selectColumn;
+            _selectedGrid.Visible = false;
         }
 
         /// <summary>
@@ -477,6 +486,7 @@ namespace MyLib
                 _selectedGrid._rowData.RemoveAt(_selected);
                 _selectedGrid.Invalidate();
             }
+            _selectedGrid.Visible = _selectedGrid._rowData.Count > 0;
         }
 
         /// <summary>
@@ -507,6 +517,7 @@ namespace MyLib
                 __deleteRowData(_rows.ToArray());
             }
             _selectedGrid._clear();
+            _selectedGrid.Visible = false;
         }
 
         void _searchText_KeyDown(object sender, KeyEventArgs e)
@@ -561,7 +572,7 @@ namespace MyLib
         /// <summary>Puts the cursor in the search box.</summary>
         internal void _focusSearch()
         {
-            _toolStrip.Focus();
+            _searchStrip.Focus();
             _searchText.Focus();
         }
     }
