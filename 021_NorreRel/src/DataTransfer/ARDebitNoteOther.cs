@@ -5,6 +5,11 @@ namespace NorreRel.DataTransfer
 {
     public class ARDebitNoteOther : BaseDataProcess
     {
+        public ARDebitNoteOther()
+        {
+            this.processName = "ลูกหนี้เพิ่มหนี้อื่น ๆ";
+        }
+
         override public void LoadPage(int page)
         {
             string pageWhereCmd = " join (" +

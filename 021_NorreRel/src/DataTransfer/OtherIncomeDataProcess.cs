@@ -17,7 +17,7 @@ namespace NorreRel.DataTransfer
         public OtherIncomeDataProcess()
         {
             // Display name for this process.
-            processName = "ค่าใช้จ่ายอื่น ๆ";
+            processName = "รายได้อื่น ๆ";
         }
 
         public override void LoadPage(int page)

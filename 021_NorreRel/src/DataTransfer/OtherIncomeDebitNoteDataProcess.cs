@@ -17,7 +17,7 @@ namespace NorreRel.DataTransfer
         public OtherIncomeDebitNoteDataProcess()
         {
             // Display name for this process.
-            processName = "เพิ่มหนี้ ค่าใช้จ่ายอื่น ๆ";
+            processName = "เพิ่มหนี้ รายได้อื่น ๆ";
         }
 
         public override void LoadPage(int page)
