@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VelreTecobal;
-using SMLERPControl;
 
 namespace VELRETEC
 {

@@ -487,10 +487,10 @@ namespace VELRETEC
                                 {
                                     erpPassBook _c = passBooks.Find(delegate(erpPassBook __c) { return __c.code == __accountCode; });
                                     // The two tags look up different pass books. &ACCBANK1& uses
-                                    // the book in bankRef and &ACCBANK2& uses the book in
+                                    // the book in chqBankRef and &ACCBANK2& uses the book in
                                     // passBookCode, so one cheque can debit one bank and credit
                                     // another.
-                                    erpPassBook c = passBooks.Find(delegate(erpPassBook __c) { return __c.code == rowDetail.bankRef; });
+                                    erpPassBook c = passBooks.Find(delegate(erpPassBook __c) { return __c.code == rowDetail.chqBankRef; });
                                     switch (accountCode.ToUpper())
                                     {
                                         case "&ACCBANK1&":
@@ -519,8 +519,8 @@ namespace VELRETEC
                                 {
                                     erpPassBook _c = passBooks.Find(delegate(erpPassBook __c) { return __c.code == __accountCode; });
                                     // As with cheques received, &ACCBANK1& resolves through
-                                    // bankRef and &ACCBANK2& through passBookCode.
-                                    erpPassBook c = passBooks.Find(delegate(erpPassBook __c) { return __c.code == rowDetail.bankRef; });
+                                    // chqBankRef and &ACCBANK2& through passBookCode.
+                                    erpPassBook c = passBooks.Find(delegate(erpPassBook __c) { return __c.code == rowDetail.chqBankRef; });
                                     switch (accountCode.ToUpper())
                                     {
                                         case "&ACCBANK1&":

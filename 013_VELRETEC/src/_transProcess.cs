@@ -542,7 +542,7 @@ namespace VELRETEC
                 {
                     __queryString.Append(_myUtil._convertTextToXmlForQuery("delete from " + _g.d.gl_journal_side_list._table + " where " + _g.d.gl_journal_side_list._doc_no + "='" + _myGlobal._convertStrToQuery(source[__row]._docNo.ToUpper()) + "' and " + _g.d.gl_journal_side_list._trans_flag + " in ( " + __glStruct._transFlag.ToString() + ",0)"));
                 }
-                if (_g.g._companyProfile._use_allocate == 1)
+                if (_g.g._companyProfile._use_job == 1)
                 {
                     __queryString.Append(_myUtil._convertTextToXmlForQuery("delete from " + _g.d.gl_journal_job_list._table + " where " + _g.d.gl_journal_job_list._doc_no + "='" + _myGlobal._convertStrToQuery(source[__row]._docNo.ToUpper()) + "' and " + _g.d.gl_journal_job_list._trans_flag + " in ( " + __glStruct._transFlag.ToString() + ",0)"));
                 }
@@ -649,6 +649,7 @@ namespace VELRETEC
                             "0", __glStruct._account_year.ToString(),
                             __glStruct._account_period.ToString()}) + ")"));
                     }
+                }
                     if (_g.g._companyProfile._use_unit == 1)
                     {
                         // Site
@@ -696,7 +697,6 @@ namespace VELRETEC
                             __glStruct._account_period.ToString()}) + ")"));
                         }
                     }
-                }
             }
             __queryString.Append("</node>");
             string __queryResult = __queryString.ToString();

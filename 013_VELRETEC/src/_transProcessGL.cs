@@ -35,11 +35,11 @@ namespace VELRETEC
                 // what sets the global database settings.
                 VelreTecobal._g.g._accountPeriodGet();
 
-                NorreRel._transProcessUserControl _control = new NorreRel._transProcessUserControl();
+                VELRETEC._transProcessUserControl _control = new VELRETEC._transProcessUserControl();
                 // The handler is removed before it is added so it is attached exactly once and
                 // messages are never printed twice.
-                _control.processMessageEventArgs -= new NorreRel._transProcessUserControl._processMessageEvent(_control_processMessageEventArgs);
-                _control.processMessageEventArgs += new NorreRel._transProcessUserControl._processMessageEvent(_control_processMessageEventArgs);
+                _control.processMessageEventArgs -= new VELRETEC._transProcessUserControl._processMessageEvent(_control_processMessageEventArgs);
+                _control.processMessageEventArgs += new VELRETEC._transProcessUserControl._processMessageEvent(_control_processMessageEventArgs);
                 _control._processWarning = false;
                 if (docFormatList.ToLower() == "all")
                 {

@@ -4,8 +4,6 @@ using System.Data;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using MyLib;
-using SMLERPControl;
-using NorreRel._processGL;
 
 namespace VELRETEC
 {

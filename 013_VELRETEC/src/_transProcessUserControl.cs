@@ -311,8 +311,8 @@ namespace VELRETEC
             // เอา Transaction ต้นฉบับ มา
             _queryDocFormat = "select " + MyLib._myGlobal._fieldAndComma(_g.d.erp_doc_format._code, _g.d.erp_doc_format._name_1, _g.d.erp_doc_format._screen_code, _g.d.erp_doc_format._gl_book, _g.d.erp_doc_format._gl_description) + " from " + _g.d.erp_doc_format._table +
                 " where "+_g.d.erp_doc_format._code +"='"+(_docFormatTempProcess ?? "").Replace("'", "''")+"' " +
-                " and coalesce((select count(*) from " + _g.d.erp_doc_format_gl._table + " where " + _g.d.erp_doc_format_gl._table + "." + _g.d.erp_doc_format_gl._doc_code + "=" + _g.d.erp_doc_format._table + "." + _g.d.erp_doc_format._code + "),0) > 0 " +
-                " or " + _g.d.erp_doc_format._gl_book + "<>''" +
+                " and (coalesce((select count(*) from " + _g.d.erp_doc_format_gl._table + " where " + _g.d.erp_doc_format_gl._table + "." + _g.d.erp_doc_format_gl._doc_code + "=" + _g.d.erp_doc_format._table + "." + _g.d.erp_doc_format._code + "),0) > 0 " +
+                " or " + _g.d.erp_doc_format._gl_book + "<>'')" +
                 " order by " + _g.d.erp_doc_format._code;
             // The supporting data must be loaded before processWithData uses it.
             _loadBeforeForProcess();

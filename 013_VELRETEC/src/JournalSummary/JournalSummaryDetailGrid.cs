@@ -1,5 +1,4 @@
 using MyLib;
-using SMLERPControl;
 using System;
 using System.Data;
 using System.Windows.Forms;

@@ -258,7 +258,7 @@ namespace VELRETEC.StatementDesign
     /// One chart-of-account row carrying four amount kinds for each of twelve periods; property
     /// names must match the data row columns for LoadFromDataRow.
     /// </summary>
-    public class ChartOfAccountData : FENBETODataModelBase
+    public class ChartOfAccountData : NorreRel.SMLDataModelBase
     {
 
         public string accountcode { get; set; }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 using MyLib;
-using Tools;
 using System.Drawing.Imaging;
 
 namespace VELRETEC.StatementDesign

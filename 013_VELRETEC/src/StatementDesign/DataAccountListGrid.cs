@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using MyLib;
-using Tools;
 using System.Drawing.Imaging;
 
 namespace VELRETEC.StatementDesign

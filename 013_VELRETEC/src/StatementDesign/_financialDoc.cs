@@ -1,7 +1,5 @@
 using MyLib;
 using Newtonsoft.Json;
-using VELRETEC.ChartOfAccountControl;
-using VELRETEC.FinancialCurrent;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,6 +1,4 @@
 using MyLib;
-using VELRETEC.ChartOfAccountControl;
-using SMLERPReportTool;
 using NorreRel;
 using System.Collections.Generic;
 using System.Drawing;

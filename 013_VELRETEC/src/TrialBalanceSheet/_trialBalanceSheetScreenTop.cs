@@ -1,11 +1,7 @@
 using System.Windows.Forms;
 using MyLib;
 using VelreTecobal;
-using SsmlConfig;
 using System.Data.SqlClient;
-using SMLERPControl;
-using SMLERPControl._ucTextBoxRefValue;
-using TalviTor._ucGLAccountControl;
 
 namespace VELRETEC.TrialBalanceSheet
 {
@@ -15,7 +11,7 @@ namespace VELRETEC.TrialBalanceSheet
     /// </summary>
     public class _trialBalanceSheetScreentop : _myScreen
     {
-        TrialBalanceSheetEnum _screenType = TrialBalanceSheetEnum.TrialBalanceSheet;
+        TrialBalanceSheetEnum _screenType = TrialBalanceSheetEnum.ปรกติ;
         public _trialBalanceSheetScreentop()
         {
             
@@ -24,7 +20,7 @@ namespace VELRETEC.TrialBalanceSheet
         void _buildScreen()
         {
             // Any other screen type leaves the screen without controls.
-            if (_screenType == TrialBalanceSheetEnum.TrialBalanceSheet)
+            if (_screenType == TrialBalanceSheetEnum.ปรกติ)
             {
                 _table_name = _g.d.gl_resource._table;
 

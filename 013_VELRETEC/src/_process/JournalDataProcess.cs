@@ -1,15 +1,10 @@
 using Evaluant.Calculator;
 using MyLib;
-using MyLib._search;
-using VELRETEC._glReport;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using VELRETEC._glTrialBalance.Conditions;
-using VELRETEC._glReport.ProfitLost;
-using VELRETEC._glReport.TransationGroup;
 using System.Text;
 
 namespace VELRETEC._process

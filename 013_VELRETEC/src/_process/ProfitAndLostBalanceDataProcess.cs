@@ -1,7 +1,5 @@
 using Evaluant.Calculator;
 using MyLib;
-using MyLib._search;
-using VELRETEC._glReport;
 using System.Data.SqlClient;
 
 namespace VELRETEC._process

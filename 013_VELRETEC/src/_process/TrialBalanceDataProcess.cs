@@ -1,14 +1,9 @@
 using Evaluant.Calculator;
 using MyLib;
-using MyLib._search;
-using VELRETEC._glReport;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using VELRETEC._glTrialBalance.Conditions;
-using VELRETEC._glReport.ProfitLost;
-using VELRETEC._glReport.TransationGroup;
 
 namespace VELRETEC._process
 {
@@ -16,7 +11,7 @@ namespace VELRETEC._process
     /// Builds trial-balance rows per account: opening (balance_*), period (period_*) and closing
     /// (next_*) debit, credit and net figures.
     /// </summary>
-    public class TrialBalanceDataProcess
+    public partial class TrialBalanceDataProcess
     {
         public DateTime StartDate { get; set; }
         public DateTime EndDate { get; set; }

@@ -1,7 +1,5 @@
 using Evaluant.Calculator;
 using MyLib;
-using MyLib._search;
-using VELRETEC._glReport;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

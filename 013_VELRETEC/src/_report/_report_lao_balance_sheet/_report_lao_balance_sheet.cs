@@ -1,4 +1,3 @@
-using TalviTor._chartOfAccountControl;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,10 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
 using MyLib;
-using NorreRel._barcodeProcess.BackOffice;
-using SMLERPControl._component._searchTextbox;
 using SMLReport._report;
-using MyLib._stock;
 using VELRETEC._process;
 using static VELRETEC._process.TrialBalanceDataProcess;
 
