@@ -12,8 +12,6 @@ using System.Windows.Forms;
 using MyLib;
 using SMLReport._report;
 using NorreRel;
-using BarcodeLib;
-using MyDocumentLayout;
 using Newtonsoft.Json;
 using Evaluant.Calculator;
 using System.Globalization;

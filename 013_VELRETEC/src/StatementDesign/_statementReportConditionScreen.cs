@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 //
 using MyLib;
 using VELRETEC.StatementDesign;
-using TalviTor.StatementDesign;
 
 namespace VELRETEC.StatementDesign
 {
