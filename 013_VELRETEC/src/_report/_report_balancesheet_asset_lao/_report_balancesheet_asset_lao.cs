@@ -13,13 +13,13 @@ namespace VELRETEC._report._report_balancesheet_asset_lao
     /// Balance sheet after adjustments. It reuses the base report's layout and totals, and only the
     /// title and data source differ.
     /// </summary>
-    class _report_balancesheet_asset_lao : VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet
+    public class _report_balancesheet_asset_lao : VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet
     {
         protected override void _showConditon()
         {
             // Must be set before base._showConditon so that the condition form and the heading use
             // this title.
-            this.reportName = "งบดุลหลังปรับปรุง";
+            this._reportName = this.reportName = "งบดุลหลังปรับปรุง";
             base._showConditon();
         }
 

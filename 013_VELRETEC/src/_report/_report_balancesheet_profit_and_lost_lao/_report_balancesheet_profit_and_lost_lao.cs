@@ -14,13 +14,13 @@ namespace VELRETEC._report._report_balancesheet_profit_and_lost_lao
     /// Income and expense statement. It reuses the balance-sheet base and adds a net-result row
     /// after the totals.
     /// </summary>
-    class _report_balancesheet_profit_and_lost_lao : VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet
+    public class _report_balancesheet_profit_and_lost_lao : VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet
     {
         protected override void _showConditon()
         {
             // The name has to be set before the base call, because the base uses it to build the
             // condition form and the heading.
-            this.reportName = "งบรายรับรายจ่าย";
+            this._reportName = this.reportName = "งบรายรับรายจ่าย";
             base._showConditon();
         }
 
