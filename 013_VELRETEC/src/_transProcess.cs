@@ -314,7 +314,9 @@ namespace VELRETEC
 
         public void _loadDataForProcess()
         {
-            // docFormat data
+            // docFormat data (no buffer when every document was left out, e.g. all in closed periods)
+            if (findDocFormatBuffer == null)
+                findDocFormatBuffer = new List<string>();
             docFormats = docFormat.List(findDocFormatBuffer.ToArray());
             glChartOfAccounts = glChartOfAccount.List();
             // ทะเบียนคุม ลูกหนี้/เจ้าหนี้
