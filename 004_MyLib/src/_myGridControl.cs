@@ -402,6 +402,12 @@ namespace MyLib
             _column._isQuery = isQuery;
             _column._isSearch = isSearch;
             _column._format = format ?? "";
+            // A format code such as "m02" (as _g.g._getFormatNumberStr gives) is the pattern of _myGlobal._getFormatNumber.
+            if (System.Text.RegularExpressions.Regex.IsMatch(_column._format, @"^[A-Za-z]\d+$"))
+            {
+                string _pattern = _myGlobal._getFormatNumber(_column._format);
+                _column._format = _pattern.Substring(3, _pattern.Length - 4);
+            }
             _column._resourceName = resourceName ?? "";
             _columnList.Add(_column);
             _syncGrid();

@@ -47,3 +47,87 @@ namespace Tests.VELRETEC
         }
     }
 }
+
+namespace Tests.VELRETEC
+{
+    /// <summary>
+    /// Closes the message boxes that a screen shows while the block runs (the test has no user to
+    /// press OK) and keeps their text.
+    /// </summary>
+    sealed class MessageBoxCloser : System.IDisposable
+    {
+        System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
+        public System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
+
+        public MessageBoxCloser()
+        {
+            _timer.Interval = 100;
+            _timer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (form.Modal && form.GetType().Name.IndexOf("MessageBox", System.StringComparison.OrdinalIgnoreCase) != -1)
+                    {
+                        System.Text.StringBuilder text = new System.Text.StringBuilder();
+                        _collect(form, text);
+                        Texts.Add(text.ToString());
+                        form.Close();
+                        break;
+                    }
+                }
+            };
+            _timer.Start();
+        }
+
+        static void _collect(System.Windows.Forms.Control control, System.Text.StringBuilder text)
+        {
+            text.Append(control.Text).Append(' ');
+            foreach (System.Windows.Forms.Control child in control.Controls)
+            {
+                _collect(child, text);
+            }
+        }
+
+        public void Dispose()
+        {
+            _timer.Stop();
+            _timer.Dispose();
+        }
+    }
+
+    /// <summary>Private members of the screens, as their own buttons and events reach them.</summary>
+    static class Screen
+    {
+        public static T Field<T>(object owner, string name)
+        {
+            System.Type type = owner.GetType();
+            while (type != null)
+            {
+                System.Reflection.FieldInfo field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+                type = type.BaseType;
+            }
+            throw new System.MissingFieldException(owner.GetType().Name, name);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            System.Type type = owner.GetType();
+            while (type != null)
+            {
+                foreach (System.Reflection.MethodInfo method in type.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (method.Name == name && method.GetParameters().Length == args.Length)
+                    {
+                        return method.Invoke(owner, args);
+                    }
+                }
+                type = type.BaseType;
+            }
+            throw new System.MissingMethodException(owner.GetType().Name, name);
+        }
+    }
+}

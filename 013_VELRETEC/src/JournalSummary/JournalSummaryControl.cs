@@ -249,6 +249,13 @@ namespace VELRETEC.JournalSummary
 
         protected override void saveData()
         {
+            // An empty field or debit and credit totals that differ stop the save.
+            string _checkResult = this.journalSummaryScreenControl.check();
+            if (_checkResult.Length > 0)
+            {
+                MessageBox.Show(_checkResult, "Fail", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
             StringBuilder _queryString = new StringBuilder(_myGlobal._xmlHeader + "<node>");
             ArrayList _queryMasterInsert = journalSummaryScreenControl.journalSummaryScreenTop._createQueryForDatabase();
             ArrayList _queryAccInsert = this.journalSummaryScreenControl._closeAccountScreenTop._createQueryForDatabase();

@@ -1,0 +1,126 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using global::VELRETEC.JournalSummary;
+using Xunit;
+
+namespace Tests.VELRETEC
+{
+    /// <summary>The closing-accounts document (J1): process, save, reload; unbalanced totals.</summary>
+    public class ClosingTests : IDisposable
+    {
+        string _db;
+
+        public ClosingTests()
+        {
+            _db = Tests.TestDb.Create("t_gl_close");
+            global::MyLib._myGlobal._logsDatabaseName = _db;
+            GlData.Periods(_db);
+            GlData.Account(_db, "1100", "เงินสด", 0, 0);
+            GlData.Account(_db, "3300", "กำไรสะสม", 2, 1);
+            GlData.Account(_db, "4100", "รายได้", 3, 1);
+            GlData.Account(_db, "5100", "ค่าใช้จ่าย", 4, 0);
+            GlData.Line(_db, "JV1", "2024-03-05", "1100", 1000, 0);
+            GlData.Line(_db, "JV1", "2024-03-05", "4100", 0, 1000);
+            GlData.Line(_db, "JV2", "2024-04-05", "5100", 600, 0);
+            GlData.Line(_db, "JV2", "2024-04-05", "1100", 0, 600);
+        }
+
+        public void Dispose()
+        {
+            global::MyLib._myGlobal._logsDatabaseName = "erp";
+            Tests.TestDb.Drop(_db);
+        }
+
+        static JournalSummaryScreenControl _fill(JournalSummaryControl control)
+        {
+            JournalSummaryScreenControl screen = Screen.Field<JournalSummaryScreenControl>(control, "journalSummaryScreenControl");
+            screen.journalSummaryScreenTop._setDataDate(_g.d.gl_journal_summary._doc_date, new DateTime(2024, 12, 31));
+            screen.journalSummaryScreenTop._setDataStr(_g.d.gl_journal_summary._book_code, "JV");
+            screen.journalSummaryScreenTop._setDataDate(_g.d.gl_journal_summary._from_date, new DateTime(2024, 1, 1));
+            screen.journalSummaryScreenTop._setDataDate(_g.d.gl_journal_summary._to_date, new DateTime(2024, 12, 31));
+            screen.journalSummaryScreenTop._setDataStr(_g.d.gl_journal_summary._doc_no, "SJV");
+            global::VELRETEC.AccountCloseWizard._closeAccountScreenTop top = Screen.Field<global::VELRETEC.AccountCloseWizard._closeAccountScreenTop>(screen, "_closeAccountScreenTop");
+            top._setComboBox("close_account_type_1", 1);
+            top._setDataStr("close_from_account_1", "4100,5100");
+            top._setDataStr("close_to_account_1", "3300");
+            Screen.Call(screen, "process");
+            return screen;
+        }
+
+        [Fact]
+        public void AClosingSummaryClosesIncomeAndExpenseIntoRetainedEarningsAndReloads()
+        {
+            using (Form form = new Form())
+            using (MessageBoxCloser boxes = new MessageBoxCloser())
+            {
+                JournalSummaryControl control = new JournalSummaryControl();
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                JournalSummaryScreenControl screen = _fill(control);
+                string docNo = screen.journalSummaryScreenTop._getDataStr(_g.d.gl_journal_summary._doc_no);
+                Assert.Equal("SJV2412-0001", docNo);
+
+                global::MyLib._myGrid journal = screen._glCloseAccountControl._glDetail._glDetailGrid;
+                Assert.Equal(3, journal._rowData.Count);
+                Assert.Equal("3300 0 400|4100 1000 0|5100 0 600", _lines(journal));
+
+                Screen.Call(control, "saveData");
+                Assert.Empty(boxes.Texts);
+                Assert.Equal(1L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal_summary").Rows[0][0]));
+                DataTable header = GlData.Query("select journal_type, debit, credit, doc_format_code, period_number, account_year from gl_journal where doc_no = '" + docNo + "'");
+                Assert.Equal(1, header.Rows.Count);
+                Assert.Equal(2, Convert.ToInt32(header.Rows[0]["journal_type"]));
+                Assert.Equal(1000m, Convert.ToDecimal(header.Rows[0]["debit"]));
+                Assert.Equal(1000m, Convert.ToDecimal(header.Rows[0]["credit"]));
+                Assert.Equal("SJV", header.Rows[0]["doc_format_code"].ToString());
+                Assert.Equal(12, Convert.ToInt32(header.Rows[0]["period_number"]));
+                Assert.Equal(3L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal_detail where doc_no = '" + docNo + "'").Rows[0][0]));
+                DataTable log = GlData.Query("select function_code, menu_name from erp_logs");
+                Assert.Equal(1, log.Rows.Count);
+                Assert.Equal("1", log.Rows[0]["function_code"].ToString());
+
+                // The save cleared the screen; loading the document from the list brings it back.
+                Assert.Equal(0, journal._rowData.Count);
+                global::MyLib.GridRowData row = new global::MyLib.GridRowData();
+                row[_g.d.gl_journal_summary._table + "." + _g.d.gl_journal_summary._doc_no] = docNo;
+                Assert.True((bool)Screen.Call(control, "loadToScreen", row, "", true));
+                Assert.Equal("3300 0 400|4100 1000 0|5100 0 600", _lines(journal));
+                Assert.Equal(docNo, screen.journalSummaryScreenTop._getDataStr(_g.d.gl_journal_summary._doc_no));
+                Assert.Equal("4100,5100", Screen.Field<global::VELRETEC.AccountCloseWizard._closeAccountScreenTop>(screen, "_closeAccountScreenTop")._getDataStr("close_from_account_1"));
+            }
+        }
+
+        [Fact]
+        public void AnUnbalancedSummaryIsNotSaved()
+        {
+            using (Form form = new Form())
+            using (MessageBoxCloser boxes = new MessageBoxCloser())
+            {
+                JournalSummaryControl control = new JournalSummaryControl();
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                JournalSummaryScreenControl screen = _fill(control);
+                screen.journalSummaryDetailGrid._cellUpdate(0, _g.d.gl_journal_summary_detail._adjust_debit, 5m, true);
+                Screen.Call(control, "saveData");
+                Assert.Single(boxes.Texts);
+                Assert.StartsWith("Fail", boxes.Texts[0]);
+                Assert.Equal("ยอด เดบิต เครดิต ไม่เท่ากัน", screen.check());
+                Assert.Equal(0L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal_summary").Rows[0][0]));
+                Assert.Equal(0L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal where journal_type = 2").Rows[0][0]));
+            }
+        }
+
+        static string _lines(global::MyLib._myGrid grid)
+        {
+            System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+            for (int row = 0; row < grid._rowData.Count; row++)
+            {
+                lines.Add(grid._cellGet(row, "account_code") + " " + ((decimal)grid._cellGet(row, "debit")).ToString("0.##") + " " + ((decimal)grid._cellGet(row, "credit")).ToString("0.##"));
+            }
+            return string.Join("|", lines.ToArray());
+        }
+    }
+}
