@@ -45,6 +45,9 @@ if [ "$(psql_admin "-c \"select 1 from pg_roles where rolname='$ERP_DB_USER'\"")
 fi
 # Tests drop their databases "with (force)": the role may end the other sessions there (autovacuum).
 psql_admin "-c \"grant pg_signal_backend to $ERP_DB_USER\""
+# The branch sync (008) creates its functions and tables and hands them to role postgres
+# ("alter ... owner to postgres"): the role may do that as a member of postgres.
+psql_admin "-c \"grant postgres to $ERP_DB_USER\""
 if [ "$(psql_admin "-c \"select 1 from pg_database where datname='$ERP_DATABASE'\"")" != "1" ]; then
     psql_admin "-c \"create database $ERP_DATABASE owner $ERP_DB_USER\""
     PGPASSWORD="$ERP_DB_PASSWORD" psql -h 127.0.0.1 -U "$ERP_DB_USER" -d "$ERP_DATABASE" -v ON_ERROR_STOP=1 -q -f 000_ErpMain/schema.sql

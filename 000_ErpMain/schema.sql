@@ -2152,7 +2152,7 @@ create table sync_change_code (
 
 create table sync_field_list (
     roworder serial primary key,
-    default_value numeric default 0,
+    default_value varchar default '',
     field_name varchar default '',
     table_name varchar default ''
 );
@@ -2193,7 +2193,7 @@ create table sync_send_data_truncate_table (
 
 create table sync_table_list (
     roworder serial primary key,
-    always_sync varchar default '',
+    always_sync int default 0,
     table_name varchar default '',
     trans_command varchar default '',
     trans_type int default 0

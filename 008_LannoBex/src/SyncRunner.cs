@@ -9,6 +9,10 @@ namespace LannoBex
     {
         int _mode = 0;
         List<_syncTableListStruct> _tableList = new List<_syncTableListStruct>();
+        /// <summary>Rounds after which _start returns (0: it runs until the process ends); set by the start's verb "sync".</summary>
+        public int _maxRounds = 0;
+        /// <summary>Rounds done since _start began (0 after a refused start).</summary>
+        public int _roundCount = 0;
 
         #region _getFieldFromXml
         public static List<_syncFieldListStruct> _getFieldFromXml(string tableName, string getXml, System.Data.DataTable selectField)
@@ -279,7 +283,7 @@ namespace LannoBex
                 }
                 catch (Exception ex)
                 {
-                    System.Windows.Forms.MessageBox.Show("Active SyncDatabase มีข้อผิดพลาด :" + ex.Message.ToString());
+                    System.Console.Error.WriteLine("Active SyncDatabase มีข้อผิดพลาด :" + ex.Message.ToString());
                 }
 
                 if (_foundBranchCode == false)
@@ -432,7 +436,7 @@ namespace LannoBex
                             DateTime __now = DateTime.Now;
                             DateTime __startDate = new DateTime(__now.Year, __now.Month, __now.Day, MyLib._myGlobal._intPhase(__splitStart[0]), MyLib._myGlobal._intPhase(__splitStart[1]), 0);
                             DateTime __endDate = new DateTime(__now.Year, __now.Month, __now.Day, MyLib._myGlobal._intPhase(__splitEnd[0]), MyLib._myGlobal._intPhase(__splitEnd[1]), 0);
-                            if (__now.TimeOfDay > __startDate.TimeOfDay && __now.TimeOfDay >= __endDate.TimeOfDay)
+                            if (__now.TimeOfDay > __startDate.TimeOfDay && __now.TimeOfDay < __endDate.TimeOfDay)
                             {
                                 _timeAllow = true;
                             }
@@ -1404,11 +1408,11 @@ namespace LannoBex
                                                                                     if (_centralDataType == MyLib._myGlobal._databaseType.Sql2005 ||
                                                                                         _centralDataType == MyLib._myGlobal._databaseType.Sql2008)
                                                                                     {
-                                                                                        __select = "select distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 ";
+                                                                                        __select = "select distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 ";
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 limit " + _limitReceiveRecord.ToString();
+                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 limit " + _limitReceiveRecord.ToString();
                                                                                     }
                                                                                     _selectTable = centrelFrameWork._query(_g.g._companyProfile._activeSyncDatabase,
                                                                                         __select).Tables[0];
@@ -1438,7 +1442,7 @@ namespace LannoBex
                                                                                             "delete from " + _tableListTemp[_loop1]._tableName + " where guid in (" + _guidList.ToString() + ")");
                                                                                         if (_result.Length == 0)
                                                                                         {
-                                                                                            _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and command_mode=2 and guid in  (" + _guidList.ToString() + ")");
+                                                                                            _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and command_mode=2 and guid in  (" + _guidList.ToString() + ")");
                                                                                             if (_result.Length != 0)
                                                                                             {
                                                                                                 _syncLog(centrelFrameWork, _result, _centralDataType);
@@ -1468,11 +1472,11 @@ namespace LannoBex
                                                                                     if (_centralDataType == MyLib._myGlobal._databaseType.Sql2005 ||
                                                                                         _centralDataType == MyLib._myGlobal._databaseType.Sql2008)
                                                                                     {
-                                                                                        __select = "select  distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 ";
+                                                                                        __select = "select  distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 ";
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 " +
+                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 " +
                                                                                             " limit " + _limitReceiveRecord.ToString();
                                                                                     }
                                                                                     _selectTable = centrelFrameWork._query(_g.g._companyProfile._activeSyncDatabase,
@@ -1625,7 +1629,7 @@ namespace LannoBex
                                                                                                 if (_result.Length == 0)
                                                                                                 {
                                                                                                     //ลบที่ ต้นทาง
-                                                                                                    _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and command_mode=1 and guid in  (" + _guidList.ToString() + ")");
+                                                                                                    _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and command_mode=1 and guid in  (" + _guidList.ToString() + ")");
                                                                                                     if (_result.Length != 0)
                                                                                                     {
                                                                                                         _syncLog(centrelFrameWork, _result, _centralDataType);
@@ -2033,11 +2037,11 @@ namespace LannoBex
                                                                                     if (_centralDataType == MyLib._myGlobal._databaseType.Sql2005 ||
                                                                                         _centralDataType == MyLib._myGlobal._databaseType.Sql2008)
                                                                                     {
-                                                                                        __select = "select distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 ";
+                                                                                        __select = "select distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 ";
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 limit " + _limitReceiveRecord.ToString();
+                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=2 limit " + _limitReceiveRecord.ToString();
                                                                                     }
                                                                                     _selectTable = centrelFrameWork._query(_g.g._companyProfile._activeSyncDatabase,
                                                                                         __select).Tables[0];
@@ -2067,7 +2071,7 @@ namespace LannoBex
                                                                                             "delete from " + _tableListTemp[_loop1]._tableName + " where guid in (" + _guidList.ToString() + ")");
                                                                                         if (_result.Length == 0)
                                                                                         {
-                                                                                            _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and command_mode=2 and guid in  (" + _guidList.ToString() + ")");
+                                                                                            _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and command_mode=2 and guid in  (" + _guidList.ToString() + ")");
                                                                                             if (_result.Length == 0)
                                                                                             {
                                                                                                 datacenterFrameWork._queryInsertOrUpdate(MyLib._myGlobal._databaseName,
@@ -2102,11 +2106,11 @@ namespace LannoBex
                                                                                     if (_centralDataType == MyLib._myGlobal._databaseType.Sql2005 ||
                                                                                         _centralDataType == MyLib._myGlobal._databaseType.Sql2008)
                                                                                     {
-                                                                                        __select = "select  distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 ";
+                                                                                        __select = "select  distinct top " + _limitReceiveRecord.ToString() + " guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 ";
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 limit " + _limitReceiveRecord.ToString();
+                                                                                        __select = "select  distinct guid from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and table_name='" + _tableListTemp[_loop1]._tableName + "' and command_mode=1 limit " + _limitReceiveRecord.ToString();
                                                                                     }
                                                                                     _selectTable = centrelFrameWork._query(_g.g._companyProfile._activeSyncDatabase,
                                                                                         __select).Tables[0];
@@ -2273,7 +2277,7 @@ namespace LannoBex
                                                                                                 if (_result.Length == 0)
                                                                                                 {
                                                                                                     //ลบที่ ต้นทาง
-                                                                                                    _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode + "' and command_mode=1 and guid in  (" + _guidList.ToString() + ")");
+                                                                                                    _result = centrelFrameWork._queryInsertOrUpdate(_g.g._companyProfile._activeSyncDatabase, "delete from sync_send_data where branch_code='" + _g.g._companyProfile._activeSyncBranchCode.ToLower() + "' and command_mode=1 and guid in  (" + _guidList.ToString() + ")");
                                                                                                     if (_result.Length != 0)
                                                                                                     {
                                                                                                         _syncLog(centrelFrameWork, _result, _centralDataType);
@@ -2672,6 +2676,11 @@ namespace LannoBex
                             }
                         }
                     }//if(__queryServer==true)
+                    this._roundCount++;
+                    if (this._maxRounds > 0 && this._roundCount >= this._maxRounds)
+                    {
+                        break;
+                    }
                 }
             }
         }

@@ -1607,6 +1607,26 @@ namespace LannoBex
 
                     }
                     DataTable _deletedDataTable = _clientFrameWork._query(_clientDatabase, _sql).Tables[0];
+                    StringBuilder _guidList = new StringBuilder();
+                    for (int _row = 0; _row < _deletedDataTable.Rows.Count; _row++)
+                    {
+                        if (_guidList.Length > 0)
+                        {
+                            _guidList.Append(",");
+                        }
+                        _guidList.Append("'" + _deletedDataTable.Rows[_row][0].ToString() + "'");
+                    }
+                    // The rows deleted at the client are deleted at the center, then taken off guid_delete.
+                    string _resultString = _datacenterFrameWork._queryInsertOrUpdate(_centerDatabase, "delete from " + tableNameSync + " where guid in (" + _guidList.ToString() + ")");
+                    if (_resultString.Length == 0)
+                    {
+                        _resultString = _clientFrameWork._queryInsertOrUpdate(_clientDatabase, "delete from guid_delete where table_name='" + tableNameSync + "' and guid in (" + _guidList.ToString() + ")");
+                    }
+                    if (_resultString.Length != 0)
+                    {
+                        this._syncLog(_datacenterFrameWork, _resultString, _centerDatabaseType);
+                        break;
+                    }
                 }
                 catch (Exception ex)
                 {
