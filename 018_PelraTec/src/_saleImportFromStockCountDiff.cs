@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using SMLControl = MyLib.ControlMemu;
 using NorreRel;
 
 namespace PelraTec

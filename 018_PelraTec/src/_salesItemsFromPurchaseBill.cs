@@ -9,7 +9,6 @@ using System.Collections;
 using System.Threading;
 using NorreRel.Transaction;
 using NorreRel;
-using NorreRel.SMLAR;
 
 namespace PelraTec
 {
