@@ -1251,7 +1251,7 @@ create table ic_inventory (
     qc_product_retest_day int default 0,
     remark varchar default '',
     tax_type int default 0,
-    unit_cost numeric default 0,
+    unit_cost varchar default '',
     unit_standard varchar default '',
     unit_standard_name varchar default '',
     unit_type int default 0,

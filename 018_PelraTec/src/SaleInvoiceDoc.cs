@@ -17,8 +17,8 @@ namespace PelraTec
     {
         public NorreRel.Transaction.InventoryTransaction trans;
         /// <summary>
-        /// _customer and _customerDetail are never set here, so the caller must assign both before
-        /// SaveInvoice reads their name and branch fields.
+        /// _customer and _customerDetail are never set here: the caller assigns them before
+        /// SaveInvoice reads their name and branch fields (left empty where one is null).
         /// </summary>
         public ARCustomer _customer;
         public ARCustomerDetail _customerDetail;
@@ -86,9 +86,9 @@ namespace PelraTec
             // document gives 2567.
             vatSaleItem.vat_effective_year = MyLib._myGlobal._intPhase(this.trans.doc_date.ToString("yyyy", new System.Globalization.CultureInfo("th-TH")));
             vatSaleItem.ar_code = this.trans.cust_code;
-            vatSaleItem.branch_type = this._customerDetail.branch_type;
-            vatSaleItem.branch_code = this._customerDetail.branch_code;
-            vatSaleItem.ar_name = this._customer.name_1;
+            vatSaleItem.branch_type = (this._customerDetail != null) ? this._customerDetail.branch_type : 0;
+            vatSaleItem.branch_code = (this._customerDetail != null) ? this._customerDetail.branch_code : "";
+            vatSaleItem.ar_name = (this._customer != null) ? this._customer.name_1 : "";
             // Replaces any earlier VAT records, so each save carries exactly one.
             this.trans.vatSales = new List<VatSale>();
             this.trans.vatSales.Add(vatSaleItem);

@@ -99,6 +99,7 @@ namespace PelraTec
                 Queue<NorreRel.Transaction.InventoryTransactionDetail> _itemInvoice = new Queue<NorreRel.Transaction.InventoryTransactionDetail>();
                 ArrayList _itemList = new ArrayList();
                 StringBuilder _invoiceList = new StringBuilder();
+                string _saveError = "";
 
                 for (int loop = 0; loop < this.gridSaleProduct1._rowData.Count; loop++)
                 {
@@ -127,7 +128,7 @@ namespace PelraTec
                     _invoice.trans.vat_type = _vat_type;
                     _invoice.trans.inquiry_type = _inquiry_type;
                     _invoice.trans.remark = _remark;
-                    while (_itemInvoice.Count > 0)
+                    while (_itemInvoice.Count > 0 && _saveError.Length == 0)
                     {
                         NorreRel.Transaction.InventoryTransactionDetail _item = _itemInvoice.Dequeue();
                         _invoice.addDetailItem(_item);
@@ -137,7 +138,7 @@ namespace PelraTec
                         // value never matches and every row lands in one invoice.
                         if (_invoice.trans.details.Count == _countTransByBill)
                         {
-                            _invoice.SaveInvoice();
+                            _saveError = _invoice.SaveInvoice();
                             if (_invoiceList.Length > 0)
                             {
                                 _invoiceList.Append(",");
@@ -156,16 +157,20 @@ namespace PelraTec
                             _invoice.trans.remark = _remark;
                         }
                     }
-                    // Saves the last invoice, which holds the rows left after the full invoices.
-                    _invoice.SaveInvoice();
-                    if (_invoiceList.Length > 0)
+                    // Saves the last invoice, which holds the rows left after the full invoices
+                    // (none when the row count is a multiple of the per-bill count).
+                    if (_invoice.trans.details.Count > 0 && _saveError.Length == 0)
                     {
-                        _invoiceList.Append(",");
+                        _saveError = _invoice.SaveInvoice();
+                        if (_invoiceList.Length > 0)
+                        {
+                            _invoiceList.Append(",");
+                        }
+                        _invoiceList.Append("'" + _invoice.trans.doc_no + "'");
                     }
-                    _invoiceList.Append("'" + _invoice.trans.doc_no + "'");
                 }
 
-                MessageBox.Show("Success");
+                MessageBox.Show((_saveError.Length > 0) ? _saveError : "Success");
 
                 NorreRel.SMLStockProcess _syncStockFromInvoic = new NorreRel.SMLStockProcess(_g.g._transControlTypeEnum.คำนวณร้านค้า, _itemList, _invoiceList.ToString());
                 // The stock recalculation runs off the UI thread. As a background thread, it does

@@ -92,6 +92,7 @@ namespace PelraTec
                 ArrayList itemCode = new ArrayList();
 
                 StringBuilder createdDocResult = new StringBuilder();
+                string saveError = "";
 
                 for (int y = 0; y < gridProductStockDiff1._rowData.Count; y++)
                 {
@@ -117,7 +118,7 @@ namespace PelraTec
                     saleDoc.trans.vat_type = vatType;
                     saleDoc.trans.inquiry_type = inquiryType;
 
-                    while (details.Count > 0)
+                    while (details.Count > 0 && saveError.Length == 0)
                     {
                         NorreRel.Transaction.InventoryTransactionDetail inDetail = details.Dequeue();
                         saleDoc.addDetailItem(inDetail);
@@ -128,7 +129,7 @@ namespace PelraTec
                         if (saleDoc.trans.details.Count == numberDocSpliter)
                         {
 
-                            saleDoc.SaveInvoice();
+                            saveError = saleDoc.SaveInvoice();
 
                             if (createdDocResult.Length > 0)
                                 createdDocResult.Append(",");
@@ -150,16 +151,19 @@ namespace PelraTec
                         }
                     }
 
-                    // Saves the lines left over after the last full invoice.
-                    saleDoc.SaveInvoice();
+                    // Saves the lines left over after the last full invoice, if any.
+                    if (saleDoc.trans.details.Count > 0 && saveError.Length == 0)
+                    {
+                        saveError = saleDoc.SaveInvoice();
 
-                    if (createdDocResult.Length > 0)
-                        createdDocResult.Append(",");
-                    
-                    createdDocResult.Append("'" + saleDoc.trans.doc_no + "'");
+                        if (createdDocResult.Length > 0)
+                            createdDocResult.Append(",");
+
+                        createdDocResult.Append("'" + saleDoc.trans.doc_no + "'");
+                    }
                 }
 
-                MessageBox.Show("Success");
+                MessageBox.Show((saveError.Length > 0) ? saveError : "Success");
 
                 // The item codes are added once per ticked line, so an item that appears in
                 // several warehouse or location rows is listed more than once.

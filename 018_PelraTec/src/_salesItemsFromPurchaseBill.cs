@@ -138,6 +138,7 @@ namespace PelraTec
                         {
                             gridSaleProduct1._cellUpdate(__newRow, _g.d.ic_resource._tab_group_status, 0, false); // ยอมให้แก้ไขราคก
                         }
+                        gridSaleProduct1._cellUpdate(__newRow, "check", 1, false);
                         gridSaleProduct1._cellUpdate(__newRow, _g.d.ic_resource._ic_code, __icCode, false);
                         gridSaleProduct1._cellUpdate(__newRow, _g.d.ic_resource._ic_name, __icName, false);
                         gridSaleProduct1._cellUpdate(__newRow, _g.d.ic_resource._unit_code, __unitCode, false);
@@ -194,10 +195,10 @@ namespace PelraTec
             Queue<InventoryTransactionDetail> __docDetailItemCollection = new Queue<InventoryTransactionDetail>();
             ArrayList __productList = new ArrayList();
             StringBuilder __documentList = new StringBuilder();
+            string __saveError = "";
             for (int __row = 0; __row < gridSaleProduct1._rowData.Count; __row++)
             {
-                // Column 0 is the "check" column. The detail query selects 1 for it, so every
-                // loaded row starts selected.
+                // Column 0 is the "check" column; every loaded row starts selected.
                 if (gridSaleProduct1._cellGet(__row, 0).ToString().Equals("1"))
                 {
                     InventoryTransactionDetail __itemDetailRow = gridSaleProduct1.GetItemDetailRow(__row);
@@ -235,13 +236,13 @@ namespace PelraTec
                 // per-invoice count. For example, 45 selected lines with a count of 20 give
                 // invoices of 20, 20 and 5 lines. A count of 0 or a non-whole number never equals
                 // the line count, so all lines go into one invoice.
-                while (__docDetailItemCollection.Count > 0)
+                while (__docDetailItemCollection.Count > 0 && __saveError.Length == 0)
                 {
                     InventoryTransactionDetail __itemDetailRow = (InventoryTransactionDetail)__docDetailItemCollection.Dequeue();
                     __newSaleItemInvoice.addDetailItem(__itemDetailRow);
                     if (__newSaleItemInvoice.trans.details.Count == __perInvoice)
                     {
-                        __newSaleItemInvoice.SaveInvoice();
+                        __saveError = __newSaleItemInvoice.SaveInvoice();
                         // The list is built as comma-separated, quoted document numbers, for
                         // example 'A','B', and is handed to the stock process.
                         if (__documentList.Length > 0)
@@ -256,19 +257,20 @@ namespace PelraTec
                         __newSaleItemInvoice.trans.inquiry_type = __inquiryType;
                         __newSaleItemInvoice.trans.discount_word = __discountWord;
                         __newSaleItemInvoice.trans.branch_code = MyLib._myGlobal._branchCode;
+                        __newSaleItemInvoice.trans.doc_ref_date = saleFromPurchaseConditionScreen._getDataDate(_g.d.ic_trans._doc_date);
                     }
                 }
                 // The remainder that did not fill a whole invoice is saved here.
-                if (__newSaleItemInvoice.trans.details.Count > 0)
+                if (__newSaleItemInvoice.trans.details.Count > 0 && __saveError.Length == 0)
                 {
-                    __newSaleItemInvoice.SaveInvoice();
+                    __saveError = __newSaleItemInvoice.SaveInvoice();
+                    if (__documentList.Length > 0)
+                        __documentList.Append(",");
+                    __documentList.Append("'" + __newSaleItemInvoice.trans.doc_no + "'");
                 }
-                if (__documentList.Length > 0)
-                    __documentList.Append(",");
-                __documentList.Append("'" + __newSaleItemInvoice.trans.doc_no + "'");
             }
 
-            MessageBox.Show("Success");
+            MessageBox.Show((__saveError.Length > 0) ? __saveError : "Success");
             // Stock figures are recalculated on a separate thread so the screen is not held up.
             // IsBackground means the thread does not keep the application alive on exit.
             Thread __updateICThread = new Thread(new ThreadStart(new SMLStockProcess(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ, __productList, __documentList.ToString())._run));
