@@ -72,7 +72,7 @@ namespace PriraLor
 
                                 SizeF textSize = _formPrint._getTextSize((String)al[s], objLabel._font, g);
 
-                                SizeF cutPortion = _formPrint._getPointTextAlingDraw(objLabel._actualSize.Width, (float)objLabel._actualSize.Height, textSize.Width, textSize.Height, objLabel._textAlign, objLabel._padding);
+                                PointF cutPortion = _formPrint._getPointTextAlingDraw(objLabel._actualSize.Width, (float)objLabel._actualSize.Height, textSize.Width, textSize.Height, objLabel._textAlign, objLabel._padding);
 
                                 // Plain labels ignore the alignment offset and use the whole
                                 // object box. Each cut line also gets the full text, so every line

@@ -1,7 +1,6 @@
 using BarcoderLib;
 using MyLib;
-using SMLGlobal._printForm;
-using SMLReport;
+using _formReport = SMLReport._formReport;
 using SMLReport._design;
 using System;
 using System.Collections;

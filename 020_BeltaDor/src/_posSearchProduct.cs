@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MyLib;
 using LordeRio;
+using NorreRel;
 using System.Windows.Forms;
 using System.Data;
 

@@ -1276,6 +1276,16 @@ namespace BeltaDor
             return 4f;
         }
 
+        protected float _printSlipText(Graphics g, float paperWidth, float textWidth, float x, float y, string text, Font textFont)
+        {
+            return this._printSlipText(g, paperWidth, textWidth, x, y, text, textFont, _printSlipTextStyle.Left, false);
+        }
+
+        protected float _printSlipText(Graphics g, float paperWidth, float textWidth, float x, float y, string text, Font textFont, _printSlipTextStyle style)
+        {
+            return this._printSlipText(g, paperWidth, textWidth, x, y, text, textFont, style, false);
+        }
+
         protected float _printSlipText(Graphics g, float paperWidth, float textWidth, float x, float y, string text, Font textFont, _printSlipTextStyle style, bool warpString)
         {
             return this._printSlipText(g, paperWidth, textWidth, x, y, text, textFont, style, warpString, false);

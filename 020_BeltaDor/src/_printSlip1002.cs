@@ -104,9 +104,9 @@ namespace BeltaDor
         {
             float __h = base._printTaxDescription();
             string _saleCode = __trans.Rows[0][_g.d.ic_trans._sale_code].ToString();
-            // The salesperson line is added only on certificate slips, and only when the
-            // salesperson differs from the cashier.
-            if (__trans.Rows[0][_g.d.ic_trans._cashier_code].ToString().Equals(_saleCode) == false && mode == SlipMode.certificate)
+            // The salesperson line is added only on receipts, and only when the salesperson
+            // differs from the cashier.
+            if (__trans.Rows[0][_g.d.ic_trans._cashier_code].ToString().Equals(_saleCode) == false && mode == _printSlipMode.ใบเสร็จรับเงิน)
             {
                 __h = __h + _printSlipText(__g, __width, __width, 0, __y + __h, _getResource("พนักงานขาย", languageSelectIndex) + " : " + _saleCode, new System.Drawing.Font((string)_option._fontDetailName, (float)_option._fontDetailSize), _printSlipTextStyle.left, false);
             }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Drawing;
-using SMLDatabaseManager._db;
 using SMLPOSControl;
 namespace BeltaDor
 {

@@ -8,7 +8,7 @@ namespace NorreRel
     /// active documents, used points cb_trans.point_qty of the same documents; the balance is kept
     /// in ar_customer.point_balance.
     /// </summary>
-    public class _posProcess
+    public partial class _posProcess
     {
         /// <summary>
         /// The update that works the point balance out again, for custCode or, with allCustomer
