@@ -1261,7 +1261,12 @@ create table ic_inventory (
     accrued_out_qty numeric default 0,
     book_out_qty numeric default 0,
     average_cost numeric default 0,
-    date_time_for_calc timestamp
+    date_time_for_calc timestamp,
+    no_discount smallint default 0,
+    pos_no_sum smallint default 0,
+    is_hold_sale smallint default 0,
+    balance_control smallint default 0,
+    discount_group varchar default ''
 );
 create unique index ic_inventory_code on ic_inventory (code);
 
@@ -1289,6 +1294,23 @@ create table ic_inventory_barcode (
 );
 create unique index ic_inventory_barcode_barcode on ic_inventory_barcode (barcode);
 
+-- Price rules of a barcode at the point of sale: discount_type 1 normal price, 2 special price,
+-- 3 special price for a quantity, 4 price of a date range, 5 discount for a quantity.
+create table ic_inventory_barcode_price (
+    roworder serial primary key,
+    barcode varchar default '',
+    line_number int default 0,
+    discount_type int default 0,
+    from_date date,
+    to_date date,
+    from_qty numeric default 0,
+    to_qty numeric default 0,
+    price numeric default 0,
+    price_member numeric default 0,
+    discount_word varchar default ''
+);
+create index ic_inventory_barcode_price_barcode on ic_inventory_barcode_price (barcode);
+
 create table ic_inventory_detail (
     roworder serial primary key,
     ic_code varchar default '',
@@ -1301,7 +1323,15 @@ create table ic_inventory_price (
     roworder serial primary key,
     from_date date,
     ic_code varchar default '',
-    to_date date
+    to_date date,
+    unit_code varchar default '',
+    from_qty numeric default 0,
+    to_qty numeric default 0,
+    cust_code varchar default '',
+    sale_type int default 0,
+    currency_code varchar default '',
+    sale_price1 numeric default 0,
+    sale_price2 numeric default 0
 );
 
 create table ic_inventory_price_formula (
@@ -1785,7 +1815,9 @@ create table ic_trans_serial_number (
     doc_no varchar default '',
     ic_code varchar default '',
     serial_number varchar default '',
-    trans_flag int default 0
+    trans_flag int default 0,
+    wh_code varchar default '',
+    shelf_code varchar default ''
 );
 create index ic_trans_serial_number_doc_no_trans_flag on ic_trans_serial_number (doc_no, trans_flag);
 
@@ -1891,6 +1923,21 @@ create table manufacturer_list (
     name_1 varchar default ''
 );
 create unique index manufacturer_list_code on manufacturer_list (code);
+
+-- Cash a cashier hands in at the end of a shift (the money hand-in screens of the point of sale).
+create table poscashiersettle (
+    roworder serial primary key,
+    machinecode varchar default '',
+    docdate date,
+    doc_time varchar default '',
+    docno varchar default '',
+    cashiercode varchar default '',
+    cashier_password varchar default '',
+    cashamount numeric default 0,
+    manager_code varchar default '',
+    manager_password varchar default '',
+    remark varchar default ''
+);
 
 create table pos_id (
     roworder serial primary key,

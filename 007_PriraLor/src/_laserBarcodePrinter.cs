@@ -46,6 +46,28 @@ namespace PriraLor
         }
 
         /// <summary>
+        /// A graphics that measures text as the printer does, in hundredths of an inch: the
+        /// printer's measurement graphics, or where the platform cannot make one (Mono's printing
+        /// has none) a bitmap graphics at the printer's resolution.
+        /// </summary>
+        protected System.Drawing.Graphics _measurementGraphics()
+        {
+            try
+            {
+                return setting.CreateMeasurementGraphics();
+            }
+            catch (NotImplementedException)
+            {
+                System.Drawing.Bitmap __bitmap = new System.Drawing.Bitmap(1, 1);
+                __bitmap.SetResolution(Math.Max(dpi, 100), Math.Max(dpi, 100));
+                System.Drawing.Graphics __graphics = System.Drawing.Graphics.FromImage(__bitmap);
+                __graphics.PageUnit = System.Drawing.GraphicsUnit.Inch;
+                __graphics.PageScale = 0.01f;
+                return __graphics;
+            }
+        }
+
+        /// <summary>
         /// Swaps each &amp;tag&amp; placeholder for the item's values. Prices are formatted with
         /// #,##0.00, so 1234.5 becomes "1,234.50". Both company tags read _labelConfig, so it must
         /// be set before the call.

@@ -34,7 +34,7 @@ namespace PriraLor
 
             // A measurement graphics from the printer settings, so text is measured at the
             // printer's resolution and not the screen's.
-            Graphics g = setting.CreateMeasurementGraphics();
+            Graphics g = _measurementGraphics();
 
             foreach (Control ctrl in _formPaperStruct.Controls)
             {

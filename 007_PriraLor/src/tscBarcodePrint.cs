@@ -157,7 +157,7 @@ namespace PriraLor
 
             // The name is cut to a single line that fits the label width, measured in hundredths
             // of an inch.
-            var name = MyLib._myUtil._cutStringFirstRow(setting.CreateMeasurementGraphics(), barcode._name, new Font("Tahoma", 8f), _mmToHOI(labelSize.Width));
+            var name = MyLib._myUtil._cutStringFirstRow(_measurementGraphics(), barcode._name, new Font("Tahoma", 8f), _mmToHOI(labelSize.Width));
             var marginLeft = convertCMtoMM(_labelConfig._leftMargin);
             // The 4 mm added here and the 2 mm in each X below shift every object 6 mm in from the
             // configured left margin.
@@ -187,7 +187,7 @@ namespace PriraLor
             // The price always gets two decimals and a thousands separator, for example 1234.5
             // becomes "1,234.50". The unit name or the unit code follows, depending on the config.
             price.Append("ราคา " + string.Format("{0:0,0.00}", barcode._price) + "/" + (this._labelConfig._useUnitName ? barcode._unitName : barcode._unitCode));
-            var priceStr = MyLib._myUtil._cutStringFirstRow(this.setting.CreateMeasurementGraphics(), price.ToString(), new Font("Tahoma", 8f), this._mmToHOI(labelSize.Width));
+            var priceStr = MyLib._myUtil._cutStringFirstRow(this._measurementGraphics(), price.ToString(), new Font("Tahoma", 8f), this._mmToHOI(labelSize.Width));
 
             // The price row is fixed at 16 mm from the top of the label, no matter what top margin
             // is set.
@@ -209,7 +209,7 @@ namespace PriraLor
             var dWidth = 0;
             if (!this._isPrint)
                 Console.WriteLine("Start Print Point X: " + startDrawPoint.X.ToString() + " Y: " + startDrawPoint.Y.ToString());
-            Graphics measureGraphics = setting.CreateMeasurementGraphics();
+            Graphics measureGraphics = _measurementGraphics();
             foreach (Control panel in this._formPaperStruct.Controls)
             {
                 if (panel.GetType() == typeof(_drawPanel))

@@ -272,10 +272,7 @@ namespace BeltaDor
             _item._promotion_qty_balance = productItem._promotion_qty_balance;
             _item._promotion_qty_balance_unit = productItem._promotion_qty_balance_unit;
             _item._promotionAmount = productItem._promotionAmount;
-            // The loaded quantity comes from the source item's _qtyLast, not its _qty.
-            // GetProductItem writes _qty into _qty, so a round trip does not carry the quantity
-            // back through the same field.
-            _item._qty = productItem._qtyLast;
+            _item._qty = productItem._qty;
             _item._price = productItem._price;
             _item._price_stand = productItem._price_stand;
             _item._discountWord = productItem._discountWord;

@@ -634,8 +634,8 @@ namespace BeltaDor
                     {
                         // Folder creation errors are ignored here. A folder that really cannot be
                         // made will make Save fail, and that is swallowed by the outer catch.
-                        Directory.CreateDirectory(@"c:\telrerio");
-                        Directory.CreateDirectory(@filepath);
+                        Directory.CreateDirectory(_posPath._local(@"c:\telrerio"));
+                        Directory.CreateDirectory(_posPath._local(@filepath));
                     }
                     catch
                     {
@@ -643,12 +643,12 @@ namespace BeltaDor
                     string newPath = filepath + @"\" + docNo + ".jpg";
 
                     int i = 1;
-                    while (System.IO.File.Exists(newPath))
+                    while (System.IO.File.Exists(_posPath._local(newPath)))
                     {
                         newPath = filepath + @"\" + docNo + "-" + i.ToString() + ".jpg";
                         i++;
                     }
-                    __print.Save(newPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    __print.Save(_posPath._local(newPath), System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
                 catch
                 {
@@ -851,6 +851,30 @@ namespace BeltaDor
         }
 
         /// <summary>
+        /// The columns of a bill that the slip formats read besides ic_trans (as _printSlip's query
+        /// gives them): the customer's English name, tax id, card id, branch type and number, the
+        /// table name, and for a cancelled bill the credit note that cancels it (its doc_ref is
+        /// the bill) with its date.
+        /// </summary>
+        static string _filterDocNoColumns
+        {
+            get
+            {
+                string __creditNoteFlag = _g.g._transFlagGlobal._transFlag(_g.g._transControlTypeEnum.ขายสงค้า_ใบลดหนี้_เพิ่มหนี้_ใบส่งสินค้า_ใบกำกับภาษี).ToString();
+                string __customerDetail = " from " + _g.d.ar_customer_detail._table + " where " + _g.d.ar_customer_detail._table + "." + _g.d.ar_customer_detail._ar_code + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._cust_code + " limit 1)";
+                string __creditNote = " from " + _g.d.ic_trans._table + " as cancel_doc where cancel_doc." + _g.d.ic_trans._doc_ref + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._doc_no + " and cancel_doc." + _g.d.ic_trans._trans_flag + "=" + __creditNoteFlag + " order by cancel_doc.roworder desc limit 1)";
+                return ",(select " + _g.d.ar_customer._name_eng_1 + " from " + _g.d.ar_customer._table + " where " + _g.d.ar_customer._table + "." + _g.d.ar_customer._code + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._cust_code + ") as " + _g.d.ic_trans._cust_name_en +
+                    ",(select " + _g.d.ar_customer_detail._tax_id + __customerDetail + " as " + _g.d.ar_customer_detail._tax_id +
+                    ",(select " + _g.d.ar_customer_detail._card_id + __customerDetail + " as " + _g.d.ar_customer_detail._card_id +
+                    ",(select " + _g.d.ar_customer_detail._branch_type + __customerDetail + " as " + _g.d.ar_customer_detail._branch_type +
+                    ",(select " + _g.d.ar_customer_detail._branch_code + __customerDetail + " as branch_no" +
+                    ",(select " + _g.d.table_master._name_1 + " from " + _g.d.table_master._table + " where " + _g.d.ic_trans._table + "." + _g.d.ic_trans._table_number + "=" + _g.d.table_master._table + "." + _g.d.table_master._number + " limit 1) as table_name" +
+                    ",(select cancel_doc." + _g.d.ic_trans._doc_no + __creditNote + " as cancel_doc_no" +
+                    ",(select cancel_doc." + _g.d.ic_trans._doc_date + __creditNote + " as cancel_doc_date";
+            }
+        }
+
+        /// <summary>
         /// Loads one bill by document number for a reprint. It returns null if anything fails, and
         /// the layout then receives null. Queries match on document number only, with no
         /// transaction flag. The query order differs from _printSlip, which is why the indices in
@@ -867,7 +891,7 @@ namespace BeltaDor
                 MyLib._myFrameWork _myFrameWork = new MyLib._myFrameWork();
                 StringBuilder __myquery = new StringBuilder();
                 __myquery.Append(MyLib._myGlobal._xmlHeader + "<node>");
-                __myquery.Append(MyLib._myUtil._convertTextToXmlForQuery("select *,(select " + _g.d.erp_user._name_1 + " from " + _g.d.erp_user._table + " where " + _g.d.erp_user._table + "." + _g.d.erp_user._code + "=" + _g.d.ic_trans._cashier_code + ") as cashier_name,(select " + _g.d.ar_customer._name_1 + " from " + _g.d.ar_customer._table + " where " + _g.d.ar_customer._table + "." + _g.d.ar_customer._code + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._cust_code + ") as " + _g.d.ic_trans._cust_name + ",(select " + _g.d.ar_customer._address + " from " + _g.d.ar_customer._table + " where " + _g.d.ar_customer._table + "." + _g.d.ar_customer._code + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._cust_code + ") as cust_address,(select " + _g.d.POS_ID._pos_id + " from " + _g.d.POS_ID._table + " where " + _g.d.POS_ID._table + "." + _g.d.POS_ID._MACHINECODE + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._pos_id + ") as pos_id_desc from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "='" + docNo.ToString() + "'"));
+                __myquery.Append(MyLib._myUtil._convertTextToXmlForQuery("select *,(select " + _g.d.erp_user._name_1 + " from " + _g.d.erp_user._table + " where " + _g.d.erp_user._table + "." + _g.d.erp_user._code + "=" + _g.d.ic_trans._cashier_code + ") as cashier_name,(select " + _g.d.ar_customer._name_1 + " from " + _g.d.ar_customer._table + " where " + _g.d.ar_customer._table + "." + _g.d.ar_customer._code + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._cust_code + ") as " + _g.d.ic_trans._cust_name + ",(select " + _g.d.ar_customer._address + " from " + _g.d.ar_customer._table + " where " + _g.d.ar_customer._table + "." + _g.d.ar_customer._code + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._cust_code + ") as cust_address,(select " + _g.d.POS_ID._pos_id + " from " + _g.d.POS_ID._table + " where " + _g.d.POS_ID._table + "." + _g.d.POS_ID._MACHINECODE + "=" + _g.d.ic_trans._table + "." + _g.d.ic_trans._pos_id + ") as pos_id_desc" + _filterDocNoColumns + " from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "='" + docNo.ToString() + "'"));
                 _option._icTransTableIndex = __tableIndex;
                 __tableIndex++;
                 __myquery.Append(MyLib._myUtil._convertTextToXmlForQuery("select *, (select " + _g.d.ic_inventory_barcode._table + "." + _g.d.ic_inventory_barcode._hidden_text + " from " + _g.d.ic_inventory_barcode._table + " where " + _g.d.ic_inventory_barcode._table + "." + _g.d.ic_inventory_barcode._ic_code + " =" + _g.d.ic_trans_detail._table + "." + _g.d.ic_trans_detail._item_code + " and " + _g.d.ic_inventory_barcode._table + "." + _g.d.ic_inventory_barcode._barcode + " = " + _g.d.ic_trans_detail._table + "." + _g.d.ic_trans_detail._barcode + " and " + _g.d.ic_inventory_barcode._table + "." + _g.d.ic_inventory_barcode._unit_code + " = " + _g.d.ic_trans_detail._table + "." + _g.d.ic_trans_detail._unit_code + " limit 1) as " + _g.d.ic_inventory_barcode._hidden_text + ", (select " + _g.d.ic_unit._table + "." + _g.d.ic_unit._name_1 + " from " + _g.d.ic_unit._table + " where " + _g.d.ic_unit._table + "." + _g.d.ic_unit._code + " = " + _g.d.ic_trans_detail._table + "." + _g.d.ic_trans_detail._unit_code + " ) as " + _g.d.ic_trans_detail._unit_name + ", (select " + _g.d.ic_inventory._drink_type + " from " + _g.d.ic_inventory._table + " where " + _g.d.ic_inventory._table + "." + _g.d.ic_inventory._code + " = " + _g.d.ic_trans_detail._table + "." + _g.d.ic_trans_detail._item_code + ") as " + _g.d.ic_inventory._drink_type + ", (select ic_inventory.name_eng_1 from ic_inventory where ic_inventory.code = ic_trans_detail.item_code ) as " + _g.d.ic_trans_detail._item_name_en + ", (select ic_unit.name_2 from ic_unit where ic_unit.code = ic_trans_detail.unit_code) as " + _g.d.ic_trans_detail._unit_name_en + " from " + _g.d.ic_trans_detail._table + " where " + _g.d.ic_trans_detail._doc_no + "='" + docNo.ToString() + "' order by " + _g.d.ic_trans_detail._line_number));

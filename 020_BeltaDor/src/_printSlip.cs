@@ -66,7 +66,7 @@ namespace BeltaDor
         protected string _dateFormat = "yyyy-MM-dd";
         protected string _formatNumber1 = "#,0.00";
         protected string _formatNumber2 = "#,0";
-        protected string __logoFileName = @"c:\telrerio\logopos.jpg";
+        protected string __logoFileName = _posPath._local(@"c:\telrerio\logopos.jpg");
         protected string __ltdName = "";
         protected string __ltdAddress = "";
         protected string __ltdTel = "";
@@ -142,9 +142,7 @@ namespace BeltaDor
             {
                 __tableOrderCancel.Dispose();
             }
-            // __g is the Graphics passed to the last draw call. Dispose must run after
-            // _printSlipDraw, because __g is null before that.
-            __g.Dispose();
+            // __g is the caller's Graphics (the printer page or the raw image); the caller disposes it.
         }
 
         public float _printSlipDraw(Graphics g, ArrayList _getData, _printSlipMode printMode, string headerBill, string headerSlip, int language, float startYPos, bool manualfeed)
@@ -201,8 +199,9 @@ namespace BeltaDor
             __g.PixelOffsetMode = PixelOffsetMode.HighQuality;
             __g.PageUnit = GraphicsUnit.Pixel;
             // Leaves a 10-pixel right margin. Every right-aligned text is placed against this
-            // width.
-            __width = __g.VisibleClipBounds.Width - 10f;
+            // width. A printer page that reports no visible area (Mono's PostScript printing) is
+            // taken as wide as the configured slip.
+            __width = ((__g.VisibleClipBounds.Width > 0f) ? __g.VisibleClipBounds.Width : _posConfig._pos_slip_width) - 10f;
 
             __docDate = MyLib._myGlobal._convertDateFromQuery(__trans.Rows[0][_g.d.ic_trans._doc_date].ToString()).ToString("dd-MM-yyyy", new CultureInfo("th-TH"));
             __docNo = __trans.Rows[0][_g.d.ic_trans._doc_no].ToString();

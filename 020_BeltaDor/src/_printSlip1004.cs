@@ -370,7 +370,7 @@ namespace BeltaDor
 
             if (mode == _printSlipMode.ใบเสร็จรับเงิน)
             {
-                string logopath = @"c:\telrerio\logoposfooter.jpg";
+                string logopath = _posPath._local(@"c:\telrerio\logoposfooter.jpg");
                 if (System.IO.File.Exists(logopath))
                 {
                     Image imgSource = Image.FromFile(logopath);
