@@ -12,7 +12,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace Tests.BeltaDor
+namespace Tests.Pos
 {
     /// <summary>
     /// Reading back what the point of sale sent to its printers: a CUPS queue printing to a file

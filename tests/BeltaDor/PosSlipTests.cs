@@ -7,7 +7,7 @@ using global::BeltaDor;
 using global::MyLib;
 using Xunit;
 
-namespace Tests.BeltaDor
+namespace Tests.Pos
 {
     /// <summary>
     /// Slips of a sale saved in PostgreSQL, printed through _posPrintClass by each print method
