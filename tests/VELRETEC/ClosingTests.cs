@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using global::VELRETEC.JournalSummary;
 using Xunit;
@@ -110,6 +111,43 @@ namespace Tests.VELRETEC
                 Assert.Equal("ยอด เดบิต เครดิต ไม่เท่ากัน", screen.check());
                 Assert.Equal(0L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal_summary").Rows[0][0]));
                 Assert.Equal(0L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal where journal_type = 2").Rows[0][0]));
+            }
+        }
+
+        [Fact]
+        public void TheOldWizardReadsItsConditionsAndSavesBothJournals()
+        {
+            using (Form form = new Form())
+            using (MessageBoxCloser boxes = new MessageBoxCloser())
+            {
+                global::VELRETEC.AccountCloseWizard.JournalCloseAccountControl control = new global::VELRETEC.AccountCloseWizard.JournalCloseAccountControl();
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                global::MyLib._myScreen doc = Screen.Field<global::MyLib._myScreen>(control, "closeAccountDocScreenTop1");
+                doc._setDataDate(_g.d.gl_journal_summary._doc_date, new DateTime(2024, 12, 31));
+                doc._setDataStr(_g.d.gl_journal_summary._book_code, "JV");
+                doc._setDataStr(_g.d.gl_journal_summary._doc_no, "SJV");
+                string docNo = doc._getDataStr(_g.d.gl_journal_summary._doc_no);
+                global::MyLib._myScreen top = Screen.Field<global::MyLib._myScreen>(control, "_closeAccountScreenTop1");
+                top._setDataDate(_g.d.gl_journal_summary._process_from_date, new DateTime(2024, 1, 1));
+                top._setDataDate(_g.d.gl_journal_summary._process_to_date, new DateTime(2024, 12, 31));
+                top._setComboBox("close_account_type_1", 1);
+                top._setDataStr("close_from_account_1", "4100,5100");
+                top._setDataStr("close_to_account_1", "3300");
+                Screen.Call(control, "process");
+                Screen.Call(control, "_saveButton_Click", null, EventArgs.Empty);
+                Assert.Empty(boxes.Texts);
+                Assert.Equal(1L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal_summary").Rows[0][0]));
+                DataTable journals = GlData.Query("select doc_no, journal_type, doc_date, debit, credit from gl_journal order by doc_no");
+                Assert.Equal(2, journals.Rows.Count);
+                Assert.Equal(docNo, journals.Rows[0]["doc_no"].ToString());
+                Assert.Equal(2, Convert.ToInt32(journals.Rows[0]["journal_type"]));
+                Assert.Equal(1000m, Convert.ToDecimal(journals.Rows[0]["debit"]));
+                Assert.Equal(docNo + "-0", journals.Rows[1]["doc_no"].ToString());
+                Assert.Equal(3, Convert.ToInt32(journals.Rows[1]["journal_type"]));
+                Assert.Equal(new DateTime(2025, 1, 1), Convert.ToDateTime(journals.Rows[1]["doc_date"]));
+                Assert.Equal("3300 0 400|4100 1000 0|5100 0 600", string.Join("|", GlData.Query("select account_code || ' ' || trim_scale(debit) || ' ' || trim_scale(credit) from gl_journal_detail where doc_no = '" + docNo + "' order by account_code").AsEnumerable().Select(r => r[0].ToString())));
             }
         }
 

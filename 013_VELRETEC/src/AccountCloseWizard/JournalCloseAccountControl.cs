@@ -66,8 +66,8 @@ namespace VELRETEC.AccountCloseWizard
 
         private void process()
         {
-            DateTime _fdate = _closeAccountScreenTop1._getDataDate(_g.d.gl_trans._from_date);
-            DateTime _tdate = _closeAccountScreenTop1._getDataDate(_g.d.gl_trans._to_date);
+            DateTime _fdate = _closeAccountScreenTop1._getDataDate(_g.d.gl_journal_summary._process_from_date);
+            DateTime _tdate = _closeAccountScreenTop1._getDataDate(_g.d.gl_journal_summary._process_to_date);
             int _notPass = 0;
             NorreRel._glProcess _gproc = new NorreRel._glProcess();
 
@@ -118,13 +118,13 @@ namespace VELRETEC.AccountCloseWizard
                 // สร้าง grid view
                 List<CloseAccount> _closeAccounts = new List<CloseAccount>();
                 int _findRowIndex;
-                // The top screen holds five setting rows, numbered 0 to 4. Type "1" closes
+                // The top screen holds five setting rows, numbered 1 to 5. Type "1" closes
                 // sub-accounts and type "2" closes ending inventory. Any other type is skipped.
                 for (int i = 0; i < 5; i++)
                 {
-                    string _type = _closeAccountScreenTop1._getDataStr("close_account_type" + i.ToString());
-                    string _codeAccountClose = _closeAccountScreenTop1._getDataStr("close_account_code" + i.ToString());
-                    string _closeCodeTo = _closeAccountScreenTop1._getDataStr("close_to_account" + i.ToString());
+                    string _type = _closeAccountScreenTop1._getDataStr("close_account_type_" + (i + 1).ToString());
+                    string _codeAccountClose = _closeAccountScreenTop1._getDataStr("close_from_account_" + (i + 1).ToString());
+                    string _closeCodeTo = _closeAccountScreenTop1._getDataStr("close_to_account_" + (i + 1).ToString());
                     if (_type == "1")
                     {   // ปิดบัญชีย่อย
                         // A row missing either the source list or the target code is skipped.
