@@ -147,7 +147,7 @@ namespace Tests.VELRETEC
                 Assert.Equal(docNo + "-0", journals.Rows[1]["doc_no"].ToString());
                 Assert.Equal(3, Convert.ToInt32(journals.Rows[1]["journal_type"]));
                 Assert.Equal(new DateTime(2025, 1, 1), Convert.ToDateTime(journals.Rows[1]["doc_date"]));
-                Assert.Equal("3300 0 400|4100 1000 0|5100 0 600", string.Join("|", GlData.Query("select account_code || ' ' || trim_scale(debit) || ' ' || trim_scale(credit) from gl_journal_detail where doc_no = '" + docNo + "' order by account_code").AsEnumerable().Select(r => r[0].ToString())));
+                Assert.Equal("3300 0 400|4100 1000 0|5100 0 600", string.Join("|", GlData.Query("select account_code || ' ' || trim_scale(debit) || ' ' || trim_scale(credit) from gl_journal_detail where doc_no = '" + docNo + "' order by account_code").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
             }
         }
 
