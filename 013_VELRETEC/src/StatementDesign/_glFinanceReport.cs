@@ -359,7 +359,7 @@ namespace VELRETEC.StatementDesign
                                 + "0" + " as amount_total_p_" + _index + " ");
                             }
                             accountResultQuery.Append(@" select account_code as accountcode, account_name as accountName, balance_mode as accountMode "
-                                + " ,amount_balance_p_1, amount_p_1, amount_adjust_p_1, amount_total_p_1 "
+                                + " ,sum(amount_balance_p_1) as amount_balance_p_1, sum(amount_p_1) as amount_p_1, sum(amount_adjust_p_1) as amount_adjust_p_1, sum(amount_total_p_1) as amount_total_p_1 "
                                 + emptyQuery
                                 + @" from ( select "
                                 + " d.account_code, d.account_name, d.balance_mode "
