@@ -59,14 +59,19 @@ namespace Tests.VELRETEC
         System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
         public System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
 
-        public MessageBoxCloser()
+        public MessageBoxCloser() : this(false)
+        {
+        }
+
+        /// <summary>anyDialog: every modal form is closed (Cancel), not only message boxes.</summary>
+        public MessageBoxCloser(bool anyDialog)
         {
             _timer.Interval = 100;
             _timer.Tick += (s, e) =>
             {
                 foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
                 {
-                    if (form.Modal && form.GetType().Name.IndexOf("MessageBox", System.StringComparison.OrdinalIgnoreCase) != -1)
+                    if (form.Modal && (anyDialog || form.GetType().Name.IndexOf("MessageBox", System.StringComparison.OrdinalIgnoreCase) != -1))
                     {
                         System.Text.StringBuilder text = new System.Text.StringBuilder();
                         _collect(form, text);
