@@ -332,12 +332,23 @@ namespace MyLib
             string _result = _saveRow();
             if (_result.Length > 0)
             {
-                MessageBox.Show(_result, _myGlobal._resource("ผิดพลาด"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                _showError(_result);
                 return;
             }
             _myGlobal._displayWarning(1, null);
             _refreshList();
             _newData();
+        }
+
+        /// <summary>Shows why a save or delete failed (on stderr when no main window runs).</summary>
+        static void _showError(string text)
+        {
+            if (_myGlobal._mainForm == null)
+            {
+                Console.Error.WriteLine(text);
+                return;
+            }
+            MessageBox.Show(_myGlobal._mainForm, text, _myGlobal._resource("ผิดพลาด"), MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>Deletes the row of these key values. "" when done, else the error.</summary>
@@ -373,7 +384,7 @@ namespace MyLib
             string _result = _deleteRow(_oldKey);
             if (_result.Length > 0)
             {
-                MessageBox.Show(_result, _myGlobal._resource("ผิดพลาด"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                _showError(_result);
                 return;
             }
             _myGlobal._displayWarning(0, null);

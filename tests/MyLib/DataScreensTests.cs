@@ -172,3 +172,68 @@ namespace Tests.MyLib
         }
     }
 }
+
+namespace Tests.MyLib
+{
+    /// <summary>The master-code screen base as 011's ar_customer_connected sets it up.</summary>
+    public class MasterCodeScreenTests
+    {
+        class _connectedCustomers : _manageMasterCodeFull
+        {
+            public _connectedCustomers()
+            {
+                this._dataTableName = _g.d.ar_customer_connected._table;
+                this._addColumn(_g.d.ar_customer_connected._ar_code, 1, 20, 1, 1, true);
+                this._addColumn(_g.d.ar_customer_connected._ar_database_name, 100, 40);
+                this._finish();
+            }
+        }
+
+        static System.Data.DataTable _rows()
+        {
+            return new _myFrameWork()._queryShort("select ar_code, ar_database_name from ar_customer_connected order by ar_code").Tables[0];
+        }
+
+        [Fact]
+        public void SavingRefusesATakenKeyAndAnEditReplacesTheLoadedRow()
+        {
+            TestDb.Create("t_ds_master");
+            _myGlobal._mainForm = null;
+            using (Form form = new Form())
+            {
+                _connectedCustomers screen = new _connectedCustomers();
+                form.Controls.Add(screen);
+                form.Show();
+                ToolStripItem save = Tests.IXDATRO.CashBankBalanceTests._button(screen, "บันทึก");
+                ToolStripItem add = Tests.IXDATRO.CashBankBalanceTests._button(screen, "เพิ่มข้อมูล");
+                ToolStripItem delete = Tests.IXDATRO.CashBankBalanceTests._button(screen, "ลบ");
+
+                screen._inputScreen._setDataStr("ar_code", "C001");
+                screen._inputScreen._setDataStr("ar_database_name", "db01");
+                save.PerformClick();
+                // A new row with a code that is taken is refused.
+                add.PerformClick();
+                screen._inputScreen._setDataStr("ar_code", "C001");
+                screen._inputScreen._setDataStr("ar_database_name", "other");
+                save.PerformClick();
+                Assert.Equal(1, _rows().Rows.Count);
+                Assert.Equal("db01", _rows().Rows[0]["ar_database_name"]);
+
+                // A row picked from the list and saved under a new code replaces it.
+                add.PerformClick();
+                _myGrid list = Tests.IXDATRO.CashBankBalanceTests._find<_myGrid>(screen);
+                Assert.Equal(1, list._rowData.Count);
+                Tests.IXDATRO.CashBankBalanceTests._clickRow(list, 0, 0);
+                Assert.Equal("db01", screen._inputScreen._getDataStr("ar_database_name"));
+                screen._inputScreen._setDataStr("ar_code", "C002");
+                save.PerformClick();
+                Assert.Equal(1, _rows().Rows.Count);
+                Assert.Equal("C002", _rows().Rows[0]["ar_code"]);
+
+                Tests.IXDATRO.CashBankBalanceTests._clickRow(list, 0, 0);
+                delete.PerformClick();
+                Assert.Equal(0, _rows().Rows.Count);
+            }
+        }
+    }
+}
