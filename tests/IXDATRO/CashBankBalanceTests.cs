@@ -92,7 +92,7 @@ namespace Tests.IXDATRO
                 _searchDataFull search = null;
                 foreach (Form open in Application.OpenForms)
                 {
-                    if (open is _searchDataFull && open.Visible)
+                    if (open is _searchDataFull && open.Visible && open.Owner == form)
                     {
                         search = (_searchDataFull)open;
                     }
