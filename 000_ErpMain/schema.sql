@@ -184,6 +184,7 @@ create table as_trans (
     doc_time varchar default '',
     inquiry_type int default 0,
     is_cancel smallint default 0,
+    is_doc_copy smallint default 0,
     job_code varchar default '',
     project_code varchar default '',
     remark varchar default '',
@@ -195,6 +196,7 @@ create table as_trans (
     total_discount numeric default 0,
     total_except_vat numeric default 0,
     total_value numeric default 0,
+    vat_rate numeric default 0,
     total_vat_value numeric default 0,
     trans_flag int default 0,
     trans_type int default 0,
@@ -209,6 +211,7 @@ create table as_trans_detail (
     doc_date date,
     doc_no varchar default '',
     fee_amount numeric default 0,
+    item_code varchar default '',
     line_number int default 0,
     price numeric default 0,
     price_default numeric default 0,
@@ -232,7 +235,7 @@ create table cb_chq_list (
     chq_get_date date,
     chq_number varchar default '',
     chq_type int default 0,
-    credit_card_type int default 0,
+    credit_card_type varchar default '',
     doc_line_number int default 0,
     doc_ref varchar default '',
     external_chq varchar default '',
@@ -581,6 +584,9 @@ create unique index erp_job_list_code on erp_job_list (code);
 create table erp_logs (
     roworder serial primary key,
     computer_name varchar default '',
+    cust_code varchar default '',
+    data_new bytea,
+    data_old bytea,
     date_time timestamp,
     doc_amount numeric default 0,
     doc_date date,
@@ -1036,6 +1042,21 @@ create table gl_journal_summary (
     branch_code varchar default '',
     close_account_code varchar default '',
     close_account_type int default 0,
+    close_account_type_1 int default 0,
+    close_from_account_1 varchar default '',
+    close_to_account_1 varchar default '',
+    close_account_type_2 int default 0,
+    close_from_account_2 varchar default '',
+    close_to_account_2 varchar default '',
+    close_account_type_3 int default 0,
+    close_from_account_3 varchar default '',
+    close_to_account_3 varchar default '',
+    close_account_type_4 int default 0,
+    close_from_account_4 varchar default '',
+    close_to_account_4 varchar default '',
+    close_account_type_5 int default 0,
+    close_from_account_5 varchar default '',
+    close_to_account_5 varchar default '',
     close_all_balance numeric default 0,
     create_datetime timestamp,
     creator_code varchar default '',
@@ -1398,25 +1419,25 @@ create table ic_promotion_formula_action (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_action_code on ic_promotion_formula_action (code);
+create index ic_promotion_formula_action_code on ic_promotion_formula_action (code);
 
 create table ic_promotion_formula_condition (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_condition_code on ic_promotion_formula_condition (code);
+create index ic_promotion_formula_condition_code on ic_promotion_formula_condition (code);
 
 create table ic_promotion_formula_group_qty (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_group_qty_code on ic_promotion_formula_group_qty (code);
+create index ic_promotion_formula_group_qty_code on ic_promotion_formula_group_qty (code);
 
 create table ic_promotion_formula_price_discount (
     roworder serial primary key,
     code varchar default ''
 );
-create unique index ic_promotion_formula_price_discount_code on ic_promotion_formula_price_discount (code);
+create index ic_promotion_formula_price_discount_code on ic_promotion_formula_price_discount (code);
 
 create table ic_qc_config (
     roworder serial primary key,
@@ -1612,6 +1633,7 @@ create table ic_trans (
     expire_day int default 0,
     inquiry_type int default 0,
     is_cancel smallint default 0,
+    is_doc_copy smallint default 0,
     is_pos smallint default 0,
     job_code varchar default '',
     last_editor_code varchar default '',
