@@ -70,6 +70,14 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void DailyJournalOfARangeWithOnlyAnEmptyJournalStillBuilds()
+        {
+            GlData.Exec(_db, "insert into gl_journal (doc_no, doc_date, book_code, journal_type) values ('SJV1-0', '2024-03-05', 'JV', 3)");
+            string[] lines = _build(new global::VELRETEC._report._report_journal_daily_lao._report_daily_journal_lao(), "_condition", new global::VELRETEC._report._report_journal_daily_lao._report_daily_journal_lao_condition("บัญชีประจำวันทั่วไป"), new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
+            Assert.Contains(lines, l => l.EndsWith("รวมยอด\t0,00\t0,00"));
+        }
+
+        [Fact]
         public void BalanceSheetBeforeAuditShowsOpeningPeriodAndClosingPerAccount()
         {
             GlData.Account(_db, "1100", "เงินสด", 0, 0);

@@ -101,9 +101,8 @@ namespace VELRETEC._process
                     var item = JournalData.LoadFromDataRow(r);
 
                     // Quotes in DocNo are doubled so the DataTable filter expression still parses.
-                    // Details stays null only when the detail table has no rows at all. A header
-                    // with no matching lines gets an empty list.
-                    var details = detailTable.Rows.Count == 0 ? null : detailTable.Select(" doc_no = '" + item.DocNo.Replace("'", "''") + "'");
+                    // A header with no matching lines gets an empty list.
+                    var details = detailTable.Rows.Count == 0 ? new DataRow[0] : detailTable.Select(" doc_no = '" + item.DocNo.Replace("'", "''") + "'");
 
                     if (details != null)
                     {
