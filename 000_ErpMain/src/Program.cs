@@ -24,6 +24,7 @@ namespace ErpMain
                 {
                     // Processes that nothing else starts come here as verbs, one case each.
                     case "transfer": return TransferCommand.Run(args);
+                    case "postgl": return GeneralLedgerCommand.Run(args);
                     default:
                         Console.Error.WriteLine("Unknown command: " + args[0]);
                         Console.Error.WriteLine("Usage: ErpMain.exe [verb arguments...]; without a verb the main window opens.");

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Xunit;
 
 namespace Tests.VELRETEC
@@ -64,6 +65,26 @@ namespace Tests.VELRETEC
             Assert.Equal("4110", lines.Rows[2]["account_code"].ToString());
             Assert.Equal("ขายสินค้า", lines.Rows[2]["account_name"].ToString());
             Assert.Equal(1000m, Convert.ToDecimal(lines.Rows[2]["credit"]));
+        }
+
+        [Fact]
+        public void TheVerbPostglPostsTheSameJournal()
+        {
+            System.IO.StringWriter output = new System.IO.StringWriter();
+            System.IO.TextWriter console = Console.Out;
+            Console.SetOut(output);
+            int result;
+            try
+            {
+                result = global::ErpMain.GeneralLedgerCommand.Run(new string[] { "postgl", _db, "SI", "2024-01-01", "2024-01-31" });
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Equal(0, result);
+            Assert.Contains("Save (1/1) Records", output.ToString());
+            Assert.Equal("1130 1070 0|2150 0 70|4110 0 1000", string.Join("|", System.Linq.Enumerable.Select(GlData.Query("select account_code || ' ' || trim_scale(debit) || ' ' || trim_scale(credit) from gl_journal_detail where doc_no = 'SI-001' order by account_code").Rows.Cast<DataRow>(), r => r[0].ToString())));
         }
 
         [Fact]
