@@ -91,6 +91,23 @@ namespace Tests.VELRETEC
             string[] lines = _build(new global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet(), "_condition", new global::VELRETEC._report._report_lao_balance_sheet.report_lao_balance_sheet_condition("งบดุลก่อนตรวจสอบ"), new DateTime(2024, 2, 1), new DateTime(2024, 2, 29));
             Assert.Contains(lines, l => l.Contains("1100") && l.Contains("500,00\t0,00\t200,00\t50,00\t650,00\t0,00"));
         }
+
+        [Fact]
+        public void AGlReportShowsAndPrintsItsPage()
+        {
+            GlData.Account(_db, "1100", "เงินสด", 0, 0);
+            GlData.Line(_db, "JV1", "2024-01-15", "1100", 500, 0);
+            global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet report = new global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet();
+            global::VELRETEC._report._report_lao_balance_sheet.report_lao_balance_sheet_condition condition = new global::VELRETEC._report._report_lao_balance_sheet.report_lao_balance_sheet_condition("งบดุลก่อนตรวจสอบ");
+            condition._screen._setDataDate(_g.d.resource_report._from_date, new DateTime(2024, 1, 1));
+            condition._screen._setDataDate(_g.d.resource_report._to_date, new DateTime(2024, 1, 31));
+            typeof(global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet).GetField("_condition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(report, condition);
+            report._view1._buildReport(_reportType.Screen);
+            Assert.Equal(1, report._view1._pageList.Count);
+            System.Drawing.Printing.PreviewPrintController controller = new System.Drawing.Printing.PreviewPrintController();
+            report._view1._print(controller);
+            Assert.Single(controller.GetPreviewPageInfo());
+        }
         [Fact]
         public void BalanceSheetAfterAdjustmentsFoldsIncomeAndExpenseInto339()
         {
