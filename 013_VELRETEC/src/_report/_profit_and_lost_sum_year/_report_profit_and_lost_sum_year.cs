@@ -42,7 +42,7 @@ namespace VELRETEC._report._profit_and_lost_sum_year
             _condition.ShowDialog(_myGlobal._mainForm);
             if (_condition.DialogResult == DialogResult.OK)
             {
-                string conText = "สำหรับระยะเวลา 12 เดือน สิ้นสุด ณ วันที่ " + _myGlobal._convertDateToString(_condition._screen._getDataDate(_g.d.resource_report._at_date), false, true, "d MMMM yyyy");
+                string conText = "สำหรับระยะเวลา 12 เดือน สิ้นสุด ณ วันที่ " + _myGlobal._convertDateToString(_condition._screen._getDataDate(_g.d.resource_report._to_date), false, true, "d MMMM yyyy");
                 this._conditionText = conText;
                 this._view1._buildReport(SMLReport._report._reportType.Standard);
             }
