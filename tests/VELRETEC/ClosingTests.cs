@@ -14,7 +14,7 @@ namespace Tests.VELRETEC
 
         public ClosingTests()
         {
-            _db = Tests.TestDb.Create("t_gl_close");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_close"));
             global::MyLib._myGlobal._logsDatabaseName = _db;
             GlData.Periods(_db);
             GlData.Account(_db, "1100", "เงินสด", 0, 0);

@@ -7,6 +7,12 @@ namespace Tests.VELRETEC
     /// <summary>Rows for the general-ledger tests, written straight into the test database.</summary>
     static class GlData
     {
+        /// <summary>A test database name of this test process (other runs may use the same names at the same time).</summary>
+        public static string Name(string prefix)
+        {
+            return prefix + "_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+        }
+
         public static void Exec(string database, params string[] statements)
         {
             NpgsqlConnectionStringBuilder server = new NpgsqlConnectionStringBuilder(new global::MyLib._myFrameWork()._connectionString(database)) { Pooling = false };

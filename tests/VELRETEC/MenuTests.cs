@@ -12,7 +12,7 @@ namespace Tests.VELRETEC
 
         public MenuTests()
         {
-            _db = Tests.TestDb.Create("t_gl_menu");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_menu"));
             GlData.Periods(_db);
             GlData.Exec(_db, "insert into gl_design_report (code, name1, name2, data) values ('BS1', 'งบดุล', '', '{\"conditionMode\":1,\"conditions\":[{\"fromDate\":\"2024-01-01\",\"toDate\":\"2024-12-31\"}],\"Sheet1\":{\"contents\":[{\"text\":\"As of &end_date&\"}]}}')");
         }

@@ -12,7 +12,7 @@ namespace Tests.VELRETEC
 
         public PostingTests()
         {
-            _db = Tests.TestDb.Create("t_gl_post");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_post"));
             GlData.Periods(_db);
             GlData.Exec(_db,
                 "update erp_doc_format set gl_book = 'JV', gl_description = 'ขาย &DOC_NO& &CUST_NAME&' where code = 'SI'",

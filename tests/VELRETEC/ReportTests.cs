@@ -13,7 +13,7 @@ namespace Tests.VELRETEC
 
         public ReportTests()
         {
-            _db = Tests.TestDb.Create("t_gl_report");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_report"));
             GlData.Periods(_db);
         }
 

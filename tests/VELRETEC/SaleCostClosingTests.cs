@@ -14,7 +14,7 @@ namespace Tests.VELRETEC
 
         public SaleCostClosingTests()
         {
-            _db = Tests.TestDb.Create("t_gl_salecost");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_salecost"));
             GlData.Periods(_db);
             GlData.Exec(_db, "update erp_doc_format set gl_book = 'JV' where code = 'CSC'");
             GlData.Account(_db, "1150", "สินค้าคงเหลือ", 0, 0);

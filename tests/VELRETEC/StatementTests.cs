@@ -16,7 +16,7 @@ namespace Tests.VELRETEC
 
         public StatementTests()
         {
-            _db = Tests.TestDb.Create("t_gl_statement");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_statement"));
             GlData.Periods(_db);
             GlData.Account(_db, "1101", "เงินสด", 0, 0);
             GlData.Account(_db, "4100", "รายได้", 3, 1);

@@ -12,7 +12,7 @@ namespace Tests.VELRETEC
 
         public VatBuyEditTests()
         {
-            _db = Tests.TestDb.Create("t_gl_vatedit");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_vatedit"));
             GlData.Exec(_db, "insert into ap_supplier (code, name_1) values ('S01', 'ผู้ขายหนึ่ง')",
                 "insert into ap_supplier_detail (ap_code, tax_id, branch_type, branch_code) values ('S01', '0105500000001', 1, '00001')");
         }
