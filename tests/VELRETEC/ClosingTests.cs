@@ -90,6 +90,19 @@ namespace Tests.VELRETEC
                 Assert.Equal("3300 0 400|4100 1000 0|5100 0 600", _lines(journal));
                 Assert.Equal(docNo, screen.journalSummaryScreenTop._getDataStr(_g.d.gl_journal_summary._doc_no));
                 Assert.Equal("4100,5100", Screen.Field<global::VELRETEC.AccountCloseWizard._closeAccountScreenTop>(screen, "_closeAccountScreenTop")._getDataStr("close_from_account_1"));
+
+                // Saving the loaded document again replaces it (an edit), and logs the edit.
+                typeof(global::MyLib._ManageTransData).GetField("_mode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(control, 2);
+                screen.journalSummaryScreenTop._setDataStr(_g.d.gl_journal_summary._remark, "แก้ไข");
+                Screen.Call(control, "saveData");
+                Assert.Empty(boxes.Texts);
+                DataTable summary = GlData.Query("select remark, creator_code, create_datetime, last_editor_code from gl_journal_summary");
+                Assert.Equal(1, summary.Rows.Count);
+                Assert.Equal("แก้ไข", summary.Rows[0]["remark"].ToString());
+                Assert.Equal(DateTime.Now.Year, Convert.ToDateTime(summary.Rows[0]["create_datetime"]).Year);
+                Assert.Equal(1L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal where doc_no = '" + docNo + "'").Rows[0][0]));
+                Assert.Equal(3L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal_detail where doc_no = '" + docNo + "'").Rows[0][0]));
+                Assert.Equal("1,2", string.Join(",", GlData.Query("select function_code from erp_logs order by roworder").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
             }
         }
 
