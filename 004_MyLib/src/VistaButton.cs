@@ -12,6 +12,7 @@ namespace MyLib
     public class VistaButton : Button
     {
         Image __myImage = null;
+        string __buttonText = null;
         bool __drawNewMethod = false;
         bool _hover = false;
 
@@ -20,10 +21,11 @@ namespace MyLib
             this.DoubleBuffered = true;
         }
 
+        /// <summary>The text drawn on the button (the designers set Text apart); Text until set.</summary>
         public string ButtonText
         {
-            get { return this.Text; }
-            set { this.Text = value; this.Invalidate(); }
+            get { return __buttonText ?? this.Text; }
+            set { __buttonText = value; this.Invalidate(); }
         }
 
         public Image myImage
@@ -93,7 +95,7 @@ namespace MyLib
                 _g.DrawImage(__myImage, new Rectangle(4, (this.Height - _imageHeight) / 2, _imageWidth, _imageHeight));
                 _textLeft = 8 + _imageWidth;
             }
-            TextRenderer.DrawText(_g, this.Text, this.Font, new Rectangle(_textLeft, 0, this.Width - _textLeft - 4, this.Height), (this.Enabled) ? this.ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            TextRenderer.DrawText(_g, this.ButtonText, this.Font, new Rectangle(_textLeft, 0, this.Width - _textLeft - 4, this.Height), (this.Enabled) ? this.ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
     }
 }

@@ -94,6 +94,22 @@ namespace MyLib
             }
         }
 
+        /// <summary>
+        /// A modeless window that its caller closes (Close() in a click of its list) is hidden at
+        /// once and disposed after that click is done: the list's grid is still handling the
+        /// mouse then, and Mono's grid fails on rows disposed under it.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && !this.Modal && this.IsHandleCreated)
+            {
+                e.Cancel = true;
+                this.Hide();
+                this.BeginInvoke(new MethodInvoker(this.Dispose));
+            }
+        }
+
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (keyData == Keys.Escape)

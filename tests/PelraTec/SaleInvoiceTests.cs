@@ -273,8 +273,22 @@ namespace Tests.PelraTec
                 GridSaleProduct grid = Field<GridSaleProduct>(screen, "gridSaleProduct1");
                 condition._setDataDate(_g.d.ic_resource._date_begin, new DateTime(2024, 5, 1));
                 condition._setDataDate(_g.d.ic_resource._date_end, new DateTime(2024, 5, 2));
-                condition.customerConnected = new ARCustomerConnected();
-                condition.customerConnected.LoadFromDataRow(Rows("select " + condition.customerConnected.GetFieldList() + " from ar_customer_connected where ar_code = 'C01'").Rows[0]);
+                // The connected customer is picked in its search list, as the mouse does it: the
+                // list closes itself in the click.
+                _myTextBox arCodeBox = (_myTextBox)condition._getControl(_g.d.ic_resource._ar_code);
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Tests.IXDATRO.CashBankBalanceTests._find<Button>(arCodeBox), new object[] { EventArgs.Empty });
+                _searchDataFull search = null;
+                foreach (Form open in Application.OpenForms)
+                {
+                    search = (open is _searchDataFull && open.Visible) ? (_searchDataFull)open : search;
+                }
+                DataGridView rows = Tests.IXDATRO.CashBankBalanceTests._find<DataGridView>(search._dataList._gridData);
+                System.Drawing.Rectangle cell = rows.GetCellDisplayRectangle(0, 0, false);
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                Application.DoEvents();
+                Assert.False(search.Visible);
+                Assert.Equal("C01", condition._getDataStr(_g.d.ic_resource._ar_code));
+                Assert.Equal(ShopDb, condition.customerConnected.ar_database_name);
 
                 Click(screen, "_processButton");
                 Assert.Equal(1, grid._rowData.Count);
