@@ -13,7 +13,7 @@ namespace Tests.VELRETEC
 
         public ReportTests()
         {
-            _db = Tests.TestDb.Create("t_gl_report");
+            _db = Tests.TestDb.Create(GlData.Name("t_gl_report"));
             GlData.Periods(_db);
         }
 
@@ -70,6 +70,14 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void DailyJournalOfARangeWithOnlyAnEmptyJournalStillBuilds()
+        {
+            GlData.Exec(_db, "insert into gl_journal (doc_no, doc_date, book_code, journal_type) values ('SJV1-0', '2024-03-05', 'JV', 3)");
+            string[] lines = _build(new global::VELRETEC._report._report_journal_daily_lao._report_daily_journal_lao(), "_condition", new global::VELRETEC._report._report_journal_daily_lao._report_daily_journal_lao_condition("บัญชีประจำวันทั่วไป"), new DateTime(2024, 3, 1), new DateTime(2024, 3, 31));
+            Assert.Contains(lines, l => l.EndsWith("รวมยอด\t0,00\t0,00"));
+        }
+
+        [Fact]
         public void BalanceSheetBeforeAuditShowsOpeningPeriodAndClosingPerAccount()
         {
             GlData.Account(_db, "1100", "เงินสด", 0, 0);
@@ -82,6 +90,23 @@ namespace Tests.VELRETEC
             GlData.Line(_db, "JV3", "2024-02-11", "4100", 50, 0);
             string[] lines = _build(new global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet(), "_condition", new global::VELRETEC._report._report_lao_balance_sheet.report_lao_balance_sheet_condition("งบดุลก่อนตรวจสอบ"), new DateTime(2024, 2, 1), new DateTime(2024, 2, 29));
             Assert.Contains(lines, l => l.Contains("1100") && l.Contains("500,00\t0,00\t200,00\t50,00\t650,00\t0,00"));
+        }
+
+        [Fact]
+        public void AGlReportShowsAndPrintsItsPage()
+        {
+            GlData.Account(_db, "1100", "เงินสด", 0, 0);
+            GlData.Line(_db, "JV1", "2024-01-15", "1100", 500, 0);
+            global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet report = new global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet();
+            global::VELRETEC._report._report_lao_balance_sheet.report_lao_balance_sheet_condition condition = new global::VELRETEC._report._report_lao_balance_sheet.report_lao_balance_sheet_condition("งบดุลก่อนตรวจสอบ");
+            condition._screen._setDataDate(_g.d.resource_report._from_date, new DateTime(2024, 1, 1));
+            condition._screen._setDataDate(_g.d.resource_report._to_date, new DateTime(2024, 1, 31));
+            typeof(global::VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet).GetField("_condition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(report, condition);
+            report._view1._buildReport(_reportType.Screen);
+            Assert.Equal(1, report._view1._pageList.Count);
+            System.Drawing.Printing.PreviewPrintController controller = new System.Drawing.Printing.PreviewPrintController();
+            report._view1._print(controller);
+            Assert.Single(controller.GetPreviewPageInfo());
         }
         [Fact]
         public void BalanceSheetAfterAdjustmentsFoldsIncomeAndExpenseInto339()
