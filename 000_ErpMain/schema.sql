@@ -35,6 +35,7 @@ create table ap_ar_trans_detail (
     cust_code varchar default '',
     doc_date date,
     doc_no varchar default '',
+    sum_pay_money numeric default 0,
     trans_flag int default 0,
     trans_type int default 0
 );
@@ -234,7 +235,7 @@ create table cb_chq_list (
     credit_card_type int default 0,
     doc_line_number int default 0,
     doc_ref varchar default '',
-    external_chq varchar default '',
+    external_chq int default 0,
     pass_book_code varchar default '',
     remark varchar default '',
     status int default 0,
@@ -1544,6 +1545,8 @@ create table ic_trans (
     contactor varchar default '',
     create_datetime timestamp,
     creator_code varchar default '',
+    credit_date date,
+    credit_day int default 0,
     cust_code varchar default '',
     cust_name varchar default '',
     cust_name_en varchar default '',
@@ -1668,6 +1671,7 @@ create table ic_trans_detail (
     ref_guid varchar default '',
     ref_row int default 0,
     remark varchar default '',
+    sale_code varchar default '',
     set_ref_line int default 0,
     set_ref_price numeric default 0,
     set_ref_qty numeric default 0,

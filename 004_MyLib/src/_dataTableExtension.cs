@@ -5,7 +5,7 @@ namespace MyLib
 {
     public static class _dataTableExtension
     {
-        public static DataTable _selectDistinct(DataTable SourceTable, string FieldName)
+        public static DataTable _selectDistinct(this DataTable SourceTable, string FieldName)
         {
             return _selectDistinct(SourceTable, FieldName, string.Empty);
         }

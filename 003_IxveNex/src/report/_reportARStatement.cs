@@ -408,9 +408,9 @@ namespace IxveNex.report
                 QUAVETRAAPInfo._process _process = new QUAVETRAAPInfo._process();
 
                 string __queryEndDueDate = "";
-                // Leaving out the due date filter gives either an empty string or the text "null",
-                // so both are treated as no filter.
-                if (_queryEndDueDate.Length > 0 && _queryEndDueDate != "null")
+                // Leaving out the due date filter gives an empty string, the text "null" or an
+                // empty date box (year 1), so all are treated as no filter.
+                if (_queryEndDueDate.Length > 0 && _queryEndDueDate != "null" && this._condition._screen._getDataDate("to_due_date").Year > 1)
                 {
                     __queryEndDueDate = " AND due_date <= '" + _queryEndDueDate + "' ";
                 }
@@ -459,9 +459,8 @@ namespace IxveNex.report
                     _whereInCommand.Append(" group_main_code between '" + _queryBeginCustGroup + "' and '" + _queryEndCustGroup + "' ");
                 }
 
-                // "1900-1-1" is the value this date field returns when no credit-note date is
-                // chosen.
-                if (_queryEndNoteDate.Length > 0 && _queryEndNoteDate != "1900-1-1")
+                // "1900-1-1" or an empty date box (year 1) means no credit-note date is chosen.
+                if (_queryEndNoteDate.Length > 0 && _queryEndNoteDate != "1900-1-1" && this._condition._screen._getDataDate("to_billing_note_date").Year > 1)
                 {
                     if (_whereInCommand.Length > 0)
                         _whereInCommand.Append(" AND ");

@@ -25,7 +25,7 @@ namespace IxveNex.report
         private _objectListType objectRowTotal;
         private _objectListType objectRowTotal2;
 
-        private string reportName = "รายงานรายละเอียดเช็คจ่าย-ตามวันที่-ตามสถานะเช็ค";
+        private string reportName = "รายงานรายละเอียดเช็คจ่าย - ณ วันที่";
         private Font _fontStandardBold;
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace IxveNex.report
                 // cb_trans_detail and ic_trans_detail with trans_flag 406. sale_code and
                 // doc_format_code are taken from ap_ar_trans for trans_flag 19, and from ic_trans
                 // otherwise. chq_movement collects later movements, mapping trans_flag 451, 453,
-                // 413 and 456 to status 2, 3, 4 and 7; any other flag gives -1. In
+                // 452 and 456 to status 2, 3, 4 and 7; any other flag gives -1. In
                 // chq_transaction, n_date is the doc_date of the next row for the same cheque and
                 // doc_ref, ordered by status. The last movement gets today's date, so a cheque's
                 // latest status stays open up to now. The as-of filter relies on status order
@@ -263,7 +263,7 @@ namespace IxveNex.report
  , case 
  when ic_trans_detail.trans_flag = 451 then 2
  when ic_trans_detail.trans_flag = 453 then 3
- when ic_trans_detail.trans_flag = 413 then 4
+ when ic_trans_detail.trans_flag = 452 then 4
  when ic_trans_detail.trans_flag = 456 then 7
  else -1 end as chq_status 
  , ic_trans_detail.chq_number
@@ -276,7 +276,7 @@ namespace IxveNex.report
  , ic_trans_detail.sum_of_cost
  , ic_trans_detail.sum_amount_2
  , cb_chq_list.person_code as sale_code 
- , case when ic_trans_detail.trans_flag in (410,411,412) then ic_trans_detail.item_code else '' end as pass_book_code
+ , case when ic_trans_detail.trans_flag in (451,453) then ic_trans_detail.item_code else '' end as pass_book_code
  , cb_chq_list.doc_ref 
  , cb_chq_list.external_chq
  , (select doc_format_code from ic_trans where ic_trans.doc_no = ic_trans_detail.doc_no and ic_trans.trans_flag = ic_trans_detail.trans_flag) as doc_format_code
@@ -500,7 +500,7 @@ namespace IxveNex.report
                     this._view1._addDataColumn(objectRowTotal, rowTotalDetail, 5, "", this._fontStandardBold, _cellAlign.Center, 0);
 
                     /// ส่วนของ T ออก
-                    DataRow[] findchqIn = this._chqDataTable.Select(" chq_get_date = '" + docDate + "' AND status = '" + chqGetDate + "' AND doc_start = 'T' ");
+                    DataRow[] findchqIn = this._chqDataTable.Select(" doc_date = '" + docDate + "' AND status = '" + chqGetDate + "' AND doc_start = 'T' ");
 
                     if (findchqIn.Length > 0)
                     {
@@ -565,7 +565,7 @@ namespace IxveNex.report
                     }
                     /// ส่วนของ R คืน
 
-                    DataRow[] findchqOut = this._chqDataTable.Select(" chq_get_date = '" + docDate + "' AND status = '" + chqGetDate + "' AND doc_start = 'R' ");
+                    DataRow[] findchqOut = this._chqDataTable.Select(" doc_date = '" + docDate + "' AND status = '" + chqGetDate + "' AND doc_start = 'R' ");
 
                     if (findchqOut.Length > 0)
                     {

@@ -276,7 +276,7 @@ namespace IxveNex.report
                 _chequeQuery.Append(" , case ");
                 _chequeQuery.Append(" when ic_trans_detail.trans_flag = 451 then 2 ");
                 _chequeQuery.Append(" when ic_trans_detail.trans_flag = 453 then 3 ");
-                _chequeQuery.Append(" when ic_trans_detail.trans_flag = 413 then 4 ");
+                _chequeQuery.Append(" when ic_trans_detail.trans_flag = 452 then 4 ");
                 _chequeQuery.Append(" when ic_trans_detail.trans_flag = 456 then 7 ");
                 _chequeQuery.Append(" else -1 end as chq_status ");
                 _chequeQuery.Append(" , ic_trans_detail.chq_number");
@@ -289,9 +289,9 @@ namespace IxveNex.report
                 _chequeQuery.Append(" , ic_trans_detail.sum_of_cost");
                 _chequeQuery.Append(" , ic_trans_detail.sum_amount_2");
                 _chequeQuery.Append(" , cb_chq_list.person_code as sale_code ");
-                // Only flags 410 to 412 carry a pass book code, in item_code. Every other row gets
+                // Only flags 451 and 453 carry a pass book code, in item_code. Every other row gets
                 // an empty code and is dropped whenever the pass book filter is used.
-                _chequeQuery.Append(" , case when ic_trans_detail.trans_flag in (410,411,412)");
+                _chequeQuery.Append(" , case when ic_trans_detail.trans_flag in (451,453)");
                 _chequeQuery.Append(" then ic_trans_detail.item_code");
                 _chequeQuery.Append(" else '' end as pass_book_code");
                 _chequeQuery.Append(" , cb_chq_list.doc_ref");

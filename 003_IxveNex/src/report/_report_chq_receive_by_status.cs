@@ -108,9 +108,9 @@ namespace IxveNex.report
                     if (whereString.Length > 0)
                         whereString.Append(" AND ");
 
-                    // The combo index is used as the status code, so index 1 filters status 1, and
-                    // so on.
-                    whereString.Append(" status = " + (chqStatus) + " ");
+                    // Options 1 to 5 are statuses 0 to 4 and option 6 is status 8, as in the other
+                    // cheque reports.
+                    whereString.Append(" status = " + ((chqStatus == 6) ? 8 : chqStatus - 1) + " ");
                 }
 
                 if (chqType > 0)

@@ -217,7 +217,7 @@ namespace IxveNex.report
                     " when ic_trans_detail.trans_flag = 416 then 7" +
                     " when ic_trans_detail.trans_flag = 418 then 8" +
                     " else -1 end as chq_status " +
-                    " , ic_trans_detail.chq_number " +
+                    " , cb_chq_list.chq_number " +
                     " , cb_chq_list.chq_due_date " +
                     " , ic_trans_detail.doc_no , cb_chq_list.ap_ar_code as cust_code " +
                     " , ic_trans_detail.bank_name as bank_code " +
@@ -230,7 +230,7 @@ namespace IxveNex.report
                     " , (select doc_format_code from ic_trans where ic_trans.doc_no = ic_trans_detail.doc_no and ic_trans.trans_flag = ic_trans_detail.trans_flag) as doc_format_code " +
                     " from ic_trans_detail" +
                     " join cb_chq_list on " +
-                    " cb_chq_list.chq_number = ic_trans_detail.chq_number " +
+                    " cb_chq_list.chq_number = (case when ic_trans_detail.trans_flag = 418 then ic_trans_detail.item_code else ic_trans_detail.chq_number end) " +
                     " and cb_chq_list.doc_ref = ic_trans_detail.doc_ref " +
                     " where ic_trans_detail.trans_flag in (410, 411, 412, 413, 416, 418) and last_status = 0 " +
                     ") " +

@@ -65,8 +65,8 @@ namespace IxveNex.report
                 string passBookCode = this._condition._screen._getDataStr("pass_book_code");
                 string __getFromDate = this._condition._screen._getDataStrQuery(_g.d.resource_report._from_date);
                 string __getToDate = this._condition._screen._getDataStrQuery(_g.d.resource_report._to_date);
-                // A status of 0 or less means no status filter. Status 0 (cheque in hand)
-                // therefore cannot be selected alone through this field.
+                // An option of 0 or less means no status filter. Option 1 (cheque in hand) is
+                // status 0; the other options are their status.
                 int __getChqStatus = _myGlobal._intPhase(this._condition._screen._getDataNumber("chq_status").ToString());
                 string docFormat = this._condition._screen._getDataStr("doc_format_code");
                 StringBuilder _myCondition = new StringBuilder();
@@ -105,7 +105,7 @@ namespace IxveNex.report
                 {
                     if (_myCondition.Length > 0)
                         _myCondition.Append(" AND ");
-                    _myCondition.Append(" cb_chq_list.status = " + __getChqStatus + " ");
+                    _myCondition.Append(" cb_chq_list.status = " + ((__getChqStatus == 1) ? 0 : __getChqStatus) + " ");
                 }
                 // Rows are ordered by date, status and cheque number so each date/status group
                 // prints in cheque-number order. The status column is turned into its Thai label

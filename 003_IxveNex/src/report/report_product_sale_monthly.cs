@@ -21,6 +21,7 @@ namespace IxveNex.report
 
         public report_product_sale_monthly()
         {
+            this._reportName = this.reportName;
             this._view1._fontStandard = new Font("Angsana New", (float)14);
             this._view1._pageSetupDialog.PageSettings.Landscape = true;
         }
@@ -125,7 +126,7 @@ namespace IxveNex.report
     order by ic_trans_detail_with_discount.item_code, ic_inventory.group_main ), data_detail_ytd_total as (
 	select group_main, item_code, qty, sale_amount, sum(qty) over () as qty_all, sum(sale_amount) over () as amount_all
 	from data_detail_ytd )
-	  select  y.group_main as group_code , y.item_code as data_code, ic.name_1 as data_name, d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/d.amount_all)*100, 2) as percent_sale,round((y.sale_amount/y.amount_all)*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y join  data_detail_sum_total as d on d.group_main = y.group_main and d.item_code = y.item_code  join ic_inventory as ic on ic.code = y.item_code  order by ic.group_main, y.item_code ";
+	  select  y.group_main as group_code , y.item_code as data_code, ic.name_1 as data_name, d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/nullif(d.amount_all, 0))*100, 2) as percent_sale,round((y.sale_amount/nullif(y.amount_all, 0))*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y left join  data_detail_sum_total as d on d.group_main = y.group_main and d.item_code = y.item_code  join ic_inventory as ic on ic.code = y.item_code  order by ic.group_main, y.item_code ";
 
             var queryHeadByAllGroup =
 @", data_detail_sum as (
@@ -149,7 +150,7 @@ namespace IxveNex.report
 	order by ic_inventory.group_main ), data_detail_ytd_total as (
 	select group_main, qty, sale_amount, sum(qty) over () as qty_all, sum(sale_amount) over () as amount_all
 	from data_detail_ytd)
-	select  y.group_main as group_code , gr.name_1 as group_name , d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/d.amount_all)*100, 2) as percent_sale,round((y.sale_amount/y.amount_all)*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y join  data_detail_sum_total as d on d.group_main = y.group_main  join ic_group as gr on gr.code = y.group_main   order by y.group_main ";
+	select  y.group_main as group_code , gr.name_1 as group_name , d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/nullif(d.amount_all, 0))*100, 2) as percent_sale,round((y.sale_amount/nullif(y.amount_all, 0))*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y left join  data_detail_sum_total as d on d.group_main = y.group_main  join ic_group as gr on gr.code = y.group_main   order by y.group_main ";
 
             var queryHeadBySaleMan = @", data_detail_sum as (
 	select cust_code, sale_code
@@ -170,7 +171,7 @@ namespace IxveNex.report
 	order by sale_code, cust_code), data_detail_ytd_total as (
 	select cust_code, sale_code, qty, sale_amount, sum(qty) over () as qty_all, sum(sale_amount) over () as amount_all
 	from data_detail_ytd )
-	  select y.sale_code as group_code , y.cust_code as data_code, ar.name_1 as data_name, d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/d.amount_all)*100, 2) as percent_sale,round((y.sale_amount/y.amount_all)*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y join  data_detail_sum_total as d on d.cust_code = y.cust_code and d.sale_code = y.sale_code  join ar_customer as ar on ar.code = y.cust_code ";
+	  select y.sale_code as group_code , y.cust_code as data_code, ar.name_1 as data_name, d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/nullif(d.amount_all, 0))*100, 2) as percent_sale,round((y.sale_amount/nullif(y.amount_all, 0))*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y left join  data_detail_sum_total as d on d.cust_code = y.cust_code and d.sale_code = y.sale_code  join ar_customer as ar on ar.code = y.cust_code ";
 
             var queryHeadBySaleGroup =
 @", data_detail_sum as (
@@ -192,7 +193,7 @@ namespace IxveNex.report
 	order by sale_code), data_detail_ytd_total as (
 	select sale_code, qty, sale_amount, sum(qty) over () as qty_all, sum(sale_amount) over () as amount_all
 	from data_detail_ytd)
-	select y.sale_code as group_code, u.name_1 as group_name, d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/d.amount_all)*100, 2) as percent_sale,round((y.sale_amount/y.amount_all)*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y join  data_detail_sum_total as d on d.sale_code = y.sale_code  join erp_user as u on u.code = y.sale_code ";
+	select y.sale_code as group_code, u.name_1 as group_name, d.qty as qty_period, d.sale_amount as amount_period, y.qty as qty_ytd, y.sale_amount as amount_ytd,round((d.sale_amount/nullif(d.amount_all, 0))*100, 2) as percent_sale,round((y.sale_amount/nullif(y.amount_all, 0))*100, 2) as percent_ytd, d.amount_all, y.amount_all from data_detail_ytd_total as y left join  data_detail_sum_total as d on d.sale_code = y.sale_code  join erp_user as u on u.code = y.sale_code ";
 
             var queryHead = "";
             var queryDetail = ""; 
