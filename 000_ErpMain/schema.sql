@@ -1441,6 +1441,7 @@ create table ic_qc_lab_container (
     container_no int default 0,
     container_pack_size numeric default 0,
     lab_no varchar default '',
+    lab_status int default 0,
     line_number int default 0
 );
 
@@ -1507,6 +1508,8 @@ create index ic_quality_control_doc_no_trans_flag on ic_quality_control (doc_no,
 
 create table ic_quality_control_detail (
     roworder serial primary key,
+    container_no int default 0,
+    container_pack_size numeric default 0,
     doc_date date,
     doc_no varchar default ''
 );

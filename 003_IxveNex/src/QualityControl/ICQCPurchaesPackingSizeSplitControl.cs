@@ -73,8 +73,9 @@ namespace IxveNex.QualityControl {
                                        " ) as d where d.doc_no = '" + (docNo ?? "").Replace("'", "''") + "' ";
        DataSet _result = new _myFrameWork()._queryShort(_sqlGetDocDetail);
        if (_result.Tables.Count > 0) {
-           // Empties the container list so containers of the previous document are not left on
-           // show.
+           // Empties both lists so the items and containers of the previous document are not
+           // left on show, nor saved under this one.
+           icqcPurchaesPackingSizeSplitProductGrid1._clear();
            icqcPurchaesPackingSizeSplitContainerGrid1._clear();
                foreach (DataRow _dr in _result.Tables[0].Rows) {
                    string _itemCode = _dr[_g.d.ic_qc_purchase_packing_size_item._item_code].ToString();

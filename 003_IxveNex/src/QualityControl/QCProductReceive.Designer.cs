@@ -31,7 +31,7 @@ namespace IxveNex.QualityControl {
             this.productReceiveScreenTop = new IxveNex.QualityControl.ProductReceiveScreenTop();
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.icqcPurchaesPackingSizeSplitContainerGrid1 = new IxveNex.ICQCLabContainerGrid();
+            this.icqcPurchaesPackingSizeSplitContainerGrid1 = new IxveNex.QualityControl.ICQCLabContainerGrid();
             this.toolStrip2 = new System.Windows.Forms.ToolStrip();
             this._selectAllContainer = new MyLib.ToolStripMyButton();
             this._selectSomeContainer = new MyLib.ToolStripMyButton();

@@ -99,14 +99,14 @@ namespace IxveNex.QualityControl
             string _labNo = productReceiveScreenTop._getDataStr(_g.d.ic_qc_lab._lab_no);
 
             StringBuilder _strQuery = new StringBuilder(_myGlobal._xmlHeader + "<node>");
-            _strQuery.Append(MyLib._myUtil._convertTextToXmlForQuery("INSERT INTO " + _g.d.ic_qc_lab._table + "(" + _dataList[0].ToString() + "," + _g.d.ic_qc_lab._ref_doc_type + ")"
-                + "  VALUES  (" + _dataList[1].ToString() + "," + productReceiveScreenTop.transFlagSelected + ")"));
+            _strQuery.Append(MyLib._myUtil._convertTextToXmlForQuery("INSERT INTO " + _g.d.ic_qc_lab._table + "(" + _dataList[0].ToString() + "," + _g.d.ic_qc_lab._ref_doc_type + "," + _g.d.ic_qc_lab._doc_line_number + ")"
+                + "  VALUES  (" + _dataList[1].ToString() + "," + productReceiveScreenTop.transFlagSelected + "," + productReceiveScreenTop.docLineNumberSelected + ")"));
             // Every grid row is marked as changed before the container inserts are built from the
             // grid on the next line.
             icqcPurchaesPackingSizeSplitContainerGrid1._updateRowIsChangeAll(true);
             // Each container row is given the same escaped lab_no as the header insert, which ties
-            // the containers to this lab record.
-            _strQuery.Append(icqcPurchaesPackingSizeSplitContainerGrid1._createQueryForInsert(_g.d.ic_qc_lab_container._table, _g.d.ic_qc_lab_container._lab_no + ",", "'" + _escapeSql(_labNo) + "'" + ",", false, true));
+            // the containers to this lab record, and its line number in the grid.
+            _strQuery.Append(icqcPurchaesPackingSizeSplitContainerGrid1._createQueryForInsert(_g.d.ic_qc_lab_container._table, _g.d.ic_qc_lab_container._lab_no + ",", "'" + _escapeSql(_labNo) + "'" + ",", true, true));
 
             _strQuery.Append("</node>");
 

@@ -76,9 +76,9 @@ namespace IxveNex.QualityControl
 
         protected override string DataListExtraWhere()
         {
-            // The list shows only rows with trans_flag 4002, the value saveData writes. Both
-            // delete statements append this filter, so a doc_no shared with another kind of record
-            // is not removed here.
+            // The list shows only rows with trans_flag 4002, the value saveData writes. The header
+            // delete appends this filter, so a doc_no shared with another kind of record is not
+            // removed here.
             return _g.d.ic_quality_control._trans_flag + @"=4002 ";
         }
 
@@ -145,12 +145,12 @@ namespace IxveNex.QualityControl
             foreach (GridRowData result in rowDatas)
             {
                 // Quotes are doubled because the value is placed inside a quoted SQL literal.
-                string _code = ((Dictionary<string, object>)result)[_g.d.ic_trans._table + "." + _g.d.ic_trans._doc_no].ToString().Replace("'", "''");
+                string _code = ((Dictionary<string, object>)result)[_g.d.ic_quality_control._table + "." + _g.d.ic_quality_control._doc_no].ToString().Replace("'", "''");
 
                 _query.AppendFormat(_myUtil._convertTextToXmlForQuery("delete from {0} {1}"),
                     _g.d.ic_quality_control._table, @" where " + _g.d.ic_quality_control._doc_no + @"='" + _code + @"' AND " + DataListExtraWhere());
                 _query.AppendFormat(_myUtil._convertTextToXmlForQuery("delete from {0} {1}"),
-                    _g.d.ic_quality_control_detail._table, @" where " + _g.d.ic_quality_control_detail._doc_no + @"='" + _code + @"' AND " + DataListExtraWhere());
+                    _g.d.ic_quality_control_detail._table, @" where " + _g.d.ic_quality_control_detail._doc_no + @"='" + _code + @"'");
             }
 
             // Both deletes for every selected row go in one batch. An empty result string means
@@ -267,13 +267,15 @@ namespace IxveNex.QualityControl
             _query.Append(icqcLabContainerControl1.icqcLabContainerGrid1._createQueryForInsert(_g.d.ic_quality_control_detail._table, additionalColumn, additionalValue, false, true));
 
             string _labCode = retestScreenTop1._getDataStr(_g.d.ic_quality_control._lab_retest).ToString();
-            // A lab record is written only when a retest lab number was entered.
-            if (_labCode.Trim().Length > 0)
+            // A lab record is written only when a retest lab number was entered and a lab was
+            // picked (not on an edit, whose lab was written when it was first saved).
+            if (_labCode.Trim().Length > 0 && retestScreenTop1.SelectedLab != null)
             {
                 QCLab _lab = retestScreenTop1.SelectedLab;
                 // The lab record picked earlier is reused with the new lab number put in its
-                // place. Its other fields, including RefLabNo, are the ones read when it was
-                // picked, and the container list is replaced with the current one.
+                // place, referring to the lab it retests. Its other fields are the ones read when
+                // it was picked, and the container list is replaced with the current one.
+                _lab.RefLabNo = _lab.LabNo;
                 _lab.LabNo = _labCode;
 
                 _lab.Containers = icqcLabContainerControl1.getLabContainers();
@@ -593,7 +595,7 @@ namespace IxveNex.QualityControl
             // count of 0 gives today.
             DateTime edt = DateTime.Now.AddDays(days);
             _setDataDate(_g.d.ic_quality_control._lab_retest_date, edt);
-            _setDataStr(_g.d.ic_qc_lab._unit_code, unitCode);
+            _setDataStr(_g.d.ic_qc_lab._unit_code, _selectedLab.UnitCode);
         }
 
         void QCDetailScreenTopControl__textBoxSearch(object sender)
@@ -613,7 +615,7 @@ namespace IxveNex.QualityControl
                     string _format = _searchScreen._dataList._gridData._cellGet(e._row, _g.d.erp_doc_format._table + "." + _g.d.erp_doc_format._format).ToString();
                     DateTime _date = this._getDataDate(_g.d.ic_quality_control._doc_date);
 
-                    string _getDocNo = new _g.SMLAutoRunning(_g.d.ic_qc_lab._table, _g.d.ic_qc_lab._lab_no, _code, _format, _date).Next();
+                    string _getDocNo = new _g.SMLAutoRunning(_g.d.ic_quality_control._table, _g.d.ic_quality_control._doc_no, _code, _format, _date).Next();
 
                     this._setDataStr(_g.d.ic_quality_control._doc_format_code, _code);
                     this._setDataStr(_g.d.ic_quality_control._doc_no, _getDocNo);

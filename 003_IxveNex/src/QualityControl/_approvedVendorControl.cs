@@ -104,7 +104,7 @@ namespace IxveNex.QualityControl
 
                 _sb.Append(string.Format(MyLib._myUtil._convertTextToXmlForQuery("delete from {0} {1}"),
                     _g.d.qc_approved_vendor_list._table,
-                    " where " + _g.d.qc_approved_vendor_list._doc_no + "='" + _doc_no.Replace("'", "''") + "' AND " + DataListExtraWhere())
+                    " where " + _g.d.qc_approved_vendor_list._doc_no + "='" + _doc_no.Replace("'", "''") + "'")
                     );
             }
             _sb.Append("</node>");

@@ -15,6 +15,7 @@ namespace IxveNex.QualityControl
     {
         _searchDataFull searchData;
         public int transFlagSelected = 0;
+        public int docLineNumberSelected = 0;
         _myTextBox searchTextbox;
         public ProductReceiveScreenTop()
         {
@@ -32,6 +33,7 @@ namespace IxveNex.QualityControl
             this._addTextBox(r++, 0, _g.d.ic_qc_lab._mfn_name, 10);
             this._addDateBox(r++, 0, 1, 1, _g.d.ic_qc_lab._mfd_date, 1, true);
             this._addDateBox(r++, 0, 1, 1, _g.d.ic_qc_lab._expire_date, 1, true);            
+            this._addDateBox(r++, 0, 1, 1, _g.d.ic_qc_lab._retest_date, 1, true);
             this._addNumberBox(r++, 0, 1, 1, _g.d.ic_qc_lab._qty, 1, 2, true);
             this._addTextBox(r++, 0, 1, 1, _g.d.ic_qc_lab._unit_code, 1, 10, 0, true, false, false, true);
             this._addNumberBox(r++, 0, 1, 1, _g.d.ic_qc_lab._container_qty, 1, 2, true);
@@ -74,7 +76,7 @@ namespace IxveNex.QualityControl
                     // date is the manufacture date, or today when that is null, plus the item's
                     // retest days, or 365 when unset. Quotes are doubled so the typed values stay
                     // inside the SQL literals.
-                    string _query =  " select doc_no, trans_flag, item_code, item_name, qty, unit_code," + _g.d.ic_trans_detail._lot_number_1 + "," + _g.d.ic_trans_detail._mfn_name + "," + _g.d.ic_trans_detail._mfd_date + "," + _g.d.ic_trans_detail._date_expire + ", qc_product_retest_day, retest_date, total_qty, stand_value, divide_value  from (        select doc_no, trans_flag, item_code, item_name, qty, unit_code," + _g.d.ic_trans_detail._lot_number_1 + "," + _g.d.ic_trans_detail._mfn_name + "," + _g.d.ic_trans_detail._mfd_date + "," + _g.d.ic_trans_detail._date_expire + "        , ic_inventory.qc_product_retest_day, (coalesce(mfd_date, date(now())) + coalesce(ic_inventory.qc_product_retest_day, 365)) as retest_date         , " + _g.d.ic_trans_detail._total_qty + "        , stand_value, divide_value        from ic_trans_detail        join ic_inventory on ic_inventory.code = ic_trans_detail.item_code        where trans_flag in (12, 310, 60)  and ic_inventory.qc_product = 1        and not exists(            select doc_no from ic_qc_lab where ic_qc_lab.doc_ref = ic_trans_detail.doc_no and ic_qc_lab.item_code = ic_trans_detail.item_code            and ic_trans_detail.lot_number_1 = ic_qc_lab.lot_number             and ic_qc_lab.doc_line_number = ic_trans_detail.line_number         )\t) as d where d.doc_no = '" + _docRef.Replace("'", "''") + "' AND " + _g.d.ic_trans_detail._item_code  + "='" + _itemCode.Replace("'", "''")  + "' and " + _g.d.ic_trans_detail._lot_number_1  + "='" + _lotNumber.Replace("'", "''")  +"'";
+                    string _query =  " select doc_no, trans_flag, item_code, item_name, qty, unit_code," + _g.d.ic_trans_detail._lot_number_1 + "," + _g.d.ic_trans_detail._mfn_name + "," + _g.d.ic_trans_detail._mfd_date + "," + _g.d.ic_trans_detail._date_expire + ", qc_product_retest_day, retest_date, total_qty, stand_value, divide_value, line_number  from (        select doc_no, trans_flag, item_code, item_name, qty, unit_code, line_number," + _g.d.ic_trans_detail._lot_number_1 + "," + _g.d.ic_trans_detail._mfn_name + "," + _g.d.ic_trans_detail._mfd_date + "," + _g.d.ic_trans_detail._date_expire + "        , ic_inventory.qc_product_retest_day, (coalesce(mfd_date, date(now())) + coalesce(ic_inventory.qc_product_retest_day, 365)) as retest_date         , " + _g.d.ic_trans_detail._total_qty + "        , stand_value, divide_value        from ic_trans_detail        join ic_inventory on ic_inventory.code = ic_trans_detail.item_code        where trans_flag in (12, 310, 60)  and ic_inventory.qc_product = 1        and not exists(            select doc_no from ic_qc_lab where ic_qc_lab.doc_ref = ic_trans_detail.doc_no and ic_qc_lab.item_code = ic_trans_detail.item_code            and ic_trans_detail.lot_number_1 = ic_qc_lab.lot_number             and ic_qc_lab.doc_line_number = ic_trans_detail.line_number         )\t) as d where d.doc_no = '" + _docRef.Replace("'", "''") + "' AND " + _g.d.ic_trans_detail._item_code  + "='" + _itemCode.Replace("'", "''")  + "' and " + _g.d.ic_trans_detail._lot_number_1  + "='" + _lotNumber.Replace("'", "''")  +"'";
                     DataSet _getData = new _myFrameWork()._queryShort(_query);
                     // Only the first matching row is used. When nothing matches, the dependent
                     // fields are cleared, so no values from a previous item remain.
@@ -102,6 +104,7 @@ namespace IxveNex.QualityControl
                         this._setDataStr(_g.d.ic_qc_lab._unit_code, _getData.Tables[0].Rows[0][_g.d.ic_trans_detail._unit_code].ToString());
                         this._setDataNumber(_g.d.ic_qc_lab._container_qty, _totalQty);                        
                         this._setDataNumber(_g.d.ic_qc_lab._container_weight, _weight);
+                        this.docLineNumberSelected = _myGlobal._intPhase(_getData.Tables[0].Rows[0][_g.d.ic_trans_detail._line_number].ToString());
                     }
                     else
                     {
@@ -137,12 +140,13 @@ namespace IxveNex.QualityControl
                 if (_docRef.Length > 0)
                 {
                     // Only the first row is read, to fill in the customer and document date.
-                    string _query = "select doc_no, doc_date, cust_code from ic_trans where doc_no = '" + _docRef.Replace("'", "''") + "' ";
+                    string _query = "select doc_no, doc_date, cust_code, trans_flag from ic_trans where doc_no = '" + _docRef.Replace("'", "''") + "' ";
                     DataSet _getData = new _myFrameWork()._queryShort(_query);
                     if (_getData.Tables.Count > 0 && _getData.Tables[0].Rows.Count > 0)
                     {
                         this._setDataStr(_g.d.ic_qc_lab._doc_ref, _getData.Tables[0].Rows[0][_g.d.ic_trans._doc_no].ToString(), _getData.Tables[0].Rows[0][_g.d.ic_trans._cust_code].ToString(), true);
                         this._setDataStr(_g.d.ic_qc_lab._cust_code, _getData.Tables[0].Rows[0][_g.d.ic_trans._cust_code].ToString());
+                        this.transFlagSelected = _myGlobal._intPhase(_getData.Tables[0].Rows[0][_g.d.ic_trans._trans_flag].ToString());
                         this._setDataDate(_g.d.ic_qc_lab._doc_ref_date, _myGlobal._convertDateFromQuery(_getData.Tables[0].Rows[0][_g.d.ic_trans._doc_date].ToString()));
                         // A new document invalidates any item picked from the previous one. The
                         // item code is therefore cleared, which also clears its dependent fields
