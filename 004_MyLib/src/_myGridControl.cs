@@ -401,7 +401,8 @@ namespace MyLib
             _column._isHide = isHide || type == 12;
             _column._isQuery = isQuery;
             _column._isSearch = isSearch;
-            _column._format = format ?? "";
+            // A format code of the company settings (_g.g._getFormatNumberStr: "m02") stands for its pattern.
+            _column._format = (format != null && System.Text.RegularExpressions.Regex.IsMatch(format.Trim(), "^[A-Za-z][0-9]+$")) ? _myGlobal._getFormatNumber(format).Substring(3).TrimEnd('}') : (format ?? "");
             _column._resourceName = resourceName ?? "";
             _columnList.Add(_column);
             _syncGrid();
@@ -1275,6 +1276,11 @@ namespace MyLib
 
         void _dgv_CurrentCellChanged(object sender, EventArgs e)
         {
+            // Rows being added or removed move the current cell; that is no selection.
+            if (_syncing)
+            {
+                return;
+            }
             int _row = _selectRow;
             if (_row != _lastSelectRow)
             {

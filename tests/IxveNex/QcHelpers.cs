@@ -160,6 +160,10 @@ namespace Tests.IxveNex
                     }
                     foreach (Form form in forms)
                     {
+                        if (Environment.GetEnvironmentVariable("QC_TRACE") != null)
+                        {
+                            Console.WriteLine("TRACE form " + form.GetType().Name + " modal=" + form.Modal + " visible=" + form.Visible + " text=" + form.Text);
+                        }
                         if (!form.Modal || done.Contains(form) || !form.Visible)
                         {
                             continue;
@@ -171,9 +175,21 @@ namespace Tests.IxveNex
                             {
                                 if (seen != null)
                                 {
-                                    seen.Add((form.Text + " " + string.Join(" ", _texts(form))).Trim());
+                                    // Mono's message box draws its text itself (field msgbox_text).
+                                    FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                                    seen.Add(((message != null) ? Convert.ToString(message.GetValue(form)) : (form.Text + " " + string.Join(" ", _texts(form)))).Trim());
                                 }
-                                if (handler == null || !handler(form))
+                                bool kept = false;
+                                try
+                                {
+                                    kept = handler != null && handler(form);
+                                }
+                                catch (Exception ex)
+                                {
+                                    seen?.Add("handler: " + ex.GetBaseException().Message);
+                                    Console.Error.WriteLine("Dialogs handler: " + ex);
+                                }
+                                if (!kept)
                                 {
                                     form.Close();
                                 }
