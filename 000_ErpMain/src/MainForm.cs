@@ -111,6 +111,9 @@ namespace ErpMain
             }
             TabPage page = new TabPage(text);
             page.Name = text;
+            // The page is in the tabs, at its size, before the screen goes in (Mono lays a tall
+            // scrolling screen out wrongly in a page of no size).
+            this._tabs.TabPages.Add(page);
             control.Dock = DockStyle.Fill;
             page.Controls.Add(control);
             // A screen that closes itself (this.Dispose()) takes its tab with it.
@@ -122,7 +125,6 @@ namespace ErpMain
                     page.Dispose();
                 }
             };
-            this._tabs.TabPages.Add(page);
             this._tabs.SelectedTab = page;
             return control;
         }

@@ -160,10 +160,6 @@ namespace Tests.IxveNex
                     }
                     foreach (Form form in forms)
                     {
-                        if (Environment.GetEnvironmentVariable("QC_TRACE") != null)
-                        {
-                            Console.WriteLine("TRACE form " + form.GetType().Name + " modal=" + form.Modal + " visible=" + form.Visible + " text=" + form.Text);
-                        }
                         if (!form.Modal || done.Contains(form) || !form.Visible)
                         {
                             continue;

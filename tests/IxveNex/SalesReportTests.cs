@@ -58,18 +58,26 @@ namespace Tests.IxveNex
             List<string> dialogs = new List<string>();
             Dialogs.Run(() => report._view1._buildReport(_reportType.Default), dialogs);
             Assert.Empty(dialogs);
-            foreach (_pageListType page in report._view1._pageList)
+            _pageListType page = (_pageListType)Assert.Single(report._view1._pageList);
+            using (Bitmap bitmap = new Bitmap(900, 1200))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
             {
-                using (Bitmap bitmap = new Bitmap(900, 1200))
-                using (Graphics graphics = Graphics.FromImage(bitmap))
-                {
-                    report._view1._paper._drawPage(graphics, report._view1._pageList.IndexOf(page), 0, 0);
-                }
-                foreach (_objectListType o in page._objectList)
-                {
-                    Console.WriteLine("J12 " + string.Join(" | ", o._columnList.Cast<object>().Select(c => c is _columnDataListType ? ((_columnDataListType)c)._text : string.Join(",", ((_columnListType)c)._cellList.Cast<_cellListType>().Select(x => x._text)))));
-                }
+                report._view1._paper._drawPage(graphics, 0, 0, 0);
             }
+            // The collector and the province and customer group of the page, the lines, the page and running totals.
+            Assert.Equal("ใบรับบิลเพื่อการเก็บเงินลูกค้า โดย Somchai", Cell(page, 2, 0));
+            Assert.Equal("เขต/จังหวัด Bangkok-Retail", Cell(page, 2, 1));
+            List<string> lines = page._objectList.Cast<_objectListType>().Where(o => o._columnList.Count > 0 && o._columnList[0] is _columnDataListType)
+                .Select(o => string.Join("|", o._columnList.Cast<_columnDataListType>().Take(7).Select(c => c._text))).ToList();
+            Assert.Equal(new[]
+            {
+                "1.|INV001|05/03/2024|04/04/2024|C001|Customer One อ.Pathumwan จ.Bangkok|1,000.00",
+                "2.|INV002|07/03/2024|06/04/2024|C002|Customer Two อ.Pathumwan จ.Bangkok|1,000.00"
+            }, lines);
+            int count = page._objectList.Count;
+            Assert.Equal("2 ใบ", Cell(page, count - 2, 1));
+            Assert.Equal("2,000.00", Cell(page, count - 2, 2));
+            Assert.Equal("2,000.00", Cell(page, count - 1, 2));
         }
 
         [Fact]
@@ -86,8 +94,22 @@ namespace Tests.IxveNex
             condition._screen._setDataDate(_g.d.resource_report._from_receive_date, new DateTime(2024, 1, 1));
             condition._screen._setComboBox("sort_type", 1);
             List<string> dialogs = new List<string>();
-            foreach (string l in Qc.Export(new report_product_sale_monthly(), condition, dialogs)) Console.WriteLine("J16d " + l);
+            List<string> rows = Qc.Export(new report_product_sale_monthly(), condition, dialogs);
             Assert.Empty(dialogs);
+            Assert.Equal(new[]
+            {
+                "รายงานสินค้า ขายประจำเดือน",
+                "รหัสสินค้า\tชื่อสินค้า\tมีนาคม 2024\tตั้งแต่ต้นงวด (YTD)\t% มูลค่าขาย/มูลค่าขายรวม",
+                "\t\tจำนวนขาย\tมูลค่าขาย(บาท)\tจำนวนขาย\tมูลค่าขาย(บาท)\tมี.ค. 2024\tตั้งแต่ต้นงวด",
+                // The bill discount of 100 is spread by the lines' shares (60 %, the rest on the last line).
+                "G1\tGroup One\t10.00\t900.00\t15.00\t1,400.00\t100.00 %\t87.50 %",
+                "A\tItem A\t6.00\t540.00\t11.00\t1,040.00\t60.00 %\t65.00 %",
+                "B\tItem B\t4.00\t360.00\t4.00\t360.00\t40.00 %\t22.50 %",
+                // Sold only in February: still in the year to date.
+                "G2\tGroup Two\t0.00\t0.00\t2.00\t200.00\t0.00 %\t12.50 %",
+                "C\tItem C\t0.00\t0.00\t2.00\t200.00\t0.00 %\t12.50 %",
+                "\tรวม\t10.00\t900.00\t17.00\t1,600.00\t100.00\t100.00"
+            }, rows);
         }
     }
 }

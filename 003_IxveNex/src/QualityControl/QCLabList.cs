@@ -20,29 +20,29 @@ namespace IxveNex.QualityControl
         {
             this._labScreen = new _myScreen();
             this._labScreen._table_name = _g.d.ic_qc_lab._table;
-            this._labScreen._maxColumn = 2;
+            this._labScreen._maxColumn = 1;
             this._labScreen.Dock = DockStyle.Top;
             this._labScreen.AutoSize = true;
             int __row = 0;
-            this._labScreen._addTextBox(__row, 0, 1, 0, _g.d.ic_qc_lab._lab_no, 1, 25);
-            this._labScreen._addDateBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._create_date, 1, true);
-            this._labScreen._addTextBox(__row, 0, 1, 0, _g.d.ic_qc_lab._doc_ref, 1, 25);
-            this._labScreen._addDateBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._doc_ref_date, 1, true);
-            this._labScreen._addTextBox(__row, 0, 1, 0, _g.d.ic_qc_lab._item_code, 1, 25);
-            this._labScreen._addTextBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._item_name, 1, 100);
-            this._labScreen._addTextBox(__row, 0, 1, 0, _g.d.ic_qc_lab._lot_number, 1, 50);
-            this._labScreen._addTextBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._mfn_name, 1, 100);
-            this._labScreen._addDateBox(__row, 0, 1, 0, _g.d.ic_qc_lab._mfd_date, 1, true);
-            this._labScreen._addDateBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._expire_date, 1, true);
-            this._labScreen._addNumberBox(__row, 0, 1, 0, _g.d.ic_qc_lab._qty, 1, 2, true);
-            this._labScreen._addTextBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._unit_code, 1, 25);
-            this._labScreen._addNumberBox(__row, 0, 1, 0, _g.d.ic_qc_lab._container_qty, 1, 0, true);
-            this._labScreen._addNumberBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._container_weight, 1, 2, true);
-            this._labScreen._addComboBox(__row, 0, _g.d.ic_qc_lab._lab_status, true, new string[] { _g.d.ic_quality_control._ic_qc_quarantine, _g.d.ic_quality_control._ic_qc_pass, _g.d.ic_quality_control._ic_qc_reject, _g.d.ic_quality_control._ic_qc_inprocess }, false);
-            this._labScreen._addTextBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._ref_lab_no, 1, 25);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._lab_no, 1, 25);
+            this._labScreen._addDateBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._create_date, 1, true);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._doc_ref, 1, 25);
+            this._labScreen._addDateBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._doc_ref_date, 1, true);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._item_code, 1, 25);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._item_name, 1, 100);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._lot_number, 1, 50);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._mfn_name, 1, 100);
+            this._labScreen._addDateBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._mfd_date, 1, true);
+            this._labScreen._addDateBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._expire_date, 1, true);
+            this._labScreen._addNumberBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._qty, 1, 2, true);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._unit_code, 1, 25);
+            this._labScreen._addNumberBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._container_qty, 1, 0, true);
+            this._labScreen._addNumberBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._container_weight, 1, 2, true);
+            this._labScreen._addComboBox(__row++, 0, _g.d.ic_qc_lab._lab_status, true, new string[] { _g.d.ic_quality_control._ic_qc_quarantine, _g.d.ic_quality_control._ic_qc_pass, _g.d.ic_quality_control._ic_qc_reject, _g.d.ic_quality_control._ic_qc_inprocess }, false);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._ref_lab_no, 1, 25);
             // What can be corrected.
-            this._labScreen._addDateBox(__row, 0, 1, 0, _g.d.ic_qc_lab._retest_date, 1, true);
-            this._labScreen._addTextBox(__row++, 1, 1, 0, _g.d.ic_qc_lab._identify_by, 1, 100);
+            this._labScreen._addDateBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._retest_date, 1, true);
+            this._labScreen._addTextBox(__row++, 0, 1, 0, _g.d.ic_qc_lab._identify_by, 1, 100);
             foreach (string __field in new string[] { _g.d.ic_qc_lab._lab_no, _g.d.ic_qc_lab._create_date, _g.d.ic_qc_lab._doc_ref, _g.d.ic_qc_lab._doc_ref_date, _g.d.ic_qc_lab._item_code,
                 _g.d.ic_qc_lab._item_name, _g.d.ic_qc_lab._lot_number, _g.d.ic_qc_lab._mfn_name, _g.d.ic_qc_lab._mfd_date, _g.d.ic_qc_lab._expire_date, _g.d.ic_qc_lab._qty,
                 _g.d.ic_qc_lab._unit_code, _g.d.ic_qc_lab._container_qty, _g.d.ic_qc_lab._container_weight, _g.d.ic_qc_lab._lab_status, _g.d.ic_qc_lab._ref_lab_no })

@@ -15,6 +15,7 @@ namespace IxveNex.QualityControl
     {
         _myScreen _screen;
         static readonly string[] _stages = { "quarantine", "pass", "reject", "inprocess" };
+        static readonly string[] _stageNames = { "กักกัน", "ผ่าน", "ไม่ผ่าน", "ระหว่างตรวจสอบ" };
 
         public _qcConfigScreen()
         {
@@ -30,9 +31,9 @@ namespace IxveNex.QualityControl
             this._screen.AutoScroll = true;
             for (int __row = 0; __row < _stages.Length; __row++)
             {
-                this._screen._addTextBox(__row, 0, 1, 0, "transfer_" + _stages[__row] + "_doc_format_code", 1, 25, 1, true, false);
-                this._screen._addTextBox(__row, 1, 1, 0, _stages[__row] + "_warehouse_code", 1, 25, 1, true, false);
-                this._screen._addTextBox(__row, 2, 1, 0, _stages[__row] + "_location_code", 1, 25, 1, true, false);
+                this._screen._addTextBox(__row, 0, 1, 0, "transfer_" + _stages[__row] + "_doc_format_code", 1, 25, 1, true, false, true, false, false, _myGlobal._resource("เอกสารโอน") + " " + _myGlobal._resource(_stageNames[__row]));
+                this._screen._addTextBox(__row, 1, 1, 0, _stages[__row] + "_warehouse_code", 1, 25, 1, true, false, true, false, false, _myGlobal._resource("คลัง"));
+                this._screen._addTextBox(__row, 2, 1, 0, _stages[__row] + "_location_code", 1, 25, 1, true, false, true, false, false, _myGlobal._resource("ที่เก็บ"));
                 this._screen._setTextboxSearchSceen("transfer_" + _stages[__row] + "_doc_format_code", _g.g._search_screen_erp_doc_format);
                 this._screen._setTextboxSearchSceen(_stages[__row] + "_warehouse_code", _g.g._search_master_ic_warehouse);
                 this._screen._setTextboxSearchSceen(_stages[__row] + "_location_code", _g.g._search_master_ic_shelf);
