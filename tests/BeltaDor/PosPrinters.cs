@@ -32,9 +32,16 @@ namespace Tests.Pos
             return file;
         }
 
+        /// <summary>Removes the queue (if there is one) and the printer's file.</summary>
         public static void RemoveQueue(string name)
         {
-            _run("lpadmin", "-x " + name);
+            try
+            {
+                _run("lpadmin", "-x " + name);
+            }
+            catch (InvalidOperationException)
+            {
+            }
             _forgetPrinters();
             File.Delete(global::MyLib._rawPrinterSpool._fileName(name));
         }

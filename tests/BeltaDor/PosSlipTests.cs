@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text;
 using global::BeltaDor;
 using global::MyLib;
 using Xunit;
@@ -203,12 +204,71 @@ namespace Tests.Pos
                 Assert.True(Enumerable.Range(bills[0].GetLength(1) - 150, 150).All(y => Enumerable.Range(0, 400).All(x => !bills[0][x, y])));
                 Assert.Equal(new byte[] { 0x0A, 0x1D, 0x56, 0x42, 0x0A }, bytes.Skip(bytes.Length - 5));
                 Assert.Equal(bytes.Length - 4, _indexOf(bytes, new byte[] { 0x1D, 0x56, 0x42, 0x0A }));
+
+                // The network printer gets a connection a bill, the same images, the cut after the last.
+                using (NetworkPrinter network = new NetworkPrinter())
+                {
+                    _posPrintClass tcp = new _posPrintClass(_config(printer, 2), new SMLPOSControl._orderDeviceXMLConfig(), option);
+                    PosPrinters.NoMessageBox(() => tcp._printSlipPeroid(_printSlipMode.ใบเสร็จรับเงิน, "POS0001", "POS0002", "", "", false));
+                    List<byte[]> jobs = network.Wait(2);
+                    Assert.Equal(-1, _indexOf(jobs[0], new byte[] { 0x1D, 0x56, 0x42, 0x0A }));
+                    Assert.Equal(new byte[] { 0x0A, 0x1D, 0x56, 0x42, 0x0A }, jobs[1].Skip(jobs[1].Length - 5));
+                    Assert.Equal(bills.Select(_pixels), jobs.Select(job => _pixels(PosPrinters.Rasters(job).Single())));
+                }
+
+                // The printer driver prints a page a bill.
+                string queueFile = PosPrinters.AddQueue(printer);
+                _posPrintClass driver = new _posPrintClass(_config(printer, 0), new SMLPOSControl._orderDeviceXMLConfig(), option);
+                PosPrinters.NoMessageBox(() => driver._printSlipPeroid(_printSlipMode.ใบเสร็จรับเงิน, "POS0001", "POS0002", "", "", false));
+                Assert.Equal(2, PosPrinters.PostScriptPages(queueFile).Length);
             }
             finally
             {
-                File.Delete(_rawPrinterSpool._fileName(printer));
+                PosPrinters.RemoveQueue(printer);
                 TestDb.Drop(database);
             }
+        }
+
+        [Fact]
+        public void EveryRegisteredFormatPrintsTheSaleAndTheFullInvoiceWritesTheTotalInWords()
+        {
+            string database = _database("t_pos_allformat");
+            string printer = "t_pos_allformat_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string queueFile = PosPrinters.AddQueue(printer);
+            try
+            {
+                foreach (int format in new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 1001, 1002, 1003, 1004, 1005, 1006 })
+                {
+                    _posSlipOption option = _option(format);
+                    option._showTaxDetail = false;
+                    _posPrintClass print = new _posPrintClass(_config(printer, 0), new SMLPOSControl._orderDeviceXMLConfig(), option);
+                    PosPrinters.NoMessageBox(() => print._printSlip(_printSlipMode.ใบเสร็จรับเงิน, "POS0001", "", "", "ใบเสร็จรับเงิน", false, false, 0));
+                    string slip = PosPrinters.PostScriptPages(queueFile).Single();
+                    Assert.True(slip.Contains("Sugar") && slip.Contains("100.00"), "format " + format + ":\n" + slip);
+                }
+
+                _posPrintClass invoice = new _posPrintClass(_config(printer, 0), new SMLPOSControl._orderDeviceXMLConfig(), _option(0));
+                PosPrinters.NoMessageBox(() => invoice._printSlip(_printSlipMode.ใบกำกับภาษีอย่างเต็ม, "POS0001", "", "", "ใบกำกับภาษี", false, false, 0));
+                string full = PosPrinters.PostScriptPages(queueFile).Single();
+                PosPrinters.HasLines(full, "เลขที่:POS0001\nเลขที่อ้างอิง:\nวันที่:01-05-2567@10:00\n");
+                PosPrinters.HasLines(full, "รวมเงิน 130.00\nหนึ่งร้อยสามสิบบาทถ้วน\nผู้รับเงิน................................................................C01\n");
+                Assert.DoesNotContain(PosPrinters.Clean("เงินทอน"), full);
+            }
+            finally
+            {
+                PosPrinters.RemoveQueue(printer);
+                TestDb.Drop(database);
+            }
+        }
+
+        static string _pixels(bool[,] image)
+        {
+            StringBuilder text = new StringBuilder(image.GetLength(0) + "x" + image.GetLength(1) + ":");
+            foreach (bool dark in image)
+            {
+                text.Append(dark ? '1' : '0');
+            }
+            return text.ToString();
         }
 
         static int _indexOf(byte[] bytes, byte[] part)
