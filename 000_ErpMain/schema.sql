@@ -185,6 +185,7 @@ create table as_trans (
     doc_time varchar default '',
     inquiry_type int default 0,
     is_cancel smallint default 0,
+    is_doc_copy smallint default 0,
     job_code varchar default '',
     project_code varchar default '',
     remark varchar default '',
@@ -196,6 +197,7 @@ create table as_trans (
     total_discount numeric default 0,
     total_except_vat numeric default 0,
     total_value numeric default 0,
+    vat_rate numeric default 0,
     total_vat_value numeric default 0,
     trans_flag int default 0,
     trans_type int default 0,
@@ -210,6 +212,7 @@ create table as_trans_detail (
     doc_date date,
     doc_no varchar default '',
     fee_amount numeric default 0,
+    item_code varchar default '',
     line_number int default 0,
     price numeric default 0,
     price_default numeric default 0,
@@ -233,7 +236,7 @@ create table cb_chq_list (
     chq_get_date date,
     chq_number varchar default '',
     chq_type int default 0,
-    credit_card_type int default 0,
+    credit_card_type varchar default '',
     doc_line_number int default 0,
     doc_ref varchar default '',
     external_chq int default 0,
@@ -582,6 +585,9 @@ create unique index erp_job_list_code on erp_job_list (code);
 create table erp_logs (
     roworder serial primary key,
     computer_name varchar default '',
+    cust_code varchar default '',
+    data_new bytea,
+    data_old bytea,
     date_time timestamp,
     doc_amount numeric default 0,
     doc_date date,
@@ -1037,6 +1043,21 @@ create table gl_journal_summary (
     branch_code varchar default '',
     close_account_code varchar default '',
     close_account_type int default 0,
+    close_account_type_1 int default 0,
+    close_from_account_1 varchar default '',
+    close_to_account_1 varchar default '',
+    close_account_type_2 int default 0,
+    close_from_account_2 varchar default '',
+    close_to_account_2 varchar default '',
+    close_account_type_3 int default 0,
+    close_from_account_3 varchar default '',
+    close_to_account_3 varchar default '',
+    close_account_type_4 int default 0,
+    close_from_account_4 varchar default '',
+    close_to_account_4 varchar default '',
+    close_account_type_5 int default 0,
+    close_from_account_5 varchar default '',
+    close_to_account_5 varchar default '',
     close_all_balance numeric default 0,
     create_datetime timestamp,
     creator_code varchar default '',
@@ -1252,7 +1273,7 @@ create table ic_inventory (
     qc_product_retest_day int default 0,
     remark varchar default '',
     tax_type int default 0,
-    unit_cost numeric default 0,
+    unit_cost varchar default '',
     unit_standard varchar default '',
     unit_standard_name varchar default '',
     unit_type int default 0,
@@ -1262,7 +1283,12 @@ create table ic_inventory (
     accrued_out_qty numeric default 0,
     book_out_qty numeric default 0,
     average_cost numeric default 0,
-    date_time_for_calc timestamp
+    date_time_for_calc timestamp,
+    no_discount smallint default 0,
+    pos_no_sum smallint default 0,
+    is_hold_sale smallint default 0,
+    balance_control smallint default 0,
+    discount_group varchar default ''
 );
 create unique index ic_inventory_code on ic_inventory (code);
 
@@ -1290,6 +1316,23 @@ create table ic_inventory_barcode (
 );
 create unique index ic_inventory_barcode_barcode on ic_inventory_barcode (barcode);
 
+-- Price rules of a barcode at the point of sale: discount_type 1 normal price, 2 special price,
+-- 3 special price for a quantity, 4 price of a date range, 5 discount for a quantity.
+create table ic_inventory_barcode_price (
+    roworder serial primary key,
+    barcode varchar default '',
+    line_number int default 0,
+    discount_type int default 0,
+    from_date date,
+    to_date date,
+    from_qty numeric default 0,
+    to_qty numeric default 0,
+    price numeric default 0,
+    price_member numeric default 0,
+    discount_word varchar default ''
+);
+create index ic_inventory_barcode_price_barcode on ic_inventory_barcode_price (barcode);
+
 create table ic_inventory_detail (
     roworder serial primary key,
     ic_code varchar default '',
@@ -1302,7 +1345,15 @@ create table ic_inventory_price (
     roworder serial primary key,
     from_date date,
     ic_code varchar default '',
-    to_date date
+    to_date date,
+    unit_code varchar default '',
+    from_qty numeric default 0,
+    to_qty numeric default 0,
+    cust_code varchar default '',
+    sale_type int default 0,
+    currency_code varchar default '',
+    sale_price1 numeric default 0,
+    sale_price2 numeric default 0
 );
 
 create table ic_inventory_price_formula (
@@ -1584,6 +1635,7 @@ create table ic_trans (
     expire_day int default 0,
     inquiry_type int default 0,
     is_cancel smallint default 0,
+    is_doc_copy smallint default 0,
     is_pos smallint default 0,
     job_code varchar default '',
     last_editor_code varchar default '',
@@ -1788,7 +1840,9 @@ create table ic_trans_serial_number (
     doc_no varchar default '',
     ic_code varchar default '',
     serial_number varchar default '',
-    trans_flag int default 0
+    trans_flag int default 0,
+    wh_code varchar default '',
+    shelf_code varchar default ''
 );
 create index ic_trans_serial_number_doc_no_trans_flag on ic_trans_serial_number (doc_no, trans_flag);
 
@@ -1894,6 +1948,21 @@ create table manufacturer_list (
     name_1 varchar default ''
 );
 create unique index manufacturer_list_code on manufacturer_list (code);
+
+-- Cash a cashier hands in at the end of a shift (the money hand-in screens of the point of sale).
+create table poscashiersettle (
+    roworder serial primary key,
+    machinecode varchar default '',
+    docdate date,
+    doc_time varchar default '',
+    docno varchar default '',
+    cashiercode varchar default '',
+    cashier_password varchar default '',
+    cashamount numeric default 0,
+    manager_code varchar default '',
+    manager_password varchar default '',
+    remark varchar default ''
+);
 
 create table pos_id (
     roworder serial primary key,

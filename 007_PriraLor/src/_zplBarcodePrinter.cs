@@ -34,7 +34,7 @@ namespace PriraLor
 
             // A measurement graphics from the printer settings, so text is measured at the
             // printer's resolution and not the screen's.
-            Graphics g = setting.CreateMeasurementGraphics();
+            Graphics g = _measurementGraphics();
 
             foreach (Control ctrl in _formPaperStruct.Controls)
             {
@@ -72,7 +72,7 @@ namespace PriraLor
 
                                 SizeF textSize = _formPrint._getTextSize((String)al[s], objLabel._font, g);
 
-                                SizeF cutPortion = _formPrint._getPointTextAlingDraw(objLabel._actualSize.Width, (float)objLabel._actualSize.Height, textSize.Width, textSize.Height, objLabel._textAlign, objLabel._padding);
+                                PointF cutPortion = _formPrint._getPointTextAlingDraw(objLabel._actualSize.Width, (float)objLabel._actualSize.Height, textSize.Width, textSize.Height, objLabel._textAlign, objLabel._padding);
 
                                 // Plain labels ignore the alignment offset and use the whole
                                 // object box. Each cut line also gets the full text, so every line
