@@ -35,6 +35,7 @@ create table ap_ar_trans_detail (
     cust_code varchar default '',
     doc_date date,
     doc_no varchar default '',
+    sum_pay_money numeric default 0,
     trans_flag int default 0,
     trans_type int default 0
 );
@@ -238,7 +239,7 @@ create table cb_chq_list (
     credit_card_type varchar default '',
     doc_line_number int default 0,
     doc_ref varchar default '',
-    external_chq varchar default '',
+    external_chq int default 0,
     pass_book_code varchar default '',
     remark varchar default '',
     status int default 0,
@@ -1442,16 +1443,12 @@ create index ic_promotion_formula_price_discount_code on ic_promotion_formula_pr
 create table ic_qc_config (
     roworder serial primary key,
     inprocess_location_code varchar default '',
-    inprocess_warehouse_barnchcode varchar default '',
     inprocess_warehouse_code varchar default '',
     pass_location_code varchar default '',
-    pass_warehouse_barnchcode varchar default '',
     pass_warehouse_code varchar default '',
     quarantine_location_code varchar default '',
-    quarantine_warehouse_barnchcode varchar default '',
     quarantine_warehouse_code varchar default '',
     reject_location_code varchar default '',
-    reject_warehouse_barnchcode varchar default '',
     reject_warehouse_code varchar default '',
     transfer_inprocess_doc_format_code varchar default '',
     transfer_pass_doc_format_code varchar default '',
@@ -1491,6 +1488,7 @@ create table ic_qc_lab_container (
     container_no int default 0,
     container_pack_size numeric default 0,
     lab_no varchar default '',
+    lab_status int default 0,
     line_number int default 0
 );
 
@@ -1557,6 +1555,8 @@ create index ic_quality_control_doc_no_trans_flag on ic_quality_control (doc_no,
 
 create table ic_quality_control_detail (
     roworder serial primary key,
+    container_no int default 0,
+    container_pack_size numeric default 0,
     doc_date date,
     doc_no varchar default ''
 );
@@ -1596,6 +1596,8 @@ create table ic_trans (
     contactor varchar default '',
     create_datetime timestamp,
     creator_code varchar default '',
+    credit_date date,
+    credit_day int default 0,
     cust_code varchar default '',
     cust_name varchar default '',
     cust_name_en varchar default '',
@@ -1721,6 +1723,7 @@ create table ic_trans_detail (
     ref_guid varchar default '',
     ref_row int default 0,
     remark varchar default '',
+    sale_code varchar default '',
     set_ref_line varchar default '',
     set_ref_price numeric default 0,
     set_ref_qty numeric default 0,

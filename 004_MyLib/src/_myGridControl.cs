@@ -1281,6 +1281,11 @@ namespace MyLib
 
         void _dgv_CurrentCellChanged(object sender, EventArgs e)
         {
+            // Rows being added or removed move the current cell; that is no selection.
+            if (_syncing)
+            {
+                return;
+            }
             int _row = _selectRow;
             if (_row != _lastSelectRow)
             {
