@@ -13,13 +13,14 @@ namespace LordeRio
     /// </summary>
     public class _icTransItemGridControl : MyLib._myGrid
     {
-        /// <summary>A price found for an item: the price and its kind, the first price of the list and the stand value of its unit.</summary>
+        /// <summary>A price found for an item: _price the sale price (0 when none), _price1 and _stand_price the first and the standard price of its price formula, _type where _price came from.</summary>
         public struct _priceStruct
         {
             public decimal _price;
-            public int _type;
             public decimal _price1;
             public decimal _stand_price;
+            /// <summary>0 no price, 1 the price list (ic_inventory_price), 2 the price formula.</summary>
+            public int _type;
         }
 
         _g.g._transControlTypeEnum __icTransControlType = _g.g._transControlTypeEnum.ว่าง;

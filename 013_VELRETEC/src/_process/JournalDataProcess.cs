@@ -1,15 +1,10 @@
 using Evaluant.Calculator;
 using MyLib;
-using MyLib._search;
-using VELRETEC._glReport;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using VELRETEC._glTrialBalance.Conditions;
-using VELRETEC._glReport.ProfitLost;
-using VELRETEC._glReport.TransationGroup;
 using System.Text;
 
 namespace VELRETEC._process
@@ -106,9 +101,8 @@ namespace VELRETEC._process
                     var item = JournalData.LoadFromDataRow(r);
 
                     // Quotes in DocNo are doubled so the DataTable filter expression still parses.
-                    // Details stays null only when the detail table has no rows at all. A header
-                    // with no matching lines gets an empty list.
-                    var details = detailTable.Rows.Count == 0 ? null : detailTable.Select(" doc_no = '" + item.DocNo.Replace("'", "''") + "'");
+                    // A header with no matching lines gets an empty list.
+                    var details = detailTable.Rows.Count == 0 ? new DataRow[0] : detailTable.Select(" doc_no = '" + item.DocNo.Replace("'", "''") + "'");
 
                     if (details != null)
                     {
