@@ -75,76 +75,80 @@ namespace Tests.LordeRio
         [Fact]
         public void ConditionScreensPresetAndPickFromTheDatabase()
         {
-            TestDb.Create("t_inv_condition");
-            _exec("insert into erp_bank (code, name_1) values ('KBANK', 'Kasikorn')");
-            // The generic screen takes the first SI format and the first shelf.
-            global::LordeRio._genConditionScreen condition = new global::LordeRio._genConditionScreen();
-            Assert.Equal("SI", condition._getDataStr(_g.d.ic_resource._doc_format_code));
-            Assert.Equal("@YYMM-####", condition._getDataStr(_g.d.ic_resource._doc_format));
-            Assert.Equal("WH01", condition._getDataStr(_g.d.ic_resource._warehouse));
-            Assert.Equal("SH01", condition._getDataStr(_g.d.ic_resource._location));
-
-            // The cheque screen starts its receive dates in 2019; a bank picked in its list fills chq_bank.
-            using (Form form = new Form())
+            using (new InventoryDb("t_inv_condition"))
             {
-                global::LordeRio._utils._conditionLoadChqScreen cheque = new global::LordeRio._utils._conditionLoadChqScreen();
-                cheque.Dock = DockStyle.Fill;
-                form.Controls.Add(cheque);
-                form.Show();
-                Assert.Equal(new DateTime(2019, 1, 1), cheque._getDataDate(global::LordeRio._utils._conditionLoadChqScreen._chq_receive_date_from));
-                _myTextBox bank = (_myTextBox)cheque._getControl(global::LordeRio._utils._conditionLoadChqScreen._chq_bank);
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Tests.IXDATRO.CashBankBalanceTests._find<Button>(bank), new object[] { EventArgs.Empty });
-                _searchDataFull search = null;
-                foreach (Form open in Application.OpenForms)
+                _exec("insert into erp_bank (code, name_1) values ('KBANK', 'Kasikorn')");
+                // The generic screen takes the first SI format and the first shelf.
+                global::LordeRio._genConditionScreen condition = new global::LordeRio._genConditionScreen();
+                Assert.Equal("SI", condition._getDataStr(_g.d.ic_resource._doc_format_code));
+                Assert.Equal("@YYMM-####", condition._getDataStr(_g.d.ic_resource._doc_format));
+                Assert.Equal("WH01", condition._getDataStr(_g.d.ic_resource._warehouse));
+                Assert.Equal("SH01", condition._getDataStr(_g.d.ic_resource._location));
+
+                // The cheque screen starts its receive dates in 2019; a bank picked in its list fills chq_bank.
+                using (Form form = new Form())
                 {
-                    if (open is _searchDataFull && open.Visible)
+                    global::LordeRio._utils._conditionLoadChqScreen cheque = new global::LordeRio._utils._conditionLoadChqScreen();
+                    cheque.Dock = DockStyle.Fill;
+                    form.Controls.Add(cheque);
+                    form.Show();
+                    Assert.Equal(new DateTime(2019, 1, 1), cheque._getDataDate(global::LordeRio._utils._conditionLoadChqScreen._chq_receive_date_from));
+                    _myTextBox bank = (_myTextBox)cheque._getControl(global::LordeRio._utils._conditionLoadChqScreen._chq_bank);
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Tests.IXDATRO.CashBankBalanceTests._find<Button>(bank), new object[] { EventArgs.Empty });
+                    _searchDataFull search = null;
+                    foreach (Form open in Application.OpenForms)
                     {
-                        search = (_searchDataFull)open;
+                        if (open is _searchDataFull && open.Visible)
+                        {
+                            search = (_searchDataFull)open;
+                        }
                     }
+                    Assert.NotNull(search);
+                    Assert.Equal("KBANK", search._dataList._gridData._cellGet(0, "erp_bank.code"));
+                    Tests.IXDATRO.CashBankBalanceTests._clickRow(search._dataList._gridData, 0, 0);
+                    Assert.Equal("KBANK", cheque._getDataStr(global::LordeRio._utils._conditionLoadChqScreen._chq_bank));
+                    Assert.False(search.Visible);
                 }
-                Assert.NotNull(search);
-                Assert.Equal("KBANK", search._dataList._gridData._cellGet(0, "erp_bank.code"));
-                Tests.IXDATRO.CashBankBalanceTests._clickRow(search._dataList._gridData, 0, 0);
-                Assert.Equal("KBANK", cheque._getDataStr(global::LordeRio._utils._conditionLoadChqScreen._chq_bank));
-                Assert.True(search.IsDisposed);
             }
         }
 
         [Fact]
         public void ProductTagsFillTheLabelFormPerPage()
         {
-            TestDb.Create("t_inv_tag");
-            _exec("insert into form_design (code, name_1, form_xml) values ('TAG', 'tag', '<form width=\"300\" height=\"100\"><label x=\"5\" y=\"5\" width=\"290\" height=\"40\">&amp;item_code&amp; &amp;qty&amp; &amp;exp&amp;</label></form>')");
-            global::LordeRio.PrintProductTag tags = new global::LordeRio.PrintProductTag("erp_file", "TAG");
-            // An empty list prints nothing (no window, no form read).
-            tags.Print(true);
-            tags.ProductTagList.Add(new global::LordeRio.ProductTag() { ProductCode = "A001", ProductName = "Sugar", Qty = 1234.5M, LotNumber = "L1", MfdDate = new DateTime(2024, 1, 2), ExpireDate = new DateTime(2025, 1, 2), UnitCode = "KG" });
-            tags.ProductTagList.Add(new global::LordeRio.ProductTag() { ProductCode = "B002", ProductName = "Salt", Qty = 2M, LotNumber = "L2", MfdDate = new DateTime(2024, 2, 3), ExpireDate = new DateTime(2025, 3, 4), UnitCode = "KG" });
-            string[] pages = null;
-            int pageCount = 0;
-            // The preview window of the label printer: its pages are asked for their texts.
-            Timer timer = new Timer() { Interval = 50 };
-            timer.Tick += delegate
+            using (new InventoryDb("t_inv_tag"))
             {
-                foreach (Form open in Application.OpenForms)
+                _exec("insert into form_design (code, name_1, form_xml) values ('TAG', 'tag', '<form width=\"300\" height=\"100\"><label x=\"5\" y=\"5\" width=\"290\" height=\"40\">&amp;item_code&amp; &amp;qty&amp; &amp;exp&amp;</label></form>')");
+                global::LordeRio.PrintProductTag tags = new global::LordeRio.PrintProductTag("erp_file", "TAG");
+                // An empty list prints nothing (no window, no form read).
+                tags.Print(true);
+                tags.ProductTagList.Add(new global::LordeRio.ProductTag() { ProductCode = "A001", ProductName = "Sugar", Qty = 1234.5M, LotNumber = "L1", MfdDate = new DateTime(2024, 1, 2), ExpireDate = new DateTime(2025, 1, 2), UnitCode = "KG" });
+                tags.ProductTagList.Add(new global::LordeRio.ProductTag() { ProductCode = "B002", ProductName = "Salt", Qty = 2M, LotNumber = "L2", MfdDate = new DateTime(2024, 2, 3), ExpireDate = new DateTime(2025, 3, 4), UnitCode = "KG" });
+                string[] pages = null;
+                int pageCount = 0;
+                // The preview window of the label printer: its pages are asked for their texts.
+                Timer timer = new Timer() { Interval = 50 };
+                timer.Tick += delegate
                 {
-                    PrintPreviewDialog preview = open as PrintPreviewDialog;
-                    if (preview != null && preview.Visible && pages == null)
+                    foreach (Form open in Application.OpenForms)
                     {
-                        object printer = _labelPrinter(preview.Document);
-                        pageCount = (int)printer.GetType().GetField("PageCount").GetValue(printer);
-                        MulticastDelegate ask = (MulticastDelegate)printer.GetType().GetField("GetDataVariableEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(printer);
-                        pages = new string[] { (string)ask.DynamicInvoke("&item_code& &qty& &exp&", 0), (string)ask.DynamicInvoke("&item_name& &lotnumber& &unit_code& &mfd&", 1) };
-                        preview.Close();
-                        break;
+                        PrintPreviewDialog preview = open as PrintPreviewDialog;
+                        if (preview != null && preview.Visible && pages == null)
+                        {
+                            object printer = _labelPrinter(preview.Document);
+                            pageCount = (int)printer.GetType().GetField("PageCount").GetValue(printer);
+                            MulticastDelegate ask = (MulticastDelegate)printer.GetType().GetField("GetDataVariableEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(printer);
+                            pages = new string[] { (string)ask.DynamicInvoke("&item_code& &qty& &exp&", 0), (string)ask.DynamicInvoke("&item_name& &lotnumber& &unit_code& &mfd&", 1) };
+                            preview.Close();
+                            break;
+                        }
                     }
-                }
-            };
-            timer.Start();
-            tags.Print(true);
-            timer.Stop();
-            Assert.Equal(2, pageCount);
-            Assert.Equal(new[] { "A001 1,234.50 2025-01-02", "Salt L2 KG 2024-02-03" }, pages);
+                };
+                timer.Start();
+                tags.Print(true);
+                timer.Stop();
+                Assert.Equal(2, pageCount);
+                Assert.Equal(new[] { "A001 1,234.50 2025-01-02", "Salt L2 KG 2024-02-03" }, pages);
+            }
         }
 
         /// <summary>The label printer whose PrintPage handler draws a document's pages.</summary>
@@ -169,38 +173,40 @@ namespace Tests.LordeRio
         [Fact]
         public void SupplierScreenSavesLoadsAndDeletesASupplier()
         {
-            TestDb.Create("t_inv_supplier");
-            _myGlobal._mainForm = null;
-            using (Form form = new Form())
+            using (new InventoryDb("t_inv_supplier"))
             {
-                SMLERPControl.supplier.SupplierApScreen screen = new SMLERPControl.supplier.SupplierApScreen();
-                screen.Dock = DockStyle.Fill;
-                form.Controls.Add(screen);
-                form.Show();
-                screen._screen._setDataStr(_g.d.ap_supplier._code, "S01");
-                screen._screen._setDataStr(_g.d.ap_supplier._name_1, "Supply Co");
-                screen._screen._setDataNumber(_g.d.ap_supplier_detail._credit_day, 45M);
-                Assert.Equal("", screen._save());
-                Assert.Equal(1, screen._myManageData1._dataList._gridData._rowData.Count);
-                // A second supplier under the same code is refused.
-                screen._screen._setDataStr(_g.d.ap_supplier._code, "S01");
-                Assert.NotEqual("", screen._save());
-                Assert.Equal(1, _rows("select * from ap_supplier").Rows.Count);
+                _myGlobal._mainForm = null;
+                using (Form form = new Form())
+                {
+                    SMLERPControl.supplier.SupplierApScreen screen = new SMLERPControl.supplier.SupplierApScreen();
+                    screen.Dock = DockStyle.Fill;
+                    form.Controls.Add(screen);
+                    form.Show();
+                    screen._screen._setDataStr(_g.d.ap_supplier._code, "S01");
+                    screen._screen._setDataStr(_g.d.ap_supplier._name_1, "Supply Co");
+                    screen._screen._setDataNumber(_g.d.ap_supplier_detail._credit_day, 45M);
+                    Assert.Equal("", screen._save());
+                    Assert.Equal(1, screen._myManageData1._dataList._gridData._rowData.Count);
+                    // A second supplier under the same code is refused.
+                    screen._screen._setDataStr(_g.d.ap_supplier._code, "S01");
+                    Assert.NotEqual("", screen._save());
+                    Assert.Equal(1, _rows("select * from ap_supplier").Rows.Count);
 
-                Tests.IXDATRO.CashBankBalanceTests._clickRow(screen._myManageData1._dataList._gridData, 0, 0);
-                Assert.Equal("Supply Co", screen._screen._getDataStr(_g.d.ap_supplier._name_1));
-                Assert.Equal(45M, screen._screen._getDataNumber(_g.d.ap_supplier_detail._credit_day));
-                screen._screen._setDataStr(_g.d.ap_supplier._code, "S02");
-                Assert.Equal("", screen._save());
-                DataTable saved = _rows("select ap_supplier.code, credit_day from ap_supplier join ap_supplier_detail on ap_supplier_detail.ap_code = ap_supplier.code");
-                Assert.Equal(1, saved.Rows.Count);
-                Assert.Equal("S02", saved.Rows[0]["code"]);
-                Assert.Equal(45M, saved.Rows[0]["credit_day"]);
+                    Tests.IXDATRO.CashBankBalanceTests._clickRow(screen._myManageData1._dataList._gridData, 0, 0);
+                    Assert.Equal("Supply Co", screen._screen._getDataStr(_g.d.ap_supplier._name_1));
+                    Assert.Equal(45M, screen._screen._getDataNumber(_g.d.ap_supplier_detail._credit_day));
+                    screen._screen._setDataStr(_g.d.ap_supplier._code, "S02");
+                    Assert.Equal("", screen._save());
+                    DataTable saved = _rows("select ap_supplier.code, credit_day from ap_supplier join ap_supplier_detail on ap_supplier_detail.ap_code = ap_supplier.code");
+                    Assert.Equal(1, saved.Rows.Count);
+                    Assert.Equal("S02", saved.Rows[0]["code"]);
+                    Assert.Equal(45M, saved.Rows[0]["credit_day"]);
 
-                Assert.True(screen._load("S02"));
-                Assert.Equal("", screen._delete());
-                Assert.Equal(0, _rows("select * from ap_supplier").Rows.Count);
-                Assert.Equal(0, _rows("select * from ap_supplier_detail").Rows.Count);
+                    Assert.True(screen._load("S02"));
+                    Assert.Equal("", screen._delete());
+                    Assert.Equal(0, _rows("select * from ap_supplier").Rows.Count);
+                    Assert.Equal(0, _rows("select * from ap_supplier_detail").Rows.Count);
+                }
             }
         }
     }

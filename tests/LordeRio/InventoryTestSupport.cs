@@ -6,6 +6,25 @@ using System.Windows.Forms;
 namespace Tests.LordeRio
 {
     /// <summary>
+    /// A test database from schema.sql named prefix_pid (runs of other checkouts use the same
+    /// prefixes at the same time), made the program's database, dropped at the end.
+    /// </summary>
+    internal sealed class InventoryDb : IDisposable
+    {
+        public readonly string Name;
+
+        public InventoryDb(string prefix)
+        {
+            Name = TestDb.Create(prefix + "_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString());
+        }
+
+        public void Dispose()
+        {
+            TestDb.Drop(Name);
+        }
+    }
+
+    /// <summary>
     /// Answers the message boxes that a screen shows while it is used from a test: a timer on the
     /// UI thread (it ticks inside the box's own message loop) closes every open message box and
     /// keeps its text.
