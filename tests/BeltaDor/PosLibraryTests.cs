@@ -40,7 +40,7 @@ namespace Tests.Pos
         [Fact]
         public void AScanFindsTheProductByBarcodeSerialOrCodeWithItsPrice()
         {
-            string database = TestDb.Create("t_pos_search");
+            string database = TestDb.Create(PosPrinters.Database("t_pos_search"));
             try
             {
                 _products();
@@ -85,7 +85,7 @@ namespace Tests.Pos
         [Fact]
         public void AScaleLabelBecomesQtyTimesCodeAndStockIsCheckedWhenAsked()
         {
-            string database = TestDb.Create("t_pos_scale");
+            string database = TestDb.Create(PosPrinters.Database("t_pos_scale"));
             try
             {
                 _products();
@@ -151,7 +151,7 @@ namespace Tests.Pos
         [Fact]
         public void TheMoneyHandInScreensLockWhatTheTerminalFillsAndSaveTheRest()
         {
-            string database = TestDb.Create("t_pos_money");
+            string database = TestDb.Create(PosPrinters.Database("t_pos_money"));
             try
             {
                 string[] locked = { _g.d.POSCashierSettle._MACHINECODE, _g.d.POSCashierSettle._DocDate, _g.d.POSCashierSettle._doc_time, _g.d.POSCashierSettle._DocNo, _g.d.POSCashierSettle._CashierCode };

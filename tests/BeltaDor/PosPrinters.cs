@@ -22,6 +22,12 @@ namespace Tests.Pos
     /// </summary>
     internal static class PosPrinters
     {
+        /// <summary>A test database name of this test process (runs of the suite side by side do not share it).</summary>
+        public static string Database(string name)
+        {
+            return name + "_" + Process.GetCurrentProcess().Id;
+        }
+
         /// <summary>A CUPS queue (generic PostScript, 300 dpi) whose jobs land in the printer's file; gives the file.</summary>
         public static string AddQueue(string name)
         {
@@ -278,7 +284,20 @@ namespace Tests.Pos
 
         public NetworkPrinter()
         {
-            _listener.Start();
+            // Another run of the suite may hold the port for a moment: wait for it.
+            Stopwatch wait = Stopwatch.StartNew();
+            while (true)
+            {
+                try
+                {
+                    _listener.Start();
+                    break;
+                }
+                catch (SocketException) when (wait.Elapsed.TotalSeconds < 60)
+                {
+                    Thread.Sleep(500);
+                }
+            }
             _thread = new Thread(() =>
             {
                 try

@@ -70,7 +70,7 @@ namespace Tests.Pos
         [Fact]
         public void ASaleSlipPrintsByEachMethodWithItsItemsTotalsVatAndPayment()
         {
-            string database = _database("t_pos_slip");
+            string database = _database(PosPrinters.Database("t_pos_slip"));
             string driverPrinter = "t_pos_slip_" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string rawPrinter = driverPrinter + "_raw";
             string journal = Path.Combine(Path.GetTempPath(), "t_pos_journal_" + Guid.NewGuid().ToString("N"));
@@ -146,7 +146,7 @@ namespace Tests.Pos
         [Fact]
         public void TheOtherFormatsLayTheSameSaleOutTheirWay()
         {
-            string database = _database("t_pos_format");
+            string database = _database(PosPrinters.Database("t_pos_format"));
             string printer = "t_pos_format_" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string queueFile = PosPrinters.AddQueue(printer);
             try
@@ -177,7 +177,7 @@ namespace Tests.Pos
         [Fact]
         public void AReprintMarksEachBillCopyOrCancelled()
         {
-            string database = _database("t_pos_reprint");
+            string database = _database(PosPrinters.Database("t_pos_reprint"));
             string printer = "t_pos_reprint_" + Guid.NewGuid().ToString("N").Substring(0, 8);
             try
             {
@@ -232,7 +232,7 @@ namespace Tests.Pos
         [Fact]
         public void EveryRegisteredFormatPrintsTheSaleAndTheFullInvoiceWritesTheTotalInWords()
         {
-            string database = _database("t_pos_allformat");
+            string database = _database(PosPrinters.Database("t_pos_allformat"));
             string printer = "t_pos_allformat_" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string queueFile = PosPrinters.AddQueue(printer);
             try
