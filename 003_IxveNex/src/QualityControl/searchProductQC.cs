@@ -17,7 +17,7 @@ namespace IxveNex.QualityControl
             __grid._addColumn(_g.d.ic_trans_detail._item_code, 1, 25, 15, false, false, false);
             __grid._addColumn(_g.d.ic_trans_detail._item_name, 1, 100, 25, false, false, false);
             __grid._addColumn(_g.d.ic_trans_detail._lot_number_1, 1, 50, 10, false, false, false);
-            __grid._addColumn(_g.d.ic_trans_detail._qty, 3, 20, 10, false, false, false, false, _myGlobal._getFormatNumber(_g.g._getFormatNumberStr(1)));
+            __grid._addColumn(_g.d.ic_trans_detail._qty, 3, 20, 10, false, false, false, false, _g.g._getFormatNumberStr(1));
             __grid._addColumn(_g.d.ic_trans_detail._unit_code, 1, 25, 5, false, false, false);
             __grid._addColumn(_g.d.ic_trans_detail._mfn_name, 1, 100, 10, false, false, false);
             __grid._addColumn(_g.d.ic_trans_detail._mfd_date, 4, 10, 5, false, false, false);
