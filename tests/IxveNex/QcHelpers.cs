@@ -18,10 +18,10 @@ namespace Tests.IxveNex
         {
         }
 
+        /// <summary>The name gets the test process's id: other test runs on the machine use their own database.</summary>
         protected QcDatabase(string name)
         {
-            this.Name = name;
-            TestDb.Create(name);
+            this.Name = TestDb.Create(name + "_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString());
         }
 
         /// <summary>Runs statements as they are (test data).</summary>

@@ -79,16 +79,22 @@ namespace Tests.IxveNex
                 OBVIVIA._icQualityLabelPrint labels = form as OBVIVIA._icQualityLabelPrint;
                 if (labels != null)
                 {
-                    printed.Add(labels._print(printer));
+                    printed.Add(labels._print(Printer(printer)));
                 }
                 return false;
             });
             return seen;
         }
 
+        /// <summary>A printer of this test process (other test runs print to their own).</summary>
+        static string Printer(string name)
+        {
+            return name + "_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+        }
+
         static string Printed(string printer)
         {
-            string file = _rawPrinterSpool._fileName(printer);
+            string file = _rawPrinterSpool._fileName(Printer(printer));
             string text = File.Exists(file) ? File.ReadAllText(file) : "";
             File.Delete(file);
             return text;
