@@ -8,8 +8,15 @@ using Xunit;
 namespace Tests.IXDATRO
 {
     /// <summary>012's bank opening balance (trans_flag 604), in a shown window.</summary>
-    public class BankBalanceTests
+    public class BankBalanceTests : IDisposable
     {
+        static readonly string Db = "t_sy_bank_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+
+        public void Dispose()
+        {
+            TestDb.Drop(Db);
+        }
+
         /// <summary>Clicks the search button of a box and gives the search window it opened.</summary>
         static _searchDataFull _openSearch(_myScreen screen, string fieldName)
         {
@@ -28,7 +35,7 @@ namespace Tests.IXDATRO
         [Fact]
         public void BankOpeningBalanceSavesWithItsPassBookListsAndDeletes()
         {
-            TestDb.Create("t_sy_bank");
+            TestDb.Create(Db);
             _myGlobal._mainForm = null;
             _myGlobal._userCode = "CLERK";
             _myFrameWork frameWork = new _myFrameWork();

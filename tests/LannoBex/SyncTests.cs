@@ -10,11 +10,22 @@ namespace Tests.LannoBex
     /// 008's branch sync on two databases of this server: a centre (schema.sql plus the guid
     /// columns its synced tables need) and a branch whose company profile names the centre.
     /// </summary>
-    public class SyncTests
+    public class SyncTests : IDisposable
     {
-        const string Central = "t_sy_central";
-        const string Branch = "t_sy_branch";
+        static readonly string Suffix = "_" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+        static readonly string Central = "t_sy_central" + Suffix;
+        static readonly string Branch = "t_sy_branch" + Suffix;
+        static readonly string Center = "t_sy_center" + Suffix;
+        static readonly string Client = "t_sy_client" + Suffix;
         const string CustomerGuid = "11111111-1111-1111-1111-111111111111";
+
+        public void Dispose()
+        {
+            foreach (string database in new string[] { Central, Branch, Center, Client })
+            {
+                TestDb.Drop(database);
+            }
+        }
 
         static string _run(string database, string sql)
         {
@@ -132,8 +143,6 @@ namespace Tests.LannoBex
         [Fact]
         public void PushOnlySyncSendsUnsentRowsAndDeletedRowsToTheCentre()
         {
-            const string Center = "t_sy_center";
-            const string Client = "t_sy_client";
             TestDb.Create(Center);
             _run(Center, "alter table ic_trans add guid uuid");
             _run(Center, "alter table ic_trans add branch_sync varchar(100) default ''");
