@@ -25,21 +25,62 @@ namespace Tests.LordeRio
         }
 
         [Fact]
-        public void PriceFormulaRowsWithoutAFirstPriceAreNotInserted()
+        public void PriceFormulaRowsWithoutAFirstPriceAreNotInsertedAndF4PicksAUnit()
         {
-            _myGlobal._OEMVersion = "";
-            global::LordeRio._icPriceFormulaGrid grid = new global::LordeRio._icPriceFormulaGrid();
-            grid.GetUnitCode += delegate (object sender) { return "PCS"; };
-            int row = grid._addRow();
-            grid._cellUpdate(row, _g.d.ic_inventory_price_formula._unit_code, "PCS", false);
-            grid._cellUpdate(row, _g.d.ic_inventory_price_formula._price_0, "100", false);
-            grid._cellUpdate(row, _g.d.ic_inventory_price_formula._sale_type, 2, false);
-            row = grid._addRow();
-            grid._cellUpdate(row, _g.d.ic_inventory_price_formula._unit_code, "BOX", false);
-            grid._cellUpdate(row, _g.d.ic_inventory_price_formula._price_1, "90", false);
-            string query = grid._createQueryForInsert(_g.d.ic_inventory_price_formula._table, "ic_code,", "'A001',");
-            Assert.Equal(1, _myFrameWork._splitBatch(query).Count);
-            Assert.Equal("insert into ic_inventory_price_formula (ic_code,unit_code,price_0,price_1,price_2,price_3,price_4,price_5,price_6,price_7,price_8,price_9,sale_type) values ('A001','PCS','100','','','','','','','','','',2)", _myFrameWork._splitBatch(query)[0]);
+            using (new InventoryDb("t_inv_formula"))
+            using (Form form = new Form())
+            {
+                _myGlobal._OEMVersion = "";
+                _exec("insert into ic_unit_use (ic_code, code, stand_value, divide_value) values ('A001', 'PCS', 1, 1), ('A001', 'BOX', 12, 1)");
+                global::LordeRio._icPriceFormulaGrid grid = new global::LordeRio._icPriceFormulaGrid();
+                grid.Dock = DockStyle.Fill;
+                form.Controls.Add(grid);
+                form.Show();
+                int unitType = 0;
+                grid.GetUnitType += delegate (object sender) { return unitType; };
+                grid.GetItemCode += delegate (object sender) { return "A001"; };
+                grid.GetItemDesc += delegate (object sender) { return "Sugar"; };
+                int row = grid._addRow();
+                grid._cellUpdate(row, _g.d.ic_inventory_price_formula._unit_code, "PCS", false);
+                grid._cellUpdate(row, _g.d.ic_inventory_price_formula._price_0, "100", false);
+                grid._cellUpdate(row, _g.d.ic_inventory_price_formula._sale_type, 2, false);
+                row = grid._addRow();
+                grid._cellUpdate(row, _g.d.ic_inventory_price_formula._unit_code, "BOX", false);
+                grid._cellUpdate(row, _g.d.ic_inventory_price_formula._price_1, "90", false);
+                string query = grid._createQueryForInsert(_g.d.ic_inventory_price_formula._table, "ic_code,", "'A001',");
+                Assert.Equal(1, _myFrameWork._splitBatch(query).Count);
+                Assert.Equal("insert into ic_inventory_price_formula (ic_code,unit_code,price_0,price_1,price_2,price_3,price_4,price_5,price_6,price_7,price_8,price_9,sale_type) values ('A001','PCS','100','','','','','','','','','',2)", _myFrameWork._splitBatch(query)[0]);
+
+                // F4 on a line: an item of one unit only says so; else the unit picked goes in the line.
+                MethodInfo key = typeof(global::LordeRio._icPriceFormulaGrid).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic);
+                grid._selectRow = 0;
+                using (MessageBoxCloser messages = new MessageBoxCloser())
+                {
+                    Assert.True((bool)key.Invoke(grid, new object[] { new Message(), Keys.F4 }));
+                    Assert.Equal(new[] { "Sugar : สินค้านี้มีหน่วยนับเดียว" }, messages.Texts.ToArray());
+                }
+                unitType = 1;
+                string[] listed = null;
+                Timer timer = new Timer() { Interval = 50 };
+                timer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        SMLERPControl._ic._icTransItemGridSelectUnitForm picker = open as SMLERPControl._ic._icTransItemGridSelectUnitForm;
+                        if (picker != null && picker.Visible && listed == null && picker._unitGrid._rowData.Count > 0)
+                        {
+                            listed = new string[] { picker.Text, picker._unitGrid._cellGet(0, 0).ToString(), picker._unitGrid._cellGet(1, 0).ToString(), picker._unitGrid._selectRow.ToString() };
+                            Tests.IXDATRO.CashBankBalanceTests._clickRow(picker._unitGrid, 1, 0);
+                            break;
+                        }
+                    }
+                };
+                timer.Start();
+                key.Invoke(grid, new object[] { new Message(), Keys.F4 });
+                timer.Stop();
+                Assert.Equal(new[] { "Sugar", "PCS", "BOX", "0" }, listed);
+                Assert.Equal("BOX", grid._cellGet(0, _g.d.ic_inventory_price_formula._unit_code));
+            }
         }
 
         [Fact]

@@ -44,6 +44,7 @@ namespace Tests.LordeRio
                 _myGlobal._workingDate = new DateTime(2024, 5, 10);
                 _exec("insert into ar_customer (code, name_1) values ('C001', 'ABC Co')");
                 _exec("insert into as_asset (code, name_1) values ('A01', 'Truck'), ('A02', 'Forklift')");
+                _exec("insert into gl_journal_vat_sale (vat_number) values ('T001')");
                 using (Form form = new Form())
                 {
                     GARLANIA._saleAssets screen = new GARLANIA._saleAssets("ขายทรัพย์สิน");
@@ -62,6 +63,14 @@ namespace Tests.LordeRio
                     Assert.Equal("AS", top._getDataStr(_g.d.ic_trans._doc_format_code));
                     Assert.Equal("AS2405-0001", top._getDataStr(_g.d.ic_trans._tax_doc_no));
                     Assert.Equal(new DateTime(2024, 5, 10), top._getDataDate(_g.d.ic_trans._tax_doc_date));
+                    // A tax number that the sales VAT journal holds is refused (whatever its case).
+                    using (MessageBoxCloser messages = new MessageBoxCloser())
+                    {
+                        top._setDataStr(_g.d.ic_trans._tax_doc_no, "t001");
+                        Assert.Equal(new[] { "เลขที่ใบกำกับภาษีซ้ำ" }, messages.Texts.ToArray());
+                    }
+                    Assert.Equal("", top._getDataStr(_g.d.ic_trans._tax_doc_no));
+                    top._setDataStr(_g.d.ic_trans._tax_doc_no, "AS2405-0001");
                     top._setDataStr(_g.d.ic_trans._cust_code, "C001");
                     Assert.Equal("ABC Co", ((_myTextBox)top._getControl(_g.d.ic_trans._cust_code))._textSecond);
                     top._setDataStr(_g.d.ic_trans._expire_day, "30");
