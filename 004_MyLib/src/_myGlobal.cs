@@ -464,11 +464,31 @@ namespace MyLib
             string fullFormat = ((format == null || format.Length == 0) ? "dd/MM/yyyy" : format) + ((showTime) ? " HH:mm:ss" : "");
             if (buddhistYear)
             {
-                CultureInfo thai = (CultureInfo)CultureInfo.GetCultureInfo("th-TH").Clone();
+                CultureInfo thai = _thaiCulture();
                 thai.DateTimeFormat.Calendar = new ThaiBuddhistCalendar();
                 return date.ToString(fullFormat, thai);
             }
             return date.ToString(fullFormat, _cultureInfo());
+        }
+
+        /// <summary>
+        /// A new th-TH culture with month names: Mono's th-TH has none ("d MMMM yyyy" gave
+        /// "31  2567"), so they come from _monthList and _monthListShort there.
+        /// </summary>
+        public static CultureInfo _thaiCulture()
+        {
+            CultureInfo thai = new CultureInfo("th-TH");
+            if (thai.DateTimeFormat.MonthNames[0].Length == 0)
+            {
+                string[] _names = new string[13];
+                string[] _shortNames = new string[13];
+                _monthList.CopyTo(_names, 0);
+                _monthListShort.CopyTo(_shortNames, 0);
+                _names[12] = _shortNames[12] = "";
+                thai.DateTimeFormat.MonthNames = thai.DateTimeFormat.MonthGenitiveNames = _names;
+                thai.DateTimeFormat.AbbreviatedMonthNames = thai.DateTimeFormat.AbbreviatedMonthGenitiveNames = _shortNames;
+            }
+            return thai;
         }
 
         /// <summary>Culture for formatting dates with a Gregorian calendar.</summary>

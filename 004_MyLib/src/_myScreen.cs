@@ -177,6 +177,17 @@ namespace MyLib
         {
             ComboBox _combo = new ComboBox();
             _combo.DropDownStyle = ComboBoxStyle.DropDownList;
+            // Mono draws an item with StringFormatFlags.LineLimit: a Thai text, whose fallback
+            // font's line is taller than the item, is not drawn at all. The items are drawn here.
+            _combo.DrawMode = DrawMode.OwnerDrawFixed;
+            _combo.DrawItem += delegate (object sender, DrawItemEventArgs e)
+            {
+                e.DrawBackground();
+                if (e.Index >= 0)
+                {
+                    TextRenderer.DrawText(e.Graphics, _combo.GetItemText(_combo.Items[e.Index]), e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
+                }
+            };
             if (items != null)
             {
                 foreach (string _item in items)

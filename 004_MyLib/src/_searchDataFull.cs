@@ -50,6 +50,8 @@ namespace MyLib
             this.Controls.Add(_dataList);
             this.Controls.Add(_bottomPanel);
             this.Font = _myGlobal._myFont;
+            // Mono leaves a button's Thai text undrawn while the button is lower than its text.
+            _bottomPanel.Height = Math.Max(32, TextRenderer.MeasureText(_processButton.Text, this.Font).Height + 16);
             this.Size = new Size(640, 420);
             this.StartPosition = FormStartPosition.Manual;
             this.ShowInTaskbar = false;

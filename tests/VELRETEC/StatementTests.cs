@@ -77,6 +77,16 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void AHeadingNamesTheMonthInThai()
+        {
+            using (_glFinanceReport report = new _glFinanceReport())
+            {
+                report.Build(JsonConvert.DeserializeObject<_financialDoc>(Design.Replace("As of &end_date&", "ณ วันที่ &end_date_thai_full& (&end_month_year&)")));
+                Assert.Equal("ณ วันที่ 31 ธันวาคม 2567 (ธ.ค. 2567)", _texts(report)[0]);
+            }
+        }
+
+        [Fact]
         public void AnAccountRangeCoversTheAccountsBetweenItsEndsInChartOrder()
         {
             ChartOfAccountColletion accounts = new ChartOfAccountColletion();

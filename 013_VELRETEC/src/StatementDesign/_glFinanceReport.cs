@@ -44,7 +44,7 @@ namespace VELRETEC.StatementDesign
         public static Regex regexFormulaWithOutSheet = new Regex(@"\[([A-Z]+)([0-9]{1,})\]");
         private int buildPage = -1;
         
-        CultureInfo THAI_CULTURE = new CultureInfo("th-TH");
+        CultureInfo THAI_CULTURE = MyLib._myGlobal._thaiCulture();
 
         public _glFinanceReport()
         {            

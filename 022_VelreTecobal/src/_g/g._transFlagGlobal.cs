@@ -93,6 +93,8 @@ namespace _g
                 _add(52, _transControlTypeEnum.ขาย_สั่งขาย_อนุมัติ, _transControlTypeEnum.Sale_OrderConfirm);
                 _add(53, _transControlTypeEnum.ขาย_ส่งสินค้า_พาเชียล);
                 _add(54, _transControlTypeEnum.ขาย_ส่งสินค้า_พาเชียล_ยกเลิก);
+                // The asset sale: 016's screen saves it as ขายทรัพย์สิน, 013's posting names it ขายสินทรัพย์.
+                _add(1036, _transControlTypeEnum.ขายสินทรัพย์, _transControlTypeEnum.ขายทรัพย์สิน);
                 _add(320, _transControlTypeEnum.ขาย_ตั้งหนี้_พาเชียล);
                 _add(321, _transControlTypeEnum.ขาย_ตั้งหนี้_พาเชียล_ยกเลิก);
                 // ลูกหนี้ (debtors)
@@ -187,6 +189,7 @@ namespace _g
                 _typeByScreenCode.Add("IM", _transControlTypeEnum.คลัง_โอนสินค้า_ออก);
                 _typeByScreenCode.Add("IA", _transControlTypeEnum.คลัง_ปรับสต็อกเพิ่ม);
                 _typeByScreenCode.Add("IS", _transControlTypeEnum.คลัง_ปรับสต็อกลง);
+                _typeByScreenCode.Add("AS", _transControlTypeEnum.ขายสินทรัพย์);
             }
 
             private static void _add(int transFlag, params _transControlTypeEnum[] types)
