@@ -121,6 +121,7 @@ namespace ErpMain
             {
                 if (page.IsDisposed == false && this._tabs.TabPages.Contains(page))
                 {
+                    this._tabs.Focus();
                     this._tabs.TabPages.Remove(page);
                     page.Dispose();
                 }
@@ -133,6 +134,9 @@ namespace ErpMain
         {
             if (page != null)
             {
+                // Mono ends the program when the last page goes while a box in it has the focus
+                // (the tabs, entered on the way, read a selected page that is no longer there).
+                this._tabs.Focus();
                 this._tabs.TabPages.Remove(page);
                 page.Dispose();
             }

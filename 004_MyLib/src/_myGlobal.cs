@@ -464,20 +464,20 @@ namespace MyLib
             string fullFormat = ((format == null || format.Length == 0) ? "dd/MM/yyyy" : format) + ((showTime) ? " HH:mm:ss" : "");
             if (buddhistYear)
             {
-                CultureInfo thai = _thaiCulture();
-                thai.DateTimeFormat.Calendar = new ThaiBuddhistCalendar();
-                return date.ToString(fullFormat, thai);
+                return date.ToString(fullFormat, _thaiCulture());
             }
             return date.ToString(fullFormat, _cultureInfo());
         }
 
         /// <summary>
-        /// A new th-TH culture with month names: Mono's th-TH has none ("d MMMM yyyy" gave
-        /// "31  2567"), so they come from _monthList and _monthListShort there.
+        /// A new th-TH culture (Thai Buddhist calendar) with month names: Mono's th-TH has none
+        /// ("d MMMM yyyy" gave "31  2567"), so they come from _monthList and _monthListShort there.
         /// </summary>
         public static CultureInfo _thaiCulture()
         {
             CultureInfo thai = new CultureInfo("th-TH");
+            // Setting the calendar drops the names set before it.
+            thai.DateTimeFormat.Calendar = new ThaiBuddhistCalendar();
             if (thai.DateTimeFormat.MonthNames[0].Length == 0)
             {
                 string[] _names = new string[13];

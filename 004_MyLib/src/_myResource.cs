@@ -5,9 +5,13 @@ namespace MyLib
     /// </summary>
     public static class _myResource
     {
+        /// <summary>
+        /// The text stored for key, else the key without its "table." (as _myScreen's labels):
+        /// 013's VAT report heading names its month as resource_report_vat.&lt;month&gt;.
+        /// </summary>
         public static _myResourceType _findResource(string key)
         {
-            return _findResource(key, key);
+            return _findResource(key, (key == null) ? null : key.Substring(key.IndexOf('.') + 1));
         }
 
         /// <summary>

@@ -33,5 +33,27 @@ namespace Tests.ErpMain
                 form.Close();
             }
         }
+
+        [Fact]
+        public void TheSystemMenuClosesTheLastScreenWhileABoxInItHasTheFocus()
+        {
+            using (global::ErpMain.MainForm mainForm = new global::ErpMain.MainForm())
+            {
+                mainForm.Show();
+                TextBox box = new TextBox();
+                UserControl screen = (UserControl)mainForm._openScreen("screen", () =>
+                {
+                    UserControl control = new UserControl();
+                    control.Controls.Add(box);
+                    return control;
+                });
+                Application.DoEvents();
+                box.Focus();
+                Assert.True(box.Focused);
+                ((ToolStripMenuItem)mainForm.MainMenuStrip.Items[0]).DropDownItems[0].PerformClick();
+                Assert.True(screen.IsDisposed);
+                mainForm.Close();
+            }
+        }
     }
 }

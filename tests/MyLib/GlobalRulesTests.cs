@@ -60,5 +60,14 @@ namespace Tests.MyLib
             Assert.Equal("1,234.500", _myUtil._moneyFormat(1234.5M, _myGlobal._getFormatNumber("#,0.000")));
             Assert.Equal("1,235", _myGlobal._formatNumberForReport(0, 1234.5M));
         }
+
+        [Fact]
+        public void ReportHeadingsNameTheMonthInThai()
+        {
+            // 013 _report_profit_and_lost_sum_year's heading.
+            Assert.Equal("31 ธันวาคม 2567", _myGlobal._convertDateToString(new System.DateTime(2024, 12, 31), false, true, "d MMMM yyyy"));
+            // 013 _reportVatBuy's heading.
+            Assert.Equal("มีนาคม", _myResource._findResource(_g.d.resource_report_vat._table + ".มีนาคม")._str);
+        }
     }
 }
