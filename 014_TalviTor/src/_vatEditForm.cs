@@ -66,6 +66,8 @@ namespace TalviTor
             __buttons.Dock = DockStyle.Bottom;
             __buttons.FlowDirection = FlowDirection.RightToLeft;
             __buttons.Height = 36;
+            // Sized to their text: Mono leaves a Thai text undrawn in a lower button.
+            this._okButton.AutoSize = this._cancelButton.AutoSize = true;
             __buttons.Controls.Add(this._cancelButton);
             __buttons.Controls.Add(this._okButton);
 

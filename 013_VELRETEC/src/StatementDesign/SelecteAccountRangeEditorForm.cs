@@ -36,6 +36,8 @@ namespace VELRETEC.StatementDesign
             __buttons.Dock = DockStyle.Bottom;
             __buttons.FlowDirection = FlowDirection.RightToLeft;
             __buttons.Height = 36;
+            // Sized to their text: Mono leaves a Thai text undrawn in a lower button.
+            __ok.AutoSize = __cancel.AutoSize = true;
             __buttons.Controls.Add(__cancel);
             __buttons.Controls.Add(__ok);
             this.Controls.Add(this._accountList);
