@@ -6,7 +6,6 @@ using System.Data;
 using System.Text;
 using System.Text.RegularExpressions;
 using Npgsql;
-using NpgsqlTypes;
 
 namespace MyLib
 {
@@ -128,7 +127,7 @@ namespace MyLib
             return _myGlobal._databaseName;
         }
 
-        NpgsqlConnection _open(string database)
+        internal NpgsqlConnection _open(string database)
         {
             NpgsqlConnection connection = new NpgsqlConnection(_connectionString(database));
             connection.Open();
@@ -315,46 +314,15 @@ namespace MyLib
 
         /// <summary>
         /// Runs one statement whose ? markers (outside quotes) take the values in order, byte
-        /// arrays as bytea. "" when it ran, else the error text.
+        /// arrays as bytea (_queryParameter._command). "" when it ran, else the error text.
         /// </summary>
         public string _queryByteData(string databaseName, string query, object[] byteValue)
         {
             try
             {
-                StringBuilder sql = new StringBuilder();
-                int index = 0;
-                bool inQuote = false;
-                foreach (char c in query)
-                {
-                    if (c == '\'')
-                    {
-                        inQuote = !inQuote;
-                    }
-                    if (c == '?' && inQuote == false)
-                    {
-                        sql.Append("@p" + index.ToString());
-                        index++;
-                    }
-                    else
-                    {
-                        sql.Append(c);
-                    }
-                }
                 using (NpgsqlConnection connection = _open(databaseName))
-                using (NpgsqlCommand command = new NpgsqlCommand(sql.ToString(), connection))
+                using (NpgsqlCommand command = _queryParameter._command(connection, null, query, byteValue))
                 {
-                    for (int i = 0; i < index; i++)
-                    {
-                        object value = (byteValue != null && i < byteValue.Length) ? byteValue[i] : null;
-                        if (value is byte[])
-                        {
-                            command.Parameters.Add(new NpgsqlParameter("p" + i.ToString(), NpgsqlDbType.Bytea) { Value = value });
-                        }
-                        else
-                        {
-                            command.Parameters.AddWithValue("p" + i.ToString(), value ?? DBNull.Value);
-                        }
-                    }
                     command.ExecuteNonQuery();
                 }
                 return "";

@@ -222,7 +222,7 @@ namespace LordeRio
                 return;
             }
             string _table = _list[1].ToString();
-            DataSet _data = SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select name_1 from " + _table + " where upper(code)=upper(?)", _code);
+            DataSet _data = _queryParameter._query(_myGlobal._databaseName, "select name_1 from " + _table + " where upper(code)=upper(?)", _code);
             _icTransScreenTop._searchAndWarning(_g.d.ic_trans._cust_code, _data, warning);
         }
 
@@ -246,12 +246,12 @@ namespace LordeRio
         /// <summary>Shows a saved document of the type for edit; false when there is none.</summary>
         public bool _loadDocument(string docNo)
         {
-            DataSet _header = SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select * from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "=? and " + _g.d.ic_trans._trans_flag + "=?", docNo ?? "", _transFlag);
+            DataSet _header = _queryParameter._query(_myGlobal._databaseName, "select * from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "=? and " + _g.d.ic_trans._trans_flag + "=?", docNo ?? "", _transFlag);
             if (_header.Tables.Count == 0 || _header.Tables[0].Rows.Count == 0)
             {
                 return false;
             }
-            DataSet _detail = SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select * from " + _g.d.ic_trans_detail._table + " where " + _g.d.ic_trans_detail._doc_no + "=? and " + _g.d.ic_trans_detail._trans_flag + "=? order by " + _g.d.ic_trans_detail._line_number, docNo, _transFlag);
+            DataSet _detail = _queryParameter._query(_myGlobal._databaseName, "select * from " + _g.d.ic_trans_detail._table + " where " + _g.d.ic_trans_detail._doc_no + "=? and " + _g.d.ic_trans_detail._trans_flag + "=? order by " + _g.d.ic_trans_detail._line_number, docNo, _transFlag);
             _icTransScreenTop._loadDocument(_header.Tables[0]);
             _partnerName(false);
             _icTransScreenBottom._clear();
@@ -276,8 +276,7 @@ namespace LordeRio
             Control _control = screen._getControl(field);
             if (_control is MyLib._myDateBox)
             {
-                DateTime _date = screen._getDataDate(field);
-                return (_date.Year < 1000) ? (object)DBNull.Value : _date.Date;
+                return screen._getDataDate(field).Date;
             }
             if (_control is MyLib._myNumberBox)
             {
@@ -305,7 +304,7 @@ namespace LordeRio
             }
             if (_result.Length == 0 && !_docNo.Equals(_oldDocNo))
             {
-                DataSet _exists = SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select 1 from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "=?", _docNo);
+                DataSet _exists = _queryParameter._query(_myGlobal._databaseName, "select 1 from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "=?", _docNo);
                 if (_exists.Tables.Count > 0 && _exists.Tables[0].Rows.Count > 0)
                 {
                     _result = _myGlobal._resource("เลขที่เอกสารซ้ำ") + " : " + _docNo;
@@ -329,7 +328,7 @@ namespace LordeRio
             string _custCode = _icTransScreenTop._getDataStr(_g.d.ic_trans._cust_code);
             decimal _vatRate = _icTransScreenBottom._getDataNumber(_g.d.ic_trans._vat_rate);
 
-            SMLERPControl._queryParameter _batch = new SMLERPControl._queryParameter();
+            _queryParameter _batch = new _queryParameter();
             ArrayList _items = new ArrayList();
             if (_oldDocNo.Length > 0)
             {
@@ -417,7 +416,7 @@ namespace LordeRio
                 return _myGlobal._resource("ยกเลิก");
             }
             ArrayList _items = _savedItems(_oldDocNo);
-            SMLERPControl._queryParameter _batch = new SMLERPControl._queryParameter();
+            _queryParameter _batch = new _queryParameter();
             _batch._add("delete from " + _g.d.ic_trans_detail._table + " where " + _g.d.ic_trans_detail._doc_no + "=? and " + _g.d.ic_trans_detail._trans_flag + "=?", _oldDocNo, _transFlag);
             _batch._add("delete from " + _g.d.ic_trans._table + " where " + _g.d.ic_trans._doc_no + "=? and " + _g.d.ic_trans._trans_flag + "=?", _oldDocNo, _transFlag);
             string _result = _batch._run(_myGlobal._databaseName);
@@ -436,7 +435,7 @@ namespace LordeRio
         ArrayList _savedItems(string docNo)
         {
             ArrayList _items = new ArrayList();
-            DataSet _data = SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select distinct " + _g.d.ic_trans_detail._item_code + " from " + _g.d.ic_trans_detail._table + " where " + _g.d.ic_trans_detail._doc_no + "=? and " + _g.d.ic_trans_detail._trans_flag + "=?", docNo, _transFlag);
+            DataSet _data = _queryParameter._query(_myGlobal._databaseName, "select distinct " + _g.d.ic_trans_detail._item_code + " from " + _g.d.ic_trans_detail._table + " where " + _g.d.ic_trans_detail._doc_no + "=? and " + _g.d.ic_trans_detail._trans_flag + "=?", docNo, _transFlag);
             if (_data.Tables.Count > 0)
             {
                 foreach (DataRow _row in _data.Tables[0].Rows)

@@ -119,8 +119,8 @@ namespace LordeRio
                 return;
             }
             DataSet _data = (_isAsset)
-                ? SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select " + _g.d.as_asset._name_1 + ",'' as unit_code,0 as tax_type,0 as item_type from " + _g.d.as_asset._table + " where upper(" + _g.d.as_asset._code + ")=upper(?)", _itemCode)
-                : SMLERPControl._queryParameter._query(_myGlobal._databaseName, "select " + _g.d.ic_inventory._name_1 + "," + _g.d.ic_inventory._unit_cost + " as unit_code," + _g.d.ic_inventory._tax_type + "," + _g.d.ic_inventory._item_type + " from " + _g.d.ic_inventory._table + " where upper(" + _g.d.ic_inventory._code + ")=upper(?)", _itemCode);
+                ? _queryParameter._query(_myGlobal._databaseName, "select " + _g.d.as_asset._name_1 + ",'' as unit_code,0 as tax_type,0 as item_type from " + _g.d.as_asset._table + " where upper(" + _g.d.as_asset._code + ")=upper(?)", _itemCode)
+                : _queryParameter._query(_myGlobal._databaseName, "select " + _g.d.ic_inventory._name_1 + "," + _g.d.ic_inventory._unit_cost + " as unit_code," + _g.d.ic_inventory._tax_type + "," + _g.d.ic_inventory._item_type + " from " + _g.d.ic_inventory._table + " where upper(" + _g.d.ic_inventory._code + ")=upper(?)", _itemCode);
             if (_data.Tables.Count == 0 || _data.Tables[0].Rows.Count == 0)
             {
                 return;

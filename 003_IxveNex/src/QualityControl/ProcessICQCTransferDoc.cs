@@ -49,12 +49,13 @@ namespace IxveNex.QualityControl
             __running.extraWhere = _g.d.ic_trans._trans_flag + " = " + __transFlag.ToString();
             string __docNo = __running.Next(docDate);
             DateTime __now = DateTime.Now;
-            string __result = _qcQuery._execute(
-                new object[] { "insert into ic_trans (doc_no, doc_date, doc_time, doc_format_code, trans_flag, trans_type, doc_ref, doc_ref_date, branch_code, wh_from, location_from, wh_to, location_to, creator_code, create_datetime, remark) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                    __docNo, docDate.Date, __now.ToString("HH:mm"), __to[0], __transFlag, __transType, docRef ?? "", docDate.Date, __from[3], __from[1], __from[2], __to[1], __to[2], MyLib._myGlobal._userCode, __now, "QC " + (docRef ?? "") },
-                new object[] { "insert into ic_trans_detail (doc_no, doc_date, doc_time, trans_flag, trans_type, line_number, item_code, item_name, qty, unit_code, stand_value, divide_value, lot_number_1, mfd_date, date_expire, wh_code, shelf_code, wh_code_2, shelf_code_2, doc_ref, branch_code) values (?, ?, ?, ?, ?, 0, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                    __docNo, docDate.Date, __now.ToString("HH:mm"), __transFlag, __transType, icCode ?? "", icName ?? "", qty, unitCode ?? "", (decimal)standValue, (decimal)divideValue, lotNumber ?? "",
-                    _date(mfdDate), _date(expDate), __from[1], __from[2], __to[1], __to[2], docRef ?? "", __from[3] });
+            MyLib._queryParameter __batch = new MyLib._queryParameter();
+            __batch._add("insert into ic_trans (doc_no, doc_date, doc_time, doc_format_code, trans_flag, trans_type, doc_ref, doc_ref_date, branch_code, wh_from, location_from, wh_to, location_to, creator_code, create_datetime, remark) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                __docNo, docDate.Date, __now.ToString("HH:mm"), __to[0], __transFlag, __transType, docRef ?? "", docDate.Date, __from[3], __from[1], __from[2], __to[1], __to[2], MyLib._myGlobal._userCode, __now, "QC " + (docRef ?? ""));
+            __batch._add("insert into ic_trans_detail (doc_no, doc_date, doc_time, trans_flag, trans_type, line_number, item_code, item_name, qty, unit_code, stand_value, divide_value, lot_number_1, mfd_date, date_expire, wh_code, shelf_code, wh_code_2, shelf_code_2, doc_ref, branch_code) values (?, ?, ?, ?, ?, 0, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                __docNo, docDate.Date, __now.ToString("HH:mm"), __transFlag, __transType, icCode ?? "", icName ?? "", qty, unitCode ?? "", (decimal)standValue, (decimal)divideValue, lotNumber ?? "",
+                MyLib._myGlobal._convertDateFromQuery(mfdDate), MyLib._myGlobal._convertDateFromQuery(expDate), __from[1], __from[2], __to[1], __to[2], docRef ?? "", __from[3]);
+            string __result = __batch._run(MyLib._myGlobal._databaseName);
             if (__result.Length > 0)
             {
                 MessageBox.Show(__result, _g.g._productName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -86,13 +87,6 @@ namespace IxveNex.QualityControl
                 values[__loop] = (values[__loop] ?? "").Trim();
             }
             return values;
-        }
-
-        /// <summary>A yyyy-MM-dd text as a date; empty, "null" or year 1 as no date.</summary>
-        static object _date(string text)
-        {
-            DateTime __date = MyLib._myGlobal._convertDateFromQuery(text);
-            return (__date.Year < 1000) ? null : (object)__date;
         }
     }
 }

@@ -113,7 +113,7 @@ namespace IxveNex.QualityControl
         /// <summary>Reads the lab (and the unit's factors); toScreen fills the item, lot, maker and dates.</summary>
         void _readLab(string labNo, bool toScreen)
         {
-            DataSet __data = _qcQuery._select("select lab_no, item_code, lot_number, mfn_name, mfd_date, expire_date, retest_date, unit_code, lab_status"
+            DataSet __data = _queryParameter._query(_myGlobal._databaseName, "select lab_no, item_code, lot_number, mfn_name, mfd_date, expire_date, retest_date, unit_code, lab_status"
                 + ", (select name_1 from ic_inventory where ic_inventory.code = ic_qc_lab.item_code) as item_name"
                 + ", (select stand_value from ic_unit_use where ic_unit_use.ic_code = ic_qc_lab.item_code and ic_unit_use.code = ic_qc_lab.unit_code) as stand_value"
                 + ", (select divide_value from ic_unit_use where ic_unit_use.ic_code = ic_qc_lab.item_code and ic_unit_use.code = ic_qc_lab.unit_code) as divide_value"

@@ -76,14 +76,14 @@ namespace IxveNex.QualityControl
         {
             this.clearScreen();
             string __labNo = rowData[_g.d.ic_qc_lab._table + "." + _g.d.ic_qc_lab._lab_no].ToString();
-            DataSet __lab = _qcQuery._select("select * from ic_qc_lab where lab_no = ?", __labNo);
+            DataSet __lab = _queryParameter._query(_myGlobal._databaseName, "select * from ic_qc_lab where lab_no = ?", __labNo);
             if (__lab.Tables.Count == 0 || __lab.Tables[0].Rows.Count == 0)
             {
                 return false;
             }
             this._labScreen._loadData(__lab.Tables[0]);
             this._oldDocNo = __labNo;
-            DataSet __containers = _qcQuery._select("select container_no, container_pack_size from ic_qc_lab_container where lab_no = ? order by line_number, container_no", __labNo);
+            DataSet __containers = _queryParameter._query(_myGlobal._databaseName, "select container_no, container_pack_size from ic_qc_lab_container where lab_no = ? order by line_number, container_no", __labNo);
             if (__containers.Tables.Count > 0)
             {
                 this._containerGrid._loadFromDataTable(__containers.Tables[0]);
@@ -98,8 +98,10 @@ namespace IxveNex.QualityControl
                 MessageBox.Show(_myGlobal._resource("เลือก Lab จากรายการ"), _g.g._productName);
                 return;
             }
-            string __result = _qcQuery._execute(new object[] { "update ic_qc_lab set retest_date = ?, identify_by = ? where lab_no = ?",
-                this._labScreen._getDataDate(_g.d.ic_qc_lab._retest_date), this._labScreen._getDataStr(_g.d.ic_qc_lab._identify_by), this._oldDocNo });
+            _queryParameter __batch = new _queryParameter();
+            __batch._add("update ic_qc_lab set retest_date = ?, identify_by = ? where lab_no = ?",
+                this._labScreen._getDataDate(_g.d.ic_qc_lab._retest_date), this._labScreen._getDataStr(_g.d.ic_qc_lab._identify_by), this._oldDocNo);
+            string __result = __batch._run(_myGlobal._databaseName);
             if (__result.Length > 0)
             {
                 MessageBox.Show(__result);
@@ -117,13 +119,16 @@ namespace IxveNex.QualityControl
             foreach (GridRowData __row in rowDatas)
             {
                 string __labNo = __row[_g.d.ic_qc_lab._table + "." + _g.d.ic_qc_lab._lab_no].ToString();
-                DataSet __documents = _qcQuery._select("select doc_no from ic_quality_control where lab_no = ? or lab_retest = ? limit 1", __labNo, __labNo);
+                DataSet __documents = _queryParameter._query(_myGlobal._databaseName, "select doc_no from ic_quality_control where lab_no = ? or lab_retest = ? limit 1", __labNo, __labNo);
                 if (__documents.Tables.Count == 0 || __documents.Tables[0].Rows.Count > 0)
                 {
                     __used.Append(" " + __labNo);
                     continue;
                 }
-                string __result = _qcQuery._execute(new object[] { "delete from ic_qc_lab_container where lab_no = ?", __labNo }, new object[] { "delete from ic_qc_lab where lab_no = ?", __labNo });
+                _queryParameter __batch = new _queryParameter();
+                __batch._add("delete from ic_qc_lab_container where lab_no = ?", __labNo);
+                __batch._add("delete from ic_qc_lab where lab_no = ?", __labNo);
+                string __result = __batch._run(_myGlobal._databaseName);
                 if (__result.Length > 0)
                 {
                     MessageBox.Show(__result, "Fail", MessageBoxButtons.OK, MessageBoxIcon.Error);

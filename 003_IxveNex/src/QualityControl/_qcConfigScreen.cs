@@ -57,7 +57,7 @@ namespace IxveNex.QualityControl
             this.Controls.Add(this._screen);
             this.Controls.Add(__toolStrip);
             this.ClientSize = new Size(820, 220);
-            DataSet __config = _qcQuery._select("select * from ic_qc_config order by roworder limit 1");
+            DataSet __config = _queryParameter._query(_myGlobal._databaseName, "select * from ic_qc_config order by roworder limit 1");
             if (__config.Tables.Count > 0)
             {
                 this._screen._loadData(__config.Tables[0]);
@@ -67,16 +67,18 @@ namespace IxveNex.QualityControl
         /// <summary>Keeps the settings on screen as the one row of ic_qc_config; "" or the error text.</summary>
         public string _save()
         {
-            object[] __insert = new object[_stages.Length * 3 + 1];
-            __insert[0] = "insert into ic_qc_config (" + string.Join(", ", Array.ConvertAll(_stages, s => "transfer_" + s + "_doc_format_code, " + s + "_warehouse_code, " + s + "_location_code"))
-                + ") values (" + string.Join(", ", new string[_stages.Length * 3].Select(s => "?")) + ")";
+            object[] __values = new object[_stages.Length * 3];
             for (int __loop = 0; __loop < _stages.Length; __loop++)
             {
-                __insert[__loop * 3 + 1] = this._screen._getDataStr("transfer_" + _stages[__loop] + "_doc_format_code").Trim();
-                __insert[__loop * 3 + 2] = this._screen._getDataStr(_stages[__loop] + "_warehouse_code").Trim();
-                __insert[__loop * 3 + 3] = this._screen._getDataStr(_stages[__loop] + "_location_code").Trim();
+                __values[__loop * 3] = this._screen._getDataStr("transfer_" + _stages[__loop] + "_doc_format_code").Trim();
+                __values[__loop * 3 + 1] = this._screen._getDataStr(_stages[__loop] + "_warehouse_code").Trim();
+                __values[__loop * 3 + 2] = this._screen._getDataStr(_stages[__loop] + "_location_code").Trim();
             }
-            return _qcQuery._execute(new object[] { "delete from ic_qc_config" }, __insert);
+            _queryParameter __batch = new _queryParameter();
+            __batch._add("delete from ic_qc_config");
+            __batch._add("insert into ic_qc_config (" + string.Join(", ", Array.ConvertAll(_stages, s => "transfer_" + s + "_doc_format_code, " + s + "_warehouse_code, " + s + "_location_code"))
+                + ") values (" + string.Join(", ", new string[__values.Length].Select(s => "?")) + ")", __values);
+            return __batch._run(_myGlobal._databaseName);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace VelreTecobal
         /// </summary>
         public string _process_stock_balance(string databaseName, string itemCodePack, string transFlag)
         {
-            string[] __codes = global::_g._dataAccess._unpackCodes(itemCodePack);
+            string[] __codes = MyLib._queryParameter._unpackCodes(itemCodePack);
             if (__codes.Length == 0)
             {
                 return "";
@@ -31,7 +31,7 @@ namespace VelreTecobal
                 + ", accrued_out_qty = " + string.Format(__openQty, _flag(global::_g.g._transControlTypeEnum.ใบสั่งขาย))
                 + ", book_out_qty = " + string.Format(__openQty, _flag(global::_g.g._transControlTypeEnum.ใบสั่งจอง))
                 + " where code = any(?)";
-            return global::_g._dataAccess._execute(databaseName, __query, new object[] { __codes });
+            return new MyLib._myFrameWork()._queryByteData(databaseName, __query, new object[] { __codes });
         }
 
         /// <summary>
@@ -42,21 +42,21 @@ namespace VelreTecobal
         /// </summary>
         public string _process_stock_cost(string databaseName, string itemCodePack, int mode, string dateBegin, string dateEnd)
         {
-            string[] __codes = global::_g._dataAccess._unpackCodes(itemCodePack);
+            string[] __codes = MyLib._queryParameter._unpackCodes(itemCodePack);
             if (__codes.Length == 0)
             {
                 return "";
             }
             string __standardQty = "(ic_trans_detail.qty * (case when coalesce(ic_trans_detail.divide_value, 0) = 0 then 1 else ic_trans_detail.stand_value / ic_trans_detail.divide_value end))";
             string __inLines = " from ic_trans_detail where ic_trans_detail.item_code = ic_inventory.code and ic_trans_detail.last_status = 0 and ic_trans_detail.calc_flag = 1 and " + global::_g._icInfoFlag._allFlagQty;
-            string __result = global::_g._dataAccess._execute(databaseName,
+            string __result = new MyLib._myFrameWork()._queryByteData(databaseName,
                 "update ic_inventory set average_cost = coalesce((select case when sum(" + __standardQty + ") = 0 then null else sum(ic_trans_detail.sum_amount_exclude_vat) / sum(" + __standardQty + ") end" + __inLines + "), average_cost) where code = any(?)",
                 new object[] { __codes });
             if (__result.Length > 0)
             {
                 return __result;
             }
-            return global::_g._dataAccess._execute(databaseName,
+            return new MyLib._myFrameWork()._queryByteData(databaseName,
                 "update ic_trans_detail set sum_of_cost = round(" + __standardQty + " * coalesce((select average_cost from ic_inventory where ic_inventory.code = ic_trans_detail.item_code), 0), 2)"
                 + " where ic_trans_detail.item_code = any(?) and ic_trans_detail.last_status = 0 and ic_trans_detail.calc_flag = -1 and " + global::_g._icInfoFlag._allFlagQty,
                 new object[] { __codes });

@@ -52,7 +52,7 @@ namespace _g
             if (__format == null)
             {
                 __format = "";
-                DataSet __data = _dataAccess._query(MyLib._myGlobal._databaseName, "select format from erp_doc_format where upper(code) = upper(?)", this._docFormatCode.Trim());
+                DataSet __data = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, "select format from erp_doc_format where upper(code) = upper(?)", this._docFormatCode.Trim());
                 if (__data.Tables.Count > 0 && __data.Tables[0].Rows.Count > 0)
                 {
                     __format = __data.Tables[0].Rows[0][0].ToString();
@@ -75,7 +75,7 @@ namespace _g
                 __query.Append(" and (" + extraWhere + ")");
             }
             __query.Append(" order by " + fieldName + " desc limit 1");
-            DataSet __data = _dataAccess._query(MyLib._myGlobal._databaseName, __query.ToString(),
+            DataSet __data = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, __query.ToString(),
                 _likeEscape(__prefix) + new string('_', __width) + _likeEscape(__suffix),
                 __prefix.Length + __width + __suffix.Length, __prefix.Length + 1, __width);
             long __number = Math.Max(startNumber, 1);

@@ -91,12 +91,12 @@ namespace _g
         /// </summary>
         public static void _updateDateTimeForCalc(_transControlTypeEnum transType, string itemCodePack)
         {
-            string[] __codes = _dataAccess._unpackCodes(itemCodePack);
+            string[] __codes = MyLib._queryParameter._unpackCodes(itemCodePack);
             if (__codes.Length == 0)
             {
                 return;
             }
-            string __result = _dataAccess._execute(MyLib._myGlobal._databaseName,
+            string __result = new MyLib._myFrameWork()._queryByteData(MyLib._myGlobal._databaseName,
                 "update ic_inventory set date_time_for_calc = (select max(ic_trans_detail.doc_date) from ic_trans_detail where ic_trans_detail.item_code = ic_inventory.code and ic_trans_detail.last_status = 0) where code = any(?)",
                 new object[] { __codes });
             if (__result.Length > 0)

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using Npgsql;
+using NpgsqlTypes;
 
-namespace SMLERPControl
+namespace MyLib
 {
     /// <summary>
-    /// Queries of the inventory screens (SMLERPControl, LordeRio) that take values: each ? outside
-    /// quotes takes the next value, on the connection settings of MyLib._myFrameWork. A batch runs
-    /// its statements in order in one transaction.
+    /// Queries that take values: each ? outside quotes takes the next value, on the connection
+    /// settings of _myFrameWork. A batch runs its statements in order in one transaction.
     /// </summary>
     public class _queryParameter
     {
@@ -21,16 +21,13 @@ namespace SMLERPControl
         {
             try
             {
-                using (NpgsqlConnection __connection = new NpgsqlConnection(new MyLib._myFrameWork()._connectionString(databaseName)))
+                using (NpgsqlConnection __connection = new _myFrameWork()._open(databaseName))
+                using (NpgsqlCommand __command = _command(__connection, null, query, values))
+                using (NpgsqlDataAdapter __adapter = new NpgsqlDataAdapter(__command))
                 {
-                    __connection.Open();
-                    using (NpgsqlCommand __command = _command(__connection, null, query, values))
-                    using (NpgsqlDataAdapter __adapter = new NpgsqlDataAdapter(__command))
-                    {
-                        DataSet __result = new DataSet();
-                        __adapter.Fill(__result);
-                        return __result;
-                    }
+                    DataSet __result = new DataSet();
+                    __adapter.Fill(__result);
+                    return __result;
                 }
             }
             catch (Exception __ex)
@@ -61,21 +58,18 @@ namespace SMLERPControl
             string __current = null;
             try
             {
-                using (NpgsqlConnection __connection = new NpgsqlConnection(new MyLib._myFrameWork()._connectionString(databaseName)))
+                using (NpgsqlConnection __connection = new _myFrameWork()._open(databaseName))
+                using (NpgsqlTransaction __transaction = __connection.BeginTransaction())
                 {
-                    __connection.Open();
-                    using (NpgsqlTransaction __transaction = __connection.BeginTransaction())
+                    for (int __loop = 0; __loop < _statements.Count; __loop++)
                     {
-                        for (int __loop = 0; __loop < _statements.Count; __loop++)
+                        __current = _statements[__loop];
+                        using (NpgsqlCommand __command = _command(__connection, __transaction, _statements[__loop], _values[__loop]))
                         {
-                            __current = _statements[__loop];
-                            using (NpgsqlCommand __command = _command(__connection, __transaction, _statements[__loop], _values[__loop]))
-                            {
-                                __command.ExecuteNonQuery();
-                            }
+                            __command.ExecuteNonQuery();
                         }
-                        __transaction.Commit();
                     }
+                    __transaction.Commit();
                 }
                 return "";
             }
@@ -86,7 +80,11 @@ namespace SMLERPControl
             }
         }
 
-        static NpgsqlCommand _command(NpgsqlConnection connection, NpgsqlTransaction transaction, string query, object[] values)
+        /// <summary>
+        /// The command of a query with values: a DateTime before year 1000 (an empty date) goes as
+        /// null, a byte[] as bytea.
+        /// </summary>
+        internal static NpgsqlCommand _command(NpgsqlConnection connection, NpgsqlTransaction transaction, string query, object[] values)
         {
             StringBuilder __sql = new StringBuilder();
             int __index = 0;
@@ -111,7 +109,18 @@ namespace SMLERPControl
             for (int __loop = 0; __loop < __index; __loop++)
             {
                 object __value = (values != null && __loop < values.Length) ? values[__loop] : null;
-                __command.Parameters.AddWithValue("p" + __loop.ToString(), __value ?? DBNull.Value);
+                if (__value is DateTime && ((DateTime)__value).Year < 1000)
+                {
+                    __value = null;
+                }
+                if (__value is byte[])
+                {
+                    __command.Parameters.Add(new NpgsqlParameter("p" + __loop.ToString(), NpgsqlDbType.Bytea) { Value = __value });
+                }
+                else
+                {
+                    __command.Parameters.AddWithValue("p" + __loop.ToString(), __value ?? DBNull.Value);
+                }
             }
             return __command;
         }
