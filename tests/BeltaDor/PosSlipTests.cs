@@ -261,6 +261,40 @@ namespace Tests.Pos
             }
         }
 
+        [Fact]
+        public void AReceiptCarriesItsDocumentGuidAsAnEan13BarcodeWhenItIsOne()
+        {
+            string database = _database(PosPrinters.Database("t_pos_barcode"));
+            string printer = "t_pos_barcode_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                foreach (string guid in new[] { "590123412345", Guid.NewGuid().ToString() })
+                {
+                    new _myFrameWork()._queryInsertOrUpdate(_myGlobal._databaseName, "update ic_trans set doc_no_guid = '" + guid + "'");
+                    File.Delete(_rawPrinterSpool._fileName(printer));
+                    _posPrintClass raw = new _posPrintClass(_config(printer, 1), new SMLPOSControl._orderDeviceXMLConfig(), _option(0));
+                    PosPrinters.NoMessageBox(() => raw._printSlip(_printSlipMode.ใบเสร็จรับเงิน, "POS0001", "", "", "ใบเสร็จรับเงิน", false, false, 0));
+                    bool[,] image = PosPrinters.Rasters(File.ReadAllBytes(_rawPrinterSpool._fileName(printer))).Single();
+                    Bitmap bitmap = new Bitmap(image.GetLength(0), image.GetLength(1));
+                    for (int y = 0; y < image.GetLength(1); y++)
+                    {
+                        for (int x = 0; x < image.GetLength(0); x++)
+                        {
+                            bitmap.SetPixel(x, y, image[x, y] ? Color.Black : Color.White);
+                        }
+                    }
+                    ZXing.Result read = new ZXing.BarcodeReader { Options = { TryHarder = true } }.Decode(bitmap);
+                    // A GUID is no EAN-13: the slip is printed without a barcode.
+                    Assert.Equal(guid.Length == 12 ? "5901234123457" : null, read == null ? null : read.Text);
+                }
+            }
+            finally
+            {
+                File.Delete(_rawPrinterSpool._fileName(printer));
+                TestDb.Drop(database);
+            }
+        }
+
         static string _pixels(bool[,] image)
         {
             StringBuilder text = new StringBuilder(image.GetLength(0) + "x" + image.GetLength(1) + ":");

@@ -77,6 +77,21 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void ACellFormulaOfAccountSumsIsWorkedOutWithANegativeSumBracketed()
+        {
+            GlData.Account(_db, "1102", "ลูกหนี้", 0, 0);
+            GlData.Line(_db, "JV3", "2024-04-01", "1102", 0, 300);
+            GlData.Line(_db, "JV3", "2024-04-01", "4100", 300, 0);
+            // 1101 sums to 800 and 1102 to -300: "800-(-300)*2".
+            string design = Design.Replace("{\"accountrange\":\"1101\",", "{\"cellrange\":\"[@1101]-[@1102]*2\",");
+            using (_glFinanceReport report = new _glFinanceReport())
+            {
+                report.Build(JsonConvert.DeserializeObject<_financialDoc>(design));
+                Assert.Equal(new[] { "As of 31/12/2567", "Cash", "1,400.00" }, _texts(report).ToArray());
+            }
+        }
+
+        [Fact]
         public void AnAccountRangeCoversTheAccountsBetweenItsEndsInChartOrder()
         {
             ChartOfAccountColletion accounts = new ChartOfAccountColletion();
