@@ -1,7 +1,4 @@
 using System;
-using System.Data;
-using System.Text;
-using NorreRel.Transaction;
 
 namespace NorreRel.MasterData
 {
@@ -9,17 +6,14 @@ namespace NorreRel.MasterData
     /// A supplier of ap_supplier with its ap_supplier_detail row. Loaded from a row, Insert writes
     /// back every column the row had.
     /// </summary>
-    public class APSupplier : SMLDataModelBase
+    public class APSupplier : SMLRowDataModelBase
     {
         public string code { get; set; }
         public string name_1 { get; set; }
         public APSupplierDetail SupplierDetail { get; set; }
-        private DataRowRecord _source;
 
-        public override void LoadFromDataRow(DataRow row)
+        public APSupplier() : base("ap_supplier", "code")
         {
-            base.LoadFromDataRow(row);
-            this._source = new DataRowRecord("ap_supplier", row);
         }
 
         public override string DocNoFilter()
@@ -29,20 +23,13 @@ namespace NorreRel.MasterData
 
         public override string Insert(bool deleteFirst = false)
         {
-            StringBuilder query = new StringBuilder();
-            string code = MyLib._myGlobal._convertStrToQuery(this.code ?? "");
-            if (deleteFirst)
-            {
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM ap_supplier WHERE code = '" + code + "' "));
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM ap_supplier_detail WHERE ap_code = '" + code + "' "));
-            }
-            query.Append((this._source != null) ? this._source.InsertFrom(this) : MyLib._myUtil._convertTextToXmlForQuery(this.CreateQueryInsert("ap_supplier")));
+            string query = this.QueryDelete(deleteFirst, "ap_supplier", "code") + this.QueryDelete(deleteFirst, "ap_supplier_detail", "ap_code") + base.Insert(false);
             if (this.SupplierDetail != null)
             {
                 this.SupplierDetail.ap_code = this.code;
-                query.Append(this.SupplierDetail.Insert(false));
+                query += this.SupplierDetail.Insert(false);
             }
-            return query.ToString();
+            return query;
         }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Data;
-using System.Text;
-using NorreRel.Transaction;
 
 namespace NorreRel.MasterData
 {
@@ -9,17 +6,14 @@ namespace NorreRel.MasterData
     /// A customer of ar_customer with its ar_customer_detail row. Loaded from a row, Insert writes
     /// back every column the row had.
     /// </summary>
-    public class ARCustomer : SMLDataModelBase
+    public class ARCustomer : SMLRowDataModelBase
     {
         public string code { get; set; }
         public string name_1 { get; set; }
         public ARCustomerDetail CustomerDetail { get; set; }
-        private DataRowRecord _source;
 
-        public override void LoadFromDataRow(DataRow row)
+        public ARCustomer() : base("ar_customer", "code")
         {
-            base.LoadFromDataRow(row);
-            this._source = new DataRowRecord("ar_customer", row);
         }
 
         public override string DocNoFilter()
@@ -29,20 +23,13 @@ namespace NorreRel.MasterData
 
         public override string Insert(bool deleteFirst = false)
         {
-            StringBuilder query = new StringBuilder();
-            string code = MyLib._myGlobal._convertStrToQuery(this.code ?? "");
-            if (deleteFirst)
-            {
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM ar_customer WHERE code = '" + code + "' "));
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM ar_customer_detail WHERE ar_code = '" + code + "' "));
-            }
-            query.Append((this._source != null) ? this._source.InsertFrom(this) : MyLib._myUtil._convertTextToXmlForQuery(this.CreateQueryInsert("ar_customer")));
+            string query = this.QueryDelete(deleteFirst, "ar_customer", "code") + this.QueryDelete(deleteFirst, "ar_customer_detail", "ar_code") + base.Insert(false);
             if (this.CustomerDetail != null)
             {
                 this.CustomerDetail.ar_code = this.code;
-                query.Append(this.CustomerDetail.Insert(false));
+                query += this.CustomerDetail.Insert(false);
             }
-            return query.ToString();
+            return query;
         }
     }
 }

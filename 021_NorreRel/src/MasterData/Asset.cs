@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Text;
 using NorreRel.Transaction;
 
 namespace NorreRel.MasterData
@@ -10,17 +9,14 @@ namespace NorreRel.MasterData
     /// A fixed asset of as_asset with its as_asset_detail and as_asset_maintenance_detail lines,
     /// keyed by the asset code (as_code in the lines).
     /// </summary>
-    public class Asset : SMLDataModelBase
+    public class Asset : SMLRowDataModelBase
     {
         public string code { get; set; }
         public List<DataRowRecord> AssetDetails { get; set; }
         public List<DataRowRecord> AssetMaintenances { get; set; }
-        private DataRowRecord _source;
 
-        public override void LoadFromDataRow(DataRow row)
+        public Asset() : base("as_asset", "code")
         {
-            base.LoadFromDataRow(row);
-            this._source = new DataRowRecord("as_asset", row);
         }
 
         public override string DocNoFilter()
@@ -40,26 +36,8 @@ namespace NorreRel.MasterData
 
         public override string Insert(bool deleteFirst = false)
         {
-            StringBuilder query = new StringBuilder();
-            if (deleteFirst)
-            {
-                string code = MyLib._myGlobal._convertStrToQuery(this.code ?? "");
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM as_asset WHERE code = '" + code + "' "));
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM as_asset_detail WHERE as_code = '" + code + "' "));
-                query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM as_asset_maintenance_detail WHERE as_code = '" + code + "' "));
-            }
-            query.Append((this._source != null) ? this._source.InsertFrom(this) : MyLib._myUtil._convertTextToXmlForQuery(this.CreateQueryInsert("as_asset")));
-            foreach (List<DataRowRecord> lines in new List<DataRowRecord>[] { this.AssetDetails, this.AssetMaintenances })
-            {
-                if (lines != null)
-                {
-                    foreach (DataRowRecord line in lines)
-                    {
-                        query.Append(line.Insert(false));
-                    }
-                }
-            }
-            return query.ToString();
+            return this.QueryDelete(deleteFirst, "as_asset", "code") + this.QueryDelete(deleteFirst, "as_asset_detail", "as_code") + this.QueryDelete(deleteFirst, "as_asset_maintenance_detail", "as_code")
+                + base.Insert(false) + DataRowRecord.InsertRecords(this.AssetDetails, this.AssetMaintenances);
         }
     }
 }

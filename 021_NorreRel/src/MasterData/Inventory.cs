@@ -11,7 +11,7 @@ namespace NorreRel.MasterData
     /// whose enable flag is set (a transfer of prices leaves the product row alone); each of them
     /// is first cleared for the product when deleteFirst is set.
     /// </summary>
-    public class Inventory : SMLDataModelBase
+    public class Inventory : SMLRowDataModelBase
     {
         public bool enable_ic_inventory;
         public bool enable_ic_inventory_detail;
@@ -36,12 +36,9 @@ namespace NorreRel.MasterData
         public List<DataRowRecord> ItemSet { get; set; }
         public List<PriceFormula> PriceFormulas { get; set; }
         public List<DataRowRecord> Prices { get; set; }
-        private DataRowRecord _source;
 
-        public override void LoadFromDataRow(DataRow row)
+        public Inventory() : base("ic_inventory", "code")
         {
-            base.LoadFromDataRow(row);
-            this._source = new DataRowRecord("ic_inventory", row);
         }
 
         public override string DocNoFilter()
@@ -86,22 +83,12 @@ namespace NorreRel.MasterData
             this.Prices = DataRowRecord.FromRows("ic_inventory_price", rows);
         }
 
-        private string QueryDelete(bool deleteFirst, string table, string keyField)
-        {
-            if (deleteFirst == false)
-            {
-                return "";
-            }
-            return MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM " + table + " WHERE " + keyField + " = '" + MyLib._myGlobal._convertStrToQuery(this.code ?? "") + "' ");
-        }
-
         public override string Insert(bool deleteFirst = false)
         {
             StringBuilder query = new StringBuilder();
             if (this.enable_ic_inventory)
             {
-                query.Append(this.QueryDelete(deleteFirst, "ic_inventory", "code"));
-                query.Append((this._source != null) ? this._source.InsertFrom(this) : MyLib._myUtil._convertTextToXmlForQuery(this.CreateQueryInsert("ic_inventory")));
+                query.Append(base.Insert(deleteFirst));
             }
             if (this.enable_ic_inventory_detail && this.InventoryDetail != null)
             {
@@ -110,11 +97,7 @@ namespace NorreRel.MasterData
             }
             if (this.enable_ic_unit_use && this.UnitUse != null)
             {
-                query.Append(this.QueryDelete(deleteFirst, "ic_unit_use", "ic_code"));
-                foreach (DataRowRecord unit in this.UnitUse)
-                {
-                    query.Append(unit.Insert(false));
-                }
+                query.Append(this.QueryDelete(deleteFirst, "ic_unit_use", "ic_code")).Append(DataRowRecord.InsertRecords(this.UnitUse));
             }
             if (this.enable_ic_inventory_barcode && this.Barcodes != null)
             {
@@ -126,11 +109,7 @@ namespace NorreRel.MasterData
             }
             if (this.enable_ic_inventory_set && this.ItemSet != null)
             {
-                query.Append(this.QueryDelete(deleteFirst, "ic_inventory_set_detail", "ic_set_code"));
-                foreach (DataRowRecord item in this.ItemSet)
-                {
-                    query.Append(item.Insert(false));
-                }
+                query.Append(this.QueryDelete(deleteFirst, "ic_inventory_set_detail", "ic_set_code")).Append(DataRowRecord.InsertRecords(this.ItemSet));
             }
             if (this.enable_ic_inventory_price_formula && this.PriceFormulas != null)
             {
@@ -142,11 +121,7 @@ namespace NorreRel.MasterData
             }
             if (this.enable_ic_inventory_price && this.Prices != null)
             {
-                query.Append(this.QueryDelete(deleteFirst, "ic_inventory_price", "ic_code"));
-                foreach (DataRowRecord price in this.Prices)
-                {
-                    query.Append(price.Insert(false));
-                }
+                query.Append(this.QueryDelete(deleteFirst, "ic_inventory_price", "ic_code")).Append(DataRowRecord.InsertRecords(this.Prices));
             }
             return query.ToString();
         }

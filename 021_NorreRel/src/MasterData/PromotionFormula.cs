@@ -10,19 +10,16 @@ namespace NorreRel.MasterData
     /// A promotion of ic_promotion_formula with its condition, price discount, action and group
     /// quantity lines, all keyed by the promotion code.
     /// </summary>
-    public class PromotionFormula : SMLDataModelBase
+    public class PromotionFormula : SMLRowDataModelBase
     {
         public string code { get; set; }
         public List<DataRowRecord> Conditions { get; set; }
         public List<DataRowRecord> PriceDiscounts { get; set; }
         public List<DataRowRecord> Actions { get; set; }
         public List<DataRowRecord> GroupQtys { get; set; }
-        private DataRowRecord _source;
 
-        public override void LoadFromDataRow(DataRow row)
+        public PromotionFormula() : base("ic_promotion_formula", "code")
         {
-            base.LoadFromDataRow(row);
-            this._source = new DataRowRecord("ic_promotion_formula", row);
         }
 
         public override string DocNoFilter()
@@ -53,26 +50,11 @@ namespace NorreRel.MasterData
         public override string Insert(bool deleteFirst = false)
         {
             StringBuilder query = new StringBuilder();
-            if (deleteFirst)
+            foreach (string table in new string[] { "ic_promotion_formula", "ic_promotion_formula_condition", "ic_promotion_formula_price_discount", "ic_promotion_formula_action", "ic_promotion_formula_group_qty" })
             {
-                string code = MyLib._myGlobal._convertStrToQuery(this.code ?? "");
-                foreach (string table in new string[] { "ic_promotion_formula", "ic_promotion_formula_condition", "ic_promotion_formula_price_discount", "ic_promotion_formula_action", "ic_promotion_formula_group_qty" })
-                {
-                    query.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM " + table + " WHERE code = '" + code + "' "));
-                }
+                query.Append(this.QueryDelete(deleteFirst, table, "code"));
             }
-            query.Append((this._source != null) ? this._source.InsertFrom(this) : MyLib._myUtil._convertTextToXmlForQuery(this.CreateQueryInsert("ic_promotion_formula")));
-            foreach (List<DataRowRecord> lines in new List<DataRowRecord>[] { this.Conditions, this.PriceDiscounts, this.Actions, this.GroupQtys })
-            {
-                if (lines != null)
-                {
-                    foreach (DataRowRecord line in lines)
-                    {
-                        query.Append(line.Insert(false));
-                    }
-                }
-            }
-            return query.ToString();
+            return query.ToString() + base.Insert(false) + DataRowRecord.InsertRecords(this.Conditions, this.PriceDiscounts, this.Actions, this.GroupQtys);
         }
     }
 }

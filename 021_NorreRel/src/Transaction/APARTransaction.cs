@@ -49,7 +49,7 @@ namespace NorreRel.Transaction
             {
                 query.Append(this.header.InsertFrom(this));
             }
-            query.Append(InsertRecords(this.details));
+            query.Append(DataRowRecord.InsertRecords(this.details));
             query.Append(this.QueryInsertChild(deleteFirst));
             return query.ToString();
         }

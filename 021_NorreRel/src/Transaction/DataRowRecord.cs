@@ -143,6 +143,23 @@ namespace NorreRel.Transaction
             return this.Insert(false);
         }
 
+        /// <summary>The inserts of the records of the lists that are set.</summary>
+        public static string InsertRecords(params List<DataRowRecord>[] lists)
+        {
+            StringBuilder query = new StringBuilder();
+            foreach (List<DataRowRecord> records in lists)
+            {
+                if (records != null)
+                {
+                    foreach (DataRowRecord record in records)
+                    {
+                        query.Append(record.Insert(false));
+                    }
+                }
+            }
+            return query.ToString();
+        }
+
         /// <summary>
         /// One record per row, all of the given table.
         /// </summary>

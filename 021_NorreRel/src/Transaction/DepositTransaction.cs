@@ -26,7 +26,7 @@ namespace NorreRel.Transaction
                 query.Append(this.QueryDeleteChild("ap_ar_trans_detail"));
             }
             this.SetRecordDocNo(this.depositDetails, this.doc_no);
-            query.Append(InsertRecords(this.depositDetails));
+            query.Append(DataRowRecord.InsertRecords(this.depositDetails));
             return query.ToString();
         }
     }

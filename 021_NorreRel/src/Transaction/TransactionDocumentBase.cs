@@ -184,13 +184,12 @@ namespace NorreRel.Transaction
                     query.Append(vat.Insert(false));
                 }
             }
-            query.Append(InsertRecords(this.vatBuys));
+            query.Append(DataRowRecord.InsertRecords(this.vatBuys));
             if (this.payment != null)
             {
                 query.Append(this.payment.Insert(false));
             }
-            query.Append(InsertRecords(this.withHoldingTax));
-            query.Append(InsertRecords(this.withHoldingTaxDetail));
+            query.Append(DataRowRecord.InsertRecords(this.withHoldingTax, this.withHoldingTaxDetail));
             if (this.shipment != null)
             {
                 query.Append(MyLib._myUtil._convertTextToXmlForQuery(this.shipment.CreateQueryInsert("ic_trans_shipment")));
@@ -198,19 +197,6 @@ namespace NorreRel.Transaction
             if (this.journal != null)
             {
                 query.Append(this.journal.Insert(deleteFirst));
-            }
-            return query.ToString();
-        }
-
-        protected static string InsertRecords(List<DataRowRecord> records)
-        {
-            StringBuilder query = new StringBuilder();
-            if (records != null)
-            {
-                foreach (DataRowRecord record in records)
-                {
-                    query.Append(record.Insert(false));
-                }
             }
             return query.ToString();
         }
