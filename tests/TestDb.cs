@@ -38,11 +38,25 @@ namespace Tests
             return name;
         }
 
-        /// <summary>Drops the database if it is there, closing its connections.</summary>
+        /// <summary>
+        /// Drops the database if it is there, closing its connections; a drop refused while the
+        /// server's autovacuum works in it is tried again.
+        /// </summary>
         public static void Drop(string name)
         {
             NpgsqlConnection.ClearAllPools();
-            _admin("drop database if exists " + name + " with (force)");
+            for (int tries = 0; ; tries++)
+            {
+                try
+                {
+                    _admin("drop database if exists " + name + " with (force)");
+                    return;
+                }
+                catch (PostgresException) when (tries < 5)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                }
+            }
         }
 
         static NpgsqlConnectionStringBuilder _server(string database)

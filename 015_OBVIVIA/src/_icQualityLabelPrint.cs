@@ -6,7 +6,6 @@ using System.Drawing.Printing;
 using System.Globalization;
 using System.Windows.Forms;
 using MyLib;
-using Npgsql;
 
 namespace OBVIVIA
 {
@@ -95,34 +94,17 @@ namespace OBVIVIA
         /// <summary>One line per container of the QC document (one line if it lists none), ticked, one label each.</summary>
         void _loadDocument(string docNo)
         {
-            DataTable __table = null;
-            try
+            DataSet __result = _queryParameter._query(_myGlobal._databaseName, "select qc.doc_no, qc.doc_date, qc.lab_no, qc.ic_code, coalesce((select name_1 from ic_inventory where ic_inventory.code = qc.ic_code), qc.ic_name) as ic_name"
+                + ", qc.lot_number, qc.mfn, qc.mfd_date, qc.exp_date, coalesce(qc.lab_retest_date, qc.retest_date, lab.retest_date) as lab_retest_date, qc.ic_qc_status, qc.qty"
+                + ", lab.doc_ref, lab.doc_ref_date, lab.identify_by, (select name_1 from ap_supplier where ap_supplier.code = lab.cust_code) as supplier_name"
+                + ", qcd.container_no, qcd.container_pack_size, count(qcd.container_no) over () as total_container"
+                + " from ic_quality_control as qc left join ic_qc_lab as lab on lab.lab_no = qc.lab_no left join ic_quality_control_detail as qcd on qcd.doc_no = qc.doc_no"
+                + " where qc.doc_no = ? order by qcd.container_no", docNo);
+            if (__result.Tables.Count == 0)
             {
-                using (NpgsqlConnection __connection = new NpgsqlConnection(new _myFrameWork()._connectionString(_myGlobal._databaseName)))
-                {
-                    __connection.Open();
-                    using (NpgsqlCommand __command = new NpgsqlCommand("select qc.doc_no, qc.doc_date, qc.lab_no, qc.ic_code, coalesce((select name_1 from ic_inventory where ic_inventory.code = qc.ic_code), qc.ic_name) as ic_name"
-                        + ", qc.lot_number, qc.mfn, qc.mfd_date, qc.exp_date, coalesce(qc.lab_retest_date, qc.retest_date, lab.retest_date) as lab_retest_date, qc.ic_qc_status, qc.qty"
-                        + ", lab.doc_ref, lab.doc_ref_date, lab.identify_by, (select name_1 from ap_supplier where ap_supplier.code = lab.cust_code) as supplier_name"
-                        + ", qcd.container_no, qcd.container_pack_size, count(qcd.container_no) over () as total_container"
-                        + " from ic_quality_control as qc left join ic_qc_lab as lab on lab.lab_no = qc.lab_no left join ic_quality_control_detail as qcd on qcd.doc_no = qc.doc_no"
-                        + " where qc.doc_no = @doc_no order by qcd.container_no", __connection))
-                    {
-                        __command.Parameters.AddWithValue("doc_no", docNo);
-                        using (NpgsqlDataAdapter __adapter = new NpgsqlDataAdapter(__command))
-                        {
-                            __table = new DataTable();
-                            __adapter.Fill(__table);
-                        }
-                    }
-                }
-            }
-            catch (Exception __ex)
-            {
-                Console.Error.WriteLine("_icQualityLabelPrint: " + __ex.Message);
                 return;
             }
-            foreach (DataRow __data in __table.Rows)
+            foreach (DataRow __data in __result.Tables[0].Rows)
             {
                 int __row = this._printGrid._addRow();
                 foreach (string __name in new string[] { "doc_no", "doc_date", "lab_no", "ic_code", "ic_name", "lot_number", "mfn", "mfd_date", "exp_date", "lab_retest_date", "ic_qc_status", "doc_ref", "doc_ref_date", "identify_by", "supplier_name", "container_no", "total_container" })

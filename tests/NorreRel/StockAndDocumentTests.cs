@@ -24,27 +24,7 @@ namespace Tests.Part021
 
         public void Dispose()
         {
-            _drop(Db);
-        }
-
-        /// <summary>
-        /// Drops a test database; a drop refused while the server's autovacuum works in it is
-        /// tried again.
-        /// </summary>
-        static void _drop(string name)
-        {
-            for (int tries = 0; ; tries++)
-            {
-                try
-                {
-                    TestDb.Drop(name);
-                    return;
-                }
-                catch (Npgsql.PostgresException) when (tries < 5)
-                {
-                    System.Threading.Thread.Sleep(1000);
-                }
-            }
+            TestDb.Drop(Db);
         }
 
         static void Exec(string sql)

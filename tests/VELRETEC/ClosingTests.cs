@@ -33,8 +33,12 @@ namespace Tests.VELRETEC
             Tests.TestDb.Drop(_db);
         }
 
-        static JournalSummaryScreenControl _fill(JournalSummaryControl control)
+        /// <summary>The closing screen shown on the form, its summary worked out for 2024.</summary>
+        static JournalSummaryScreenControl _fill(Form form, JournalSummaryControl control)
         {
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
             JournalSummaryScreenControl screen = Screen.Field<JournalSummaryScreenControl>(control, "journalSummaryScreenControl");
             screen.journalSummaryScreenTop._setDataDate(_g.d.gl_journal_summary._doc_date, new DateTime(2024, 12, 31));
             screen.journalSummaryScreenTop._setDataStr(_g.d.gl_journal_summary._book_code, "JV");
@@ -56,10 +60,7 @@ namespace Tests.VELRETEC
             using (MessageBoxCloser boxes = new MessageBoxCloser())
             {
                 JournalSummaryControl control = new JournalSummaryControl();
-                form.Controls.Add(control);
-                form.Show();
-                Application.DoEvents();
-                JournalSummaryScreenControl screen = _fill(control);
+                JournalSummaryScreenControl screen = _fill(form, control);
                 string docNo = screen.journalSummaryScreenTop._getDataStr(_g.d.gl_journal_summary._doc_no);
                 Assert.Equal("SJV2412-0001", docNo);
 
@@ -113,10 +114,7 @@ namespace Tests.VELRETEC
             using (MessageBoxCloser boxes = new MessageBoxCloser())
             {
                 JournalSummaryControl control = new JournalSummaryControl();
-                form.Controls.Add(control);
-                form.Show();
-                Application.DoEvents();
-                JournalSummaryScreenControl screen = _fill(control);
+                JournalSummaryScreenControl screen = _fill(form, control);
                 screen.journalSummaryDetailGrid._cellUpdate(0, _g.d.gl_journal_summary_detail._adjust_debit, 5m, true);
                 Screen.Call(control, "saveData");
                 Assert.Single(boxes.Texts);

@@ -1,11 +1,11 @@
 using System;
 using System.Collections;
+using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Npgsql;
 using SMLReport._design;
 
 namespace SMLReport._formReport
@@ -46,23 +46,8 @@ namespace SMLReport._formReport
         /// <summary>Reads the form with the code from the program's database.</summary>
         internal static _drawPaper _loadForm(string formCode)
         {
-            string __xml = null;
-            try
-            {
-                using (NpgsqlConnection __connection = new NpgsqlConnection(new MyLib._myFrameWork()._connectionString(MyLib._myGlobal._databaseName)))
-                {
-                    __connection.Open();
-                    using (NpgsqlCommand __command = new NpgsqlCommand("select form_xml from form_design where code = @code", __connection))
-                    {
-                        __command.Parameters.AddWithValue("code", formCode);
-                        __xml = __command.ExecuteScalar() as string;
-                    }
-                }
-            }
-            catch (Exception __ex)
-            {
-                Console.Error.WriteLine("_formDesignLabelPrint: " + __ex.Message);
-            }
+            DataSet __result = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, "select form_xml from form_design where code = ?", formCode);
+            string __xml = (__result.Tables.Count > 0 && __result.Tables[0].Rows.Count > 0) ? __result.Tables[0].Rows[0][0] as string : null;
             return (__xml == null) ? null : _readForm(__xml);
         }
 
