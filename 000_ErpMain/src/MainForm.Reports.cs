@@ -5,8 +5,7 @@ namespace ErpMain
     public partial class MainForm
     {
         /// <summary>
-        /// Reports of 003 IxveNex (AR statement, cheques, monthly sales) through its menu factory,
-        /// and the customer connection master of 011 QUAVETRA.
+        /// Reports of 003 IxveNex (AR statement, cheques, monthly sales) through its menu factory.
         /// </summary>
         partial void _addMenuReports(ToolStripMenuItem menu)
         {
@@ -19,9 +18,6 @@ namespace ErpMain
             this._addQcEntry(menu, "เช็ครับ ณ วันที่", "menu_tallelin_report_chq_receive_at_date");
             this._addQcEntry(menu, "เช็คจ่าย ณ วันที่", "menu_tallelin_report_chq_pay_at_date");
             this._addQcEntry(menu, "สินค้าขายประจำเดือน", "menu_report_product_sale_monthly");
-            menu.DropDownItems.Add(new ToolStripSeparator());
-            // The customer connection master sits here: the master data area is not this part's.
-            this._addScreen(menu, MyLib._myGlobal._resource("ลูกหนี้ที่เชื่อมต่อ"), () => new QUAVETRA.ar_customer_connected()).Name = "ar_customer_connected";
         }
     }
 }

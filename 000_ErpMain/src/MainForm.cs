@@ -24,7 +24,6 @@ namespace ErpMain
         partial void _addMenuSales(ToolStripMenuItem menu);
         partial void _addMenuQualityControl(ToolStripMenuItem menu);
         partial void _addMenuReports(ToolStripMenuItem menu);
-        partial void _addMenuTools(ToolStripMenuItem menu);
 
         public MainForm()
         {
@@ -56,7 +55,6 @@ namespace ErpMain
             this._addArea("ขาย", _menuItem => this._addMenuSales(_menuItem));
             this._addArea("ควบคุมคุณภาพ", _menuItem => this._addMenuQualityControl(_menuItem));
             this._addArea("รายงาน", _menuItem => this._addMenuReports(_menuItem));
-            this._addArea("เครื่องมือ", _menuItem => this._addMenuTools(_menuItem));
         }
 
         void _addArea(string text, Action<ToolStripMenuItem> addEntries)
