@@ -94,6 +94,12 @@ namespace MyLib
             {
                 _dataList._refreshData();
             }
+            else if (this.Modal && this.DialogResult == DialogResult.None)
+            {
+                // Hidden while shown modally (Escape, a picked row): Mono would go on blocking
+                // the owner under a window no one sees.
+                this.DialogResult = DialogResult.Cancel;
+            }
         }
 
         /// <summary>
