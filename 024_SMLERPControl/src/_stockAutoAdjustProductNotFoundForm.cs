@@ -45,7 +45,8 @@ namespace SMLERPControl
             _close.Click += delegate { this.Close(); };
             Panel _bottom = new Panel();
             _bottom.Dock = DockStyle.Bottom;
-            _bottom.Height = 32;
+            // Mono leaves a button's Thai text undrawn while the button is lower than its text.
+            _bottom.Height = Math.Max(32, TextRenderer.MeasureText(_close.Text, _close.Font).Height + 20);
             _bottom.Padding = new Padding(4);
             _bottom.Controls.Add(_close);
 

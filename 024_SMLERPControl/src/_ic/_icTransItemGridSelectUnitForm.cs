@@ -45,7 +45,8 @@ namespace SMLERPControl._ic
             _ok.Click += delegate { _pick(_unitGrid._selectRow); };
             Panel _bottom = new Panel();
             _bottom.Dock = DockStyle.Bottom;
-            _bottom.Height = 32;
+            // Mono leaves a button's Thai text undrawn while the button is lower than its text.
+            _bottom.Height = Math.Max(32, TextRenderer.MeasureText(_ok.Text, _ok.Font).Height + 20);
             _bottom.Padding = new Padding(4);
             _bottom.Controls.Add(_ok);
 

@@ -53,7 +53,8 @@ namespace SMLERPControl.supplier
             _closeButton.Width = 100;
             Panel _bottom = new Panel();
             _bottom.Dock = DockStyle.Bottom;
-            _bottom.Height = 32;
+            // Mono leaves a button's Thai text undrawn while the button is lower than its text.
+            _bottom.Height = Math.Max(32, TextRenderer.MeasureText(_closeButton.Text, _closeButton.Font).Height + 20);
             _bottom.Padding = new Padding(4);
             _bottom.Controls.Add(_closeButton);
 
