@@ -26,7 +26,7 @@ namespace PelraTec
         {
             /*09-08-60 เพิม่ text box จำนวนต่อ1บิล ให้ไปอยู่หน้าถัดไป เพราะเป็น option ใหม่
              * ให้เลือกได้ด้วยว่า จะให้ ใน 1บิล มีของกี่รายการ กี่กี่ชิ้น*/
-            this._addNumberBox(5, 1, 1, 0, "จำนวนต่อ 1 บิลขาย", 1, 10, true);
+            this._addNumberBox(5, 1, 1, 0, "จำนวนต่อ 1 บิลขาย", 1, 0, true);
             // The items-per-invoice box above is added before _maxColumn and _table_name are set.
             // Its field name is the label text itself, so code reading it must use that exact
             // string.

@@ -58,7 +58,7 @@ namespace PelraTec
                             this._maxColumn = 4;
                             // The bill-size box is keyed by its label text rather than a column
                             // name, so the same text is needed later to set and read its value.
-                            this._addNumberBox(2, 2, 1, 0, "จำนวนต่อ 1 บิลขาย", 1, 10, true);
+                            this._addNumberBox(2, 2, 1, 0, "จำนวนต่อ 1 บิลขาย", 1, 0, true);
                             this._table_name = _g.d.ic_trans._table;
                             this._addDateBox(0, 0, 1, 1, _g.d.ic_trans._doc_date, 1, true);
                             this._addTextBox(0, 1, 1, 2, _g.d.ic_trans._ar_code, 1, 255, 1, true, false, false);
@@ -80,7 +80,7 @@ namespace PelraTec
                             this._maxColumn = 4;
                             // The same bill-size box as in the stock-difference mode, placed in
                             // another column so the warehouse and shelf fields fit in row 2.
-                            this._addNumberBox(2, 2, 1, 2, "จำนวนต่อ 1 บิลขาย", 1, 10, true);
+                            this._addNumberBox(2, 2, 1, 2, "จำนวนต่อ 1 บิลขาย", 1, 0, true);
                             this._table_name = _g.d.ic_trans._table;
                             this._addDateBox(0, 0, 1, 1, _g.d.ic_trans._doc_date, 1, true);
                             this._addTextBox(0, 1, 1, 2, _g.d.ic_trans._ar_code, 1, 255, 1, true, false, false);
