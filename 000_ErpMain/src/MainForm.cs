@@ -29,7 +29,9 @@ namespace ErpMain
         {
             this.Text = MyLib._myGlobal._resource("ระบบบริหารธุรกิจ") + " - " + ((MyLib._myGlobal._ltdName.Length > 0) ? MyLib._myGlobal._ltdName + " - " : "") + MyLib._myGlobal._databaseName;
             this.WindowState = FormWindowState.Maximized;
-            this.Size = new Size(1024, 700);
+            // Without a window manager (plain Xvfb) Maximized does nothing: the window takes the screen.
+            this.StartPosition = FormStartPosition.Manual;
+            this.Bounds = Screen.PrimaryScreen.WorkingArea;
             this._tabs.Dock = DockStyle.Fill;
             this._tabs.FixedName = true;
             this._status.Items.Add(new ToolStripStatusLabel(((MyLib._myGlobal._ltdName.Length > 0) ? MyLib._myGlobal._ltdName + " | " : "") + Program._connectionText()));
