@@ -32,18 +32,8 @@ namespace VELRETEC.StatementDesign
             Button __cancel = new Button();
             __cancel.Text = MyLib._myGlobal._resource("ยกเลิก");
             __cancel.DialogResult = DialogResult.Cancel;
-            FlowLayoutPanel __buttons = new FlowLayoutPanel();
-            __buttons.Dock = DockStyle.Bottom;
-            __buttons.FlowDirection = FlowDirection.RightToLeft;
-            __buttons.Height = 36;
-            // Sized to their text: Mono leaves a Thai text undrawn in a lower button.
-            __ok.AutoSize = __cancel.AutoSize = true;
-            __buttons.Controls.Add(__cancel);
-            __buttons.Controls.Add(__ok);
             this.Controls.Add(this._accountList);
-            this.Controls.Add(__buttons);
-            this.AcceptButton = __ok;
-            this.CancelButton = __cancel;
+            VELRETEC._dialogButtons._add(this, __ok, __cancel);
             this.Text = MyLib._myGlobal._resource("เลือกผังบัญชี");
             this.StartPosition = FormStartPosition.CenterParent;
             this.Size = new Size(420, 520);

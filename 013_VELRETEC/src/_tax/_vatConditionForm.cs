@@ -60,20 +60,10 @@ namespace VELRETEC._tax
             Button __cancel = new Button();
             __cancel.Text = _myGlobal._resource("ยกเลิก");
             __cancel.Click += (s, e) => { this._process = false; this.DialogResult = DialogResult.Cancel; this.Close(); };
-            FlowLayoutPanel __buttons = new FlowLayoutPanel();
-            __buttons.Dock = DockStyle.Bottom;
-            __buttons.FlowDirection = FlowDirection.RightToLeft;
-            __buttons.Height = 36;
-            // Sized to their text: Mono leaves a Thai text undrawn in a lower button.
-            __ok.AutoSize = __cancel.AutoSize = true;
-            __buttons.Controls.Add(__cancel);
-            __buttons.Controls.Add(__ok);
 
             this.Controls.Add(this._whereControl);
             this.Controls.Add(this._conditionScreenTop);
-            this.Controls.Add(__buttons);
-            this.AcceptButton = __ok;
-            this.CancelButton = __cancel;
+            VELRETEC._dialogButtons._add(this, __ok, __cancel);
             this.Text = title;
             this.StartPosition = FormStartPosition.CenterParent;
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
