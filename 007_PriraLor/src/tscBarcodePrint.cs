@@ -35,7 +35,14 @@ namespace PriraLor
             if (setting == null)
             {
                 setting = new PrinterSettings();
-                setting.PrinterName = printerName;
+                try
+                {
+                    setting.PrinterName = printerName;
+                }
+                catch (NullReferenceException)
+                {
+                    // Mono throws here for a printer that isn't installed; IsValid below says so.
+                }
                 // An unknown printer name leaves the whole batch unprinted without any error. The
                 // console dump is skipped too, because the dump only happens inside _sendPrinter.
                 if (setting.IsValid == false)

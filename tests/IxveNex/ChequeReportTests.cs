@@ -117,7 +117,12 @@ namespace Tests.IxveNex
                 "01/03/2024", "เช็คนำฝาก", "\tรวม : 01/03/2024 เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t",
                 "เช็คตั้งหนี้ใหม่", "\tรวม : 01/03/2024 เช็คตั้งหนี้ใหม่ 1 ฉบับ เช็คในเขต 1 ฉบับ\t2,000.00\t0.00\t2,000.00\t", "\tรวมทั้งสิ้น : 2 ฉบับ เช็คในเขต 2 ฉบับ รวมมูลค่า 12,000.00 บาท\t\t\t\t"
             }, Groups(Qc.Export(new _report_chq_receive_status_by_date(), AtDate(name, new DateTime(2024, 3, 10)))));
-            Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), AtDate(name, new DateTime(2024, 3, 5)))));
+            // On its deposit day CHQ200 is listed once, under its new status.
+            Assert.Equal(new[]
+            {
+                "เช็คในมือ", "\tรวม : เช็คในมือ 1 ฉบับ เช็คในเขต 1 ฉบับ\t2,000.00\t0.00\t2,000.00\t",
+                "เช็คนำฝาก", "\tรวม : เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t", "\tรวมทั้งสิ้น : 2 ฉบับ เช็คในเขต 2 ฉบับ รวมมูลค่า 12,000.00 บาท\t\t\t\t"
+            }, Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), AtDate(name, new DateTime(2024, 3, 5)))));
             Assert.Equal(new[]
             {
                 "05/03/2024", "เช็คนำฝาก", "\tรวม : 05/03/2024 เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t", "07/03/2024", "เช็คตั้งหนี้ใหม่"
@@ -139,6 +144,9 @@ namespace Tests.IxveNex
             // Passed (451) and cancelled (452) paid cheques.
             Assert.Equal(new[] { "02/03/2024", "เช็คจ่ายผ่าน", "\tรวม : 02/03/2024 เช็คจ่ายผ่าน 1 ฉบับ เช็คในเขต 1 ฉบับ\t7,000.00\t0.00\t7,000.00\t", "เช็คจ่ายยกเลิก" },
                 Groups(Qc.Export(new _report_chq_pay_status_by_date(), Pay(new DateTime(2024, 3, 9)))).Take(4));
+            // Today the cheques stand in their latest status, as after their last movement.
+            Assert.Equal(Groups(Qc.Export(new _report_chq_pay_status_by_date(), Pay(new DateTime(2024, 3, 9)))),
+                Groups(Qc.Export(new _report_chq_pay_status_by_date(), Pay(DateTime.Today))));
             // The pass book of a passed cheque is its movement's.
             _report_chq_pay_status_by_date_condition passBook = Pay(new DateTime(2024, 3, 9));
             passBook._screen._setDataStr("pass_book_code", "PB1");

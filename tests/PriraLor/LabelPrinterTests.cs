@@ -83,6 +83,16 @@ namespace Tests.Labels
         }
 
         [Fact]
+        public void AnUnknownPrinterLeavesTheBatchUnprinted()
+        {
+            string printer = "t_no_queue_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            _barcodePrintFormtObj config = new _barcodePrintFormtObj { _column = 1, _width = "5", _height = "2.5" };
+            new tscBarcodePrint().print(config, printer, new List<_barCodeDetail> { _sugar(1) });
+            new _zplBarcodePrinter().print(config, printer, new List<_barCodeDetail> { _sugar(1) });
+            Assert.False(File.Exists(global::MyLib._rawPrinterSpool._fileName(printer)));
+        }
+
+        [Fact]
         public void ZplLabelIsOneFormatSentRawAndTheLaserBasePrintsNothing()
         {
             _withPrinter((printer, file) =>

@@ -90,7 +90,7 @@ namespace IxveNex.report
                 // movement is dated on or before atDate, and the next movement comes after it.
                 // Example: a cheque is issued on 1 Jan and passed on 10 Jan. Run at 5 Jan, the
                 // issue row matches (n_date is 10 Jan, which is after 5 Jan). Run at 15 Jan, only
-                // the pass row matches, because its n_date is today. This clause is always added,
+                // the pass row matches, because it has no next movement. This clause is always added,
                 // so whereStr is never empty after this line and the later length checks always
                 // add " AND ".
                 whereStr.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) ");
@@ -230,9 +230,9 @@ namespace IxveNex.report
                 // otherwise. chq_movement collects later movements, mapping trans_flag 451, 453,
                 // 452 and 456 to status 2, 3, 4 and 7; any other flag gives -1. In
                 // chq_transaction, n_date is the doc_date of the next row for the same cheque and
-                // doc_ref, ordered by status. The last movement gets today's date, so a cheque's
-                // latest status stays open up to now. The as-of filter relies on status order
-                // following date order within a cheque.
+                // doc_ref, ordered by status. The last movement gets no end (9999-12-31), so a
+                // cheque's latest status stays open at any later date. The as-of filter relies on
+                // status order following date order within a cheque.
                 chqDetailCte.Append(@" WITH chq_in as (
  select doc_date, 0 as chq_status, trans_number as chq_number, chq_due_date, doc_no, ap_ar_code as cust_code
   , bank_code
@@ -309,7 +309,7 @@ namespace IxveNex.report
  end
  ) as status_text
  ,  (select form_code_5 from erp_doc_format where erp_doc_format.code = doc_format_code) as doc_start
- , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date(now())) as n_date
+ , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date '9999-12-31') as n_date
  from ( "); // chq_in
                 // For issued cheques, chq_get_date and doc_ref are filled from doc_date and
                 // doc_no. This lets the T/R selection and the where clause treat both sources

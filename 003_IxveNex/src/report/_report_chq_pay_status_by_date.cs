@@ -94,7 +94,7 @@ namespace IxveNex.report
 
                 // A cheque counts as active on the at-date when that date falls between its own
                 // document date and the date of its next movement. n_date is that next date, or
-                // today when there is none. Example: issued on the 1st and cleared on the 10th,
+                // 9999-12-31 when there is none. Example: issued on the 1st and cleared on the 10th,
                 // the cheque shows for at-dates from the 1st to the 9th, but not on the 10th.
                 _queryWhere.Append(" (n_date > " + _atDate + " and doc_date <= " + _atDate + " ) ");
 
@@ -333,7 +333,7 @@ namespace IxveNex.report
                 // LEAD looks at the next row of the same cheque and doc_ref in status order and
                 // takes its doc_date. This only works because chq_in rows give doc_no as doc_ref,
                 // so the issue row and its movements fall into the same partition.
-                _chequeQuery.Append(" , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date(now())) as n_date ");
+                _chequeQuery.Append(" , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date '9999-12-31') as n_date ");
                 _chequeQuery.Append(" from ");
                 _chequeQuery.Append(" ( ");
                 // For issue rows, chq_get_date is taken as the document date itself.

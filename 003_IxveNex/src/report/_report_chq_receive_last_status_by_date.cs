@@ -92,7 +92,7 @@ namespace IxveNex.report
 
                 StringBuilder fullDateChqSql = new StringBuilder();
                 // This is the as-of test. n_date is the date of the cheque's next movement (or
-                // today when there is none), so a row matches when it was recorded on or before
+                // 9999-12-31 when there is none), so a row matches when it was recorded on or before
                 // the as-of date and was not yet superseded by then. For example, a row dated
                 // 01/03 followed by a movement on 10/03 matches any as-of date from 01/03 to
                 // 09/03. Because this clause is always present, the builder is never empty, and
@@ -272,7 +272,7 @@ namespace IxveNex.report
                             + " else ''"
                             + " end ) as status_text "
                         + " , (select form_code_5 from erp_doc_format where erp_doc_format.code = doc_format_code) as doc_start "
-                         + " , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date(now())) as n_date "
+                         + " , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date '9999-12-31') as n_date "
                         + " from ( "
                         + " select doc_date as chq_get_date, doc_date, chq_status as status, chq_number, chq_due_date, doc_no, cust_code, bank_code, bank_branch, sum_amount, sum_of_cost, sum_amount_2 "
                         + " , sale_code "

@@ -255,7 +255,7 @@ namespace IxveNex.report
                     " else '' " +
                     " end ) as status_text " +
                     " , (select form_code_5 from erp_doc_format where erp_doc_format.code = doc_format_code) as doc_start " +
-                    " , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date(now())) as n_date " +
+                    " , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date '9999-12-31') as n_date " +
                     " from (" +
                     " select doc_date as chq_get_date, doc_date, chq_status as status, chq_number, chq_due_date, doc_no, cust_code, bank_code, bank_branch, sum_amount, sum_of_cost, sum_amount_2 " +
                     " , sale_code " +

@@ -73,10 +73,10 @@ namespace IxveNex.report
 
                 StringBuilder whereCmd = new StringBuilder();
                 // This clause is always present and selects the movement whose period covers the
-                // at date: it started on or before that date and the next movement came on or
-                // after it. Every later condition is joined with AND, so whereCmd is never empty
+                // at date: it started on or before that date and the next movement came after
+                // it. Every later condition is joined with AND, so whereCmd is never empty
                 // after this line and the length checks below always add the AND.
-                whereCmd.Append(" (n_date >= " + atDate + " and doc_date <= " + atDate + " ) ");
+                whereCmd.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) ");
                 // Only the from date is checked for "null". A from date given without a to date
                 // still puts the to value into the between clause.
                 if (cqReceiveDateFrom != "null")
@@ -303,10 +303,10 @@ namespace IxveNex.report
                 commandBuilder.Append("as status_text ");
                 commandBuilder.Append(" , (select form_code_5 from erp_doc_format where erp_doc_format.code = doc_format_code) as doc_start ");
                 // n_date is the doc_date of the next movement of the same cheque (same chq_number
-                // and doc_ref, ordered by status), or today when there is none. Each row is
+                // and doc_ref, ordered by status), or 9999-12-31 when there is none. Each row is
                 // therefore the state the cheque was in from doc_date up to n_date, which lets the
                 // at-date filter pick one state per cheque.
-                commandBuilder.Append(" , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date(now())) as n_date ");
+                commandBuilder.Append(" , coalesce(LEAD (doc_date, 1) over ( partition by chq_number, doc_ref order by status), date '9999-12-31') as n_date ");
 
                 commandBuilder.Append(" from ( ");
                 // Received cheques have no separate get date, so their own doc_date is used as
