@@ -7,7 +7,7 @@ namespace ErpMain
     /// <summary>
     /// The general-ledger menu: closing documents, the cost-of-sales closing journal, posting
     /// documents to the GL, the designed financial statements (one entry per row of
-    /// gl_design_report) and the GL reports of parts 013 VELRETEC and 014 TalviTor.
+    /// gl_design_report) with their designer, and the GL reports of parts 013 VELRETEC and 014 TalviTor.
     /// </summary>
     public partial class MainForm
     {
@@ -23,8 +23,7 @@ namespace ErpMain
             statements.DropDownItems.Add(new ToolStripMenuItem("-"));
             statements.DropDownOpening += (s, e) => this._addStatementEntries(statements);
             menu.DropDownItems.Add(statements);
-            this._addScreen(menu, "ออกแบบงบการเงิน (แผ่นงาน)", () => new VELRETEC.StatementDesign._statementSheetDesign());
-            this._addScreen(menu, "ผังบัญชีสำหรับออกแบบงบ", () => new VELRETEC.StatementDesign.ChartOfAccountList());
+            this._addScreen(menu, "ออกแบบงบการเงิน (แผ่นงาน)", () => new VELRETEC.StatementDesign._statementDesignScreen());
             menu.DropDownItems.Add(new ToolStripSeparator());
             this._addScreen(menu, "บัญชีประจำวันทั่วไป (ลาว)", () => new VELRETEC._report._report_journal_daily_lao._report_daily_journal_lao());
             this._addScreen(menu, "งบดุลก่อนตรวจสอบ (ลาว)", () => new VELRETEC._report._report_lao_balance_sheet._report_lao_balance_sheet());
@@ -32,9 +31,6 @@ namespace ErpMain
             this._addScreen(menu, "งบรายรับรายจ่าย (ลาว)", () => new VELRETEC._report._report_balancesheet_profit_and_lost_lao._report_balancesheet_profit_and_lost_lao());
             this._addScreen(menu, "งบกำไรขาดทุน 12 เดือน", () => new VELRETEC._report._profit_and_lost_sum_year._report_profit_and_lost_sum_year());
             this._addScreen(menu, "รายงานภาษีซื้อ", () => new VELRETEC._report._tax._reportVatBuy());
-            this._addScreen(menu, "กำไรขาดทุนเปรียบเทียบตามมิติ", () => new VELRETEC.LostAndProfit._lostProfitDimensionConditionForm("กำไรขาดทุนเปรียบเทียบตามมิติ"));
-            this._addScreen(menu, "เงื่อนไขงบทดลองแยกแผนก", () => new VELRETEC._report.Condition._glConditionScreen() { ReportType = VELRETEC._report.GLReportEnum.รายงานงบทดลอง_แยกแผนก });
-            this._addScreen(menu, "เงื่อนไขงบทดลอง", () => new VELRETEC.TrialBalanceSheet._trialBalanceSheetScreentop() { conditionType = VELRETEC.TrialBalanceSheet.TrialBalanceSheetEnum.ปรกติ });
         }
 
         /// <summary>One entry per designed statement (gl_design_report), read each time the menu opens.</summary>

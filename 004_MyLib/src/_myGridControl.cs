@@ -607,12 +607,17 @@ namespace MyLib
         }
 
         /// <summary>
-        /// Appends an empty row and returns its number.
+        /// Appends an empty row, raises _afterAddRow (the statement sheet's add-row button keeps
+        /// its contents in step through it) and returns its number.
         /// </summary>
         public int _addRow()
         {
             int _row = _rowData.Add(_newRow());
             _syncGrid();
+            if (_afterAddRow != null)
+            {
+                _afterAddRow(this, _row);
+            }
             return _row;
         }
 

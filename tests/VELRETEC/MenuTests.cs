@@ -33,7 +33,7 @@ namespace Tests.VELRETEC
                 MenuStrip menu = mainForm.Controls.OfType<MenuStrip>().Single();
                 ToolStripMenuItem area = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "บัญชีแยกประเภท");
                 ToolStripMenuItem[] entries = area.DropDownItems.OfType<ToolStripMenuItem>().ToArray();
-                Assert.Equal(17, entries.Length);
+                Assert.Equal(13, entries.Length);
                 TabControl tabs = mainForm.Controls.OfType<TabControl>().Single();
                 foreach (ToolStripMenuItem entry in entries)
                 {
@@ -57,7 +57,7 @@ namespace Tests.VELRETEC
                     }
                 }
                 Assert.Empty(dialogs.Texts.Where(t => t.IndexOf("Exception", StringComparison.OrdinalIgnoreCase) != -1));
-                Assert.Equal(16, tabs.TabPages.Count);
+                Assert.Equal(13, tabs.TabPages.Count);
             }
         }
     }

@@ -55,10 +55,11 @@ namespace Tests.VELRETEC
                 top._setDataDate(_g.d.gl_account_close._from_date, new DateTime(2024, 1, 1));
                 top._setDataDate(_g.d.gl_account_close._to_date, new DateTime(2024, 12, 31));
                 top._setComboBox(_g.d.gl_account_close._gl_entry_type, 1);
-                bottom._setDataStr(_g.d.gl_account_close._sale_cost_account, "5000");
                 _row(Screen.Field<global::MyLib._myGrid>(control, "_productCostBalanceGrid"), "1150", 1000m, 0m);
                 _row(Screen.Field<global::MyLib._myGrid>(control, "_productPurchaseGrid"), "5100", 500m, 50m);
                 _row(Screen.Field<global::MyLib._myGrid>(control, "_productCostNextGrid"), "1150", 300m, 0m);
+                // The account typed after the amounts: the journal's cost line still takes it.
+                bottom._setDataStr(_g.d.gl_account_close._sale_cost_account, "5000");
 
                 Assert.Equal(1000m, bottom._getDataNumber(_g.d.gl_account_close._product_balance_amount));
                 Assert.Equal(450m, bottom._getDataNumber(_g.d.gl_account_close._purchase_amount));

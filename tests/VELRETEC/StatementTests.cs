@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using global::SMLReport._report;
 using global::VELRETEC.StatementDesign;
 using Newtonsoft.Json;
@@ -98,6 +99,81 @@ namespace Tests.VELRETEC
             {
                 report.Build(JsonConvert.DeserializeObject<_financialDoc>(design));
                 Assert.Equal(new[] { "As of 31/12/2567", "Cash", "1,400.00" }, _texts(report).ToArray());
+            }
+        }
+
+        static _statementDesignScreen _openDesigner(global::ErpMain.MainForm mainForm, string code)
+        {
+            ToolStripMenuItem area = mainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "บัญชีแยกประเภท");
+            area.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "ออกแบบงบการเงิน (แผ่นงาน)").PerformClick();
+            _statementDesignScreen designer = (_statementDesignScreen)mainForm.Controls.OfType<TabControl>().Single().SelectedTab.Controls[0];
+            Screen.Field<global::MyLib._myScreen>(designer, "_saveScreen")._setDataStr(_g.d.gl_design_report._code, code);
+            return designer;
+        }
+
+        /// <summary>Picks a cell of the designer's sheet and edits its content as the property grid does.</summary>
+        static void _editCell(_statementDesignScreen designer, int row, Action<_financialContent> edit)
+        {
+            Screen.Call(Screen.Field<_statementSheetDesign>(designer, "_sheet"), "SelectObject", row, 0, false);
+            PropertyGrid properties = Screen.Field<PropertyGrid>(designer, "_propertyGrid");
+            edit((_financialContent)properties.SelectedObject);
+            Screen.Call(properties, "OnPropertyValueChanged", new PropertyValueChangedEventArgs(null, null));
+        }
+
+        [Fact]
+        public void AStatementDesignedInTheDesignerIsListedShowsTheLedgerAndReopens()
+        {
+            using (global::ErpMain.MainForm mainForm = new global::ErpMain.MainForm())
+            using (new MessageBoxCloser())
+            using (Timer dates = new Timer() { Interval = 100 })
+            {
+                mainForm.Show();
+                _statementDesignScreen designer = _openDesigner(mainForm, "BS2");
+                global::MyLib._myScreen names = Screen.Field<global::MyLib._myScreen>(designer, "_saveScreen");
+                names._setDataStr(_g.d.gl_design_report._name1, "งบทดสอบ");
+                names._setDataStr(_g.d.gl_design_report._name2, "test");
+                _statementSheetDesign sheet = Screen.Field<_statementSheetDesign>(designer, "_sheet");
+                Screen.Call(sheet, "_addRowButton_Click", null, EventArgs.Empty);
+                Screen.Call(sheet, "_addRowButton_Click", null, EventArgs.Empty);
+                // Line 1: the cash account picked in the account-range editor; line 2: twice line 1.
+                _editCell(designer, 0, cell =>
+                {
+                    using (SelecteAccountRangeEditorForm picker = new SelecteAccountRangeEditorForm(cell.formula.GetAccountList()))
+                    {
+                        picker._select(0, true);
+                        cell.formula.accountrange = picker._selectList();
+                    }
+                    cell.formula.period = 1;
+                    cell.dataType = ContentDataType.Number;
+                });
+                _editCell(designer, 1, cell =>
+                {
+                    cell.formula.cellrange = "[A1]*2";
+                    cell.dataType = ContentDataType.Number;
+                });
+                Screen.Call(designer, "_save");
+
+                ToolStripMenuItem statements = mainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "บัญชีแยกประเภท").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "งบการเงินตามแบบ");
+                Screen.Call(mainForm, "_addStatementEntries", statements);
+                ToolStripMenuItem entry = statements.DropDownItems.OfType<ToolStripMenuItem>().Single();
+                Assert.Equal("BS2 งบทดสอบ", entry.Text);
+                // The report asks for its date: 31/12/2024.
+                dates.Tick += (s, e) =>
+                {
+                    _statementReportConditionForm form = Application.OpenForms.OfType<_statementReportConditionForm>().FirstOrDefault();
+                    if (form != null)
+                    {
+                        form._statementReportConditionScreen._setDataDate(_g.d.resource_report._to_date, new DateTime(2024, 12, 31));
+                        form.DialogResult = DialogResult.OK;
+                    }
+                };
+                dates.Start();
+                entry.PerformClick();
+                TabControl tabs = mainForm.Controls.OfType<TabControl>().Single();
+                Assert.Equal(new[] { "800.00", "1,600.00" }, _texts((_glFinanceReport)tabs.SelectedTab.Controls[0]).ToArray());
+
+                global::MyLib._myGrid grid = Screen.Field<global::MyLib._myGrid>(Screen.Field<_statementSheetDesign>(_openDesigner(mainForm, "BS2"), "_sheet"), "_gridDetailData");
+                Assert.Equal("P1:1101|[A1]*2", grid._cellGet(0, 0) + "|" + grid._cellGet(1, 0));
             }
         }
 

@@ -87,6 +87,12 @@ namespace VELRETEC.JournalProductSaleCost
             // regardless of what was loaded.
             this._journalScreen._setComboBox(_g.d.gl_journal._journal_type, 2);
             this._journalScreen.Invalidate();
+            // The journal lines carry the cost-of-sales account, so a change of it rebuilds them
+            // as a change of a grid total does.
+            if (name.Equals(_g.d.gl_account_close._sale_cost_account))
+            {
+                this.processGLEntry();
+            }
         }
 
         void _accountGridAfterCalcTotal(object sender)
