@@ -118,8 +118,7 @@ namespace ErpMain
 
             void _load()
             {
-                MyLib._myFrameWork frameWork = new MyLib._myFrameWork();
-                DataSet data = frameWork._queryShort("select roworder, vat_doc_no, vat_date, ap_code, ap_name, tax_no, branch_type, branch_code, vat_base_amount, vat_amount from gl_journal_vat_buy where doc_no='" + this._docNo.Text.Replace("'", "''") + "' order by roworder");
+                DataSet data = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, "select roworder, vat_doc_no, vat_date, ap_code, ap_name, tax_no, branch_type, branch_code, vat_base_amount, vat_amount from gl_journal_vat_buy where doc_no=? order by roworder", this._docNo.Text);
                 if (data.Tables.Count > 0)
                 {
                     this._grid._loadFromDataTable(data.Tables[0]);
@@ -128,13 +127,12 @@ namespace ErpMain
 
             void _save()
             {
-                System.Text.StringBuilder query = new System.Text.StringBuilder(MyLib._myGlobal._xmlHeader + "<node>");
+                MyLib._queryParameter query = new MyLib._queryParameter();
                 for (int row = 0; row < this._grid._rowData.Count; row++)
                 {
-                    query.Append(MyLib._myUtil._convertTextToXmlForQuery("update gl_journal_vat_buy set ap_name='" + this._grid._cellGet(row, "ap_name").ToString().Replace("'", "''") + "', tax_no='" + this._grid._cellGet(row, "tax_no").ToString().Replace("'", "''") + "', branch_type=" + MyLib._myGlobal._intPhase(this._grid._cellGet(row, "branch_type").ToString()) + ", branch_code='" + this._grid._cellGet(row, "branch_code").ToString().Replace("'", "''") + "' where roworder=" + MyLib._myGlobal._intPhase(this._grid._cellGet(row, "roworder").ToString())));
+                    query._add("update gl_journal_vat_buy set ap_name=?, tax_no=?, branch_type=?, branch_code=? where roworder=?", this._grid._cellGet(row, "ap_name").ToString(), this._grid._cellGet(row, "tax_no").ToString(), MyLib._myGlobal._intPhase(this._grid._cellGet(row, "branch_type").ToString()), this._grid._cellGet(row, "branch_code").ToString(), MyLib._myGlobal._intPhase(this._grid._cellGet(row, "roworder").ToString()));
                 }
-                query.Append("</node>");
-                string result = new MyLib._myFrameWork()._queryList(MyLib._myGlobal._databaseName, query.ToString());
+                string result = query._run(MyLib._myGlobal._databaseName);
                 MessageBox.Show(this, (result.Length == 0) ? MyLib._myGlobal._resource("บันทึกเรียบร้อย") : result);
             }
         }

@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Npgsql;
 
 namespace MyLib
 {
@@ -280,10 +279,13 @@ namespace MyLib
                     List<string> _any = new List<string>();
                     foreach (string _field in _searchFields)
                     {
-                        _any.Add("upper(cast(" + _field + " as varchar)) like @p" + values.Count);
+                        _any.Add("upper(cast(" + _field + " as varchar)) like ?");
                     }
                     _where.Add("(" + string.Join(" or ", _any.ToArray()) + ")");
-                    values.Add("%" + _word.ToUpper() + "%");
+                    foreach (string _field in _searchFields)
+                    {
+                        values.Add("%" + _word.ToUpper() + "%");
+                    }
                 }
             }
             if (_where.Count > 0)
@@ -302,32 +304,9 @@ namespace MyLib
         DataTable _readPage()
         {
             List<int> _columns = _queryColumns();
-            DataTable _table = new DataTable();
             List<object> _values = new List<object>();
-            string _query = _pageQuery(_values);
-            try
-            {
-                using (NpgsqlConnection _connection = new NpgsqlConnection(new _myFrameWork()._connectionString(_myGlobal._databaseName)))
-                {
-                    _connection.Open();
-                    using (NpgsqlCommand _command = new NpgsqlCommand(_query, _connection))
-                    {
-                        for (int _loop = 0; _loop < _values.Count; _loop++)
-                        {
-                            _command.Parameters.AddWithValue("p" + _loop, _values[_loop]);
-                        }
-                        using (NpgsqlDataAdapter _adapter = new NpgsqlDataAdapter(_command))
-                        {
-                            _adapter.Fill(_table);
-                        }
-                    }
-                }
-            }
-            catch (Exception _ex)
-            {
-                Console.Error.WriteLine("_myDataList [" + _myGlobal._databaseName + "]: " + _ex.Message + Environment.NewLine + "  " + _query);
-                _table = new DataTable();
-            }
+            DataSet _data = _queryParameter._query(_myGlobal._databaseName, _pageQuery(_values), _values.ToArray());
+            DataTable _table = (_data.Tables.Count > 0) ? _data.Tables[0] : new DataTable();
             // The result columns are in grid order; they take the grid's names ("table.field").
             for (int _loop = 0; _loop < _columns.Count && _loop < _table.Columns.Count; _loop++)
             {

@@ -43,7 +43,7 @@ namespace TalviTor
             string __name = "";
             if (__code.Length > 0)
             {
-                System.Data.DataSet __data = new _myFrameWork()._queryShort("select " + _g.d.gl_chart_of_account._name_1 + " from " + _g.d.gl_chart_of_account._table + " where " + _g.d.gl_chart_of_account._code + "='" + __code.Replace("'", "''") + "'");
+                System.Data.DataSet __data = _queryParameter._query(_myGlobal._databaseName, "select " + _g.d.gl_chart_of_account._name_1 + " from " + _g.d.gl_chart_of_account._table + " where " + _g.d.gl_chart_of_account._code + "=?", __code);
                 if (__data.Tables.Count > 0 && __data.Tables[0].Rows.Count > 0)
                 {
                     __name = __data.Tables[0].Rows[0][0].ToString();

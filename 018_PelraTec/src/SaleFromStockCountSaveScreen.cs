@@ -70,8 +70,7 @@ namespace PelraTec
                             // the box is disabled to keep the two values paired.
                             this._enabedControl(_g.d.ic_trans._doc_format_code, false);
                             this._setDataDate(_g.d.ic_trans._doc_date, DateTime.Now);
-                            // Starts at 20 per bill; the box is declared with range arguments 1
-                            // and 10.
+                            // Starts at 20 per bill.
                             this._setDataNumber("จำนวนต่อ 1 บิลขาย", 20);
                         }
                         break;

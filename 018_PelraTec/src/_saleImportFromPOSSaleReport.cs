@@ -134,8 +134,8 @@ namespace PelraTec
                         _invoice.addDetailItem(_item);
                         // Split rule: an invoice is saved as soon as its line count equals the
                         // per-bill count. With 25 ticked rows and 10 per bill, the invoices hold
-                        // 10, 10 and 5 lines. The count is a decimal, so a zero or fractional
-                        // value never matches and every row lands in one invoice.
+                        // 10, 10 and 5 lines. A zero or negative count never matches, so every
+                        // row lands in one invoice.
                         if (_invoice.trans.details.Count == _countTransByBill)
                         {
                             _saveError = _invoice.SaveInvoice();

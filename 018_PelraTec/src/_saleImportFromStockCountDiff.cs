@@ -124,8 +124,8 @@ namespace PelraTec
                         saleDoc.addDetailItem(inDetail);
 
                         // The invoice is saved as soon as its line count equals the per-invoice
-                        // number. With zero, a negative or a fractional number the count never
-                        // matches, so every ticked line goes onto one invoice.
+                        // number. With zero or a negative number the count never matches, so
+                        // every ticked line goes onto one invoice.
                         if (saleDoc.trans.details.Count == numberDocSpliter)
                         {
 

@@ -234,8 +234,8 @@ namespace PelraTec
                 __newSaleItemInvoice.trans.doc_ref_date = saleFromPurchaseConditionScreen._getDataDate(_g.d.ic_trans._doc_date);
                 // Lines are taken in grid order and an invoice is saved each time it reaches the
                 // per-invoice count. For example, 45 selected lines with a count of 20 give
-                // invoices of 20, 20 and 5 lines. A count of 0 or a non-whole number never equals
-                // the line count, so all lines go into one invoice.
+                // invoices of 20, 20 and 5 lines. A count of 0 or less never equals the line
+                // count, so all lines go into one invoice.
                 while (__docDetailItemCollection.Count > 0 && __saveError.Length == 0)
                 {
                     InventoryTransactionDetail __itemDetailRow = (InventoryTransactionDetail)__docDetailItemCollection.Dequeue();

@@ -33,8 +33,10 @@ namespace NorreRel
                 string query = "update ic_trans set " +
                     "used_status = case when exists (select 1 from ic_trans_detail r where r.ref_doc_no = ic_trans.doc_no and r.last_status = 0) then 1 else 0 end, " +
                     "doc_success = case when exists (select 1 from ic_trans_detail s where s.doc_no = ic_trans.doc_no and s.trans_flag = ic_trans.trans_flag and s.qty * s.stand_value / case when s.divide_value = 0 then 1 else s.divide_value end > " + referQty + ") then 0 else 1 end " +
-                    "where doc_no in (select ref_doc_no from ic_trans_detail where doc_no in (" + this._docNoPack + ") and trans_flag = " + transFlag + " and coalesce(ref_doc_no, '') <> '')";
-                string result = new MyLib._myFrameWork()._queryList(MyLib._myGlobal._databaseName, MyLib._myGlobal._xmlHeader + "<node>" + MyLib._myUtil._convertTextToXmlForQuery(query) + "</node>");
+                    "where doc_no in (select ref_doc_no from ic_trans_detail where doc_no = any(?) and trans_flag = " + transFlag + " and coalesce(ref_doc_no, '') <> '')";
+                MyLib._queryParameter batch = new MyLib._queryParameter();
+                batch._add(query, (object)MyLib._queryParameter._unpackCodes(this._docNoPack));
+                string result = batch._run(MyLib._myGlobal._databaseName);
                 if (result.Length > 0)
                 {
                     Console.WriteLine("_docFlowThread : " + result);

@@ -1,5 +1,5 @@
 using System;
-using Npgsql;
+using System.Data;
 
 namespace SMLERPControl
 {
@@ -23,18 +23,10 @@ namespace SMLERPControl
         public _fenbetoImage _getImageGUIDNow(string imageId, string guid)
         {
             string __guid = (guid == null || guid.Length == 0) ? this._guid : guid;
-            string __query = "select " + _g.d.images._image_file + " from " + _g.d.images._table + " where " + _g.d.images._image_id + "=@image_id and " + _g.d.images._guid_code + "=@guid_code";
-            using (NpgsqlConnection __connection = new NpgsqlConnection(new MyLib._myFrameWork()._connectionString(MyLib._myGlobal._databaseName)))
-            {
-                __connection.Open();
-                using (NpgsqlCommand __command = new NpgsqlCommand(__query, __connection))
-                {
-                    __command.Parameters.AddWithValue("image_id", imageId ?? "");
-                    __command.Parameters.AddWithValue("guid_code", __guid);
-                    object __data = __command.ExecuteScalar();
-                    return new _fenbetoImage((__data is byte[]) ? (byte[])__data : new byte[0]);
-                }
-            }
+            string __query = "select " + _g.d.images._image_file + " from " + _g.d.images._table + " where " + _g.d.images._image_id + "=? and " + _g.d.images._guid_code + "=?";
+            DataSet __result = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, __query, imageId ?? "", __guid);
+            object __data = (__result.Tables.Count > 0 && __result.Tables[0].Rows.Count > 0) ? __result.Tables[0].Rows[0][0] : null;
+            return new _fenbetoImage((__data is byte[]) ? (byte[])__data : new byte[0]);
         }
     }
 }

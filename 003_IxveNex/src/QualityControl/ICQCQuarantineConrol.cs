@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using MyLib;
@@ -66,27 +65,19 @@ namespace IxveNex.QualityControl
             __form.ShowDialog();
         }
 
-        static string _sqlText(string value)
-        {
-            return (value ?? "").Replace("'", "''");
-        }
-
         protected override bool loadToScreen(GridRowData rowData, string whereString, bool forEdit)
         {
             this.clearScreen();
             string __docNo = rowData[_g.d.ic_quality_control._table + "." + _g.d.ic_quality_control._doc_no].ToString();
-            StringBuilder __query = new StringBuilder(_myGlobal._xmlHeader + "<node>");
-            __query.Append(_myUtil._convertTextToXmlForQuery("select *, (select name_1 from ic_inventory where ic_inventory.code = ic_quality_control.ic_code) as " + _g.d.ic_quality_control._ic_name + " from " + _g.d.ic_quality_control._table + whereString));
-            __query.Append(_myUtil._convertTextToXmlForQuery("select * from " + _g.d.ic_quality_control_detail._table + " where " + _g.d.ic_quality_control_detail._doc_no + "='" + _sqlText(__docNo) + "'"));
-            __query.Append("</node>");
-            ArrayList __result = new _myFrameWork()._queryListGetData(_myGlobal._databaseName, __query.ToString());
-            if (__result.Count > 1 && ((System.Data.DataSet)__result[0]).Tables[0].Rows.Count > 0)
+            System.Data.DataSet __headerData = new _myFrameWork()._query(_myGlobal._databaseName, "select *, (select name_1 from ic_inventory where ic_inventory.code = ic_quality_control.ic_code) as " + _g.d.ic_quality_control._ic_name + " from " + _g.d.ic_quality_control._table + whereString);
+            System.Data.DataSet __detailData = _queryParameter._query(_myGlobal._databaseName, "select * from " + _g.d.ic_quality_control_detail._table + " where " + _g.d.ic_quality_control_detail._doc_no + "=?", __docNo);
+            if (__headerData.Tables.Count > 0 && __detailData.Tables.Count > 0 && __headerData.Tables[0].Rows.Count > 0)
             {
-                System.Data.DataTable __header = ((System.Data.DataSet)__result[0]).Tables[0];
+                System.Data.DataTable __header = __headerData.Tables[0];
                 this.qcDetailScreenTopControl1._loadData(__header);
                 this._oldDocNo = this.qcDetailScreenTopControl1._getDataStr(_g.d.ic_quality_control._doc_no);
                 this.qcDetailScreenTopControl1._setDataStr(_g.d.ic_quality_control._ic_name, __header.Rows[0][_g.d.ic_quality_control._ic_name].ToString());
-                this.icqcLabContainerControl1.icqcLabContainerGrid1._loadFromDataTable(((System.Data.DataSet)__result[1]).Tables[0]);
+                this.icqcLabContainerControl1.icqcLabContainerGrid1._loadFromDataTable(__detailData.Tables[0]);
                 return true;
             }
             return false;
@@ -100,15 +91,14 @@ namespace IxveNex.QualityControl
 
         protected override void deleteData(GridRowData[] rowDatas)
         {
-            StringBuilder __query = new StringBuilder(_myGlobal._xmlHeader + "<node>");
+            _queryParameter __batch = new _queryParameter();
             foreach (GridRowData __row in rowDatas)
             {
-                string __docNo = _sqlText(__row[_g.d.ic_quality_control._table + "." + _g.d.ic_quality_control._doc_no].ToString());
-                __query.Append(_myUtil._convertTextToXmlForQuery("delete from " + _g.d.ic_quality_control._table + " where " + _g.d.ic_quality_control._doc_no + "='" + __docNo + "' and " + this.DataListExtraWhere()));
-                __query.Append(_myUtil._convertTextToXmlForQuery("delete from " + _g.d.ic_quality_control_detail._table + " where " + _g.d.ic_quality_control_detail._doc_no + "='" + __docNo + "'"));
+                string __docNo = __row[_g.d.ic_quality_control._table + "." + _g.d.ic_quality_control._doc_no].ToString();
+                __batch._add("delete from " + _g.d.ic_quality_control._table + " where " + _g.d.ic_quality_control._doc_no + "=? and " + this.DataListExtraWhere(), __docNo);
+                __batch._add("delete from " + _g.d.ic_quality_control_detail._table + " where " + _g.d.ic_quality_control_detail._doc_no + "=?", __docNo);
             }
-            __query.Append("</node>");
-            string __result = new _myFrameWork()._queryList(_myGlobal._databaseName, __query.ToString());
+            string __result = __batch._run(_myGlobal._databaseName);
             if (__result.Length == 0)
             {
                 _myGlobal._displayWarning(0, null);
@@ -129,22 +119,24 @@ namespace IxveNex.QualityControl
                 MessageBox.Show(__empty, _g.g._productName);
                 return;
             }
-            StringBuilder __query = new StringBuilder(_myGlobal._xmlHeader + "<node>");
+            _queryParameter __batch = new _queryParameter();
             ArrayList __fields = this.qcDetailScreenTopControl1._createQueryForDatabase();
             if (this._mode == 2)
             {
-                __query.Append(_myUtil._convertTextToXmlForQuery("delete from " + _g.d.ic_quality_control._table + " where doc_no='" + _sqlText(this._oldDocNo) + "'"));
-                __query.Append(_myUtil._convertTextToXmlForQuery("delete from " + _g.d.ic_quality_control_detail._table + " where doc_no='" + _sqlText(this._oldDocNo) + "'"));
+                __batch._add("delete from " + _g.d.ic_quality_control._table + " where doc_no=?", this._oldDocNo);
+                __batch._add("delete from " + _g.d.ic_quality_control_detail._table + " where doc_no=?", this._oldDocNo);
             }
-            __query.Append(_myUtil._convertTextToXmlForQuery("insert into " + _g.d.ic_quality_control._table + " (" + __fields[0] + "," + _g.d.ic_quality_control._ic_qc_status + "," + _g.d.ic_quality_control._trans_flag + ") values (" + __fields[1] + ", 0, 0)"));
+            __batch._add("insert into " + _g.d.ic_quality_control._table + " (" + __fields[0] + "," + _g.d.ic_quality_control._ic_qc_status + "," + _g.d.ic_quality_control._trans_flag + ") values (" + __fields[1] + ", 0, 0)");
             this.icqcLabContainerControl1.icqcLabContainerGrid1._updateRowIsChangeAll(true);
             string __docNo = this.qcDetailScreenTopControl1._getDataStr(_g.d.ic_quality_control._doc_no);
             DateTime __docDate = this.qcDetailScreenTopControl1._getDataDate(_g.d.ic_quality_control._doc_date);
-            __query.Append(this.icqcLabContainerControl1.icqcLabContainerGrid1._createQueryForInsert(_g.d.ic_quality_control_detail._table,
-                _g.d.ic_quality_control_detail._doc_no + "," + _g.d.ic_quality_control_detail._doc_date + ",",
-                "'" + _sqlText(__docNo) + "', '" + _myGlobal._convertDateToQuery(__docDate) + "', ", false, true));
-            __query.Append("</node>");
-            string __result = new _myFrameWork()._queryList(_myGlobal._databaseName, __query.ToString());
+            // The grid writes its cells as SQL text; the document number and date go as values.
+            foreach (string __insert in _myFrameWork._splitBatch(this.icqcLabContainerControl1.icqcLabContainerGrid1._createQueryForInsert(_g.d.ic_quality_control_detail._table,
+                _g.d.ic_quality_control_detail._doc_no + "," + _g.d.ic_quality_control_detail._doc_date + ",", "?, ?, ", false, true)))
+            {
+                __batch._add(__insert, __docNo, __docDate);
+            }
+            string __result = __batch._run(_myGlobal._databaseName);
             if (__result.Length > 0)
             {
                 MessageBox.Show(__result);

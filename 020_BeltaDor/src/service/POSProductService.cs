@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Npgsql;
 
 namespace BeltaDor.service
 {
@@ -26,40 +25,37 @@ namespace BeltaDor.service
 
         public Inventory findBarcode(string barcode)
         {
-            return _find(_productSelect + " from ic_inventory_barcode b join ic_inventory i on i.code = b.ic_code where b.barcode = @code", barcode, null, false);
+            return _find(_productSelect + " from ic_inventory_barcode b join ic_inventory i on i.code = b.ic_code where b.barcode = ?", barcode, null, false);
         }
 
         public Inventory findBarcodePOS(string barcode, decimal qty, string posId, string custCode, bool isTableCheckOut, bool balanceControl)
         {
-            return _find(_productSelect + " from ic_inventory_barcode b join ic_inventory i on i.code = b.ic_code where b.barcode = @code", barcode, custCode, balanceControl);
+            return _find(_productSelect + " from ic_inventory_barcode b join ic_inventory i on i.code = b.ic_code where b.barcode = ?", barcode, custCode, balanceControl);
         }
 
         public Inventory findItemCodePOS(string itemCode, decimal qty, string posId, string custCode, bool isTableCheckOut, bool balanceControl)
         {
-            return _find(_productSelect + " from ic_inventory i left join ic_inventory_barcode b on b.roworder = (select x.roworder from ic_inventory_barcode x where x.ic_code = i.code and x.unit_code = i.unit_standard order by x.line_number, x.roworder limit 1) where upper(i.code) = upper(@code)", itemCode, custCode, balanceControl);
+            return _find(_productSelect + " from ic_inventory i left join ic_inventory_barcode b on b.roworder = (select x.roworder from ic_inventory_barcode x where x.ic_code = i.code and x.unit_code = i.unit_standard order by x.line_number, x.roworder limit 1) where upper(i.code) = upper(?)", itemCode, custCode, balanceControl);
         }
 
         public Inventory findBySerialNumber(string serialNumber)
         {
-            using (NpgsqlConnection connection = _open())
+            DataTable serial = _table("select ic_code, trans_flag, wh_code, shelf_code from ic_trans_serial_number where serial_number = ? order by roworder desc limit 1", serialNumber ?? "");
+            if (serial.Rows.Count == 0)
             {
-                DataTable serial = _table(connection, "select ic_code, trans_flag, wh_code, shelf_code from ic_trans_serial_number where serial_number = @code order by roworder desc limit 1", serialNumber);
-                if (serial.Rows.Count == 0)
-                {
-                    return null;
-                }
-                Inventory result = _find(_productSelect + " from ic_inventory i left join ic_inventory_barcode b on b.roworder = (select x.roworder from ic_inventory_barcode x where x.ic_code = i.code and x.unit_code = i.unit_standard order by x.line_number, x.roworder limit 1) where i.code = @code", serial.Rows[0]["ic_code"].ToString(), null, false);
-                if (result == null)
-                {
-                    return null;
-                }
-                // The last document of the serial tells where it is: a sale took it out.
-                int lastFlag = MyLib._myGlobal._intPhase(serial.Rows[0]["trans_flag"].ToString());
-                result.serialStatus = (lastFlag == _g.g._transFlagGlobal._transFlag(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ)) ? 1 : 0;
-                result.serialWarehouse = serial.Rows[0]["wh_code"].ToString();
-                result.serialLocation = serial.Rows[0]["shelf_code"].ToString();
-                return result;
+                return null;
             }
+            Inventory result = _find(_productSelect + " from ic_inventory i left join ic_inventory_barcode b on b.roworder = (select x.roworder from ic_inventory_barcode x where x.ic_code = i.code and x.unit_code = i.unit_standard order by x.line_number, x.roworder limit 1) where i.code = ?", serial.Rows[0]["ic_code"].ToString(), null, false);
+            if (result == null)
+            {
+                return null;
+            }
+            // The last document of the serial tells where it is: a sale took it out.
+            int lastFlag = MyLib._myGlobal._intPhase(serial.Rows[0]["trans_flag"].ToString());
+            result.serialStatus = (lastFlag == _g.g._transFlagGlobal._transFlag(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ)) ? 1 : 0;
+            result.serialWarehouse = serial.Rows[0]["wh_code"].ToString();
+            result.serialLocation = serial.Rows[0]["shelf_code"].ToString();
+            return result;
         }
 
         Inventory _find(string query, string code, string custCode, bool balanceControl)
@@ -68,58 +64,55 @@ namespace BeltaDor.service
             {
                 return null;
             }
-            using (NpgsqlConnection connection = _open())
+            DataTable product = _table(query + " limit 1", code.Trim());
+            if (product.Rows.Count == 0)
             {
-                DataTable product = _table(connection, query + " limit 1", code.Trim());
-                if (product.Rows.Count == 0)
-                {
-                    return null;
-                }
-                DataRow row = product.Rows[0];
-                Inventory result = new Inventory();
-                result.itemCode = row["ic_code"].ToString();
-                result.itemName = row["name_1"].ToString();
-                result.barcode = row["barcode"].ToString();
-                result.unitCode = row["unit_code"].ToString();
-                result.standValue = _decimal(row["stand_value"]);
-                result.divideValue = _decimal(row["divide_value"]);
-                result.itemType = (int)_decimal(row["item_type"]);
-                result.taxType = (int)_decimal(row["tax_type"]);
-                result.havePoint = _decimal(row["no_point"]) == 0M;
-                result.no_discount = _decimal(row["no_discount"]) != 0M;
-                result.pos_no_sum = _decimal(row["pos_no_sum"]) != 0M;
-                result.isHoldSale = _decimal(row["is_hold_sale"]) != 0M;
-                result.balanceControl = _decimal(row["balance_control"]) != 0M;
-                result.dringType = _decimal(row["drink_type"]) == 1M;
-                result.barcodeHidden = _decimal(row["hidden_text"]) != 0M;
-                result.isProductSerial = row["ic_serial_no"].ToString().Trim().Equals("1");
-                result.remark = row["remark"].ToString();
-                result.discountGroupCode = row["discount_group"].ToString();
-                result.discountGroupName = row["discount_group_name"].ToString();
-                result.priceBarcodeNornal = _decimal(row["price"]);
-                result.priceBarcodeNornal2 = _decimal(row["price_2"]);
-                result.priceBarcodeNornal3 = _decimal(row["price_3"]);
-                result.priceBarcodeNornal4 = _decimal(row["price_4"]);
-                result.priceBarcodeMember = _decimal(row["price_member"]);
-                result.priceBarcodeMember2 = _decimal(row["price_member_2"]);
-                result.priceBarcodeMember3 = _decimal(row["price_member_3"]);
-                result.priceBarcodeMember4 = _decimal(row["price_member_4"]);
-                result.priceBase = _decimal(row["price_0"]);
-                result.inventoryBarcodePriceTable = (result.barcode.Length > 0) ? _table(connection, "select * from ic_inventory_barcode_price where barcode = @code order by discount_type, roworder", result.barcode) : null;
-                if (balanceControl)
-                {
-                    result.BalanceLocationTable = _table(connection, "select wh_code, shelf_code, sum(calc_flag * (case when divide_value = 0 then 0 else qty * stand_value / divide_value end)) as balance_qty from ic_trans_detail where item_code = @code and last_status = 0 and " + _g._icInfoFlag._allFlagQty + " group by wh_code, shelf_code order by wh_code, shelf_code", result.itemCode);
-                }
-                if (custCode != null && custCode.Trim().Length > 0)
-                {
-                    DataTable last = _table(connection, "select doc_date, qty, unit_code, price from ic_trans_detail where item_code = @code and cust_code = @cust and last_status = 0 and trans_flag = " + _g.g._transFlagGlobal._transFlag(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ) + " order by doc_date desc, doc_time desc, roworder desc limit 1", result.itemCode, custCode.Trim());
-                    if (last.Rows.Count > 0)
-                    {
-                        result.lastBuy = Convert.ToDateTime(last.Rows[0]["doc_date"]).ToString("dd-MM-yyyy") + " " + _decimal(last.Rows[0]["qty"]).ToString("#,0.##") + " " + last.Rows[0]["unit_code"].ToString() + " @" + _decimal(last.Rows[0]["price"]).ToString("#,0.00");
-                    }
-                }
-                return result;
+                return null;
             }
+            DataRow row = product.Rows[0];
+            Inventory result = new Inventory();
+            result.itemCode = row["ic_code"].ToString();
+            result.itemName = row["name_1"].ToString();
+            result.barcode = row["barcode"].ToString();
+            result.unitCode = row["unit_code"].ToString();
+            result.standValue = _decimal(row["stand_value"]);
+            result.divideValue = _decimal(row["divide_value"]);
+            result.itemType = (int)_decimal(row["item_type"]);
+            result.taxType = (int)_decimal(row["tax_type"]);
+            result.havePoint = _decimal(row["no_point"]) == 0M;
+            result.no_discount = _decimal(row["no_discount"]) != 0M;
+            result.pos_no_sum = _decimal(row["pos_no_sum"]) != 0M;
+            result.isHoldSale = _decimal(row["is_hold_sale"]) != 0M;
+            result.balanceControl = _decimal(row["balance_control"]) != 0M;
+            result.dringType = _decimal(row["drink_type"]) == 1M;
+            result.barcodeHidden = _decimal(row["hidden_text"]) != 0M;
+            result.isProductSerial = row["ic_serial_no"].ToString().Trim().Equals("1");
+            result.remark = row["remark"].ToString();
+            result.discountGroupCode = row["discount_group"].ToString();
+            result.discountGroupName = row["discount_group_name"].ToString();
+            result.priceBarcodeNornal = _decimal(row["price"]);
+            result.priceBarcodeNornal2 = _decimal(row["price_2"]);
+            result.priceBarcodeNornal3 = _decimal(row["price_3"]);
+            result.priceBarcodeNornal4 = _decimal(row["price_4"]);
+            result.priceBarcodeMember = _decimal(row["price_member"]);
+            result.priceBarcodeMember2 = _decimal(row["price_member_2"]);
+            result.priceBarcodeMember3 = _decimal(row["price_member_3"]);
+            result.priceBarcodeMember4 = _decimal(row["price_member_4"]);
+            result.priceBase = _decimal(row["price_0"]);
+            result.inventoryBarcodePriceTable = (result.barcode.Length > 0) ? _table("select * from ic_inventory_barcode_price where barcode = ? order by discount_type, roworder", result.barcode) : null;
+            if (balanceControl)
+            {
+                result.BalanceLocationTable = _table("select wh_code, shelf_code, sum(calc_flag * (case when divide_value = 0 then 0 else qty * stand_value / divide_value end)) as balance_qty from ic_trans_detail where item_code = ? and last_status = 0 and " + _g._icInfoFlag._allFlagQty + " group by wh_code, shelf_code order by wh_code, shelf_code", result.itemCode);
+            }
+            if (custCode != null && custCode.Trim().Length > 0)
+            {
+                DataTable last = _table("select doc_date, qty, unit_code, price from ic_trans_detail where item_code = ? and cust_code = ? and last_status = 0 and trans_flag = " + _g.g._transFlagGlobal._transFlag(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ) + " order by doc_date desc, doc_time desc, roworder desc limit 1", result.itemCode, custCode.Trim());
+                if (last.Rows.Count > 0)
+                {
+                    result.lastBuy = Convert.ToDateTime(last.Rows[0]["doc_date"]).ToString("dd-MM-yyyy") + " " + _decimal(last.Rows[0]["qty"]).ToString("#,0.##") + " " + last.Rows[0]["unit_code"].ToString() + " @" + _decimal(last.Rows[0]["price"]).ToString("#,0.00");
+                }
+            }
+            return result;
         }
 
         static decimal _decimal(object value)
@@ -127,30 +120,11 @@ namespace BeltaDor.service
             return MyLib._myGlobal._decimalPhase(value == null ? "" : value.ToString());
         }
 
-        static NpgsqlConnection _open()
+        /// <summary>A SELECT with its values (each ? takes the next): the first table of its result.</summary>
+        static DataTable _table(string query, params object[] values)
         {
-            NpgsqlConnection connection = new NpgsqlConnection(new MyLib._myFrameWork()._connectionString(MyLib._myGlobal._databaseName));
-            connection.Open();
-            return connection;
-        }
-
-        /// <summary>A SELECT with the value of @code (and @cust): the first table of its result.</summary>
-        static DataTable _table(NpgsqlConnection connection, string query, string code, string custCode = null)
-        {
-            using (NpgsqlCommand command = new NpgsqlCommand(query, connection))
-            {
-                command.Parameters.AddWithValue("code", code ?? "");
-                if (custCode != null)
-                {
-                    command.Parameters.AddWithValue("cust", custCode);
-                }
-                using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(command))
-                {
-                    DataTable result = new DataTable();
-                    adapter.Fill(result);
-                    return result;
-                }
-            }
+            DataSet result = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, query, values);
+            return (result.Tables.Count > 0) ? result.Tables[0] : new DataTable();
         }
     }
 }

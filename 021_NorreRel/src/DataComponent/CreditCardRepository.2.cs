@@ -11,9 +11,8 @@ namespace NorreRel.DataComponent
         /// </summary>
         public DataTable findCreditCardMovement(string creditCardNumber, string docRef)
         {
-            string docRefQuery = MyLib._myGlobal._convertStrToQuery(docRef ?? "");
-            string query = "select * from cb_trans_detail where doc_type = 3 and trans_number = '" + MyLib._myGlobal._convertStrToQuery(creditCardNumber ?? "") + "' and (doc_no = '" + docRefQuery + "' or doc_ref = '" + docRefQuery + "') order by doc_date, doc_no, line_number";
-            DataSet result = new MyLib._myFrameWork()._query(MyLib._myGlobal._databaseName, query);
+            string query = "select * from cb_trans_detail where doc_type = 3 and trans_number = ? and (doc_no = ? or doc_ref = ?) order by doc_date, doc_no, line_number";
+            DataSet result = MyLib._queryParameter._query(MyLib._myGlobal._databaseName, query, creditCardNumber ?? "", docRef ?? "", docRef ?? "");
             if (result.Tables.Count == 0)
             {
                 return new DataTable();
