@@ -55,6 +55,11 @@ namespace ErpMain
             FENBETOConnection to = new FENBETOConnection("", "ERP", "", user, password, values[1]);
             // Both databases are on one server: the user list of the source stands for its login.
             MyLib._myGlobal._mainDatabase = values[0];
+            if (from.testConnect() == false)
+            {
+                Console.Error.WriteLine("login refused: the source database " + values[0] + " has no user " + user + " with this password");
+                return 1;
+            }
             if (to.testConnect() == false)
             {
                 Console.Error.WriteLine("cannot connect to the target database " + values[1]);
@@ -130,7 +135,7 @@ namespace ErpMain
             list.Add(new NorreRel.DataTransfer.Purchases.ProductReceiveCreditNoteDataProcess());
             list.Add(new SaleOrderDataProcess());
             list.Add(new SaleOrderApproveDataProcess());
-            list.Add(new SaleStandardDataProcess());
+            list.Add(new SaleTDataProcess());
             list.Add(new SaleDebitNoteDataProcess());
             list.Add(new SaleCreditNoteTProcess());
             list.Add(new APAdvanceMoney());

@@ -205,7 +205,7 @@ namespace LannoBex
                         {
                             string __columnName = element.GetAttribute("column_name").ToLower();
                             if ((__columnName.Equals("send_success") == false) &&
-                                (__columnName.Equals("is_sync_in") == false))
+                                (__columnName.Equals("is_sync_in") == false) && (__columnName.Equals("roworder") == false))
                             {
                                 _syncFieldListStruct __syncFieldListStruct = new _syncFieldListStruct();
 
@@ -2413,7 +2413,7 @@ namespace LannoBex
                                                                             {
                                                                                 string columnName = element.GetAttribute("column_name").ToLower();
                                                                                 if ((columnName.Equals("send_success") == false) &&
-                                                                                    (columnName.Equals("is_sync_in") == false))
+                                                                                    (columnName.Equals("is_sync_in") == false) && (columnName.Equals("roworder") == false))
                                                                                 {
                                                                                     _syncFieldListStruct _syncFieldListStruct = new _syncFieldListStruct();
 

@@ -99,6 +99,24 @@ namespace Tests.LannoBex
         }
 
         [Fact]
+        public void BranchRowsReachTheCentreWhateverRowordersItUses()
+        {
+            // The centre's own customer C1 and document C9 are its roworder 1, as the branch's X1;
+            // the branch numbers its new customers 1 and 2. Customers go both ways, documents up.
+            _setUp("branch pc " + _machineId());
+            _run(Central, "update sync_table_list set trans_type = 3 where table_name = 'ar_customer'");
+            _run(Central, "insert into ic_trans (doc_no, trans_flag) values ('C9', 44)");
+            _run(Branch, "insert into ar_customer (code, name_1) values ('B1', 'Beta'), ('B2', 'Gamma')");
+            Assert.Equal("C1:1 C9:1", _rows(Central, "select string_agg(code || ':' || roworder, ' ' order by code) from (select code, roworder from ar_customer union all select doc_no, roworder from ic_trans) r").Rows[0][0]);
+            Assert.Equal("B1:1,B2:2", _rows(Branch, "select string_agg(code || ':' || roworder, ',' order by code) from ar_customer").Rows[0][0]);
+            Assert.Equal(0, global::ErpMain.SyncCommand.Run(new string[] { "sync", "2" }));
+            Assert.Equal("B1:B01,B2:B01,C1:", _rows(Central, "select string_agg(code || ':' || coalesce(branch_sync, ''), ',' order by code) from ar_customer").Rows[0][0]);
+            Assert.Equal("C9,X1", _rows(Central, "select string_agg(doc_no, ',' order by doc_no) from ic_trans").Rows[0][0]);
+            Assert.Equal(0, _rows(Branch, "select * from ar_customer where send_success = false").Rows.Count);
+            Assert.Equal(true, _rows(Branch, "select send_success from ic_trans").Rows[0][0]);
+        }
+
+        [Fact]
         public void SyncVerbRefusesWhereTheCentreDoesNotListThisMachine()
         {
             _setUp("another computer");

@@ -169,7 +169,8 @@ namespace Tests.Part021
         public void WrongPasswordStopsBeforeAnyRowMoves()
         {
             TextWriter error = Console.Error;
-            Console.SetError(new StringWriter());
+            StringWriter capture = new StringWriter();
+            Console.SetError(capture);
             try
             {
                 Assert.Equal(1, global::ErpMain.TransferCommand.Run(new string[] { "transfer", A, B, "0", "2024-01-01", "2024-01-31", "ADMIN", "bad" }));
@@ -178,7 +179,19 @@ namespace Tests.Part021
             {
                 Console.SetError(error);
             }
+            Assert.Contains("login refused", capture.ToString());
             Assert.Equal("1", Scalar(B, "select count(*) from ar_customer"));
+        }
+
+        [Fact]
+        public void DocTKeepsOnlySalesOfFormatsMarkedT()
+        {
+            Exec(A, "insert into erp_doc_format (code, name_1, screen_code, format, form_code_5) values ('ST', 'Sale T', 'SI', '@YYMM-####', 'T')");
+            _document(44, "T44", "ST");
+            Transfer(0, null, "--doc-t");
+            Assert.Equal("T44", Scalar(B, "select string_agg(doc_no, ',' order by doc_no) from ic_trans where trans_flag = 44"));
+            Transfer(0);
+            Assert.Equal("D44,T44", Scalar(B, "select string_agg(doc_no, ',' order by doc_no) from ic_trans where trans_flag = 44"));
         }
 
         [Fact]
