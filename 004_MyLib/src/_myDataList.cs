@@ -280,12 +280,9 @@ namespace MyLib
                     foreach (string _field in _searchFields)
                     {
                         _any.Add("upper(cast(" + _field + " as varchar)) like ?");
-                    }
-                    _where.Add("(" + string.Join(" or ", _any.ToArray()) + ")");
-                    foreach (string _field in _searchFields)
-                    {
                         values.Add("%" + _word.ToUpper() + "%");
                     }
+                    _where.Add("(" + string.Join(" or ", _any.ToArray()) + ")");
                 }
             }
             if (_where.Count > 0)
