@@ -25,8 +25,8 @@ namespace FensaFen {
         }
         private void Bridge_GetStatusCompleted(object sender, FensaFen.dalredexcasloop.GetStatusCompletedEventArgs e)
         {
-            // The summary is built only when the call ended without error. Otherwise the error is
-            // rethrown from the handler.
+            // The summary is built only when the call ended without error. Otherwise the error
+            // message is stored in its place.
             if (e.Error == null)
             {
                 FensaFen.dalredexcasloop.GetStatusResponseType result = e.Result;
@@ -37,10 +37,10 @@ namespace FensaFen {
                                        "Result:" + result.Status.Controller;
             }
             else {
-                throw e.Error;
+                _getstatus = "Error: " + e.Error.Message;
             }
             // This detaches the handler so repeated calls do not stack subscribers. It is reached
-            // only on success.
+            // on success and on error.
             bridge.GetStatusCompleted -= Bridge_GetStatusCompleted;
         }
 
