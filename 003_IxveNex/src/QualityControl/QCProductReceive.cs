@@ -66,7 +66,8 @@ namespace IxveNex.QualityControl
 
                 productReceiveScreenTop._loadData(_dt);
                 // Kept so that _saveData can write it into ref_doc_type of the lab record.
-                productReceiveScreenTop.transFlagSelected = _myGlobal._intPhase(_dt.Rows[0][_g.d.ic_trans._trans_flag].ToString());
+                if (_dt.Rows.Count > 0)
+                    productReceiveScreenTop.transFlagSelected = _myGlobal._intPhase(_dt.Rows[0][_g.d.ic_trans._trans_flag].ToString());
             }
         }
 
