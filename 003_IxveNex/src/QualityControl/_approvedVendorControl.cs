@@ -51,9 +51,8 @@ namespace IxveNex.QualityControl
                 " from " + _g.d.qc_approved_vendor_list._table +
                 whereString;
             DataSet _ds = new _myFrameWork()._queryShort(_query);
-            // Only the table count is checked; a result with a table but no rows would fail at
-            // Rows[0] below.
-            if (_ds.Tables.Count > 0)
+            // Both the table count and the row count are checked before reading Rows[0] below.
+            if (_ds.Tables.Count > 0 && _ds.Tables[0].Rows.Count > 0)
             {
                 approvedVendorScreenTop1._loadData(_ds.Tables[0]);
 
