@@ -435,9 +435,12 @@ namespace IxveNex.report
                 // customer code
                 if (_queryBeginCode.Length > 0)
                 {
-                    // Once a start customer code is given, a range is always used. An empty end
-                    // code then makes the range end at ''.
-                    _saleCodeWhere = _saleCodeWhere + " AND cust_code between '" + _queryBeginCode + "' and '" + _queryEndCode + "' ";
+                    // Once a start customer code is given, a range is used when an end code is
+                    // also given; with an empty end code only the start code matches.
+                    if (_queryEndCode.Length > 0)
+                        _saleCodeWhere = _saleCodeWhere + " AND cust_code between '" + _queryBeginCode + "' and '" + _queryEndCode + "' ";
+                    else
+                        _saleCodeWhere = _saleCodeWhere + " AND cust_code = '" + _queryBeginCode + "' ";
                 }
 
                 // cust group , credit_note_date
@@ -448,7 +451,10 @@ namespace IxveNex.report
                     if (_whereInCommand.Length > 0)
                         _whereInCommand.Append(" AND ");
 
-                    _whereInCommand.Append(" province between '" + _queryBeginProvice + "' and '" + _queryEndProvice + "' ");
+                    if (_queryEndProvice.Length > 0)
+                        _whereInCommand.Append(" province between '" + _queryBeginProvice + "' and '" + _queryEndProvice + "' ");
+                    else
+                        _whereInCommand.Append(" province = '" + _queryBeginProvice + "' ");
                 }
 
                 if (_queryBeginCustGroup.Length > 0)
