@@ -90,7 +90,7 @@ namespace IxveNex.report
                     // The same holds for every later check of _where.Length.
                     if (_where.Length > 0)
                         _where.Append(" AND ");
-                    _where.Append(" chq_get_date between " + _fromDate + " and " + _toDate + " ");
+                    _where.Append(" chq_due_date between " + _fromDate + " and " + _toDate + " ");
                 }
 
                 if (_passBook.Length > 0)
@@ -109,7 +109,7 @@ namespace IxveNex.report
                             if (_temp.Length > 1)
                             {
                                 if (_passBookRange.Length > 0)
-                                    _passBookRange.Append(" AND ");
+                                    _passBookRange.Append(" OR ");
                                 _passBookRange.Append(" ( pass_book_code between '" + _temp[0].Replace("'", "''") + "' and '" + _temp[1].Replace("'", "''") + "')");
                             }
                             else
