@@ -104,6 +104,7 @@ namespace MyLib
                 // Disposed after each paint to release its GDI+ handle.
                 _brush.Dispose();
             }
+            base.OnPaint(e);
         }
     }
 }
