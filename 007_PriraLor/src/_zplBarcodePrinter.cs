@@ -75,16 +75,16 @@ namespace PriraLor
                                 PointF cutPortion = _formPrint._getPointTextAlingDraw(objLabel._actualSize.Width, (float)objLabel._actualSize.Height, textSize.Width, textSize.Height, objLabel._textAlign, objLabel._padding);
 
                                 // Plain labels ignore the alignment offset and use the whole
-                                // object box. Each cut line also gets the full text, so every line
-                                // object carries the same content at the same position.
-                                Rectangle rec = new Rectangle(calcMMToPoint(startPoint.X) + obj.X, calcMMToPoint(startPoint.Y) + obj.Y, obj._width, obj._height);
+                                // object box. Each cut line carries its own piece of the text and
+                                // sits one text height below the previous line.
+                                Rectangle rec = new Rectangle(calcMMToPoint(startPoint.X) + obj.X, calcMMToPoint(startPoint.Y) + obj.Y + (int)(s * textSize.Height), obj._width, obj._height);
 
                                 _barcodeDrawObject newObj = new _barcodeDrawObject();
                                 newObj.X = rec.X;
                                 newObj.Y = rec.Y;
                                 newObj.Height = rec.Height;
                                 newObj.FontName = objLabel._font.FontFamily.Name;
-                                newObj.Content = printText;
+                                newObj.Content = (String)al[s];
 
                                 objectList.Add(newObj);
 
@@ -155,14 +155,14 @@ namespace PriraLor
                                 // height is the measured text height, so each cut line sits where
                                 // it would be drawn.
                                 Rectangle rec = new Rectangle(calcMMToPoint(startPoint.X) + obj.X + cutPortion.X,
-                                    calcMMToPoint(startPoint.Y) + obj.Y + cutPortion.Y, obj._width, textSize.Height);
+                                    calcMMToPoint(startPoint.Y) + obj.Y + cutPortion.Y + s * textSize.Height, obj._width, textSize.Height);
 
                                 _barcodeDrawObject newObj = new _barcodeDrawObject();
                                 newObj.X = rec.X;
                                 newObj.Y = rec.Y;
                                 newObj.Height = rec.Height;
                                 newObj.FontName = objLabel._font.FontFamily.Name;
-                                newObj.Content = text;
+                                newObj.Content = (String)al[s];
 
                                 objectList.Add(newObj);
 
@@ -301,11 +301,23 @@ namespace PriraLor
             StringBuilder cmdText = new StringBuilder();
 
             String barcodeType = "";
-            // Only EAN13 gets a barcode command. Other types produce a field with no barcode
-            // command at all.
+            // Each supported type gets its barcode command. Other types produce a field with no
+            // barcode command at all.
             if (barcodeObject.BarcodeType == "EAN13")
             {
                 barcodeType = "^BE";
+            }
+            else if (barcodeObject.BarcodeType == "39")
+            {
+                barcodeType = "^B3";
+            }
+            else if (barcodeObject.BarcodeType == "128")
+            {
+                barcodeType = "^BC";
+            }
+            else if (barcodeObject.BarcodeType == "UPCA")
+            {
+                barcodeType = "^BU";
             }
 
             // ^BY sets the module width to 2 and the ratio to 2, and uses the object's Height as
