@@ -312,7 +312,7 @@ namespace PriraLor
                                 // to mm, then to dots.
                                 Rectangle r = new Rectangle(
                                    this.calcMMToPoint(hoi2mm(Convert.ToInt32(fileImage.X)) + startDrawPoint.X), calcMMToPoint(hoi2mm(Convert.ToInt32(fileImage.Y)))
-                                    , fileImage._width, fileImage._actualSize.Height);
+                                    , fileImage._width, calcMMToPoint(hoi2mm(Convert.ToInt32(fileImage._actualSize.Height))));
 
                                 _barcodeDrawObject barobjects = new _barcodeDrawObject();
                                 barobjects.X = r.X;
@@ -451,23 +451,19 @@ namespace PriraLor
             return Size.Round(result);
         }
         /// <summary>
-        /// Converts millimetres to printer dots. Above 300 dpi it uses 12 dots per mm, from 201 to
-        /// 300 dpi it uses 8. At 200 dpi or less every position collapses to 0, so everything is
-        /// drawn at the origin. Example: 25 mm at 203 dpi becomes 200 dots.
+        /// Converts millimetres to printer dots. From 300 dpi up it uses 12 dots per mm; below
+        /// that, or when the printer reports no numeric resolution, it uses 8. Example: 25 mm at
+        /// 203 dpi becomes 200 dots.
         /// </summary>
         protected int calcMMToPoint(int mm)
         {
-            if (dpi > 300)
+            if (dpi >= 300)
             {
                 return Convert.ToInt32(mm * pointRatio2);
             }
-            else if (dpi > 200)
-            {
-                return Convert.ToInt32(mm * pointRatio1);
-            }
             else
             {
-                return 0;
+                return Convert.ToInt32(mm * pointRatio1);
             }
         }
         protected int _cmToHOI(decimal value)
