@@ -379,6 +379,7 @@ namespace LannoBex
                                                                         }
                                                                         catch
                                                                         {
+                                                                            _syncDataActive = false;
                                                                         }
 
                                                                         if (_deleteDataTable != null)
@@ -783,6 +784,7 @@ namespace LannoBex
                                                             }
                                                             catch
                                                             {
+                                                                _syncDataActive = false;
                                                             }
                                                             if (sendDataTable != null)
                                                             {
@@ -1142,7 +1144,7 @@ namespace LannoBex
                                                                                                     break;
                                                                                             }
                                                                                         }
-                                                                                        _query.Append(", is_sync_in=true ");
+                                                                                        _query.Append(", is_sync_in=" + _updateSuccessValue + " ");
                                                                                         _query.Append(" where guid='" + _guid + "'");
                                                                                     }
                                                                                     else
@@ -1187,7 +1189,7 @@ namespace LannoBex
                                                                                                     break;
                                                                                             }
                                                                                         }
-                                                                                        _query.Append(",'" + _guid + "', true)");
+                                                                                        _query.Append(",'" + _guid + "', " + _updateSuccessValue + ")");
                                                                                     }
 
                                                                                     _fullQuery.Append(MyLib._myUtil._convertTextToXmlForQuery(_query.ToString()));
@@ -1412,6 +1414,7 @@ namespace LannoBex
                                                                 catch (Exception ex)
                                                                 {
                                                                     Console.WriteLine(ex.Message.ToString());
+                                                                    _syncDataActive = false;
                                                                 }
                                                                 if (sendDFromCenter != null)
                                                                 {
@@ -1599,7 +1602,7 @@ namespace LannoBex
                     {
                         case MyLib._myGlobal._databaseType.SqlServer2000:
                         case MyLib._myGlobal._databaseType.MsSqlServer:
-                            _sql = String.Format("select top {1} guid from guid_delete where table_name='{{0}'  ", tableNameSync, _limitRecordForDelete);
+                            _sql = String.Format("select top {1} guid from guid_delete where table_name='{0}'  ", tableNameSync, _limitRecordForDelete);
                             break;
                         default:
                             _sql = String.Format("select guid from guid_delete where table_name='{0}' limit {1} ", tableNameSync, _limitRecordForDelete);
