@@ -54,18 +54,18 @@ namespace VELRETEC.AccountCloseWizard
                 }
                 else
                 {
-                    // Other modes net debit minus credit, but a positive result is still stored as
-                    // credit. For example, an existing debit of 100 plus a new credit of 30 gives
-                    // 70 credit.
+                    // Other modes net debit minus credit, and a positive result is stored as
+                    // debit. For example, an existing debit of 100 plus a new credit of 30 gives
+                    // 70 debit.
                     decimal creditDegreeOther = (this.closeAccountDetail[index]._debit + debit) - (this.closeAccountDetail[index]._credit + credit);
 
                     if (creditDegreeOther < 0)
                     {
-                        lastDebit = creditDegreeOther * -1;
+                        lastCredit = creditDegreeOther * -1;
                     }
                     else
                     {
-                        lastCredit = creditDegreeOther;
+                        lastDebit = creditDegreeOther;
                     }
                 }
 
