@@ -230,13 +230,14 @@ namespace VELRETEC.AccountCloseWizard
                                               // inventory figure, and this overrides both of the
                                               // choices above. For example, with stock at 1,000
                                               // and a debit-side balance of 1,200, the amount is
-                                              // -200. That gives a 200 credit detail, and the
-                                              // debit is put into the target total.
+                                              // 200. That gives a 200 debit detail, which posts as
+                                              // a credit to the stock account, and the debit is
+                                              // put into the target total.
                                               int indexOfProductBalance = productBalanceAccountLists.FindIndex(x => x.AccountCode == accCode);
                                               if (indexOfProductBalance != -1)
                                               {
-                                                  amount = productBalanceAccountLists[indexOfProductBalance].BalanceAmount - balance; // ส่วนต่าง
-                                                  diffSign = AccountCloseSummary.CalcAccountBalance(closeAccount.balanceMode, amount < 0 ? -1 * amount : 0M, amount > 0 ? amount : 0M); // ลบแบบ บวกแบบ ฝั่งเริ่ม
+                                                  amount = balance - productBalanceAccountLists[indexOfProductBalance].BalanceAmount; // ส่วนต่าง
+                                                  diffSign = AccountCloseSummary.CalcAccountBalance(closeAccount.balanceMode, balanceMode == 1 ? 0M : amount, balanceMode == 1 ? amount : 0M); // ลบแบบ บวกแบบ ฝั่งเริ่ม
                                               }
 
 
@@ -412,8 +413,8 @@ namespace VELRETEC.AccountCloseWizard
                                       // including earlier adjustments, and the inventory figure.
                                       // It is positive when the books exceed the stock. Unlike
                                       // type 1, this is signed on the stock account's own side
-                                      // rather than the target's, and the same value is added to
-                                      // the target total.
+                                      // rather than the target's, and it is re-signed on the
+                                      // target's side before it is added to the target total.
                                       decimal diffSign = (AccountCloseSummary.CalcAccountBalance(balanceModeNow, nextDebitAmount + debit, nextCreditAmount + credit) - productBalance);
 
                                       decimal amountDebit = 0M;
@@ -446,7 +447,7 @@ namespace VELRETEC.AccountCloseWizard
                                           }
                                       }
 
-                                      closeAccount.closeAccountAmount += diffSign;
+                                      closeAccount.closeAccountAmount += AccountCloseSummary.CalcAccountBalance(balanceMode, balanceModeNow == 1 ? 0M : diffSign, balanceModeNow == 1 ? diffSign : 0M);
                                       closeAccount.addDetailStruct(accountCode, balanceModeNow, amountDebit, amountCredit);
 
 
