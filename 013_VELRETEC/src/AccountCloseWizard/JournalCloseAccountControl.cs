@@ -281,7 +281,7 @@ namespace VELRETEC.AccountCloseWizard
                                     // calc amount current
                                     decimal accountCloseAmount = closeAccountGrid.CalcAccountBalance(accountBalanceMode, accountDebit, accountCredit);
                                     // amount
-                                    decimal accountFinalAmount = accountCloseAmount + (accountCloseAmount - accountAmount);
+                                    decimal accountFinalAmount = accountAmount - accountCloseAmount;
                                     // find balance_mode to set debit,credit
                                     decimal accountClose_debit = 0;
                                     decimal accountClose_credit = 0;
@@ -307,9 +307,9 @@ namespace VELRETEC.AccountCloseWizard
                                             accountClose_debit = accountFinalAmount;
                                         }
                                     }
-                                    // The target accumulates the entered ending amount itself, not
-                                    // accountFinalAmount.
-                                    _closeAccount.closeAccountAmount += accountAmount;
+                                    // The target takes the same difference as the detail line below,
+                                    // signed by the target's own balance mode.
+                                    _closeAccount.closeAccountAmount += closeAccountGrid.CalcAccountBalance(_closeAccount.balanceMode, accountClose_credit, accountClose_debit);
                                     // The arguments here are passed as credit, then debit, the
                                     // reverse of the sub-account calls. The adjustment step below
                                     // posts a detail's credit to adjust debit. Together these
@@ -413,6 +413,7 @@ namespace VELRETEC.AccountCloseWizard
             closeAccountDocScreenTop1._setDataDate(_g.d.gl_journal_summary._to_date, _tdate);
             tabControl1.SelectedTab = tabCloseAccount;
             // auto gen gl control journal
+            _glCloseAccountControl._glDetail._glDetailGrid._clear();
             for (int _row = 0; _row < closeAccountGrid._rowData.Count; _row++)
             {
                 string _accCode = closeAccountGrid._cellGet(_row, _g.d.gl_journal_summary_detail._account_code).ToString();
