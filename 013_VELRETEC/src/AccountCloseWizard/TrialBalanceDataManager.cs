@@ -32,9 +32,9 @@ namespace VELRETEC.AccountCloseWizard
             StringBuilder _sql = new StringBuilder();
             _sql.Append(MyLib._myGlobal._xmlHeader + "<node>");
 
-            // Opening balances are rows with journal_type 1 dated before the start date.
+            // Opening balances are rows with journal_type 1 dated on or before the end date.
             string _sqlBalancePeriod = "" + _myGLProcess.processDataGLQueryCreate(
-                    _g.d.gl_journal_detail._doc_date + "<'" + MyLib._myGlobal._convertDateToQuery(_fromDate) + "' and "
+                    _g.d.gl_journal_detail._doc_date + "<='" + MyLib._myGlobal._convertDateToQuery(_toDate) + "' and "
                     + _g.d.gl_journal_detail._journal_type + "=1 " + _condition);
 
             // Other journal types dated before the start date also feed the opening amount, so the
