@@ -375,9 +375,9 @@ namespace VELRETEC.JournalProductSaleCost
             query.Append(MyLib._myGlobal._xmlHeader + "<node>");
             foreach (MyLib.GridRowData row in rowDatas)
             {
-                // Rows are read by the ic_trans table and doc_no key names, while loading reads by
-                // gl_account_close; both must match the list columns for the lookup to succeed.
-                string docNo = escapeQuote(((Dictionary<string, object>)row)[_g.d.ic_trans._table + "." + _g.d.ic_trans._doc_no].ToString());
+                // Rows are read by the gl_account_close table and doc_no key names, as in loading;
+                // they must match the list columns for the lookup to succeed.
+                string docNo = escapeQuote(((Dictionary<string, object>)row)[_g.d.gl_account_close._table + "." + _g.d.gl_account_close._doc_no].ToString());
                 // Each document removes its header, its detail rows, and the journal and journal
                 // lines stored under the same document number, all sent as one batch.
                 query.AppendFormat(MyLib._myUtil._convertTextToXmlForQuery("delete from {0} {1}"), _g.d.gl_account_close._table, " where " + _g.d.gl_account_close._doc_no + "='" + docNo + "' ");
