@@ -109,17 +109,18 @@ namespace VELRETEC.JournalProductSaleCost
                                     // result goes to amount_2 as a positive value.
                                     if (account_type == 4) /* type = 4 ต้นทุนขาย */
                                     {
-                                        // Only one amount cell is written. The other keeps any
-                                        // earlier value, so changing the account code can leave a
-                                        // stale figure on the opposite side.
+                                        // The balance goes to one amount cell and the other
+                                        // amount cell is set to zero.
                                         decimal _balanceAmount = _debit_amount - _credit_amount;
                                         if (_balanceAmount > 0)
                                         {
                                             this._cellUpdate(row, _g.d.gl_account_close_detail._amount, _balanceAmount, true);
+                                            this._cellUpdate(row, _g.d.gl_account_close_detail._amount_2, 0M, true);
                                         }
                                         else
                                         {/* อันนี้น่าจะไม่เกิด */
                                             this._cellUpdate(row, _g.d.gl_account_close_detail._amount_2, _balanceAmount * -1, true);
+                                            this._cellUpdate(row, _g.d.gl_account_close_detail._amount, 0M, true);
                                         }
 
                                     }
@@ -132,10 +133,12 @@ namespace VELRETEC.JournalProductSaleCost
                                         if (_balanceAmount > 0)
                                         {
                                             this._cellUpdate(row, _g.d.gl_account_close_detail._amount_2, _balanceAmount, true);
+                                            this._cellUpdate(row, _g.d.gl_account_close_detail._amount, 0M, true);
                                         }
                                         else
                                         {
                                             this._cellUpdate(row, _g.d.gl_account_close_detail._amount, _balanceAmount * -1, true);
+                                            this._cellUpdate(row, _g.d.gl_account_close_detail._amount_2, 0M, true);
                                         }
                                     }
 
