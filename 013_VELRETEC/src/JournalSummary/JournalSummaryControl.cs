@@ -277,9 +277,9 @@ namespace VELRETEC.JournalSummary
                 // does not reset them, and editor fields record who changed it; on insert only
                 // creator fields are set.
                 crud = "," + _g.d.gl_journal_summary._creator_code + "," + _g.d.gl_journal_summary._create_datetime + "," + _g.d.gl_journal_summary._last_editor_code + "," + _g.d.gl_journal_summary._lastedit_datetime;
-                // createDateTime is formatted with the current culture's DateTime.ToString; if the
-                // document had no create time it stays DateTime's default value.
-                crud2 = ",'" + _sqlText(lastCreaterCode) + "', '" + this.createDateTime + "' ,'" + _myGlobal._userCode + "', now()";
+                // createDateTime is written in a fixed yyyy-MM-dd HH:mm:ss format; if the
+                // document had no create time it is written as null.
+                crud2 = ",'" + _sqlText(lastCreaterCode) + "', " + (this.createDateTime == new DateTime() ? "null" : "'" + this.createDateTime.ToString("yyyy-MM-dd HH:mm:ss", new CultureInfo("en-US")) + "'") + " ,'" + _myGlobal._userCode + "', now()";
             }
             else
             {
