@@ -199,10 +199,13 @@ namespace VELRETEC.StatementDesign
                         // A sheet id of zero or less falls back to sheet 1.
                         int useSheet = this.SheetId > 0 ? this.SheetId : 1;
 
-                        FormulaCellTree[] contents = this.FindContentCell(cellFormulaName, useSheet, columnFrom, intRowFrom, columnTo, intRowTo);
-                        if (contents != null)
+                        if (this.CellFormulaName == null || (!this.CellFormulaName.Equals(cellFormulaName)))
                         {
-                            this.Nodes.AddRange(contents);
+                            FormulaCellTree[] contents = this.FindContentCell(cellFormulaName, useSheet, columnFrom, intRowFrom, columnTo, intRowTo);
+                            if (contents != null)
+                            {
+                                this.Nodes.AddRange(contents);
+                            }
                         }
 
                         this.CellFormulaProcess = this.CellFormulaProcess.Replace(cellFormulaName, "");
@@ -255,9 +258,9 @@ namespace VELRETEC.StatementDesign
                         {
                             // Each child's reference text is replaced by its amount, e.g. "A1+B2"
                             // with 10 and 5 becomes "10+5" and evaluates to 15. A range child
-                            // shares its name with the other cells of that range, so only the
-                            // first replacement takes effect.
-                            cellFormulaOriginal = cellFormulaOriginal.Replace(c.CellFormulaName, c.CellFormulaAmount.ToString());
+                            // shares its name with the other cells of that range, so the amounts
+                            // of all children with that name are summed.
+                            cellFormulaOriginal = cellFormulaOriginal.Replace(c.CellFormulaName, this.Nodes.Cast<FormulaCellTree>().Where(n => n.CellFormulaName == c.CellFormulaName).Sum(n => n.CellFormulaAmount).ToString());
                         }
 
                         decimal totalAmount = 0M;
