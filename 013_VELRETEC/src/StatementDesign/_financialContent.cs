@@ -115,11 +115,15 @@ namespace VELRETEC.StatementDesign
                     }
                     sb.Append("Strikeout");
                 }
-                // If the new font has no styles, the old fontStyle text is kept, so a previously
-                // bold cell can stay bold when rebuilt from the saved fields.
+                // If the new font has no styles, fontStyle is cleared, so the cell is rebuilt as
+                // regular from the saved fields.
                 if (sb.Length > 0)
                 {
                     this.fontStyle = sb.ToString();
+                }
+                else
+                {
+                    this.fontStyle = null;
                 }
             }
         }
@@ -159,6 +163,7 @@ namespace VELRETEC.StatementDesign
                 for (int i = 0; i < this.coluums.Count; i++)
                 {
                     _financialContent vtemp = coluums[i];
+                    vtemp.actualWidth = 0;
                     if (vtemp.width != null)
                     {
                         if (vtemp.width.Equals("*"))
@@ -197,8 +202,8 @@ namespace VELRETEC.StatementDesign
                         autoColumn++;
                     }
                 }
-                // Any column still at 0 is filled here, including ones left from a previous run,
-                // so values set by an earlier call are kept rather than recomputed.
+                // Any column still at 0 is filled here; widths are cleared at the start of each
+                // run, so every call recomputes them.
                 if (autoColumn > 0)
                 {
                     for (int i = 0; i < this.coluums.Count; i++)
@@ -338,9 +343,8 @@ namespace VELRETEC.StatementDesign
             // A period of zero or less adds no prefix; period 3 with range "1100:1200" gives
             // "P3:1100:1200".
             string preiodText = this.period > 0 ? "P" + this.period.ToString() + ":" : "";
-            // An empty accountrange is not null, so it wins over cellrange here even though
-            // FoundFormula would ignore it.
-            if (this.accountrange != null)
+            // An empty accountrange is ignored here, as in FoundFormula, so cellrange is used.
+            if (this.accountrange != null && this.accountrange.Length > 0)
             {
                 return preiodText + this.accountrange.ToString();
             }
