@@ -87,14 +87,14 @@ namespace VELRETEC.StatementDesign
         public _financialContent getCellContent(int CellSheetNumber, string column, int row)
         {
 
-            // An unknown sheet number gives null here and throws on contents.
+            // An unknown sheet number gives null here.
             contentSheet vcontentSheet = this.GetSheet(CellSheetNumber);
-            if (vcontentSheet.contents.Count > 0)
+            if (vcontentSheet != null && vcontentSheet.contents.Count > 0)
             {
                 int vcolumn = _financialDoc.NumberFromExcelColumn(column);
-                // Unlike _getCellNumberValue, the row is not checked against the sheet's row
+                // As in _getCellNumberValue, the row is checked against the sheet's row
                 // count.
-                if (vcontentSheet.contents[row - 1].coluums != null && vcontentSheet.contents[row - 1].coluums.Count > vcolumn - 1)
+                if (vcontentSheet.contents.Count > row - 1 && vcontentSheet.contents[row - 1].coluums != null && vcontentSheet.contents[row - 1].coluums.Count > vcolumn - 1)
                 {
                     return vcontentSheet.contents[row - 1].coluums[vcolumn - 1];
                 }
@@ -121,7 +121,7 @@ namespace VELRETEC.StatementDesign
                 {
                     for (int row = vfromRow; row <= vtoRow; row++)
                     {
-                        if (vcontentSheet.contents[row].coluums != null && vcontentSheet.contents[row].coluums.Count > col)
+                        if (row < vcontentSheet.contents.Count && vcontentSheet.contents[row].coluums != null && vcontentSheet.contents[row].coluums.Count > col)
                         {
                             _financialContent vcell = vcontentSheet.contents[row].coluums[col];
                             v.Add(vcell);
