@@ -112,10 +112,10 @@ namespace VELRETEC._data
         public _g._docFormatClass docInventoryAdjustDown()
         {
             _g._docFormatClass docF = new _g._docFormatClass("IS", _g.g._transControlTypeEnum.คลัง_ปรับสต็อกลง);
-            // The credit side is given code 1 and the debit side code 2, the opposite of the
+            // The debit side is given code 1 and the credit side code 2, as in the
             // stock-increase template.
-            docF.addActionGL(new _g._actionCodeGL(1, "ค่าใช้จ่ายอื่นๆ", AccountTypeEnum.เครดิต, null));
-            docF.addActionGL(new _g._actionCodeGL(2, "สินค้าวัตถุดิบ", AccountTypeEnum.เดบิต, null));
+            docF.addActionGL(new _g._actionCodeGL(1, "ค่าใช้จ่ายอื่นๆ", AccountTypeEnum.เดบิต, null));
+            docF.addActionGL(new _g._actionCodeGL(2, "สินค้าวัตถุดิบ", AccountTypeEnum.เครดิต, null));
             return docF;
         }
         public _g._docFormatClass docAPAdvancePayment()
@@ -174,12 +174,12 @@ namespace VELRETEC._data
             docF.addActionGL(new _g._actionCodeGL(2, "ภาษีมูลค่าเพิ่ม", AccountTypeEnum.เดบิต, null));
             docF.addActionGL(new _g._actionCodeGL(23, "ยอดภาษีมูลค่าเพิ่ม ประเภทภาษีซื้อยังไม่ถึงกำหนดชำระ", AccountTypeEnum.เดบิต, null));
             docF.addActionGL(new _g._actionCodeGL(22, "ยอดภาษีมูลค่าเพิ่ม ประเภทภาษีซื้อขอคืนไม้่ได้", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(3, "ภาษีหัก ณ. ที่จ่าย ภงด.3", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(4, "ภาษีหัก ณ. ที่จ่าย ภงด.53", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(5, "ยอดจ่ายเงิน (เงินสด)", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(6, "ยอดจ่ายเงิน (เช็คจ่าย)", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(7, "ยอดจ่ายเงิน (เงินโอนจากบัญชีเงินฝาก)", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(8, "ยอดจ่ายเงิน (เงินสดย่อย)", AccountTypeEnum.เดบิต, null));
+            docF.addActionGL(new _g._actionCodeGL(3, "ภาษีหัก ณ. ที่จ่าย ภงด.3", AccountTypeEnum.เครดิต, null));
+            docF.addActionGL(new _g._actionCodeGL(4, "ภาษีหัก ณ. ที่จ่าย ภงด.53", AccountTypeEnum.เครดิต, null));
+            docF.addActionGL(new _g._actionCodeGL(5, "ยอดจ่ายเงิน (เงินสด)", AccountTypeEnum.เครดิต, null));
+            docF.addActionGL(new _g._actionCodeGL(6, "ยอดจ่ายเงิน (เช็คจ่าย)", AccountTypeEnum.เครดิต, null));
+            docF.addActionGL(new _g._actionCodeGL(7, "ยอดจ่ายเงิน (เงินโอนจากบัญชีเงินฝาก)", AccountTypeEnum.เครดิต, null));
+            docF.addActionGL(new _g._actionCodeGL(8, "ยอดจ่ายเงิน (เงินสดย่อย)", AccountTypeEnum.เครดิต, null));
             docF.addActionGL(new _g._actionCodeGL(11, "ค่าใช้จ่ายอื่นๆ", AccountTypeEnum.เดบิต, null));
             docF.addActionGL(new _g._actionCodeGL(12, "รายได้อื่นๆ", AccountTypeEnum.เดบิต, null));
             docF.addActionGL(new _g._actionCodeGL(31, "ส่วนลดชำระเงิน", AccountTypeEnum.เดบิต_เครดิต, null));
@@ -196,8 +196,8 @@ namespace VELRETEC._data
             _g._docFormatClass docF = new _g._docFormatClass("PCR", _g.g._transControlTypeEnum.เจ้าหนี้_รับชำระเงินมัดจำ);
             // Codes 9 and 10, for credit card and card charge, are present here but absent from
             // the deposit-payment template.
-            docF.addActionGL(new _g._actionCodeGL(1, "ยอดเงินมัดจำ (ไม่รวมภาษีมูลค่าเพิ่ม)", AccountTypeEnum.เดบิต, null));
-            docF.addActionGL(new _g._actionCodeGL(2, "ภาษีมูลค่าเพิ่ม", AccountTypeEnum.เดบิต, null));
+            docF.addActionGL(new _g._actionCodeGL(1, "ยอดเงินมัดจำ (ไม่รวมภาษีมูลค่าเพิ่ม)", AccountTypeEnum.เครดิต, null));
+            docF.addActionGL(new _g._actionCodeGL(2, "ภาษีมูลค่าเพิ่ม", AccountTypeEnum.เครดิต, null));
             docF.addActionGL(new _g._actionCodeGL(5, "ยอดเงินสด", AccountTypeEnum.เดบิต, null));
             docF.addActionGL(new _g._actionCodeGL(6, "ยอดเช็ค", AccountTypeEnum.เดบิต, null));
             docF.addActionGL(new _g._actionCodeGL(7, "ยอดเงินโอน", AccountTypeEnum.เดบิต, null));
