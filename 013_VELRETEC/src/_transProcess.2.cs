@@ -528,12 +528,12 @@ namespace VELRETEC
                                             {
                                                 accountCodeDetail = c.account_code_1;
                                                 sum_amount = rowDetail.amount;
-                                                // Under multi-currency, this tag always uses
-                                                // sumAmount2, even when it is zero. The &ACCBANK2&
-                                                // branch falls back to price instead.
+                                                // Under multi-currency, this tag uses sumAmount2
+                                                // only when it and price are non-zero, the same as
+                                                // the &ACCBANK2& branch, and price otherwise.
                                                 if (_g.g._companyProfile._multi_currency == true)
                                                 {
-                                                    sum_amount = rowDetail.sumAmount2;
+                                                    sum_amount = rowDetail.price != 0 && rowDetail.sumAmount2 != 0 ? rowDetail.sumAmount2 : rowDetail.price;
                                                 }
                                             }
                                             break;
