@@ -691,10 +691,10 @@ namespace VELRETEC {
                         if (glTemp._glDetail[i]._accountCode.Equals(glTemp._glDetail[j]._accountCode) && glTemp._glDetail[i]._branchCodeDetail.Equals(glTemp._glDetail[j]._branchCodeDetail) && glTemp._glDetail[i]._allowCompound && glTemp._glDetail[j]._allowCompound) {
                             glTemp._glDetail[i]._credit += glTemp._glDetail[j]._credit;
                             glTemp._glDetail[i]._debit += glTemp._glDetail[j]._debit;
-                            // The later line is removed and the inner loop stops. The next pass of
-                            // i starts from the following line.
+                            // The later line is removed and the inner loop goes on from the line
+                            // that took its place.
                             glTemp._glDetail.RemoveAt(j);
-                            break;
+                            j--;
                         }
                     }
                 }
