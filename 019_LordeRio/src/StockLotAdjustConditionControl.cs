@@ -25,7 +25,7 @@ namespace LordeRio
             this._addTextBox(_c, 0, 1, 1, _g.d.ic_resource._doc_format_code, 1, 25, 1, true, false);
             this._addTextBox(_c++, 1, 1, 1, _g.d.ic_resource._doc_format, 1, 20, 0, true, false, false, false, true, _g.d.ic_resource._doc_format);
             this._addTextBox(_c, 0, 1, 1, _g.d.ic_resource._doc_format_code_adjust_down, 1, 25, 1, true, false);
-            this._addCheckBox(_c++, 0, _g.d.ic_resource._show_all, false, true);
+            this._addCheckBox(_c++, 1, _g.d.ic_resource._show_all, false, true);
             this._setTextboxSearchSceen(_g.d.ic_resource._ic_code_begin, _g.g._search_screen_ic_inventory, "", false, 0);
             this._setTextboxSearchSceen(_g.d.ic_resource._ic_code_end, _g.g._search_screen_ic_inventory, "", false, 0);
             // Upward adjustments may only pick formats whose screen code is IA, downward ones only
