@@ -61,7 +61,7 @@ namespace LordeRio
                                 else
                                     _valueNoVat = (totalValueVat + serviceChargeAmount) - _totalDiscount - advanceAmount;
 
-                                _vatValue = totalValueVat < _totalDiscount + advanceAmount ? (0M) : MyLib._myGlobal._round(_valueNoVat * (vatRate / 100M), _amountPoint);
+                                _vatValue = totalValueVat + serviceChargeAmount < _totalDiscount + advanceAmount ? (0M) : MyLib._myGlobal._round(_valueNoVat * (vatRate / 100M), _amountPoint);
                                 break;
                             // The discount is split by the VAT-able share of the total. Example:
                             // VAT 600, non-VAT 400, discount 100 puts 60 on the VAT sum and 40 on
