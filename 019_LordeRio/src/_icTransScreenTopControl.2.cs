@@ -273,7 +273,7 @@ namespace LordeRio
                             string _getBranchCodeNow = _getBranchCode(0);
                             if (_getBranchCodeNow.Length > 0)
                             {
-                                _addOnQuery = " and coalesce(" + _g.d.ic_warehouse._branch_use + ", branch_code)  like '%" + _getBranchCodeNow + "%' ";
+                                _addOnQuery = " and  whcode in (select code from ic_warehouse where coalesce(" + _g.d.ic_warehouse._branch_use + ", branch_code) like '%" + _getBranchCodeNow + "%')  ";
                             }
                         }
 
