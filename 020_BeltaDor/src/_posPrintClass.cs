@@ -167,7 +167,7 @@ namespace BeltaDor
                 {
                     mode = _printSlipMode.ใบกำกับภาษีอย่างเต็ม;
                     //เฉพาะบิลปกติ
-                    if (refDocNo.Length == 0)
+                    if (string.IsNullOrEmpty(refDocNo))
                     {
                         headerSlip = "ใบเสร็จรับเงิน/ใบกำกับภาษี";
                     }
