@@ -176,8 +176,8 @@ namespace BeltaDor
             {
                 __table_trans = ((DataSet)_getData[_option._tableTransTableIndex]).Tables[0];
                 // Order detail and cancel tables are read only when order detail is shown and its
-                // index is not -1. The printing block further down relies on the same
-                // _show_order_detail flag.
+                // index is not -1. The printing block further down checks the same flag and
+                // index.
                 if (_option._show_order_detail && _option._tableOrderDetailIndex != -1)
                 {
                     __tableOrderDetail = ((DataSet)_getData[_option._tableOrderDetailIndex]).Tables[0];
@@ -544,7 +544,7 @@ namespace BeltaDor
                 // The advance money heading is followed by one line per deposit: number, date and
                 // amount.
                 __y += _printSlipText(__g, __width, __width, 0f, __y, "เงินมัดจำ", new System.Drawing.Font(_option._fontDetailName, (float)_option._fontDetailSize), _printSlipTextStyle.Left, false);
-                for (int r = 0; r < this.__advanceMoneyDetail.Rows.Count; r++)
+                for (int r = 0; this.__advanceMoneyDetail != null && r < this.__advanceMoneyDetail.Rows.Count; r++)
                 {
                     string st = string.Format("{0}:{1}", this.__advanceMoneyDetail.Rows[r][_g.d.cb_trans_detail._trans_number].ToString(), MyLib._myGlobal._convertDateFromQuery(this.__advanceMoneyDetail.Rows[r][_g.d.cb_trans_detail._doc_date_ref].ToString()).ToString("dd-MM-yyyy", new CultureInfo("th-TH")));
                     decimal __amount = MyLib._myGlobal._decimalPhase(this.__advanceMoneyDetail.Rows[r][_g.d.cb_trans_detail._amount].ToString());
@@ -715,7 +715,7 @@ namespace BeltaDor
                 if (MyLib._myGlobal._isVersionEnum == MyLib._myGlobal._versionType.Restaurant
                     || MyLib._myGlobal._isVersionEnum == MyLib._myGlobal._versionType.Cafe)
                 {
-                    if (_option._show_order_detail)
+                    if (_option._show_order_detail && _option._tableOrderDetailIndex != -1)
                     {
                         // With copy-only set, the order list prints only when the bill header is
                         // exactly "- สำเนา -".
