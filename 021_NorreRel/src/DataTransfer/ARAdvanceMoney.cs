@@ -52,7 +52,7 @@ namespace NorreRel.DataTransfer
 
             
 
-            query.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans",this.transferOption.fromDate, this.transferOption.toDate,this.addTransferFilterCommand( false),40, this.recordPerPage, this.offsetPage(page)));
+            query.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans",this.transferOption.fromDate, this.transferOption.toDate,this.addTransferFilterCommand( false),"40", this.recordPerPage, this.offsetPage(page), this.DocTFilter, "T"));
 
 
             query.Append("</node>");
