@@ -71,9 +71,9 @@ namespace NorreRel.DataTransfer
 
                     if (dtTransDetail.Rows.Count > 0)
                     {
-                        // Matching is by doc_no only, so a 420 and a 422 document sharing a number
-                        // would each receive both sets of detail rows.
-                        DataRow[] findRow = dtTransDetail.Select("doc_no = '" + doc_no + "' ");
+                        // Matching is by doc_no and trans_flag, so a 420 and a 422 document sharing a number
+                        // each receive only their own detail rows.
+                        DataRow[] findRow = dtTransDetail.Select("doc_no = '" + doc_no + "' and trans_flag = " + dr["trans_flag"].ToString());
                         doc.SetDataRowDetail(findRow);
                     }
 
