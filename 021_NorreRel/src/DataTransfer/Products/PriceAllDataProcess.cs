@@ -134,7 +134,7 @@ namespace NorreRel.DataTransfer.Products
 
         public override string queryCheckTransferModeOption(string docNoList)
         {
-            return " SELECT code from ic_inventory where ic_code in (" + docNoList.ToString() + ") " + this.addTransferFilterCommand(false);
+            return " SELECT code from ic_inventory where code in (" + docNoList.ToString() + ") " + this.addTransferFilterCommand(false);
         }
 
 
