@@ -38,7 +38,7 @@ namespace NorreRel.DataTransfer.Products
             _queryList.Append(_myGlobal._xmlHeader + "<node>");
 
             // ดึงสูตรราคาขาย
-            string query = "select * from ic_inventory_price_formula " + this.addTransferFilterCommand(true) + " order by ic_inventory_price_formula.ic_code limit " + base.recordPerPage + " offset " + this.offsetPage(page);
+            string query = "select * from ic_inventory_price_formula " + this.addTransferFilterCommand(true) + " order by ic_inventory_price_formula.ic_code, ic_inventory_price_formula.roworder limit " + base.recordPerPage + " offset " + this.offsetPage(page);
             _queryList.Append(MyLib._myUtil._convertTextToXmlForQuery(query));
 
             _queryList.Append("</node>");
