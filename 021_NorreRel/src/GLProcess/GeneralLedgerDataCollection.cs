@@ -36,10 +36,10 @@ namespace NorreRel.GLProcess
 
             if (findResult != null)
             {
-                // Unlike the balances, movements are replaced, so the last entry added for an
-                // account is the one kept.
-                findResult.DebitAmount = data.DebitAmount;
-                findResult.CreditAmount = data.CreditAmount;
+                // Like the balances, movements from repeated entries for the same account are
+                // added together.
+                findResult.DebitAmount += data.DebitAmount;
+                findResult.CreditAmount += data.CreditAmount;
             }
             else
             {
