@@ -76,8 +76,9 @@ namespace NorreRel
                 string _resultStr = _util._process_stock_balance(MyLib._myGlobal._databaseName, _itemCodeList, g._transFlagGlobal._transFlag(_transControlType).ToString());
                 if (_resultStr.Length > 0) System.Console.WriteLine("_run : " + _resultStr);
             }
-            catch
+            catch (Exception ex)
             {
+                System.Console.WriteLine("_run : " + ex.ToString());
             }
         }
 
@@ -107,8 +108,9 @@ namespace NorreRel
                 }
             }
 
-            catch
+            catch (Exception ex)
             {
+                System.Console.WriteLine("_runProcessNow : " + ex.ToString());
             }
         }
 
