@@ -290,7 +290,7 @@ namespace NorreRel
                                 break;
                         }
                         sumAmount = sumAmount + calcDepreciationValue;
-                        dataReturn.Add(new _assetDepreciationValue(nextYear.AddDays(-1), calcDepreciationValue));
+                        dataReturn.Add(new _assetDepreciationValue(nextYear.AddDays(-1), calcDepreciationValue, saleInDay));
                     }
                     else
                     {
@@ -354,9 +354,9 @@ namespace NorreRel
                 else if (calcDate.Year == this._endDepreciationDate.Year)
                 {
                     calcDepreciationValue = this._assetValue - sumAmount;
-                    _assetDepreciationValue b = new _assetDepreciationValue(nextYear.AddDays(-1), calcDepreciationValue, _numIterate);
                     // The remaining days move calcDate to the end date, which ends the loop.
                     _numIterate = this._endDepreciationDate.Subtract(calcDate).Days;
+                    _assetDepreciationValue b = new _assetDepreciationValue(nextYear.AddDays(-1), calcDepreciationValue, _numIterate);
                     dataReturn.Add(b);
                 }
                 else
@@ -924,6 +924,7 @@ namespace NorreRel
                                     {
                                         dayColValue.Append("<c" + numCol.ToString() + ">0</c" + numCol.ToString() + ">");
                                         numCol++;
+                                        isNow = true;
                                         break;
                                     }
                                 }
@@ -1014,12 +1015,13 @@ namespace NorreRel
                         retValue.Append("<as_code>" + MyLib._myUtil._convertTextToXml(asCode) + "</as_code>");
                         retValue.Append("<as_name>" + MyLib._myUtil._convertTextToXml(asName) + "</as_name>");
                         retValue.Append("<as_buyprice>" + this._assetAmountCalc.ToString() + "</as_buyprice>");
-                        // Accumulated depreciation is the amount in the period plus the balance
-                        // passed in. The opening value is the buy amount minus that. Example: buy
-                        // 100000, balance 20000, period 19999.80 gives an opening value of
-                        // 60000.20 and a closing value of 40000.40.
-                        retValue.Append("<sum_depreciate>" + (sumValue + depreciationBalanceAmount).ToString() + "</sum_depreciate>");
-                        decimal valueGo = this._assetAmountCalc - (sumValue + depreciationBalanceAmount);
+                        // Accumulated depreciation is the amount before and in the period plus the
+                        // balance passed in. The opening value is the buy amount minus the balance
+                        // and the amount before the period. Example: buy 100000, balance 20000,
+                        // nothing before, period 19999.80 gives an opening value of 80000 and a
+                        // closing value of 60000.20.
+                        retValue.Append("<sum_depreciate>" + (sum1Value + sumValue + depreciationBalanceAmount).ToString() + "</sum_depreciate>");
+                        decimal valueGo = this._assetAmountCalc - (sum1Value + depreciationBalanceAmount);
                         retValue.Append("<as_come>" + valueGo.ToString() + "</as_come>");
                         retValue.Append(dayColValue.ToString());
                         retValue.Append("<as_result>" + sumValue.ToString() + "</as_result>");
