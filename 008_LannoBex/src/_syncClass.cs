@@ -987,6 +987,7 @@ namespace LannoBex
                                                                         }
                                                                         catch
                                                                         {
+                                                                            _syncDataActive = false;
                                                                         }
                                                                         if (_deleteDataTable != null)
                                                                         {
@@ -1388,6 +1389,7 @@ namespace LannoBex
                                                             }
                                                             catch
                                                             {
+                                                                _syncDataActive = false;
                                                             }
                                                             if (sendDataTable != null)
                                                             {
@@ -1430,7 +1432,7 @@ namespace LannoBex
                                                                         }
                                                                         guidText1.Append("'" + sendDataTable.Rows[_r]["guid"].ToString() + "'");
                                                                         string _guid = sendDataTable.Rows[_r]["guid"].ToString();
-                                                                        this._clientFrameWork._queryInsertOrUpdate(this._clientDatabase, "update " + _lastTableSync[_m0]._tableName + " set send_success=" + _sendSuccessValue + ",is_sync_in=true where guid = '" + _guid + "' ");
+                                                                        this._clientFrameWork._queryInsertOrUpdate(this._clientDatabase, "update " + _lastTableSync[_m0]._tableName + " set send_success=" + _sendSuccessValue + ",is_sync_in=" + _updateSuccessValue + " where guid = '" + _guid + "' ");
                                                                         // ค้นหาในข้อมูลจาก center หากมีอยู่แล้วให้ใช้คำสั่ง update เพื่อเลี่ยง violate primary key หรือ duplicate values
                                                                         if (sendDFromCenter.Rows.Count > 0 && sendDFromCenter.Select("guid='" + _guid + "'").Length > 0)
                                                                         {
