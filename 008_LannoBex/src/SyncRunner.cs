@@ -1419,6 +1419,7 @@ namespace LannoBex
                                                                                 }
                                                                                 catch
                                                                                 {
+                                                                                    this._syncDataActive = false;
                                                                                 }
 
                                                                                 if (_selectTable != null)
@@ -1805,6 +1806,7 @@ namespace LannoBex
                                                                         catch (Exception ex)
                                                                         {
                                                                             _syncLog(centrelFrameWork, ex.ToString() + ":\n" + __query + "\n Failed to Get Data From " + _tableListTemp[_loop1]._tableName, _centralDataType);
+                                                                            this._syncDataActive = false;
                                                                         }
                                                                         if (__selectTable != null)
                                                                         {
@@ -2048,6 +2050,7 @@ namespace LannoBex
                                                                                 }
                                                                                 catch
                                                                                 {
+                                                                                    this._syncDataActive = false;
                                                                                 }
 
                                                                                 if (_selectTable != null)
@@ -2214,7 +2217,7 @@ namespace LannoBex
                                                                                                                     break;
                                                                                                             }
                                                                                                         }
-                                                                                                        __queryCommand.Append(", is_sync_in=true ");
+                                                                                                        __queryCommand.Append(", is_sync_in=" + ((_localDataType == MyLib._myGlobal._databaseType.Sql2005 || _localDataType == MyLib._myGlobal._databaseType.Sql2008) ? "1" : "true") + " ");
                                                                                                         __queryCommand.Append(" where guid='" + __guid + "'");
                                                                                                     }
                                                                                                     else
@@ -2266,7 +2269,7 @@ namespace LannoBex
                                                                                                                     break;
                                                                                                             }
                                                                                                         }
-                                                                                                        __queryCommand.Append(",'" + __guid + "', true)");
+                                                                                                        __queryCommand.Append(",'" + __guid + "', " + ((_localDataType == MyLib._myGlobal._databaseType.Sql2005 || _localDataType == MyLib._myGlobal._databaseType.Sql2008) ? "1" : "true") + ")");
                                                                                                     }
 
                                                                                                     __commandList.Append(MyLib._myUtil._convertTextToXmlForQuery(__queryCommand.ToString()));
@@ -2491,6 +2494,7 @@ namespace LannoBex
                                                                     }
                                                                     catch
                                                                     {
+                                                                        this._syncDataActive = false;
                                                                     }
                                                                     if (__selectTable != null)
                                                                     {
@@ -2515,6 +2519,7 @@ namespace LannoBex
                                                                             catch (Exception ex)
                                                                             {
                                                                                 System.Console.WriteLine(ex.Message.ToString());
+                                                                                this._syncDataActive = false;
                                                                             }
 
                                                                             if (__saveQuery != null)
@@ -2530,7 +2535,7 @@ namespace LannoBex
                                                                                     }
                                                                                     __guidList.Append("'" + __selectTable.Rows[_loop11]["guid"].ToString() + "'");
                                                                                     string __keyFind = __selectTable.Rows[_loop11]["guid"].ToString();
-                                                                                    datacenterFrameWork._queryInsertOrUpdate(MyLib._myGlobal._databaseName, "update " + _tableListTemp[_loop1]._tableName + " set send_success=" + _send_sucess + ",is_sync_in=true where guid = '" + __keyFind + "' ");
+                                                                                    datacenterFrameWork._queryInsertOrUpdate(MyLib._myGlobal._databaseName, "update " + _tableListTemp[_loop1]._tableName + " set send_success=" + _send_sucess + ",is_sync_in=" + _send_sucess + " where guid = '" + __keyFind + "' ");
                                                                                     if (__saveQuery.Rows.Count > 0 && __saveQuery.Select("guid='" + __keyFind + "'").Length > 0)
                                                                                     {
                                                                                         System.Text.StringBuilder __queryCommand = new StringBuilder();
