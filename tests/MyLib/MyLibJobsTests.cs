@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests.MyLib
 {
-    /// <summary>004's own library calls: licence registry, cluster info, distinct rows, language XML, screen capture, self-tests.</summary>
+    /// <summary>004's own library calls: licence registry, cluster info, distinct rows, language XML, screen capture, a form's Paint event, self-tests.</summary>
     public class MyLibJobsTests
     {
         [Fact]
@@ -137,6 +137,20 @@ namespace Tests.MyLib
                     Assert.Equal(Screen.PrimaryScreen.Bounds.Size, screen.Size);
                     Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), screen.GetPixel(70, 55).ToArgb());
                 }
+            }
+        }
+
+        [Fact]
+        public void FormRunsItsPaintHandlers()
+        {
+            using (_myForm form = new _myForm())
+            using (Bitmap image = new Bitmap(100, 80))
+            {
+                form.Size = new Size(100, 80);
+                bool painted = false;
+                form.Paint += delegate { painted = true; };
+                form.DrawToBitmap(image, new Rectangle(0, 0, 100, 80));
+                Assert.True(painted);
             }
         }
 
