@@ -380,7 +380,8 @@ namespace VELRETEC.AccountCloseWizard
                                   string accountCode = item.AccountCode;
 
                                   // The amount already recorded for this account under the same
-                                  // target, from an earlier condition, is added in before the
+                                  // target, from an earlier condition, is added in on the side it
+                                  // posts to (a detail posts with its sides swapped) before the
                                   // comparison. This keeps two stock conditions from adjusting the
                                   // same account twice.
                                   int indexOfAccount = indexToAccountCode == -1 ? -1 : closeAccountLists[indexToAccountCode].closeAccountDetail.FindIndex(f => f._accountCode.Equals(accountCode)); //มีอยู่แล้วหรือไม่
@@ -415,7 +416,7 @@ namespace VELRETEC.AccountCloseWizard
                                       // type 1, this is signed on the stock account's own side
                                       // rather than the target's, and it is re-signed on the
                                       // target's side before it is added to the target total.
-                                      decimal diffSign = (AccountCloseSummary.CalcAccountBalance(balanceModeNow, nextDebitAmount + debit, nextCreditAmount + credit) - productBalance);
+                                      decimal diffSign = (AccountCloseSummary.CalcAccountBalance(balanceModeNow, nextDebitAmount + credit, nextCreditAmount + debit) - productBalance);
 
                                       decimal amountDebit = 0M;
                                       decimal amountCredit = 0M;
