@@ -78,12 +78,12 @@ namespace VELRETEC.AccountCloseWizard
             // สร้าง query 
             StringBuilder _queryText = new StringBuilder();
             _queryText.Append(MyLib._myGlobal._xmlHeader + "<node>");
-            String _queryBalancePeriod = _gproc.processDataGLQueryCreate(_g.d.gl_journal_detail._doc_date + "<'" + MyLib._myGlobal._convertDateToQuery(_fdate) + "' and " + _g.d.gl_journal_detail._journal_type + "=1 " + _strWhereJournalPassPost);
+            String _queryBalancePeriod = _gproc.processDataGLQueryCreate(_g.d.gl_journal_detail._doc_date + "<='" + MyLib._myGlobal._convertDateToQuery(_tdate) + "' and " + _g.d.gl_journal_detail._journal_type + "=1 " + _strWhereJournalPassPost);
             String _queryFirstPeriod = _gproc.processDataGLQueryCreate(_g.d.gl_journal_detail._doc_date + "<'" + MyLib._myGlobal._convertDateToQuery(_fdate) + "' and " + _g.d.gl_journal_detail._journal_type + "<>1 " + _strWhereJournalPassPost);
             String _queryJournal = _gproc.processDataGLQueryCreate(_g.d.gl_journal_detail._doc_date + ">='" + MyLib._myGlobal._convertDateToQuery(_fdate) + "' and " + _g.d.gl_journal_detail._doc_date + "<='" + MyLib._myGlobal._convertDateToQuery(_tdate) + "' and " + _g.d.gl_journal_detail._journal_type + "<>1 " + _strWhereJournalPassPost);
-            // Builds the trial balance from three windows: opening entries (journal type 1) before
-            // the from-date, other journal types before the from-date, and other journal types
-            // within the range. Entries of type 1 dated inside the range fall in none of them. The
+            // Builds the trial balance from three windows: opening entries (journal type 1) up to
+            // the to-date, other journal types before the from-date, and other journal types
+            // within the range; the first takes type 1 entries dated inside the range too. The
             // balance is signed by balance mode: debit minus credit for mode 0, credit minus debit
             // otherwise. The outer select splits that signed balance onto one side. For example, a
             // mode 0 account with debit 1000 and credit 1500 has a balance of -500 and comes out
