@@ -447,7 +447,7 @@ namespace VELRETEC.JournalProductSaleCost
                     // The creator and creation time are kept so that an edit can write them back
                     // when the header row is replaced.
                     this._lastCreaterCode = dataTable.Rows[0][_g.d.ic_trans._creator_code].ToString();
-                    this._createDateTime = dataTable.Rows[0][_g.d.ic_trans._create_datetime].ToString();
+                    this._createDateTime = (dataTable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? ((DateTime)dataTable.Rows[0][_g.d.ic_trans._create_datetime]).ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US")) : "";
                 }
                 return true;
             }
@@ -485,7 +485,7 @@ namespace VELRETEC.JournalProductSaleCost
                 myQueryStringBuilder.Append(MyLib._myUtil._convertTextToXmlForQuery("DELETE FROM " + _g.d.gl_account_close_detail._table + " WHERE " + _g.d.gl_account_close_detail._doc_no + " ='" + oldDocNoQuery + "' "));
                 // creator, date 
                 varCreateField = "," + _g.d.gl_account_close._creator_code + "," + _g.d.gl_account_close._create_datetime + "," + _g.d.gl_account_close._last_editor_code + "," + _g.d.gl_account_close._lastedit_datetime;
-                varCreateData = ",'" + escapeQuote(this._lastCreaterCode) + "', '" + escapeQuote(this._createDateTime) + "' ,'" + escapeQuote(_myGlobal._userCode) + "', now()";
+                varCreateData = ",'" + escapeQuote(this._lastCreaterCode) + "', " + (this._createDateTime.Length == 0 ? "null" : "'" + escapeQuote(this._createDateTime) + "'") + " ,'" + escapeQuote(_myGlobal._userCode) + "', now()";
 
                 myQueryStringBuilder.Append(MyLib._myUtil._convertTextToXmlForQuery("delete from " + _g.d.gl_journal._table + " where " + _g.d.gl_journal._doc_no + "='" + oldDocNoQuery + "'"));
                 myQueryStringBuilder.Append(MyLib._myUtil._convertTextToXmlForQuery("delete from " + _g.d.gl_journal_detail._table + " where " + _g.d.gl_journal_detail._doc_no + "='" + oldDocNoQuery + "'"));
