@@ -110,7 +110,7 @@ namespace IXDATRO
                     // re-inserts the row, can carry them over instead of stamping the editing user
                     // as creator.
                     _lastCreaterCode = _ictransDatatable.Rows[0][_g.d.ic_trans._creator_code].ToString();
-                    _createDateTime = _ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime].ToString();
+                    _createDateTime = (_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? ((DateTime)_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime]).ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US")) : "";
                 }
                 return true;
             }// try
@@ -148,7 +148,7 @@ namespace IXDATRO
                 _createCommand = "," + _g.d.ic_trans._creator_code + "," + _g.d.ic_trans._create_datetime + "," + _g.d.ic_trans._last_editor_code + "," + _g.d.ic_trans._lastedit_datetime;
                 // The saved creation time is written back as text exactly as it was read, and the
                 // current user becomes the last editor with the database time.
-                _createData = ",'" + _lastCreaterCode.Replace("'", "''") + "', '" + _createDateTime.Replace("'", "''") + "' ,'" + MyLib._myGlobal._userCode.Replace("'", "''") + "', now()";
+                _createData = ",'" + _lastCreaterCode.Replace("'", "''") + "', " + (_createDateTime.Length == 0 ? "null" : "'" + _createDateTime.Replace("'", "''") + "'") + " ,'" + MyLib._myGlobal._userCode.Replace("'", "''") + "', now()";
             }
             else
             {

@@ -83,7 +83,7 @@ namespace IXDATRO
                     // Creator and creation time are kept so the delete and re-insert done by an
                     // edit preserves them.
                     _lastCreaterCode = _ictransDatatable.Rows[0][_g.d.ic_trans._creator_code].ToString();
-                    _createDateTime = _ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime].ToString();
+                    _createDateTime = (_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? ((DateTime)_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime]).ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US")) : "";
                 }
                 return true;
             }// try
@@ -128,7 +128,7 @@ namespace IXDATRO
             {
                 _saveSqlCommand.Append(_myUtil._convertTextToXmlForQuery("DELETE FROM " + _g.d.ic_trans._table + " WHERE " + _g.d.ic_trans._doc_no + " ='" + _oldDocNo.Replace("'", "''") + "'  AND " + this.DataListExtraWhere()));
                 _createCommand = "," + _g.d.ic_trans._creator_code + "," + _g.d.ic_trans._create_datetime + "," + _g.d.ic_trans._last_editor_code + "," + _g.d.ic_trans._lastedit_datetime;
-                _createData = ",'" + _lastCreaterCode.Replace("'", "''") + "', '" + _createDateTime.Replace("'", "''") + "' ,'" + MyLib._myGlobal._userCode.Replace("'", "''") + "', now()";
+                _createData = ",'" + _lastCreaterCode.Replace("'", "''") + "', " + (_createDateTime.Length == 0 ? "null" : "'" + _createDateTime.Replace("'", "''") + "'") + " ,'" + MyLib._myGlobal._userCode.Replace("'", "''") + "', now()";
             }
             else
             {
