@@ -162,6 +162,111 @@ namespace Tests.VELRETEC
             }
         }
 
+        [Fact]
+        public void AnEditSavedUnderTheThaiCultureKeepsTheCreateTime()
+        {
+            using (Form form = new Form())
+            using (MessageBoxCloser boxes = new MessageBoxCloser())
+            {
+                JournalSummaryControl control = new JournalSummaryControl();
+                JournalSummaryScreenControl screen = _fill(form, control);
+                global::MyLib.GridRowData row = new global::MyLib.GridRowData();
+                row[_g.d.gl_journal_summary._table + "." + _g.d.gl_journal_summary._doc_no] = screen.journalSummaryScreenTop._getDataStr(_g.d.gl_journal_summary._doc_no);
+                Screen.Call(control, "saveData");
+                GlData.Exec(_db, "update gl_journal_summary set create_datetime = '2024-12-31 10:20:30'");
+                Screen.Call(control, "loadToScreen", row, "", true);
+                typeof(global::MyLib._ManageTransData).GetField("_mode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(control, 2);
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                try
+                {
+                    Screen.Call(control, "saveData");
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+                Assert.Empty(boxes.Texts);
+                Assert.Equal(new DateTime(2024, 12, 31, 10, 20, 30), Convert.ToDateTime(GlData.Query("select create_datetime from gl_journal_summary").Rows[0][0]));
+            }
+        }
+
+        /// <summary>The closing journal of CloseAccountProcess for 2024, one condition after another.</summary>
+        static string _closingJournal(decimal stock, params global::VELRETEC.AccountCloseWizard.CloseAccountCondition[] conditions)
+        {
+            global::VELRETEC.AccountCloseWizard.CloseAccountProcess process = new global::VELRETEC.AccountCloseWizard.CloseAccountProcess(new global::VELRETEC.AccountCloseWizard.TrialBalanceDataManager(), new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), conditions.ToList(), new System.Collections.Generic.List<global::VELRETEC.AccountCloseWizard.ProductBalanceAccountCode> { new global::VELRETEC.AccountCloseWizard.ProductBalanceAccountCode { AccountCode = "1150", BalanceAmount = stock } });
+            process.Process();
+            return string.Join("|", process.CloseAccountResult.Select(j => j.AccountCode + " " + j.Debit.ToString("0.##") + " " + j.Credit.ToString("0.##")));
+        }
+
+        [Fact]
+        public void StockIsClosedDownToTheInventoryFigureAgainstTheTarget()
+        {
+            // Stock booked at 1,200, counted at 1,000: 200 comes off the stock account, and the
+            // target takes it on the debit side, whatever the target's own balance mode.
+            GlData.Account(_db, "1150", "สินค้าคงเหลือ", 0, 0);
+            GlData.Account(_db, "5000", "ต้นทุนขาย", 4, 0);
+            GlData.Line(_db, "JV3", "2024-05-05", "1150", 1200, 0);
+            GlData.Line(_db, "JV3", "2024-05-05", "1100", 0, 1200);
+            global::VELRETEC.AccountCloseWizard.CloseAccountCondition byRange = new global::VELRETEC.AccountCloseWizard.CloseAccountCondition { CloseAccountType = 1, CloseAccountCode = "1150:1150", CloseToAccount = "5000" };
+            global::VELRETEC.AccountCloseWizard.CloseAccountCondition byStock = new global::VELRETEC.AccountCloseWizard.CloseAccountCondition { CloseAccountType = 2, CloseToAccount = "3300" };
+            Assert.Equal("1150 0 200|5000 200 0", _closingJournal(1000m, byRange));
+            Assert.Equal("1150 0 200|3300 200 0", _closingJournal(1000m, byStock));
+            // A stock condition after a range that already closed the stock into the same target
+            // adds nothing more.
+            byRange.CloseToAccount = "3300";
+            Assert.Equal("1150 0 200|3300 200 0", _closingJournal(1000m, byRange, byStock));
+        }
+
+        [Fact]
+        public void AnAccountClosedTwiceIntoOneTargetKeepsItsDebitSide()
+        {
+            global::VELRETEC.AccountCloseWizard.CloseAccount close = new global::VELRETEC.AccountCloseWizard.CloseAccount();
+            close.addDetailStruct("5100", 0, 100m, 0m);
+            close.addDetailStruct("5100", 0, 0m, 30m);
+            Assert.Equal(70m, close.closeAccountDetail[0]._debit);
+            Assert.Equal(0m, close.closeAccountDetail[0]._credit);
+        }
+
+        [Fact]
+        public void OpeningEntriesDatedOnTheStartDateAreInTheOpeningBalance()
+        {
+            GlData.Line(_db, "OB1", "2024-01-01", "1100", 5000, 0, 1);
+            GlData.Line(_db, "OB1", "2024-01-01", "3300", 0, 5000, 1);
+            global::VELRETEC.AccountCloseWizard.TrialBalanceData cash = new global::VELRETEC.AccountCloseWizard.TrialBalanceDataManager().GetData(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)).Find(x => x.AccountCode == "1100");
+            Assert.Equal(5000m, cash.BalanceDebit);
+            Assert.Equal(400m, cash.DebitAmount);
+            Assert.Equal(5400m, cash.NextDebitAmount);
+        }
+
+        [Fact]
+        public void TheOldWizardClosesStockToTheInventoryFigureOnceWhenRunTwice()
+        {
+            GlData.Account(_db, "1150", "สินค้าคงเหลือ", 0, 0);
+            GlData.Line(_db, "JV3", "2024-05-05", "1150", 1200, 0);
+            GlData.Line(_db, "JV3", "2024-05-05", "1100", 0, 1200);
+            using (Form form = new Form())
+            using (MessageBoxCloser boxes = new MessageBoxCloser())
+            {
+                global::VELRETEC.AccountCloseWizard.JournalCloseAccountControl control = new global::VELRETEC.AccountCloseWizard.JournalCloseAccountControl();
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                global::MyLib._myScreen top = Screen.Field<global::MyLib._myScreen>(control, "_closeAccountScreenTop1");
+                top._setDataDate(_g.d.gl_journal_summary._process_from_date, new DateTime(2024, 1, 1));
+                top._setDataDate(_g.d.gl_journal_summary._process_to_date, new DateTime(2024, 12, 31));
+                top._setComboBox("close_account_type_1", 2);
+                top._setDataStr("close_to_account_1", "3300");
+                global::MyLib._myGrid stock = Screen.Field<global::MyLib._myGrid>(control, "productFinalBalanceGrid");
+                int row = stock._addRow();
+                stock._cellUpdate(row, "account_code", "1150", true);
+                stock._cellUpdate(row, "amount", 1000m, true);
+                Screen.Call(control, "process");
+                Screen.Call(control, "process");
+                Assert.Equal("1150 0 200|3300 200 0", _lines(Screen.Field<TalviTor._glControl>(control, "_glCloseAccountControl")._glDetail._glDetailGrid));
+            }
+        }
+
         static string _lines(global::MyLib._myGrid grid)
         {
             System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();

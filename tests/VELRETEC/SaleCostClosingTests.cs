@@ -39,6 +39,26 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void DeletingADocumentFromTheListRemovesItAndItsJournal()
+        {
+            GlData.Exec(_db, "insert into gl_account_close (doc_no, doc_date) values ('CSC1', '2024-12-31')", "insert into gl_account_close_detail (doc_no, account_code) values ('CSC1', '1150')", "insert into gl_journal (doc_no, doc_date) values ('CSC1', '2024-12-31')");
+            GlData.Line(_db, "CSC1", "2024-12-31", "1150", 0, 1000);
+            using (Form form = new Form())
+            using (MessageBoxCloser boxes = new MessageBoxCloser())
+            {
+                _journalProductSaleCostControl control = new _journalProductSaleCostControl();
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                // The list's rows are keyed as loadToScreen reads them.
+                global::MyLib.GridRowData row = new global::MyLib.GridRowData();
+                row[_g.d.gl_account_close._table + "." + _g.d.gl_account_close._doc_no] = "CSC1";
+                Screen.Call(control, "deleteData", (object)new global::MyLib.GridRowData[] { row });
+                Assert.Equal(0L, Convert.ToInt64(GlData.Query("select (select count(*) from gl_account_close) + (select count(*) from gl_account_close_detail) + (select count(*) from gl_journal) + (select count(*) from gl_journal_detail)").Rows[0][0]));
+            }
+        }
+
+        [Fact]
         public void OpeningPlusPurchasesLessReturnsAndClosingIsTheCostOfSales()
         {
             using (Form form = new Form())
