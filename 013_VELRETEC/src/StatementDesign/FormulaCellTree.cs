@@ -142,10 +142,13 @@ namespace VELRETEC.StatementDesign
                         int intRowFrom = MyLib._myGlobal._intPhase(rowFrom);
                         int intRowTo = MyLib._myGlobal._intPhase(rowTo);
 
-                        FormulaCellTree[] contents = this.FindContentCell(cellFormulaName, intSheetFrom, columnFrom, intRowFrom, columnTo, intRowTo);
-                        if (contents != null)
+                        if (this.SheetId != intSheetFrom || this.CellFormulaName == null || (!this.CellFormulaName.Equals(cellFormulaName)))
                         {
-                            this.Nodes.AddRange(contents);
+                            FormulaCellTree[] contents = this.FindContentCell(cellFormulaName, intSheetFrom, columnFrom, intRowFrom, columnTo, intRowTo);
+                            if (contents != null)
+                            {
+                                this.Nodes.AddRange(contents);
+                            }
                         }
 
                         // Removing the matched text keeps the later patterns from matching it
