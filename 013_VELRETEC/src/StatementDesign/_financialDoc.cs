@@ -105,7 +105,7 @@ namespace VELRETEC.StatementDesign
         {
             List<_financialContent> v = new List<_financialContent>();
             contentSheet vcontentSheet = this.GetSheet(CellSheetNumber);
-            if (vcontentSheet.contents.Count > 0)
+            if (vcontentSheet != null && vcontentSheet.contents.Count > 0)
             {
                 int vfromColumn = _financialDoc.NumberFromExcelColumn(fromColumn) - 1;
                 int vtoColumn = _financialDoc.NumberFromExcelColumn(toColumn) - 1;
