@@ -525,10 +525,10 @@ namespace VELRETEC._data
                                             __amountExcludeVat = dt1.amount;
                                             if (_g.g._companyProfile._multi_currency)
                                             {
-                                                // Here multi-currency always takes sumAmount2, with
-                                                // no fallback to price. A zero sumAmount2 therefore
-                                                // drops the ACCBANK1 line at the non-zero check.
-                                                __amountExcludeVat = dt1.sumAmount2;
+                                                // Under multi-currency, sumAmount2 is used only when
+                                                // it and price are non-zero, the same as the
+                                                // ACCBANK2 branch, and price otherwise.
+                                                __amountExcludeVat = (dt1.price != (decimal)0 && dt1.sumAmount2 != (decimal)0) ? dt1.sumAmount2 : dt1.price;
                                             }
                                         }
                                         break;
@@ -1121,7 +1121,7 @@ namespace VELRETEC._data
                                             __amountExcludeVat = dt1.amount;
                                             if (_g.g._companyProfile._multi_currency)
                                             {
-                                                __amountExcludeVat = dt1.sumAmount2;
+                                                __amountExcludeVat = (dt1.price != (decimal)0 && dt1.sumAmount2 != (decimal)0) ? dt1.sumAmount2 : dt1.price;
                                             }
                                         }
                                         break;
