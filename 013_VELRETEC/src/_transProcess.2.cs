@@ -784,10 +784,10 @@ namespace VELRETEC
             // compound GL
             if (_g.g._companyProfile._gl_trans_type == 1 && transFlagCompare.ToString().IndexOf("เงินสดธนาคาร") == -1)
             {
-                // Each n1 line absorbs at most one later matching line, because the inner loop
-                // breaks after the first match. With three lines on the same account and branch,
-                // n1 takes the second, and the third stays a separate line unless a later n1
-                // matches it. Merging keeps the first line's description and sort key and adds in
+                // Each n1 line absorbs every later matching line; after a removal the inner loop
+                // goes on from the line that took its place. With three lines on the same account
+                // and branch, n1 takes the second and the third. Merging keeps the first line's
+                // description and sort key and adds in
                 // the other line's debit and credit. glTemp._sumDebit and glTemp._sumCredit are
                 // left as they were, since the total stays the same.
                 for (int n1 = 0; n1 < glTemp._glDetail.Count; n1++)
@@ -803,7 +803,7 @@ namespace VELRETEC
                             glTemp._glDetail[n1]._credit += glTemp._glDetail[n2]._credit;
                             glTemp._glDetail[n1]._debit += glTemp._glDetail[n2]._debit;
                             glTemp._glDetail.RemoveAt(n2);
-                            break;
+                            n2--;
                         }
                     }
                 }

@@ -734,9 +734,8 @@ namespace VELRETEC._data
             if (_g.g._companyProfile._gl_trans_type == 1)
             {
                 // Compounding mode 1 merges lines with the same account and branch code, except
-                // for cash and bank transaction types. Each pass of the inner loop merges at most
-                // one later duplicate per i, so a third duplicate of the same line stays separate.
-                // Dimension detail rows already added are not merged.
+                // for cash and bank transaction types. The inner loop merges every later duplicate
+                // into line i. Dimension detail rows already added are not merged.
                 if (transFlagCompare.ToString().IndexOf("เงินสดธนาคาร") == -1)
                 {
                     for (int i = 0; i < glTemp._glDetail.Count; i++)
@@ -751,7 +750,7 @@ namespace VELRETEC._data
                                 glTemp._glDetail[i]._credit += glTemp._glDetail[j]._credit;
                                 glTemp._glDetail[i]._debit += glTemp._glDetail[j]._debit;
                                 glTemp._glDetail.RemoveAt(j);
-                                break;
+                                j--;
                             }
                         }
                     }
@@ -1302,7 +1301,7 @@ namespace VELRETEC._data
             if (_g.g._companyProfile._gl_trans_type == 1)
             {
                 // Same compounding rule as _accountByDetail. Cash and bank types are never merged,
-                // and at most one duplicate is merged per pass.
+                // and every later duplicate is merged into the first.
                 if (data.transFlagEnum.ToString().IndexOf("เงินสดธนาคาร") == -1)
                 {
                     for (int i = 0; i < __details.Count; i++)
@@ -1317,7 +1316,7 @@ namespace VELRETEC._data
                                 __details[i]._credit += __details[j]._credit;
                                 __details[i]._debit += __details[j]._debit;
                                 __details.RemoveAt(j);
-                                break;
+                                j--;
                             }
                         }
                     }
