@@ -102,6 +102,43 @@ namespace Tests.VELRETEC
             }
         }
 
+        /// <summary>A statement of one sheet whose rows are single cells: numbers, or a cell formula where the text starts with "=".</summary>
+        static string _cells(params string[] cells)
+        {
+            return "{\"conditionMode\":1,\"conditions\":[{\"fromDate\":\"2024-01-01\",\"toDate\":\"2024-12-31\"}],\"fontName\":\"Tahoma\",\"fontSize\":10,\"Sheet1\":{\"contents\":["
+                + string.Join(",", cells.Select(c => c.StartsWith("=") ? "{\"coluums\":[{\"dataType\":1,\"formula\":{\"cellrange\":\"" + c.Substring(1) + "\"}}]}" : "{\"coluums\":[{\"text\":\"" + c + "\"}]}").ToArray()) + "]}}";
+        }
+
+        [Fact]
+        public void ARangeInACellFormulaWithArithmeticAddsEveryCellOfTheRange()
+        {
+            using (_glFinanceReport report = new _glFinanceReport())
+            {
+                report.Build(JsonConvert.DeserializeObject<_financialDoc>(_cells("100", "200", "300", "=[A1:A3]*2")));
+                Assert.Equal(new[] { "100", "200", "300", "1,200.00" }, _texts(report).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ACellWhoseRangeTakesInTheCellItselfAddsTheOtherCells()
+        {
+            using (MessageBoxCloser messages = new MessageBoxCloser())
+            using (_glFinanceReport report = new _glFinanceReport())
+            {
+                report.Build(JsonConvert.DeserializeObject<_financialDoc>(_cells("100", "200", "=[A1:A3]")));
+                Assert.Equal(new[] { "100", "200", "300.00" }, _texts(report).ToArray());
+                Assert.Empty(messages.Texts);
+            }
+        }
+
+        [Fact]
+        public void ACellRangeTakesOnlyTheRowsAndSheetsThereAre()
+        {
+            _financialDoc doc = JsonConvert.DeserializeObject<_financialDoc>(_cells("100", "200", "300"));
+            Assert.Equal(new[] { "100", "200", "300" }, doc.getCellRange(1, "A", 1, "A", 9).Select(c => c.text).ToArray());
+            Assert.Empty(doc.getCellRange(2, "A", 1, "A", 3));
+        }
+
         static _statementDesignScreen _openDesigner(global::ErpMain.MainForm mainForm, string code)
         {
             ToolStripMenuItem area = mainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "บัญชีแยกประเภท");
