@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using global::VELRETEC._data;
 using Xunit;
 
@@ -30,6 +31,23 @@ namespace Tests.VELRETEC
                 Directory.SetCurrentDirectory(current);
                 Directory.Delete(empty, true);
             }
+        }
+
+        static _g.AccountTypeEnum[] _sides(_g._docFormatClass format, params int[] codes)
+        {
+            return codes.Select(code => format._actionGL.Find(a => a._code == code)._accountType).ToArray();
+        }
+
+        [Fact]
+        public void StockDecreaseAndSupplierDepositTemplatesPutEachLineOnItsSide()
+        {
+            _g.AccountTypeEnum debit = _g.AccountTypeEnum.เดบิต, credit = _g.AccountTypeEnum.เครดิต;
+            // Stock decrease: 1 expense, 2 stock.
+            Assert.Equal(new[] { debit, credit }, _sides(new _glData().docInventoryAdjustDown(), 1, 2));
+            // Deposit payment: 1 deposit, 2 VAT, 3 withholding tax, 5 cash, 6 cheque.
+            Assert.Equal(new[] { debit, debit, credit, credit, credit }, _sides(new _glData().docAPDepositPayment(), 1, 2, 3, 5, 6));
+            // Deposit refund: 1 deposit, 2 VAT, 5 cash.
+            Assert.Equal(new[] { credit, credit, debit }, _sides(new _glData().docAPDepositPaymentReturn(), 1, 2, 5));
         }
     }
 }

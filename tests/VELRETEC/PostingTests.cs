@@ -68,6 +68,24 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void WithCompoundLinesThreeItemLinesOfOneAccountBecomeOneLine()
+        {
+            GlData.Exec(_db, "update ic_trans_detail set sum_amount = 535, sum_amount_exclude_vat = 500 where doc_no = 'SI-001'",
+                "insert into ic_trans_detail (doc_no, doc_date, doc_time, trans_type, trans_flag, item_code, qty, price, sum_amount, sum_amount_exclude_vat, line_number) values ('SI-001', '2024-01-10', '09:00', 2, 44, 'P01', 1, 300, 321, 300, 1)",
+                "insert into ic_trans_detail (doc_no, doc_date, doc_time, trans_type, trans_flag, item_code, qty, price, sum_amount, sum_amount_exclude_vat, line_number) values ('SI-001', '2024-01-10', '09:00', 2, 44, 'P01', 1, 200, 214, 200, 2)");
+            _g.g._companyProfile._gl_trans_type = 1;
+            try
+            {
+                _post();
+            }
+            finally
+            {
+                _g.g._companyProfile._gl_trans_type = 0;
+            }
+            Assert.Equal("1130 1070 0|2150 0 70|4110 0 1000", string.Join("|", GlData.Query("select account_code || ' ' || trim_scale(debit) || ' ' || trim_scale(credit) from gl_journal_detail where doc_no = 'SI-001' order by account_code").Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray()));
+        }
+
+        [Fact]
         public void TheVerbPostglPostsTheSameJournal()
         {
             System.IO.StringWriter output = new System.IO.StringWriter();
