@@ -103,14 +103,13 @@ namespace IxveNex.report
                     whereStr.Append(" chq_get_date between " + fromReceiveDate + " and " + toReceiveDate + " ");
                 }
 
-                // This document-date range is also tested against chq_get_date, the same column as
-                // the receive-date range above.
+                // This due date range is tested against chq_due_date.
                 if (fromDocDate != "null")
                 {
                     if (whereStr.Length > 0)
                         whereStr.Append(" AND ");
 
-                    whereStr.Append(" chq_get_date between " + fromDocDate + " and " + toDocDate + " ");
+                    whereStr.Append(" chq_due_date between " + fromDocDate + " and " + toDocDate + " ");
                 }
 
                 // pass_book_code accepts a comma list. A plain item such as "A01" goes into an IN
@@ -129,10 +128,10 @@ namespace IxveNex.report
                             // BETWEEN 'A' AND 'B'.
                             if (range.Length > 1)
                             {
-                                // Ranges are joined with AND, not OR. Two ranges therefore keep
-                                // only codes that fall inside both.
+                                // Ranges are joined with OR. Two ranges therefore keep
+                                // codes that fall inside either.
                                 if (passBookStr2.Length > 0)
-                                    passBookStr2.Append(" AND ");
+                                    passBookStr2.Append(" OR ");
                                 passBookStr2.Append(" ( pass_book_code between '" + range[0].Replace("'", "''") + "' and '" + range[1].Replace("'", "''") + "')");
                             }
                             else

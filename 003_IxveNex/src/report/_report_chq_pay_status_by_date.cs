@@ -111,13 +111,12 @@ namespace IxveNex.report
                 if (_fromDate != "null")
                 {
                     if (_queryWhere.Length > 0) _queryWhere.Append(" AND ");
-                    // This range uses chq_get_date, the same column as the receive-date range, so
-                    // when both ranges are set a row must fall inside both.
-                    _queryWhere.Append(" chq_get_date between " + _fromDate + " and " + _toDate + " ");
+                    // This range is the due date range and uses chq_due_date.
+                    _queryWhere.Append(" chq_due_date between " + _fromDate + " and " + _toDate + " ");
                 }
 
                 // The field is a comma list. Plain entries are collected into one IN list. Entries
-                // of the form A:B become BETWEEN ranges, and the ranges are joined with AND.
+                // of the form A:B become BETWEEN ranges, and the ranges are joined with OR.
                 // Example: "P01,P05:P09" gives pass_book_code in ('P01') AND (pass_book_code
                 // between 'P05' and 'P09').
                 if (_passBookCode.Length > 0)
@@ -134,7 +133,7 @@ namespace IxveNex.report
                             string[] _temp = temp.Split(':');
                             if (_temp.Length > 1)
                             {
-                                if (_tempStringAnd.Length > 0) _tempStringAnd.Append(" AND ");
+                                if (_tempStringAnd.Length > 0) _tempStringAnd.Append(" OR ");
                                 // Single quotes are doubled in each code so that they stay inside
                                 // the SQL literal.
                                 _tempStringAnd.Append(" ( pass_book_code between '" + _temp[0].Replace("'", "''") + "' and '" + _temp[1].Replace("'", "''") + "')");

@@ -107,15 +107,14 @@ namespace IxveNex.report
                     fullDateChqSql.Append(" chq_get_date between " + fromDateReceive + " and " + toDateReceive + " ");
                 }
 
-                // The second date pair also filters chq_get_date, so when both pairs are given a
-                // cheque must fall inside both ranges.
+                // The second date pair is the due date range and filters chq_due_date.
                 if (fromDate != "null")
                 {
                     if (fullDateChqSql.Length > 0)
                     {
                         fullDateChqSql.Append(" AND ");
                     }
-                    fullDateChqSql.Append(" chq_get_date between " + fromDate + " and " + toDate + " ");
+                    fullDateChqSql.Append(" chq_due_date between " + fromDate + " and " + toDate + " ");
                 }
 
                 // The passbook filter is a comma-separated list. An entry with a colon is a range
@@ -135,7 +134,7 @@ namespace IxveNex.report
                             {
                                 if (rangeWhere.Length > 0)
                                 {
-                                    rangeWhere.Append(" AND ");
+                                    rangeWhere.Append(" OR ");
                                 }
                                 // Single quotes are doubled so a code containing a quote stays
                                 // inside its SQL literal.

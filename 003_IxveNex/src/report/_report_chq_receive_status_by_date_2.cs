@@ -84,13 +84,13 @@ namespace IxveNex.report
                     whereCmd.Append(" AND ");
                     whereCmd.Append(" chq_get_date between "+cqReceiveDateFrom+" and "+cqReceiveDateTo+" ");
                 }
-                // When both the receive-date range and this range are set, both apply to
-                // chq_get_date, so a row must fall inside both ranges.
+                // This range is the due date range of the condition screen and filters
+                // chq_due_date, beside the receive-date range on chq_get_date.
                 if (dateFrom != "null")
                 {
                     if (whereCmd.Length > 0)
                         whereCmd.Append(" AND ");
-                    whereCmd.Append(" chq_get_date between " + dateFrom + " and " + dateTo + " ");
+                    whereCmd.Append(" chq_due_date between " + dateFrom + " and " + dateTo + " ");
                 }
 
                 // The list is comma separated. An item such as "A:B" becomes a between range and
@@ -111,10 +111,10 @@ namespace IxveNex.report
                             // either, because Split always yields at least two parts here.
                             if (codeRange.Length > 1)
                             {
-                                // Several ranges are joined with AND, so a code has to lie in
-                                // every range given, not in just one of them.
+                                // Several ranges are joined with OR, so a code has to lie in
+                                // one of the ranges given.
                                 if (rangeChqString.Length > 0)
-                                    rangeChqString.Append(" AND ");
+                                    rangeChqString.Append(" OR ");
                                 rangeChqString.Append(" ( pass_book_code between '" + codeRange[0].Replace("'", "''") + "' and '" + codeRange[1].Replace("'", "''") + "')"); 
                             }
                             else
