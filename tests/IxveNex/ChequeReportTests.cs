@@ -130,6 +130,27 @@ namespace Tests.IxveNex
         }
 
         [Fact]
+        public void ReceivedChequesByDueDateAndTwoPassBookRanges()
+        {
+            ReceivedCheques();
+            string name = "รายงานรายละเอียดเช็ครับ-ตามวันที่-ตามสถานะเช็ค";
+            // The second date pair of the screen is the due date: both cheques fall due on 1 April.
+            _conditionReportChqReceivedByStatusForm due = AtDate(name, new DateTime(2024, 3, 3));
+            due._screen._setDataDate(_g.d.resource_report._from_receive_date, new DateTime(2024, 3, 1));
+            due._screen._setDataDate(_g.d.resource_report._to_receive_date, new DateTime(2024, 3, 31));
+            due._screen._setDataDate(_g.d.resource_report._from_date, new DateTime(2024, 4, 1));
+            due._screen._setDataDate(_g.d.resource_report._to_date, new DateTime(2024, 4, 30));
+            Assert.Contains("\tรวมทั้งสิ้น : 2 ฉบับ เช็คในเขต 2 ฉบับ รวมมูลค่า 12,000.00 บาท\t\t\t\t", Groups(Qc.Export(new _report_chq_receive_status_by_date(), due)));
+            // Of two passbook ranges, PB1 (where CHQ200 was deposited) lies in the first.
+            _conditionReportChqReceivedByStatusForm books = AtDate(name, new DateTime(2024, 3, 10));
+            books._screen._setDataStr("pass_book_code", "PA:PC,PX:PZ");
+            Assert.Equal(new[] { "01/03/2024", "เช็คนำฝาก", "\tรวม : 01/03/2024 เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t" },
+                Groups(Qc.Export(new _report_chq_receive_status_by_date(), books)).Take(3));
+            Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), books)));
+            Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_last_status_by_date(), books)));
+        }
+
+        [Fact]
         public void PaidChequesStatusAtADate()
         {
             _db.Sql("insert into cb_trans_detail (doc_no, doc_date, trans_flag, doc_type, trans_number_type, trans_number, chq_due_date, ap_ar_code, bank_code, sum_amount, external_chq, status, chq_on_hand, pass_book_code) values "
