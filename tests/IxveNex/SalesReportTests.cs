@@ -81,6 +81,28 @@ namespace Tests.IxveNex
         }
 
         [Fact]
+        public void ArStatementForAStartCustomerCodeAlone()
+        {
+            _db.Sql("insert into ar_customer (code, name_1) values ('C001', 'Customer One'), ('C002', 'Customer Two')",
+                "insert into ic_trans (doc_no, doc_date, credit_date, trans_flag, inquiry_type, total_amount, cust_code, sale_code) values "
+                + "('INV001', '2024-03-05', '2024-04-04', 44, 0, 1000, 'C001', 'S01'), ('INV002', '2024-03-07', '2024-04-06', 44, 0, 1500, 'C002', 'S01')");
+            SMLReport._report._conditionForm form = (SMLReport._report._conditionForm)Activator.CreateInstance(typeof(_reportARStatement).Assembly.GetType("IxveNex.report._conditionReportARStatement"), "statement");
+            form._screen._setDataDate(_g.d.resource_report._from_date, new DateTime(2024, 3, 1));
+            form._screen._setDataDate(_g.d.resource_report._to_date, new DateTime(2024, 3, 31));
+            form._screen._setDataDate(_g.d.resource_report._to_due_date, new DateTime(2024, 4, 30));
+            // With the end code left empty, only the start code is taken, as for the sale person.
+            form._screen._setDataStr("from_customer_code", "C002");
+
+            _reportARStatement report = new _reportARStatement();
+            Qc.Set(report, "_condition", form);
+            Dialogs.Run(() => report._view1._buildReport(_reportType.Default));
+            _pageListType page = (_pageListType)Assert.Single(report._view1._pageList);
+            List<string> docs = page._objectList.Cast<_objectListType>().Where(o => o._columnList.Count > 1 && o._columnList[0] is _columnDataListType)
+                .Select(o => ((_columnDataListType)o._columnList[1])._text).ToList();
+            Assert.Equal(new[] { "INV002" }, docs);
+        }
+
+        [Fact]
         public void MonthlySalesWithYearToDate()
         {
             _db.Sql("insert into ic_group (code, name_1) values ('G1', 'Group One'), ('G2', 'Group Two')",
