@@ -462,7 +462,10 @@ namespace IxveNex.report
                     if (_whereInCommand.Length > 0)
                         _whereInCommand.Append(" AND ");
 
-                    _whereInCommand.Append(" group_main_code between '" + _queryBeginCustGroup + "' and '" + _queryEndCustGroup + "' ");
+                    if (_queryEndCustGroup.Length > 0)
+                        _whereInCommand.Append(" group_main_code between '" + _queryBeginCustGroup + "' and '" + _queryEndCustGroup + "' ");
+                    else
+                        _whereInCommand.Append(" group_main_code = '" + _queryBeginCustGroup + "' ");
                 }
 
                 // "1900-1-1" or an empty date box (year 1) means no credit-note date is chosen.
@@ -488,7 +491,10 @@ namespace IxveNex.report
                     // The cashier range is tested against sale_code after the coalesce in the
                     // outer query. That value is the customer's cashier when one is listed,
                     // otherwise the invoice salesperson.
-                    _cashierWhere = " WHERE sale_code between '" + _queryBeginCashierCode + "' and '" + _queryEndCashierCode + "' ";
+                    if (_queryEndCashierCode.Length > 0)
+                        _cashierWhere = " WHERE sale_code between '" + _queryBeginCashierCode + "' and '" + _queryEndCashierCode + "' ";
+                    else
+                        _cashierWhere = " WHERE sale_code = '" + _queryBeginCashierCode + "' ";
                 }
 
                 string _queryBillAR = "select " +
