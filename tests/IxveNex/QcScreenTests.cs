@@ -407,6 +407,31 @@ namespace Tests.IxveNex
         }
 
         [Fact]
+        public void AnApprovedVendorDeletedMeanwhileIsNotLoaded()
+        {
+            _db.Sql("insert into qc_approved_vendor_list (doc_date, doc_no, item_code) values ('2024-01-01', 'QCVDA-0001', 'X')");
+            _approvedVendorControl screen = new _approvedVendorControl();
+            using (Form form = Host(screen))
+            {
+                screen._dataList._refreshData();
+                _db.Sql("delete from qc_approved_vendor_list");
+                Qc.Call(screen, "_load", 0);
+                Assert.Equal(1, Qc.Get<int>(screen, "_mode"));
+            }
+        }
+
+        [Fact]
+        public void AReceiptNumberWithoutAReceiptLoadsNothing()
+        {
+            QCProductReceive screen = new QCProductReceive();
+            using (Form form = Host(screen))
+            {
+                screen.findProductReceive("PU999");
+                Assert.Equal(0, Qc.Get<ProductReceiveScreenTop>(screen, "productReceiveScreenTop").transFlagSelected);
+            }
+        }
+
+        [Fact]
         public void TheQcSettingsAreSavedAndReadWithTheWarehousesBranches()
         {
             _db.Sql("delete from ic_qc_config");
