@@ -162,6 +162,14 @@ namespace Tests.LordeRio
         }
 
         [Fact]
+        public void ServiceChargeKeepsTheVatOfAnExclusiveDocument()
+        {
+            // VAT sum 100 plus service charge 50, less a discount of 120 before VAT: base 30, VAT 2.10.
+            global::LordeRio.icTransProcessResult result = new global::LordeRio._icTransProcess(2, 1, 0, _g.g._vatTypeEnum.แยกนอก, false)._vatCalc(100M, 0M, "120", 7M, 0M, 50M);
+            Assert.Equal(new decimal[] { 30M, 2.10M }, new decimal[] { result.total_before_vat, result.total_vat_value });
+        }
+
+        [Fact]
         public void FollowUpProcessRecountsStockAndCost()
         {
             using (_session("t_inv_process"))
