@@ -176,7 +176,7 @@ namespace BeltaDor
             if (__totalAdvanceMoney > 0)
             {
                 __y += _printSlipText(__g, __width, __width, 0f, __y, "เงินมัดจำ", new Font(_option._fontDetailName, _option._fontDetailSize));
-                for (int i = 0; i < __advanceMoneyDetail.Rows.Count; i++)
+                for (int i = 0; __advanceMoneyDetail != null && i < __advanceMoneyDetail.Rows.Count; i++)
                 {
                     // The th-TH culture uses the Thai Buddhist calendar, so the printed year
                     // differs from the Gregorian year.

@@ -248,7 +248,7 @@ namespace BeltaDor
             {
                 __y += _printSlipText(__g, __width, __width, 0, __y, "เงินมัดจำ", new System.Drawing.Font(_option._fontDetailName, _option._fontDetailSize), SMLPOSControl._printSlipTextStyle.Left, false);
 
-                for (int __ii = 0; __ii < __advanceMoneyDetail.Rows.Count; __ii++)
+                for (int __ii = 0; __advanceMoneyDetail != null && __ii < __advanceMoneyDetail.Rows.Count; __ii++)
                 {
                     string __str1 = string.Format("{0}:{1}", __advanceMoneyDetail.Rows[__ii][_g.d.cb_trans_detail._trans_number].ToString(), MyLib._myGlobal._convertDateFromQuery(__advanceMoneyDetail.Rows[__ii][_g.d.cb_trans_detail._doc_date_ref].ToString()).ToString("dd-MM-yyyy", new System.Globalization.CultureInfo("th-TH")));
                     decimal __amount1 = MyLib._myGlobal._decimalPhase(__advanceMoneyDetail.Rows[__ii][_g.d.cb_trans_detail._amount].ToString());

@@ -148,7 +148,7 @@ namespace BeltaDor
                 if (__totalAdvanceMoney > (decimal)0)
                 {
                     __y += _printSlipText(__g, __width, __width, 0, __y, "เงินมัดจำ", new Font(_option._fontDetailName, _option._fontDetailSize), _printSlipTextStyle.Left);
-                    for (int m = 0; m < __advanceMoneyDetail.Rows.Count; m++)
+                    for (int m = 0; __advanceMoneyDetail != null && m < __advanceMoneyDetail.Rows.Count; m++)
                     {
                         string _detail = string.Format("{0}:{1}",
                             __advanceMoneyDetail.Rows[m][_g.d.cb_trans_detail._trans_number].ToString(),
@@ -195,7 +195,7 @@ namespace BeltaDor
                 if (__totalAdvanceMoney > (decimal)0)
                 {
                     __y += _printSlipText(__g, __width, __width, 0, __y, "เงินมัดจำ", new Font(_option._fontDetailName, _option._fontDetailSize), _printSlipTextStyle.Left);
-                    for (int m = 0; m < __advanceMoneyDetail.Rows.Count; m++)
+                    for (int m = 0; __advanceMoneyDetail != null && m < __advanceMoneyDetail.Rows.Count; m++)
                     {
                         string _detail = string.Format("{0}:{1}",
                             __advanceMoneyDetail.Rows[m][_g.d.cb_trans_detail._trans_number].ToString(),
