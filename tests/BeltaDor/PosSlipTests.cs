@@ -262,6 +262,27 @@ namespace Tests.Pos
         }
 
         [Fact]
+        public void EveryBillAsAFullInvoicePrintsWithoutAReferenceDocument()
+        {
+            string database = _database(PosPrinters.Database("t_pos_noref"));
+            string printer = "t_pos_noref_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string queueFile = PosPrinters.AddQueue(printer);
+            try
+            {
+                _posSlipOption option = _option(0);
+                option._pos_type_invoice = 1;
+                _posPrintClass print = new _posPrintClass(_config(printer, 0), new SMLPOSControl._orderDeviceXMLConfig(), option);
+                PosPrinters.NoMessageBox(() => print._printSlip(_printSlipMode.ใบเสร็จรับเงิน, "POS0001", null, "", "ใบเสร็จรับเงิน", false, false, 0));
+                PosPrinters.HasLines(PosPrinters.PostScriptPages(queueFile).Single(), "รวมเงิน 130.00\n");
+            }
+            finally
+            {
+                PosPrinters.RemoveQueue(printer);
+                TestDb.Drop(database);
+            }
+        }
+
+        [Fact]
         public void AReceiptCarriesItsDocumentGuidAsAnEan13BarcodeWhenItIsOne()
         {
             string database = _database(PosPrinters.Database("t_pos_barcode"));
