@@ -112,7 +112,7 @@ namespace IxveNex.QualityControl
             // they were appended: header first, then containers.
             ArrayList _result = (new MyLib._myFrameWork())._queryListGetData(_myGlobal._databaseName, _queryList.ToString());
             
-            if (_result.Count > 0)
+            if (_result.Count > 0 && ((DataSet)_result[0]).Tables[0].Rows.Count > 0)
             {
                 DataTable _dataTable = ((DataSet)_result[0]).Tables[0];
                 DataTable _containerDatatable = ((DataSet)_result[1]).Tables[0];

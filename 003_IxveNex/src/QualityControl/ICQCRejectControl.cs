@@ -106,10 +106,10 @@ namespace IxveNex.QualityControl
             __query.Append("</node>");
 
             ArrayList __getData = new MyLib._myFrameWork()._queryListGetData(MyLib._myGlobal._databaseName, __query.ToString());
-            if (__getData.Count > 0)
+            if (__getData.Count > 0 && ((DataSet)__getData[0]).Tables[0].Rows.Count > 0)
             {
                 // Both result sets are expected; the item-name subquery is read from the first
-                // row, so a header with no matching row throws here.
+                // row, which the check above makes sure exists.
                 DataTable __getDataTable1 = ((DataSet)__getData[0]).Tables[0];
                 DataTable __getDataTable2 = ((DataSet)__getData[1]).Tables[0];
                 this.qcDetailScreenTopControl1._loadData(__getDataTable1);

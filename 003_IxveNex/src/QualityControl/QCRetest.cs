@@ -201,7 +201,7 @@ namespace IxveNex.QualityControl
             // Results come back in the order the queries were appended, so _ds[0] is the master
             // row and _ds[1] the detail rows. Reordering the appends would swap them.
             ArrayList _ds = _myFW._queryListGetData(MyLib._myGlobal._databaseName, queryBuilder.ToString());
-            if (_ds.Count > 0)
+            if (_ds.Count > 0 && ((DataSet)_ds[0]).Tables[0].Rows.Count > 0)
             {
                 DataTable result = ((DataSet)_ds[0]).Tables[0];
                 DataTable dtDetail = ((DataSet)_ds[1]).Tables[0];
