@@ -201,7 +201,7 @@ namespace PriraLor
                                     calcMMToPoint(hoi2mm(Convert.ToInt32(objImageField.X)) + startPoint.X + marginLeft),
                                     calcMMToPoint(hoi2mm(Convert.ToInt32(objImageField.Y))),
                                     objImageField._width,
-                                    objImageField._actualSize.Height);
+                                    calcMMToPoint(hoi2mm(Convert.ToInt32(objImageField._actualSize.Height))));
                                 
                                 _barcodeDrawObject newObj;
                                 newObj = new _barcodeDrawObject();
