@@ -12,7 +12,7 @@ namespace Tests.Labels
 {
     /// <summary>
     /// Barcode labels on a TSC printer (TSPL through TSCLIB), a Zebra printer (ZPL) and the laser
-    /// base. The printer is a CUPS queue (300 dpi, so 8 dots a millimetre) whose name the
+    /// base. The printer is a CUPS queue (300 dpi, so 12 dots a millimetre) whose name the
     /// stand-ins write under.
     /// </summary>
     public class LabelPrinterTests
@@ -45,11 +45,11 @@ namespace Tests.Labels
                 new tscBarcodePrint().print(config, printer, new List<_barCodeDetail> { _sugar(7) });
 
                 List<string> expected = new List<string> { "SIZE 105 mm, 25 mm", "SPEED 4", "DENSITY 8", "GAP 0 mm, 0 mm", "DIRECTION 1", "CLS" };
-                foreach (int x in new[] { 48, 328, 608 })
+                foreach (int x in new[] { 72, 492, 912 })
                 {
                     expected.Add("TEXT " + x + ",0,\"Tahoma\",0,32,32,\"Sugar 1kg\"");
-                    expected.Add("BARCODE " + x + ",48,\"EAN13\",48,0,0,2,2,\"8850000000001\"");
-                    expected.Add("TEXT " + x + ",128,\"Tahoma\",0,32,32,\"ราคา 1,234.50/PCS\"");
+                    expected.Add("BARCODE " + x + ",72,\"EAN13\",72,0,0,2,2,\"8850000000001\"");
+                    expected.Add("TEXT " + x + ",192,\"Tahoma\",0,32,32,\"ราคา 1,234.50/PCS\"");
                 }
                 // 7 labels three across: 3 rows.
                 expected.Add("PRINT 1,3");
@@ -76,8 +76,8 @@ namespace Tests.Labels
                 Assert.Equal(new[] { "DIRECTION 1", "CLS" }, lines.Take(2));
                 Assert.StartsWith("TEXT 0,0,", lines[2]);
                 Assert.EndsWith(",\"A001 1,234.50 ACME\"", lines[2]);
-                // The designed barcode (10 mm in: 80 dots) as Code 128 of the item's barcode.
-                Assert.Equal("BARCODE 80,80,\"128\",40,0,0,2,2,\"8850000000001\"", lines[3]);
+                // The designed barcode (10 mm in and 10 mm tall: 120 dots) as Code 128 of the item's barcode.
+                Assert.Equal("BARCODE 120,120,\"128\",120,0,0,2,2,\"8850000000001\"", lines[3]);
                 Assert.Equal("PRINT 1,1", lines[4]);
             });
         }
@@ -99,7 +99,7 @@ namespace Tests.Labels
             {
                 _barcodePrintFormtObj config = new _barcodePrintFormtObj { _column = 1, _width = "5", _height = "2.5" };
                 new _zplBarcodePrinter().print(config, printer, new List<_barCodeDetail> { _sugar(1) });
-                Assert.Equal("^XA^FO32,32^FDSugar 1kg^FS^BY2,2,96^FO32,48^BE^FD8850000000001^FS^XZ", File.ReadAllText(file));
+                Assert.Equal("^XA^FO48,48^FDSugar 1kg^FS^BY2,2,144^FO48,72^BE^FD8850000000001^FS^XZ", File.ReadAllText(file));
 
                 File.Delete(file);
                 new _laserBarcodePrinter().print(config, printer, new List<_barCodeDetail> { _sugar(1) });
