@@ -28,12 +28,12 @@ namespace Tests.Pos
             return name + "_" + Process.GetCurrentProcess().Id;
         }
 
-        /// <summary>A CUPS queue (generic PostScript, 300 dpi) whose jobs land in the printer's file; gives the file.</summary>
-        public static string AddQueue(string name)
+        /// <summary>A CUPS queue (generic PostScript, 300 dpi, or the given model, e.g. raw) whose jobs land in the printer's file; gives the file.</summary>
+        public static string AddQueue(string name, string model = null)
         {
             string file = global::MyLib._rawPrinterSpool._fileName(name);
             File.Delete(file);
-            _run("lpadmin", "-p " + name + " -E -v file://" + file + " -m drv:///sample.drv/generic.ppd");
+            _run("lpadmin", "-p " + name + " -E -v file://" + file + " -m " + (model ?? "drv:///sample.drv/generic.ppd"));
             _forgetPrinters();
             return file;
         }
