@@ -61,7 +61,7 @@ namespace NorreRel.DataTransfer
             query.Append(MyLib._myUtil._convertTextToXmlForQuery(cmdWHTDetail));
 
             // journal
-            query.Append(Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, addTransferFilterCommand(false), 110, recordPerPage, offsetPage(page)));
+            query.Append(Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, addTransferFilterCommand(false), "110", recordPerPage, offsetPage(page), DocTFilter, "T"));
 
             query.Append("</node>");
 

@@ -56,7 +56,7 @@ namespace NorreRel.DataTransfer
                 " select cb_trans_detail.* from cb_trans_detail " + string.Format(joinQueryData, "cb_trans_detail.doc_no", "cb_trans_detail.trans_flag");
             _query.Append(_myUtil._convertTextToXmlForQuery(_getCbTransDetail));
 
-            _query.Append(JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, addTransferFilterCommand(false), 300, recordPerPage, offsetPage(page)));
+            _query.Append(JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, addTransferFilterCommand(false), "300", recordPerPage, offsetPage(page), DocTFilter, "T"));
 
             _query.Append("</node>");
 

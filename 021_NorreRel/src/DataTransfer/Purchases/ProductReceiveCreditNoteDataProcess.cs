@@ -39,7 +39,7 @@ namespace NorreRel.DataTransfer.Purchases
             objArray = new object[] { " select gl_wht_list_detail.* from gl_wht_list_detail ", string.Format(format, "gl_wht_list_detail.doc_no", "gl_wht_list_detail.trans_flag") };
             string str9 = string.Concat(objArray);
             builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str9));
-            builder.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", base.transferOption.fromDate, base.transferOption.toDate, this.addTransferFilterCommand(false), 317, base.recordPerPage, this.offsetPage(page)));
+            builder.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", base.transferOption.fromDate, base.transferOption.toDate, this.addTransferFilterCommand(false), "317", base.recordPerPage, this.offsetPage(page), this.DocTFilter, "T"));
             builder.Append("</node>");
             ArrayList list = new MyLib._myFrameWork()._queryListGetData(MyLib._myGlobal._databaseName, builder.ToString());
             if (list.Count > 0)

@@ -54,7 +54,7 @@ namespace NorreRel.DataTransfer.Purchases
                 string.Format(sql, "gl_wht_list_detail.doc_no", "gl_wht_list_detail.trans_flag");
             query.Append(_myUtil._convertTextToXmlForQuery(queryString6));
             // journal
-            query.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, this.addTransferFilterCommand(false), 310, recordPerPage, offsetPage(page)));
+            query.Append(NorreRel.Transaction.JournalTransaction.QueryLoadJournalPage("ic_trans", transferOption.fromDate, transferOption.toDate, this.addTransferFilterCommand(false), "310", recordPerPage, offsetPage(page), this.DocTFilter, "T"));
 
             query.Append("</node>");
 
