@@ -67,7 +67,7 @@ namespace NorreRel.DataTransfer
                     _posTrans.LoadFromDataRow(_row);
                     if (_tableDetail.Rows.Count > 0)
                     {
-                        System.Data.DataRow[] _rowDetail = _tableDetail.Select("doc_no = '" + _docNo.Replace("'", "''") + "' ");
+                        System.Data.DataRow[] _rowDetail = _tableDetail.Select("doc_no = '" + _docNo.Replace("'", "''") + "' and trans_flag = " + _row["trans_flag"].ToString());
                         _posTrans.SetDataRowDetail(_rowDetail);
                     }
                     this.dataList.Add(_posTrans);
