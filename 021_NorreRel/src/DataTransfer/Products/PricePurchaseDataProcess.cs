@@ -41,7 +41,7 @@ namespace NorreRel.DataTransfer.Products
             _queryList.Append(_myGlobal._xmlHeader + "<node>");
 
             // ดึงราคาซื้อ
-            string query = "select * from ic_inventory_purchase_price " + this.addTransferFilterCommand(true) + " order by ic_inventory_purchase_price.ic_code limit " + base.recordPerPage + " offset " + this.offsetPage(page);
+            string query = "select * from ic_inventory_purchase_price " + this.addTransferFilterCommand(true) + " order by ic_inventory_purchase_price.ic_code, ic_inventory_purchase_price.roworder limit " + base.recordPerPage + " offset " + this.offsetPage(page);
             _queryList.Append(MyLib._myUtil._convertTextToXmlForQuery(query));
 
             _queryList.Append("</node>");
