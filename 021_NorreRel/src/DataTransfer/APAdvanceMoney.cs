@@ -131,15 +131,11 @@ namespace NorreRel.DataTransfer
                                         addTransferFilterCommand(false);
         }
 
-        /// <summary>
-        /// Unlike the page query, this count has no last_status = 0 condition, so it can include
-        /// documents that LoadPage never returns.
-        /// </summary>
         protected override string DocCountQuery()
         {
             return "select count(ic_trans.doc_no) from ic_trans " +
                                             " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
-                                            " where ic_trans.trans_flag = 10 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " +
+                                            " where ic_trans.trans_flag = 10 and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " +
                                             (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                                             addTransferFilterCommand(false);
         }

@@ -111,7 +111,7 @@ namespace NorreRel.DataTransfer
         protected override string DocCountQuery(){
             return "select count(ic_trans.doc_no) from ic_trans " +
                 " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code "+
-                " where ic_trans.trans_flag = 89  and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + addTransferFilterCommand(false);
+                " where ic_trans.trans_flag = 89  and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + addTransferFilterCommand(false);
         }
     }
 }

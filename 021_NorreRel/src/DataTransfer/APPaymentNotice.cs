@@ -87,7 +87,7 @@ namespace NorreRel.DataTransfer
             return "select count(ap_ar_trans.doc_no) from ap_ar_trans " +
                 " join erp_doc_format on erp_doc_format.code = ap_ar_trans.doc_format_code " +
                 " where ap_ar_trans.trans_flag = 213 " +
-                " and ap_ar_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "  + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand( false);
+                " and last_status = 0 and ap_ar_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "  + ((this.DocTFilter == true) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand( false);
         }
     }
 }

@@ -111,7 +111,7 @@ namespace NorreRel.DataTransfer
             return "select count(ic_trans.doc_no) from ic_trans " +
                                " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
                                " where ic_trans.trans_flag = 101" +
-                               " and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " +
+                               " and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " +
                                (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                                this.addTransferFilterCommand();
         }

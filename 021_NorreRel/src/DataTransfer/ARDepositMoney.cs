@@ -140,16 +140,12 @@ namespace NorreRel.DataTransfer
             return cmd;
         }
 
-        /// <summary>
-        /// Counts without the last_status = 0 condition, so the count can exceed the number of rows
-        /// that LoadPage returns.
-        /// </summary>
         protected override string DocCountQuery()
         {
             return "select count(ic_trans.doc_no) from ic_trans " +
                 " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
                 " where ic_trans.trans_flag = 110 " + // 110-รับเงินมัดจำ
-                " and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
+                " and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                 addTransferFilterCommand(false);
         }
     }

@@ -139,15 +139,12 @@ namespace NorreRel.DataTransfer
             return cmd;
         }
 
-        /// <summary>
-        /// No last_status filter here, so cancelled documents are also counted.
-        /// </summary>
         protected override string DocCountQuery()
         {
             return "select count(ap_ar_trans.doc_no) from ap_ar_trans " +
                 " join erp_doc_format on erp_doc_format.code = ap_ar_trans.doc_format_code " +
                 " where ap_ar_trans.trans_flag = 239 " + // 239-รับชำระหนี้ (ลูกหนี้)
-                " and ap_ar_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
+                " and last_status = 0 and ap_ar_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                 addTransferFilterCommand(false);
         }
     }

@@ -86,15 +86,12 @@ namespace NorreRel.DataTransfer
 
         }
 
-        /// <summary>
-        /// The count ignores last_status, so it can include documents that LoadPage skips.
-        /// </summary>
         protected override string DocCountQuery()
         {
             return "select count(ap_ar_trans.doc_no) from ap_ar_trans " +
                 " join erp_doc_format on erp_doc_format.code = ap_ar_trans.doc_format_code " +
                 " where ap_ar_trans.trans_flag = 235 " + // 235-ใบวางบิล (ลูกหนี้)
-                " and ap_ar_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
+                " and last_status = 0 and ap_ar_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                 addTransferFilterCommand(false);
         }
     }

@@ -93,15 +93,12 @@ namespace NorreRel.DataTransfer
 
         }
 
-        /// <summary>
-        /// Unlike LoadPage, this count has no last_status filter.
-        /// </summary>
         protected override string DocCountQuery()
         {
             return "select count(ic_trans.doc_no) from ic_trans " +
                 " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
                 " where ic_trans.trans_flag in (420, 422) " + // 420-รับเงินโอน(ธนาคาร) 422-โอนเงินระหว่างธนาคาร(จ่าย)
-                " and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
+                " and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                 addTransferFilterCommand(false);
         }
     }

@@ -89,16 +89,12 @@ namespace NorreRel.DataTransfer
             return cmd;
         }
 
-        /// <summary>
-        /// The count does not filter on last_status, so it may be higher than the number of
-        /// documents that are loaded.
-        /// </summary>
         protected override string DocCountQuery()
         {
             return "select count(ic_trans.doc_no) from ic_trans " +
                 " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
                 " where ic_trans.trans_flag = 406 " + // 406-เช็คจ่ายยกมา
-                " and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
+                " and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' " + (DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") +
                 addTransferFilterCommand(false);
         }
     }

@@ -135,7 +135,7 @@ namespace NorreRel.DataTransfer
            // Counts documents for paging, with the same date range and filters as LoadPage.
            return @"select count(ic_trans.doc_no) from ic_trans 
  join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code
- where ic_trans.trans_flag = 16 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "
+ where ic_trans.trans_flag = 16 and last_status = 0 and ic_trans.doc_date between '" + transferOption.fromDate + "' and '" + transferOption.toDate + "' "
 + ((this.DocTFilter) ? " AND upper(erp_doc_format.form_code_5) = 'T' " : string.Empty)
 + addTransferFilterCommand(false);
         }

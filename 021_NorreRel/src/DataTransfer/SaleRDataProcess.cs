@@ -15,7 +15,7 @@ namespace NorreRel.DataTransfer
             this.processName = "รายการขาย R";
 
         protected override string DocCountQuery() => 
-            ("select count(ic_trans.doc_no) from ic_trans " + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 44 and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + " AND upper(erp_doc_format.form_code_5) = 'R' " + this.addTransferFilterCommand(false));
+            ("select count(ic_trans.doc_no) from ic_trans " + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 44 and last_status = 0 and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + " AND upper(erp_doc_format.form_code_5) = 'R' " + this.addTransferFilterCommand(false));
 
         public string AdjustSalePricePercent
         {

@@ -159,7 +159,7 @@ namespace NorreRel.DataTransfer
         /// <returns>คำสั่งที่ส่งออกไป</returns>
         protected override string DocCountQuery()
         {
-            return "select count(ic_trans.doc_no) from ic_trans  join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code  where ic_trans.trans_flag = 44 and ic_trans.doc_date between '" + this.transferOption.fromDate + "' and '" + this.transferOption.toDate + "' " +
+            return "select count(ic_trans.doc_no) from ic_trans  join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code  where ic_trans.trans_flag = 44 and last_status = 0 and ic_trans.doc_date between '" + this.transferOption.fromDate + "' and '" + this.transferOption.toDate + "' " +
                " AND upper(erp_doc_format.form_code_5) = 'R' "
                 + this.addTransferFilterCommand(false);
         }

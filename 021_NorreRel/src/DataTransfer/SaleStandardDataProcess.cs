@@ -161,7 +161,7 @@ namespace NorreRel.DataTransfer
             return "select count(ic_trans.doc_no) from ic_trans "
                 + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code "
                + " where ic_trans.trans_flag = 44 "
-               + " and ic_trans.doc_date between '" + this.transferOption.fromDate + "' and '" + this.transferOption.toDate + "' "
+               + " and last_status = 0 and ic_trans.doc_date between '" + this.transferOption.fromDate + "' and '" + this.transferOption.toDate + "' "
                + this.addTransferFilterCommand(false);
         }
     }

@@ -52,7 +52,7 @@ namespace NorreRel.DataTransfer
         protected override string DocCountQuery()
         {
             string str = this.DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "";
-            return ("select count(ic_trans.doc_no) from ic_trans " + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 58 and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + str + this.addTransferFilterCommand(false));
+            return ("select count(ic_trans.doc_no) from ic_trans " + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 58 and last_status = 0 and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + str + this.addTransferFilterCommand(false));
         }
     }
 }

@@ -108,12 +108,10 @@ namespace NorreRel.DataTransfer.Products
         protected override string DocCountQuery()
         {
             string whereDocT = DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "";
-            // Unlike LoadPage, this count has no last_status = 0 condition, so the total can
-            // include documents that paging never returns.
             return "select count(ic_trans.doc_no) " +
                    " from ic_trans " +
                    " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " +
-                   " where ic_trans.trans_flag in (70, 72) and ic_trans.doc_date between '" + this.transferOption.fromDate + "' and '" + this.transferOption.toDate + "' " +
+                   " where ic_trans.trans_flag in (70, 72) and last_status = 0 and ic_trans.doc_date between '" + this.transferOption.fromDate + "' and '" + this.transferOption.toDate + "' " +
                    whereDocT + this.addTransferFilterCommand(false);
         }
 

@@ -95,6 +95,6 @@ namespace NorreRel.DataTransfer.Purchases
             (" SELECT doc_no from ic_trans where doc_no in (" + docNoList.ToString() + ") AND trans_flag = 317 " + this.addTransferFilterCommand(false));
 
         protected override string DocCountQuery() => 
-            ("select count(ic_trans.doc_no) from ic_trans  join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code  where ic_trans.trans_flag = 317 and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + (this.DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand(false));
+            ("select count(ic_trans.doc_no) from ic_trans  join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code  where ic_trans.trans_flag = 317 and last_status = 0 and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + (this.DocTFilter ? " AND upper(erp_doc_format.form_code_5) = 'T' " : "") + this.addTransferFilterCommand(false));
     }
 }
