@@ -38,6 +38,17 @@ namespace Tests.Part021
         }
 
         [Fact]
+        public void MovementsOfOneAccountAddUp()
+        {
+            GeneralLedgerDataCollection data = new GeneralLedgerDataCollection();
+            data.AddGLData(new GeneralLedgerData() { AccontCode = "1110", DebitAmount = 500 });
+            data.AddGLData(new GeneralLedgerData() { AccontCode = "1110", DebitAmount = 200, CreditAmount = 50 });
+            Assert.Single(data);
+            Assert.Equal(700M, data[0].DebitAmount);
+            Assert.Equal(50M, data[0].CreditAmount);
+        }
+
+        [Fact]
         public void MainAccountLevelComesFromTheCodePattern()
         {
             ChartOfAccountProcess process = new ChartOfAccountProcess();
@@ -62,6 +73,33 @@ namespace Tests.Part021
             decimal total = 0M;
             months.ForEach(x => total += x._value);
             Assert.Equal(99999M, total);
+        }
+
+        [Fact]
+        public void DepreciationReportCountsTheYearsBeforeThePeriod()
+        {
+            string row = new _assetDepreciation(100000M, 0M, 1M, new DateTime(2020, 1, 1), new DateTime(2024, 12, 31), 5M)._processDepreciation("A1", "Car", 100000M, "R", "5100", "1290", 0M, _assetDepreciation.DepreciationBy.ปี, _assetDepreciation.DepreciationMode.จำนวนวันจริง, new DateTime(2022, 1, 1), new DateTime(2022, 12, 31));
+            Assert.Contains("<sum_depreciate>59999.4</sum_depreciate><as_come>60000.4</as_come><c0>19999.8</c0><as_result>19999.8</as_result><as_valuego>40000.6</as_valuego>", row);
+        }
+
+        [Fact]
+        public void TaxModeMonthsOfAScheduleEndingInItsStartYear()
+        {
+            List<_assetDepreciationValue> months = new _assetDepreciation(12000M, 0M, 0M, new DateTime(2020, 7, 1), new DateTime(2020, 12, 31), 1M).processByMonth(_assetDepreciation.DepreciationMode.จำนวนวันสรรพากร);
+            decimal total = 0M;
+            months.ForEach(x => total += x._value);
+            Assert.Equal(6, months.Count);
+            Assert.Equal(12000M, total);
+        }
+
+        [Fact]
+        public void DayViewGivesOneColumnADayAcrossDaysWithoutAmount()
+        {
+            // A cheap asset charges nothing on most days of 2021; 30 and 31 December 2020 and
+            // 1 December 2021 carry amounts, so the period has 337 days, c0 to c336.
+            string row = new _assetDepreciation(1M, 0M, 0M, new DateTime(2020, 1, 1), new DateTime(2024, 12, 31), 5M)._processDepreciation("A1", "Pen", 1M, "R", "5100", "1290", 0M, _assetDepreciation.DepreciationBy.วัน, _assetDepreciation.DepreciationMode.จำนวนวันจริง, new DateTime(2020, 12, 30), new DateTime(2021, 12, 1));
+            Assert.Contains("<c2>0</c2>", row);
+            Assert.Contains("<c336>0.01</c336><as_result>", row);
         }
 
         [Fact]

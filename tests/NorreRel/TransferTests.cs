@@ -195,6 +195,30 @@ namespace Tests.Part021
         }
 
         [Fact]
+        public void DocTKeepsTheJournalsOfDocumentsBehindAPageOfOtherFormats()
+        {
+            Exec(A, "insert into erp_doc_format (code, name_1, screen_code, format, form_code_5) values ('ST', 'Sale T', 'SI', '@YYMM-####', 'T')");
+            foreach (int transFlag in new int[] { 40, 110, 300, 310 })
+            {
+                // A whole page (100) of documents of another format sorts before the T document.
+                Exec(A, "insert into ic_trans (doc_no, trans_flag, doc_date, doc_format_code, cust_code, last_status) select 'A' || n, " + transFlag + ", '2024-01-15', 'SI', 'C01', 0 from generate_series(100, 199) n");
+                _document(transFlag, "T" + transFlag.ToString(), "ST");
+            }
+            Transfer(0, null, "--doc-t");
+            Assert.Equal("40:1 110:1 300:1 310:1", Scalar(B, "select string_agg(trans_flag || ':' || (select count(*) from gl_journal j where j.doc_no = t.doc_no and j.trans_flag = t.trans_flag), ' ' order by trans_flag) from ic_trans t"));
+        }
+
+        [Fact]
+        public void BankTransfersInAndOutSharingANumberKeepTheirOwnLines()
+        {
+            _document(420, "BT1", "SI");
+            _document(422, "BT1", "SI");
+            Exec(A, "delete from ic_trans_detail where doc_no = 'BT1' and trans_flag = 422 and line_number = 1");
+            Transfer(0);
+            Assert.Equal("420:2 422:1", Scalar(B, "select string_agg(trans_flag || ':' || lines, ' ' order by trans_flag) from (select trans_flag, count(*) as lines from ic_trans_detail where doc_no = 'BT1' group by trans_flag) as d"));
+        }
+
+        [Fact]
         public void EveryDocumentFamilyAndMasterTableMoves()
         {
             int[] icFlags = new int[] { 6, 8, 10, 11, 12, 14, 16, 36, 40, 46, 48, 52, 56, 58, 60, 70, 72, 87, 89, 91, 93, 97, 99, 101, 103, 250, 252, 254, 260, 262, 264, 405, 406, 410, 411, 412, 413, 416, 418, 420, 422, 451, 452, 453, 456, 461, 462 };
