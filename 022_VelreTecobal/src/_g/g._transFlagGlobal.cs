@@ -55,7 +55,7 @@ namespace _g
                 _add(21, _transControlTypeEnum.ใบยกเลิกใบจ่ายเงินล่วงหน้า, _transControlTypeEnum.Ap_AdvancePaymentCancel);
                 _add(22, _transControlTypeEnum.ใบยกเลิกใบจ่ายเงินมัดจำ, _transControlTypeEnum.เจ้าหนี้_จ่ายเงินมัดจำ_ยกเลิก, _transControlTypeEnum.Purchase_DepositCancel, _transControlTypeEnum.Ap_DepositPaymentCancel);
                 // ap_ar_trans rows of flags 23 and 240 are read together as the cancelled payments
-                // and receipts (013 _transProcessUserControl.2.cs:192).
+                // and receipts (013 _transProcessUserControl.ProcessQuery.cs:192).
                 _add(23, _transControlTypeEnum.Ap_PaymentCancel);
                 _add(26, _transControlTypeEnum.ใบรับคืนเงินล่วงหน้า, _transControlTypeEnum.Ap_AdvanceReturn);
                 _add(27, _transControlTypeEnum.ใบยกเลิกใบรับคืนเงินล่วงหน้า, _transControlTypeEnum.Ap_AdvanceReturnCancel);
@@ -78,7 +78,7 @@ namespace _g
                 _add(31, _transControlTypeEnum.ขาย_เสนอราคา_ยกเลิก, _transControlTypeEnum.Sale_QuotationCancel);
                 _add(32, _transControlTypeEnum.ขาย_เสนอราคา_อนุมัติ, _transControlTypeEnum.ใบยืนยันใบเสนอราคา, _transControlTypeEnum.Sale_QuotationConfirm);
                 // Flag 34 is the sale reservation: a live one holds the advance or deposit it
-                // refers to (019 _icTransScreenTopControl.2.cs:989,1002).
+                // refers to (019 _icTransScreenTopControl.TextBoxSearch.cs:989,1002).
                 _add(34, _transControlTypeEnum.ขาย_สั่งจอง, _transControlTypeEnum.ใบสั่งจอง, _transControlTypeEnum.Sale_Reserve);
                 _add(35, _transControlTypeEnum.ขาย_สั่งจอง_ยกเลิก, _transControlTypeEnum.ใบยกเลิกใบสั่งจอง, _transControlTypeEnum.Sale_ReserveCancel);
                 _add(33, _transControlTypeEnum.ขาย_สั่งจอง_อนุมัติ, _transControlTypeEnum.Sale_ReserveConfirm);

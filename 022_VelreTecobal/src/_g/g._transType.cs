@@ -4,7 +4,7 @@ namespace _g
     {
         /// <summary>
         /// Side of a document, stored in trans_type: the queries take a supplier for 1 and 4 and a
-        /// customer for 2 and 5 (013 _transProcessUserControl.2.cs:156).
+        /// customer for 2 and 5 (013 _transProcessUserControl.ProcessQuery.cs:156).
         /// </summary>
         public enum _transTypeEnum
         {
