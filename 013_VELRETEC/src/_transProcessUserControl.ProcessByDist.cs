@@ -12,30 +12,30 @@ namespace VELRETEC {
             {
                 return false;
             }
-            string text = "";
+            string overCode = "";
             if (accountCode.IndexOf(',') != -1)
             {
-                string[] array = accountCode.Split(new char[]{','});
-                accountCode = array[0];
-                text = array[1];
+                string[] name = accountCode.Split(new char[]{','});
+                accountCode = name[0];
+                overCode = name[1];
             }
-            bool result = false;
-            DataRow[] array2 = (icTransDetail.Rows.Count == 0) ? null : icTransDetail.Select(_g.d.ic_trans_detail._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail._doc_no + " = '" + docNo + "' " + extraWhere);
-            if (array2 != null && array2.Length != 0)
+            bool match = false;
+            DataRow[] foundRow = (icTransDetail.Rows.Count == 0) ? null : icTransDetail.Select(_g.d.ic_trans_detail._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail._doc_no + " = '" + docNo + "' " + extraWhere);
+            if (foundRow != null && foundRow.Length != 0)
             {
-                for (int i = 0; i < array2.Length; i++)
+                for (int i = 0; i < foundRow.Length; i++)
                 {
-                    DataRow row = array2[i];
+                    DataRow row = foundRow[i];
                     var accountCodeFound = "";
-                    string empty = accountDescription;
+                    string nowDescription = accountDescription;
                     decimal amount = 0.0m;
-                    string text2;
+                    string code;
                     switch(accountType)
                     {
                         case _accountDetailType.ธนาคาร_โอนเงินระหว่างธนาคาร_ออก:
                         {
-                            text2 = row["pass_book_code"].ToString().Trim();
-                            DataRow[] array3 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                            code = row["pass_book_code"].ToString().Trim();
+                            DataRow[] array3 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                             if (array3.Length != 0)
                             {
                                 decimal num2 = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._fee_amount].ToString());
@@ -55,8 +55,8 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ธนาคาร_โอนเงินระหว่างธนาคาร_เข้า:
                         {
-                            text2 = row["pass_book_code"].ToString().Trim();
-                            DataRow[] array4 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                            code = row["pass_book_code"].ToString().Trim();
+                            DataRow[] array4 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                             if (array4.Length != 0)
                             {
                                 switch(accountCode.ToUpper())
@@ -75,10 +75,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ธนาคาร_บัตรเครดิต:
                         {
-                            text2 = row["credit_card_ref"].ToString().Trim();
+                            code = row["credit_card_ref"].ToString().Trim();
                             if (this._creditCardAccount.Rows.Count > 0)
                             {
-                                DataRow[] array5 = this._creditCardAccount.Select(_g.d.erp_credit_type._code + " = '" + text2 + "'");
+                                DataRow[] array5 = this._creditCardAccount.Select(_g.d.erp_credit_type._code + " = '" + code + "'");
                                 if (accountCode.ToUpper() == "&ACCBANK&" && array5.Length != 0 && array5.Length != 0)
                                 {
                                     accountCodeFound = array5[0][_g.d.erp_credit_type._account_code].ToString().Trim();
@@ -89,10 +89,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ธนาคาร_เช็ครับล่วงหน้า:
                         {
-                            text2 = row["chq_bank_ref"].ToString().Trim();
+                            code = row["chq_bank_ref"].ToString().Trim();
                             if (this._bankIncomeAccount.Rows.Count > 0)
                             {
-                                DataRow[] array6 = this._bankIncomeAccount.Select(_g.d.erp_bank._code + " = '" + text2 + "'");
+                                DataRow[] array6 = this._bankIncomeAccount.Select(_g.d.erp_bank._code + " = '" + code + "'");
                                 if (accountCode.ToUpper() == "&ACCBANK&" && array6.Length != 0 && array6.Length != 0)
                                 {
                                     accountCodeFound = array6[0][_g.d.erp_bank._chq_income_account_code].ToString().Trim();
@@ -103,10 +103,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ธนาคาร_เช็คจ่ายล่วงหน้า:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array7 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array7 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
@@ -129,10 +129,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ค่าใช้จ่ายอื่น:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._otherExpense.Rows.Count > 0)
                             {
-                                DataRow[] array8 = this._otherExpense.Select(_g.d.erp_expenses_list._code + " = '" + text2 + "'");
+                                DataRow[] array8 = this._otherExpense.Select(_g.d.erp_expenses_list._code + " = '" + code + "'");
                                 if (accountCode.ToUpper() == "&ACC&" && array8.Length != 0 && array8.Length != 0)
                                 {
                                     accountCodeFound = array8[0][_g.d.erp_expenses_list._gl_account_code].ToString().Trim();
@@ -143,10 +143,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.รายได้อื่น:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._otherIncome.Rows.Count > 0)
                             {
-                                DataRow[] array9 = this._otherIncome.Select(_g.d.erp_income_list._code + " = '" + text2 + "'");
+                                DataRow[] array9 = this._otherIncome.Select(_g.d.erp_income_list._code + " = '" + code + "'");
                                 if (accountCode.ToUpper() == "&ACC&" && array9.Length != 0 && array9.Length != 0)
                                 {
                                     accountCodeFound = array9[0][_g.d.erp_income_list._gl_account_code].ToString().Trim();
@@ -157,10 +157,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.สินค้า_ราคา:
                         {
-                            text2 = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
+                            code = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
                             if (this._icInventory.Rows.Count > 0)
                             {
-                                DataRow[] array10 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + text2 + "'");
+                                DataRow[] array10 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + code + "'");
                                 if (array10.Length != 0)
                                 {
                                     switch(accountCode.ToUpper())
@@ -169,7 +169,7 @@ namespace VELRETEC {
                                         accountCodeFound = array10[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
@@ -177,7 +177,7 @@ namespace VELRETEC {
                                         accountCodeFound = array10[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
@@ -185,7 +185,7 @@ namespace VELRETEC {
                                         accountCodeFound = array10[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
@@ -193,7 +193,7 @@ namespace VELRETEC {
                                         accountCodeFound = array10[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
@@ -203,16 +203,16 @@ namespace VELRETEC {
                             if (accountCodeFound.Length == 0)
                             {
                                 accountCodeFound = "blank";
-                                empty = text2;
+                                nowDescription = code;
                             }
                             break;
                         }
                         case _accountDetailType.สินค้า_ต้นทุน:
                         {
-                            text2 = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
+                            code = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
                             if (this._icInventory.Rows.Count > 0)
                             {
-                                DataRow[] array11 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + text2 + "'");
+                                DataRow[] array11 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + code + "'");
                                 if (array11.Length != 0)
                                 {
                                     switch(accountCode.ToUpper())
@@ -221,7 +221,7 @@ namespace VELRETEC {
                                         accountCodeFound = array11[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
                                         break;
@@ -229,7 +229,7 @@ namespace VELRETEC {
                                         accountCodeFound = array11[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
                                         break;
@@ -237,7 +237,7 @@ namespace VELRETEC {
                                         accountCodeFound = array11[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
@@ -245,7 +245,7 @@ namespace VELRETEC {
                                         accountCodeFound = array11[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
-                                            accountCodeFound = text;
+                                            accountCodeFound = overCode;
                                         }
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
@@ -255,16 +255,16 @@ namespace VELRETEC {
                             if (accountCodeFound.Length == 0)
                             {
                                 accountCodeFound = "blank";
-                                empty = text2;
+                                nowDescription = code;
                             }
                             break;
                         }
                         case _accountDetailType.เงินสดย่อย:
                         {
-                            text2 = row[_g.d.cb_trans_detail._trans_number].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._trans_number].ToString().Trim();
                             if (this._pettyCash.Rows.Count > 0)
                             {
-                                DataRow[] array12 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + text2 + "'");
+                                DataRow[] array12 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + code + "'");
                                 if (accountCode.ToUpper() == "&ACC&" && array12.Length != 0 && array12.Length != 0)
                                 {
                                     accountCodeFound = array12[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
@@ -275,10 +275,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.รายวันเงินสดย่อย:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._pettyCash.Rows.Count > 0)
                             {
-                                DataRow[] array13 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + text2 + "'");
+                                DataRow[] array13 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + code + "'");
                                 if (accountCode.ToUpper() == "&ACC&" && array13.Length != 0 && array13.Length != 0)
                                 {
                                     accountCodeFound = array13[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
@@ -289,10 +289,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ธนาคาร:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array14 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array14 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
@@ -315,18 +315,18 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.ธนาคาร_เช็ครับคืน:
                         {
-                            decimal num4 = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            decimal upDownAmount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array15 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array15 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
                                     if (array15.Length != 0 && array15.Length != 0)
                                     {
                                         accountCodeFound = array15[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
-                                        amount = num4;
+                                        amount = upDownAmount;
                                         break;
                                     }
                                     break;
@@ -334,7 +334,7 @@ namespace VELRETEC {
                                     if (array15.Length != 0)
                                     {
                                         accountCodeFound = array15[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
-                                        amount = num4;
+                                        amount = upDownAmount;
                                     }
                                     break;
                                 }
@@ -343,10 +343,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.เช็ครับ:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array16 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array16 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 DataRow[] array17 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
                                 switch(accountCode.ToUpper())
                                 {
@@ -370,10 +370,10 @@ namespace VELRETEC {
                         }
                         case _accountDetailType.เช็คจ่าย:
                         {
-                            text2 = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
+                            code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array18 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + text2 + "'");
+                                DataRow[] array18 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 DataRow[] array19 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
                                 switch(accountCode.ToUpper())
                                 {
@@ -398,44 +398,44 @@ namespace VELRETEC {
                     }
                     if (accountCodeFound.Length > 0 || row[_g.d.cb_trans_detail._remark].ToString().Trim().Length > 0)
                     {
-                        DataRow[] array20;
-                        result = true;
-                        decimal num5 = 0.0m;
-                        decimal num6 = 0.0m;
-                        string str = "";
-                        if ((array20 = this._chatOfAccount.Select("code='" + accountCodeFound.Trim() + "'")).Length != 0)
+                        DataRow[] findRow;
+                        match = true;
+                        decimal debit = 0.0m;
+                        decimal credit = 0.0m;
+                        string nowCodeName = "";
+                        if ((findRow = this._chatOfAccount.Select("code='" + accountCodeFound.Trim() + "'")).Length != 0)
                         {
-                            str = array20[0][_g.d.gl_chart_of_account._name_1].ToString();
+                            nowCodeName = findRow[0][_g.d.gl_chart_of_account._name_1].ToString();
                         }
-                        string st2 = empty;
+                        string descripName = nowDescription;
                         try
                         {
-                            st2 = st2.Replace("&ACC_NAME&", _g.g._companyProfile._gl_trans_type == 0 ? str : "");
+                            descripName = descripName.Replace("&ACC_NAME&", _g.g._companyProfile._gl_trans_type == 0 ? nowCodeName : "");
                         }
                         catch
                         {
                         }
-                        StringBuilder stringBuilder = new StringBuilder(_transRemark.Trim() + " " + row[_g.d.cb_trans_detail._remark].ToString());
-                        while (stringBuilder.Length > 0 && stringBuilder[0] == ' ')
+                        StringBuilder arRemark = new StringBuilder(_transRemark.Trim() + " " + row[_g.d.cb_trans_detail._remark].ToString());
+                        while (arRemark.Length > 0 && arRemark[0] == ' ')
                         {
-                            stringBuilder.Remove(0, 1);
+                            arRemark.Remove(0, 1);
                         }
-                        st2 = st2.Replace("&REMARK&", stringBuilder.ToString());
-                        st2 = st2.Replace("&CUST_CODE&", custCode);
-                        st2 = st2.Replace("&CUST_NAME&", custName);
-                        st2 = st2.Replace("&AP_CODE&", custCode);
-                        st2 = st2.Replace("&AP_NAME&", custName);
-                        st2 = st2.Replace("&AR_CODE&", custCode);
-                        st2 = st2.Replace("&AR_NAME&", custName);
+                        descripName = descripName.Replace("&REMARK&", arRemark.ToString());
+                        descripName = descripName.Replace("&CUST_CODE&", custCode);
+                        descripName = descripName.Replace("&CUST_NAME&", custName);
+                        descripName = descripName.Replace("&AP_CODE&", custCode);
+                        descripName = descripName.Replace("&AP_NAME&", custName);
+                        descripName = descripName.Replace("&AR_CODE&", custCode);
+                        descripName = descripName.Replace("&AR_NAME&", custName);
                         if (isDebit)
                         {
-                            num5 = amount;
+                            debit = amount;
                         }
                         else
                         {
-                            num6 = amount;
+                            credit = amount;
                         }
-                        if (accountCodeFound.Trim().Length > 0 && (num5 != 0.0m || num6 != 0.0m))
+                        if (accountCodeFound.Trim().Length > 0 && (debit != 0.0m || credit != 0.0m))
                         {
                             if (distType != _accountDistType.แผนก)
                             {
@@ -462,10 +462,10 @@ namespace VELRETEC {
                                                     }
                                                     _glDetailOtherStruct _glDetailOtherStruct = new _glDetailOtherStruct();
                                                     _glDetailOtherStruct._accountCode = accountCodeFound;
-                                                    _glDetailOtherStruct._accountName = str;
+                                                    _glDetailOtherStruct._accountName = nowCodeName;
                                                     _glDetailOtherStruct._code = text5;
                                                     _glDetailOtherStruct._name_1 = text6;
-                                                    _glDetailOtherStruct._accountDescription = st2;
+                                                    _glDetailOtherStruct._accountDescription = descripName;
                                                     _glDetailOtherStruct._debitOrCredit = (isDebit ? 0 : 1);
                                                     _glDetailOtherStruct._lineNumber = this._lineNumber - 1;
                                                     _glDetailOtherStruct._percent = num7;
@@ -487,10 +487,10 @@ namespace VELRETEC {
                                                 }
                                                 _glDetailOtherStruct _glDetailOtherStruct2 = new _glDetailOtherStruct();
                                                 _glDetailOtherStruct2._accountCode = accountCodeFound;
-                                                _glDetailOtherStruct2._accountName = str;
+                                                _glDetailOtherStruct2._accountName = nowCodeName;
                                                 _glDetailOtherStruct2._code = departmentcode;
                                                 _glDetailOtherStruct2._name_1 = text7;
-                                                _glDetailOtherStruct2._accountDescription = st2;
+                                                _glDetailOtherStruct2._accountDescription = descripName;
                                                 _glDetailOtherStruct2._debitOrCredit = (isDebit ? 0 : 1);
                                                 _glDetailOtherStruct2._lineNumber = this._lineNumber - 1;
                                                 _glDetailOtherStruct2._percent = 100.0m;
@@ -524,10 +524,10 @@ namespace VELRETEC {
                                                 }
                                                 _glDetailOtherStruct _glDetailOtherStruct3 = new _glDetailOtherStruct();
                                                 _glDetailOtherStruct3._accountCode = accountCodeFound;
-                                                _glDetailOtherStruct3._accountName = str;
+                                                _glDetailOtherStruct3._accountName = nowCodeName;
                                                 _glDetailOtherStruct3._code = text8;
                                                 _glDetailOtherStruct3._name_1 = text9;
-                                                _glDetailOtherStruct3._accountDescription = st2;
+                                                _glDetailOtherStruct3._accountDescription = descripName;
                                                 _glDetailOtherStruct3._debitOrCredit = (isDebit ? 0 : 1);
                                                 _glDetailOtherStruct3._lineNumber = this._lineNumber - 1;
                                                 _glDetailOtherStruct3._percent = num9;
@@ -549,10 +549,10 @@ namespace VELRETEC {
                                             }
                                             _glDetailOtherStruct _glDetailOtherStruct4 = new _glDetailOtherStruct();
                                             _glDetailOtherStruct4._accountCode = accountCodeFound;
-                                            _glDetailOtherStruct4._accountName = str;
+                                            _glDetailOtherStruct4._accountName = nowCodeName;
                                             _glDetailOtherStruct4._code = departmentcode;
                                             _glDetailOtherStruct4._name_1 = text10;
-                                            _glDetailOtherStruct4._accountDescription = st2;
+                                            _glDetailOtherStruct4._accountDescription = descripName;
                                             _glDetailOtherStruct4._debitOrCredit = (isDebit ? 0 : 1);
                                             _glDetailOtherStruct4._lineNumber = this._lineNumber - 1;
                                             _glDetailOtherStruct4._percent = 100.0m;
@@ -586,10 +586,10 @@ namespace VELRETEC {
                                             }
                                             _glDetailOtherStruct _glDetailOtherStruct5 = new _glDetailOtherStruct();
                                             _glDetailOtherStruct5._accountCode = accountCodeFound;
-                                            _glDetailOtherStruct5._accountName = str;
+                                            _glDetailOtherStruct5._accountName = nowCodeName;
                                             _glDetailOtherStruct5._code = text11;
                                             _glDetailOtherStruct5._name_1 = text12;
-                                            _glDetailOtherStruct5._accountDescription = st2;
+                                            _glDetailOtherStruct5._accountDescription = descripName;
                                             _glDetailOtherStruct5._debitOrCredit = (isDebit ? 0 : 1);
                                             _glDetailOtherStruct5._lineNumber = i + 1;
                                             _glDetailOtherStruct5._percent = num11;
@@ -611,10 +611,10 @@ namespace VELRETEC {
                                         }
                                         _glDetailOtherStruct _glDetailOtherStruct6 = new _glDetailOtherStruct();
                                         _glDetailOtherStruct6._accountCode = accountCodeFound;
-                                        _glDetailOtherStruct6._accountName = str;
+                                        _glDetailOtherStruct6._accountName = nowCodeName;
                                         _glDetailOtherStruct6._code = departmentcode;
                                         _glDetailOtherStruct6._name_1 = text13;
-                                        _glDetailOtherStruct6._accountDescription = st2;
+                                        _glDetailOtherStruct6._accountDescription = descripName;
                                         _glDetailOtherStruct6._debitOrCredit = (isDebit ? 0 : 1);
                                         _glDetailOtherStruct6._lineNumber = i + 1;
                                         _glDetailOtherStruct6._percent = 100.0m;
@@ -630,7 +630,7 @@ namespace VELRETEC {
                     }
                 }
             }
-            if (!result)
+            if (!match)
             {
                 return false;
             }
