@@ -35,19 +35,19 @@ namespace VELRETEC {
                         case _accountDetailType.ธนาคาร_โอนเงินระหว่างธนาคาร_ออก:
                         {
                             code = row["pass_book_code"].ToString().Trim();
-                            DataRow[] array3 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
-                            if (array3.Length != 0)
+                            DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                            if (passBookRows.Length != 0)
                             {
-                                decimal num2 = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._fee_amount].ToString());
+                                decimal transferAndFeeAmount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString()) + MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._fee_amount].ToString());
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    accountCodeFound = array3[0][_g.d.erp_pass_book._account_code_1].ToString().Trim().ToUpper();
-                                    amount = num2;
+                                    accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim().ToUpper();
+                                    amount = transferAndFeeAmount;
                                     break;
                                     case "&ACCBANK2&":
-                                    accountCodeFound = array3[0][_g.d.erp_pass_book._account_code_2].ToString().Trim().ToUpper();
-                                    amount = num2;
+                                    accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim().ToUpper();
+                                    amount = transferAndFeeAmount;
                                     break;
                                 }
                             }
@@ -56,17 +56,17 @@ namespace VELRETEC {
                         case _accountDetailType.ธนาคาร_โอนเงินระหว่างธนาคาร_เข้า:
                         {
                             code = row["pass_book_code"].ToString().Trim();
-                            DataRow[] array4 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
-                            if (array4.Length != 0)
+                            DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                            if (passBookRows.Length != 0)
                             {
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    accountCodeFound = array4[0][_g.d.erp_pass_book._account_code_1].ToString().Trim().ToUpper();
+                                    accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim().ToUpper();
                                     amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString());
                                     break;
                                     case "&ACCBANK2&":
-                                    accountCodeFound = array4[0][_g.d.erp_pass_book._account_code_2].ToString().Trim().ToUpper();
+                                    accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim().ToUpper();
                                     amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._transfer_amount].ToString());
                                     break;
                                 }
@@ -78,10 +78,10 @@ namespace VELRETEC {
                             code = row["credit_card_ref"].ToString().Trim();
                             if (this._creditCardAccount.Rows.Count > 0)
                             {
-                                DataRow[] array5 = this._creditCardAccount.Select(_g.d.erp_credit_type._code + " = '" + code + "'");
-                                if (accountCode.ToUpper() == "&ACCBANK&" && array5.Length != 0 && array5.Length != 0)
+                                DataRow[] creditCardRows = this._creditCardAccount.Select(_g.d.erp_credit_type._code + " = '" + code + "'");
+                                if (accountCode.ToUpper() == "&ACCBANK&" && creditCardRows.Length != 0 && creditCardRows.Length != 0)
                                 {
-                                    accountCodeFound = array5[0][_g.d.erp_credit_type._account_code].ToString().Trim();
+                                    accountCodeFound = creditCardRows[0][_g.d.erp_credit_type._account_code].ToString().Trim();
                                     amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount].ToString());
                                 }
                             }
@@ -92,10 +92,10 @@ namespace VELRETEC {
                             code = row["chq_bank_ref"].ToString().Trim();
                             if (this._bankIncomeAccount.Rows.Count > 0)
                             {
-                                DataRow[] array6 = this._bankIncomeAccount.Select(_g.d.erp_bank._code + " = '" + code + "'");
-                                if (accountCode.ToUpper() == "&ACCBANK&" && array6.Length != 0 && array6.Length != 0)
+                                DataRow[] bankRows = this._bankIncomeAccount.Select(_g.d.erp_bank._code + " = '" + code + "'");
+                                if (accountCode.ToUpper() == "&ACCBANK&" && bankRows.Length != 0 && bankRows.Length != 0)
                                 {
-                                    accountCodeFound = array6[0][_g.d.erp_bank._chq_income_account_code].ToString().Trim();
+                                    accountCodeFound = bankRows[0][_g.d.erp_bank._chq_income_account_code].ToString().Trim();
                                     amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._price].ToString());
                                 }
                             }
@@ -106,20 +106,20 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array7 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                                DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    if (array7.Length != 0 && array7.Length != 0)
+                                    if (passBookRows.Length != 0 && passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array7[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
                                     case "&ACCBANK2&":
-                                    if (array7.Length != 0)
+                                    if (passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array7[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
@@ -132,10 +132,10 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._otherExpense.Rows.Count > 0)
                             {
-                                DataRow[] array8 = this._otherExpense.Select(_g.d.erp_expenses_list._code + " = '" + code + "'");
-                                if (accountCode.ToUpper() == "&ACC&" && array8.Length != 0 && array8.Length != 0)
+                                DataRow[] expenseRows = this._otherExpense.Select(_g.d.erp_expenses_list._code + " = '" + code + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && expenseRows.Length != 0 && expenseRows.Length != 0)
                                 {
-                                    accountCodeFound = array8[0][_g.d.erp_expenses_list._gl_account_code].ToString().Trim();
+                                    accountCodeFound = expenseRows[0][_g.d.erp_expenses_list._gl_account_code].ToString().Trim();
                                     amount = MyLib._myGlobal._decimalPhase(row["sum_amount_exclude_vat"].ToString());
                                 }
                             }
@@ -146,10 +146,10 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._otherIncome.Rows.Count > 0)
                             {
-                                DataRow[] array9 = this._otherIncome.Select(_g.d.erp_income_list._code + " = '" + code + "'");
-                                if (accountCode.ToUpper() == "&ACC&" && array9.Length != 0 && array9.Length != 0)
+                                DataRow[] incomeRows = this._otherIncome.Select(_g.d.erp_income_list._code + " = '" + code + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && incomeRows.Length != 0 && incomeRows.Length != 0)
                                 {
-                                    accountCodeFound = array9[0][_g.d.erp_income_list._gl_account_code].ToString().Trim();
+                                    accountCodeFound = incomeRows[0][_g.d.erp_income_list._gl_account_code].ToString().Trim();
                                     amount = MyLib._myGlobal._decimalPhase(row["sum_amount_exclude_vat"].ToString());
                                 }
                             }
@@ -160,13 +160,13 @@ namespace VELRETEC {
                             code = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
                             if (this._icInventory.Rows.Count > 0)
                             {
-                                DataRow[] array10 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + code + "'");
-                                if (array10.Length != 0)
+                                DataRow[] productRows = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + code + "'");
+                                if (productRows.Length != 0)
                                 {
                                     switch(accountCode.ToUpper())
                                     {
                                         case "&ACC1&":
-                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -174,7 +174,7 @@ namespace VELRETEC {
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
                                         case "&ACC2&":
-                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -182,7 +182,7 @@ namespace VELRETEC {
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
                                         case "&ACC3&":
-                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -190,7 +190,7 @@ namespace VELRETEC {
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
                                         case "&ACC4&":
-                                        accountCodeFound = array10[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -212,13 +212,13 @@ namespace VELRETEC {
                             code = row[_g.d.ic_trans_detail._item_code].ToString().Trim();
                             if (this._icInventory.Rows.Count > 0)
                             {
-                                DataRow[] array11 = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + code + "'");
-                                if (array11.Length != 0)
+                                DataRow[] productRows = this._icInventory.Select(_g.d.ic_inventory._code + " = '" + code + "'");
+                                if (productRows.Length != 0)
                                 {
                                     switch(accountCode.ToUpper())
                                     {
                                         case "&ACC1&":
-                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_1].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -226,7 +226,7 @@ namespace VELRETEC {
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
                                         break;
                                         case "&ACC2&":
-                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_2].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -234,7 +234,7 @@ namespace VELRETEC {
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_of_cost].ToString());
                                         break;
                                         case "&ACC3&":
-                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_3].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -242,7 +242,7 @@ namespace VELRETEC {
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.ic_trans_detail._sum_amount_exclude_vat].ToString());
                                         break;
                                         case "&ACC4&":
-                                        accountCodeFound = array11[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
+                                        accountCodeFound = productRows[0][_g.d.ic_inventory._account_code_4].ToString().Trim();
                                         if (accountCodeFound.Length == 0)
                                         {
                                             accountCodeFound = overCode;
@@ -264,10 +264,10 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._trans_number].ToString().Trim();
                             if (this._pettyCash.Rows.Count > 0)
                             {
-                                DataRow[] array12 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + code + "'");
-                                if (accountCode.ToUpper() == "&ACC&" && array12.Length != 0 && array12.Length != 0)
+                                DataRow[] pettyCashRows = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + code + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && pettyCashRows.Length != 0 && pettyCashRows.Length != 0)
                                 {
-                                    accountCodeFound = array12[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
+                                    accountCodeFound = pettyCashRows[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
                                     amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                 }
                             }
@@ -278,10 +278,10 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._pettyCash.Rows.Count > 0)
                             {
-                                DataRow[] array13 = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + code + "'");
-                                if (accountCode.ToUpper() == "&ACC&" && array13.Length != 0 && array13.Length != 0)
+                                DataRow[] pettyCashRows = this._pettyCash.Select(_g.d.cb_petty_cash._code + " = '" + code + "'");
+                                if (accountCode.ToUpper() == "&ACC&" && pettyCashRows.Length != 0 && pettyCashRows.Length != 0)
                                 {
-                                    accountCodeFound = array13[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
+                                    accountCodeFound = pettyCashRows[0][_g.d.cb_petty_cash._chart_of_account].ToString().Trim();
                                     amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                 }
                             }
@@ -292,20 +292,20 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array14 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                                DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    if (array14.Length != 0 && array14.Length != 0)
+                                    if (passBookRows.Length != 0 && passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array14[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
                                     case "&ACCBANK2&":
-                                    if (array14.Length != 0)
+                                    if (passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array14[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
@@ -319,21 +319,21 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array15 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                                DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    if (array15.Length != 0 && array15.Length != 0)
+                                    if (passBookRows.Length != 0 && passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array15[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
                                         amount = upDownAmount;
                                         break;
                                     }
                                     break;
                                     case "&ACCBANK2&":
-                                    if (array15.Length != 0)
+                                    if (passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array15[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
                                         amount = upDownAmount;
                                     }
                                     break;
@@ -346,21 +346,21 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array16 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
-                                DataRow[] array17 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
+                                DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                                DataRow[] transNumberPassBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    if (array17.Length != 0 && array17.Length != 0)
+                                    if (transNumberPassBookRows.Length != 0 && transNumberPassBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array17[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        accountCodeFound = transNumberPassBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
                                     case "&ACCBANK2&":
-                                    if (array16.Length != 0)
+                                    if (passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array16[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
@@ -373,21 +373,21 @@ namespace VELRETEC {
                             code = row[_g.d.cb_trans_detail._pass_book_code].ToString().Trim();
                             if (this._passBook.Rows.Count > 0)
                             {
-                                DataRow[] array18 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
-                                DataRow[] array19 = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
+                                DataRow[] passBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + code + "'");
+                                DataRow[] transNumberPassBookRows = this._passBook.Select(_g.d.erp_pass_book._code + " = '" + row[_g.d.cb_trans_detail._trans_number].ToString().Trim() + "'");
                                 switch(accountCode.ToUpper())
                                 {
                                     case "&ACCBANK1&":
-                                    if (array19.Length != 0 && array19.Length != 0)
+                                    if (transNumberPassBookRows.Length != 0 && transNumberPassBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array19[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
+                                        accountCodeFound = transNumberPassBookRows[0][_g.d.erp_pass_book._account_code_1].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
                                     case "&ACCBANK2&":
-                                    if (array18.Length != 0)
+                                    if (passBookRows.Length != 0)
                                     {
-                                        accountCodeFound = array18[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
+                                        accountCodeFound = passBookRows[0][_g.d.erp_pass_book._account_code_2].ToString().Trim();
                                         amount = MyLib._myGlobal._decimalPhase(row[_g.d.cb_trans_detail._amount].ToString());
                                     }
                                     break;
