@@ -443,186 +443,186 @@ namespace VELRETEC {
                                 {
                                     if (distType == _accountDistType.การจัดสรร)
                                     {
-                                        DataRow[] array22 = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_allocate._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_allocate._doc_no + " = '" + docNo + "' " + extraWhere);
-                                        if (array22 != null && array22.Length != 0 || departmentcode.Length > 0)
+                                        DataRow[] allocateDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_allocate._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_allocate._doc_no + " = '" + docNo + "' " + extraWhere);
+                                        if (allocateDetailRows != null && allocateDetailRows.Length != 0 || departmentcode.Length > 0)
                                         {
-                                            if (array22 != null && array22.Length != 0)
+                                            if (allocateDetailRows != null && allocateDetailRows.Length != 0)
                                             {
-                                                for (int l = 0; l < array22.Length; l++)
+                                                for (int l = 0; l < allocateDetailRows.Length; l++)
                                                 {
-                                                    decimal num7 = MyLib._myGlobal._decimalPhase(array22[l][_g.d.ic_trans_detail_allocate._ratio].ToString());
-                                                    decimal num8 = MyLib._myGlobal._decimalPhase(array22[l][_g.d.ic_trans_detail_allocate._amount].ToString());
-                                                    string text5 = array22[l][_g.d.ic_trans_detail_allocate._allocate_code].ToString();
-                                                    string text6 = "";
-                                                    string filterExpression = _g.d.erp_allocate_list._code + "='" + text5 + "'";
-                                                    DataRow[] array23 = this._allocateTable.Select(filterExpression);
-                                                    if (array23.Length != 0)
+                                                    decimal ratio = MyLib._myGlobal._decimalPhase(allocateDetailRows[l][_g.d.ic_trans_detail_allocate._ratio].ToString());
+                                                    decimal splitAmount = MyLib._myGlobal._decimalPhase(allocateDetailRows[l][_g.d.ic_trans_detail_allocate._amount].ToString());
+                                                    string allocateCode = allocateDetailRows[l][_g.d.ic_trans_detail_allocate._allocate_code].ToString();
+                                                    string allocateName = "";
+                                                    string filterExpression = _g.d.erp_allocate_list._code + "='" + allocateCode + "'";
+                                                    DataRow[] allocateRows = this._allocateTable.Select(filterExpression);
+                                                    if (allocateRows.Length != 0)
                                                     {
-                                                        text6 = array23[0][_g.d.erp_allocate_list._name_1].ToString();
+                                                        allocateName = allocateRows[0][_g.d.erp_allocate_list._name_1].ToString();
                                                     }
-                                                    _glDetailOtherStruct _glDetailOtherStruct = new _glDetailOtherStruct();
-                                                    _glDetailOtherStruct._accountCode = accountCodeFound;
-                                                    _glDetailOtherStruct._accountName = nowCodeName;
-                                                    _glDetailOtherStruct._code = text5;
-                                                    _glDetailOtherStruct._name_1 = text6;
-                                                    _glDetailOtherStruct._accountDescription = descripName;
-                                                    _glDetailOtherStruct._debitOrCredit = (isDebit ? 0 : 1);
-                                                    _glDetailOtherStruct._lineNumber = this._lineNumber - 1;
-                                                    _glDetailOtherStruct._percent = num7;
-                                                    _glDetailOtherStruct._amount = num8;
-                                                    _glDetailOtherStruct._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
-                                                    _glDetailOtherStruct._lineNumberDetail = this._lineNumberDepartment;
+                                                    _glDetailOtherStruct newGLItem = new _glDetailOtherStruct();
+                                                    newGLItem._accountCode = accountCodeFound;
+                                                    newGLItem._accountName = nowCodeName;
+                                                    newGLItem._code = allocateCode;
+                                                    newGLItem._name_1 = allocateName;
+                                                    newGLItem._accountDescription = descripName;
+                                                    newGLItem._debitOrCredit = (isDebit ? 0 : 1);
+                                                    newGLItem._lineNumber = this._lineNumber - 1;
+                                                    newGLItem._percent = ratio;
+                                                    newGLItem._amount = splitAmount;
+                                                    newGLItem._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                                    newGLItem._lineNumberDetail = this._lineNumberDepartment;
                                                     this._lineNumberDepartment++;
-                                                    glTemp._glAllocateDetail.Add(_glDetailOtherStruct);
+                                                    glTemp._glAllocateDetail.Add(newGLItem);
                                                 }
                                             }
                                             else if (departmentcode.Length > 0)
                                             {
-                                                string text7 = "";
+                                                string allocateName = "";
                                                 string filterExpression2 = _g.d.erp_allocate_list._code + "='" + departmentcode + "' ";
-                                                DataRow[] array24 = this._allocateTable.Select(filterExpression2);
-                                                if (array24.Length != 0)
+                                                DataRow[] allocateRows = this._allocateTable.Select(filterExpression2);
+                                                if (allocateRows.Length != 0)
                                                 {
-                                                    text7 = array24[0][_g.d.erp_allocate_list._name_1].ToString();
+                                                    allocateName = allocateRows[0][_g.d.erp_allocate_list._name_1].ToString();
                                                 }
-                                                _glDetailOtherStruct _glDetailOtherStruct2 = new _glDetailOtherStruct();
-                                                _glDetailOtherStruct2._accountCode = accountCodeFound;
-                                                _glDetailOtherStruct2._accountName = nowCodeName;
-                                                _glDetailOtherStruct2._code = departmentcode;
-                                                _glDetailOtherStruct2._name_1 = text7;
-                                                _glDetailOtherStruct2._accountDescription = descripName;
-                                                _glDetailOtherStruct2._debitOrCredit = (isDebit ? 0 : 1);
-                                                _glDetailOtherStruct2._lineNumber = this._lineNumber - 1;
-                                                _glDetailOtherStruct2._percent = 100.0m;
-                                                _glDetailOtherStruct2._amount = amount;
-                                                _glDetailOtherStruct2._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
-                                                _glDetailOtherStruct2._lineNumberDetail = this._lineNumberDepartment;
+                                                _glDetailOtherStruct newGLItem = new _glDetailOtherStruct();
+                                                newGLItem._accountCode = accountCodeFound;
+                                                newGLItem._accountName = nowCodeName;
+                                                newGLItem._code = departmentcode;
+                                                newGLItem._name_1 = allocateName;
+                                                newGLItem._accountDescription = descripName;
+                                                newGLItem._debitOrCredit = (isDebit ? 0 : 1);
+                                                newGLItem._lineNumber = this._lineNumber - 1;
+                                                newGLItem._percent = 100.0m;
+                                                newGLItem._amount = amount;
+                                                newGLItem._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                                newGLItem._lineNumberDetail = this._lineNumberDepartment;
                                                 this._lineNumberDepartment++;
-                                                glTemp._glAllocateDetail.Add(_glDetailOtherStruct2);
+                                                glTemp._glAllocateDetail.Add(newGLItem);
                                             }
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    DataRow[] array25 = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_project._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_project._doc_no + " = '" + docNo + "' " + extraWhere);
-                                    if (array25 != null && array25.Length != 0 || departmentcode.Length > 0)
+                                    DataRow[] projectDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_project._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_project._doc_no + " = '" + docNo + "' " + extraWhere);
+                                    if (projectDetailRows != null && projectDetailRows.Length != 0 || departmentcode.Length > 0)
                                     {
-                                        if (array25 != null && array25.Length != 0)
+                                        if (projectDetailRows != null && projectDetailRows.Length != 0)
                                         {
-                                            for (int m = 0; m < array25.Length; m++)
+                                            for (int m = 0; m < projectDetailRows.Length; m++)
                                             {
-                                                decimal num9 = MyLib._myGlobal._decimalPhase(array25[m][_g.d.ic_trans_detail_project._ratio].ToString());
-                                                decimal num10 = MyLib._myGlobal._decimalPhase(array25[m][_g.d.ic_trans_detail_project._amount].ToString());
-                                                string text8 = array25[m][_g.d.ic_trans_detail_project._project_code].ToString();
-                                                string text9 = "";
-                                                string filterExpression3 = _g.d.erp_project_list._code + "='" + text8 + "'";
-                                                DataRow[] array26 = this._projectTable.Select(filterExpression3);
-                                                if (array26.Length != 0)
+                                                decimal ratio = MyLib._myGlobal._decimalPhase(projectDetailRows[m][_g.d.ic_trans_detail_project._ratio].ToString());
+                                                decimal splitAmount = MyLib._myGlobal._decimalPhase(projectDetailRows[m][_g.d.ic_trans_detail_project._amount].ToString());
+                                                string projectCode = projectDetailRows[m][_g.d.ic_trans_detail_project._project_code].ToString();
+                                                string projectName = "";
+                                                string filterExpression3 = _g.d.erp_project_list._code + "='" + projectCode + "'";
+                                                DataRow[] projectRows = this._projectTable.Select(filterExpression3);
+                                                if (projectRows.Length != 0)
                                                 {
-                                                    text9 = array26[0][_g.d.erp_project_list._name_1].ToString();
+                                                    projectName = projectRows[0][_g.d.erp_project_list._name_1].ToString();
                                                 }
-                                                _glDetailOtherStruct _glDetailOtherStruct3 = new _glDetailOtherStruct();
-                                                _glDetailOtherStruct3._accountCode = accountCodeFound;
-                                                _glDetailOtherStruct3._accountName = nowCodeName;
-                                                _glDetailOtherStruct3._code = text8;
-                                                _glDetailOtherStruct3._name_1 = text9;
-                                                _glDetailOtherStruct3._accountDescription = descripName;
-                                                _glDetailOtherStruct3._debitOrCredit = (isDebit ? 0 : 1);
-                                                _glDetailOtherStruct3._lineNumber = this._lineNumber - 1;
-                                                _glDetailOtherStruct3._percent = num9;
-                                                _glDetailOtherStruct3._amount = num10;
-                                                _glDetailOtherStruct3._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
-                                                _glDetailOtherStruct3._lineNumberDetail = this._lineNumberDepartment;
+                                                _glDetailOtherStruct newGLItem = new _glDetailOtherStruct();
+                                                newGLItem._accountCode = accountCodeFound;
+                                                newGLItem._accountName = nowCodeName;
+                                                newGLItem._code = projectCode;
+                                                newGLItem._name_1 = projectName;
+                                                newGLItem._accountDescription = descripName;
+                                                newGLItem._debitOrCredit = (isDebit ? 0 : 1);
+                                                newGLItem._lineNumber = this._lineNumber - 1;
+                                                newGLItem._percent = ratio;
+                                                newGLItem._amount = splitAmount;
+                                                newGLItem._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                                newGLItem._lineNumberDetail = this._lineNumberDepartment;
                                                 this._lineNumberDepartment++;
-                                                glTemp._glProjectDetail.Add(_glDetailOtherStruct3);
+                                                glTemp._glProjectDetail.Add(newGLItem);
                                             }
                                         }
                                         else if (departmentcode.Length > 0)
                                         {
-                                            string text10 = "";
+                                            string projectName = "";
                                             string filterExpression4 = _g.d.erp_project_list._code + "='" + departmentcode + "' ";
-                                            DataRow[] array27 = this._projectTable.Select(filterExpression4);
-                                            if (array27.Length != 0)
+                                            DataRow[] projectRows = this._projectTable.Select(filterExpression4);
+                                            if (projectRows.Length != 0)
                                             {
-                                                text10 = array27[0][_g.d.erp_project_list._name_1].ToString();
+                                                projectName = projectRows[0][_g.d.erp_project_list._name_1].ToString();
                                             }
-                                            _glDetailOtherStruct _glDetailOtherStruct4 = new _glDetailOtherStruct();
-                                            _glDetailOtherStruct4._accountCode = accountCodeFound;
-                                            _glDetailOtherStruct4._accountName = nowCodeName;
-                                            _glDetailOtherStruct4._code = departmentcode;
-                                            _glDetailOtherStruct4._name_1 = text10;
-                                            _glDetailOtherStruct4._accountDescription = descripName;
-                                            _glDetailOtherStruct4._debitOrCredit = (isDebit ? 0 : 1);
-                                            _glDetailOtherStruct4._lineNumber = this._lineNumber - 1;
-                                            _glDetailOtherStruct4._percent = 100.0m;
-                                            _glDetailOtherStruct4._amount = amount;
-                                            _glDetailOtherStruct4._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
-                                            _glDetailOtherStruct4._lineNumberDetail = this._lineNumberDepartment;
+                                            _glDetailOtherStruct newGLItem = new _glDetailOtherStruct();
+                                            newGLItem._accountCode = accountCodeFound;
+                                            newGLItem._accountName = nowCodeName;
+                                            newGLItem._code = departmentcode;
+                                            newGLItem._name_1 = projectName;
+                                            newGLItem._accountDescription = descripName;
+                                            newGLItem._debitOrCredit = (isDebit ? 0 : 1);
+                                            newGLItem._lineNumber = this._lineNumber - 1;
+                                            newGLItem._percent = 100.0m;
+                                            newGLItem._amount = amount;
+                                            newGLItem._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                            newGLItem._lineNumberDetail = this._lineNumberDepartment;
                                             this._lineNumberDepartment++;
-                                            glTemp._glProjectDetail.Add(_glDetailOtherStruct4);
+                                            glTemp._glProjectDetail.Add(newGLItem);
                                         }
                                     }
                                 }
                             }
                             else
                             {
-                                DataRow[] array28 = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_department._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_department._doc_no + " = '" + docNo + "' " + extraWhere);
-                                if (array28 != null && array28.Length != 0 || departmentcode.Length > 0)
+                                DataRow[] departmentDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_department._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_department._doc_no + " = '" + docNo + "' " + extraWhere);
+                                if (departmentDetailRows != null && departmentDetailRows.Length != 0 || departmentcode.Length > 0)
                                 {
-                                    if (array28 != null && array28.Length != 0)
+                                    if (departmentDetailRows != null && departmentDetailRows.Length != 0)
                                     {
-                                        for (int k = 0; k < array28.Length; k++)
+                                        for (int k = 0; k < departmentDetailRows.Length; k++)
                                         {
-                                            decimal num11 = MyLib._myGlobal._decimalPhase(array28[k][_g.d.ic_trans_detail_department._ratio].ToString());
-                                            decimal num12 = MyLib._myGlobal._decimalPhase(array28[k][_g.d.ic_trans_detail_department._amount].ToString());
-                                            string text11 = array28[k][_g.d.ic_trans_detail_department._department_code].ToString();
-                                            string text12 = "";
-                                            string filterExpression5 = _g.d.erp_department_list._code + "='" + text11 + "'";
-                                            DataRow[] array29 = this._departmentTable.Select(filterExpression5);
-                                            if (array29.Length != 0)
+                                            decimal ratio = MyLib._myGlobal._decimalPhase(departmentDetailRows[k][_g.d.ic_trans_detail_department._ratio].ToString());
+                                            decimal splitAmount = MyLib._myGlobal._decimalPhase(departmentDetailRows[k][_g.d.ic_trans_detail_department._amount].ToString());
+                                            string detailDepartmentCode = departmentDetailRows[k][_g.d.ic_trans_detail_department._department_code].ToString();
+                                            string departmentName = "";
+                                            string filterExpression5 = _g.d.erp_department_list._code + "='" + detailDepartmentCode + "'";
+                                            DataRow[] departmentRows = this._departmentTable.Select(filterExpression5);
+                                            if (departmentRows.Length != 0)
                                             {
-                                                text12 = array29[0][_g.d.erp_department_list._name_1].ToString();
+                                                departmentName = departmentRows[0][_g.d.erp_department_list._name_1].ToString();
                                             }
-                                            _glDetailOtherStruct _glDetailOtherStruct5 = new _glDetailOtherStruct();
-                                            _glDetailOtherStruct5._accountCode = accountCodeFound;
-                                            _glDetailOtherStruct5._accountName = nowCodeName;
-                                            _glDetailOtherStruct5._code = text11;
-                                            _glDetailOtherStruct5._name_1 = text12;
-                                            _glDetailOtherStruct5._accountDescription = descripName;
-                                            _glDetailOtherStruct5._debitOrCredit = (isDebit ? 0 : 1);
-                                            _glDetailOtherStruct5._lineNumber = i + 1;
-                                            _glDetailOtherStruct5._percent = num11;
-                                            _glDetailOtherStruct5._amount = num12;
-                                            _glDetailOtherStruct5._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
-                                            _glDetailOtherStruct5._lineNumberDetail = this._lineNumberDepartment;
+                                            _glDetailOtherStruct newGLItem = new _glDetailOtherStruct();
+                                            newGLItem._accountCode = accountCodeFound;
+                                            newGLItem._accountName = nowCodeName;
+                                            newGLItem._code = detailDepartmentCode;
+                                            newGLItem._name_1 = departmentName;
+                                            newGLItem._accountDescription = descripName;
+                                            newGLItem._debitOrCredit = (isDebit ? 0 : 1);
+                                            newGLItem._lineNumber = i + 1;
+                                            newGLItem._percent = ratio;
+                                            newGLItem._amount = splitAmount;
+                                            newGLItem._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                            newGLItem._lineNumberDetail = this._lineNumberDepartment;
                                             this._lineNumberDepartment++;
-                                            glTemp._glDepartmentDetail.Add(_glDetailOtherStruct5);
+                                            glTemp._glDepartmentDetail.Add(newGLItem);
                                         }
                                     }
                                     else if (departmentcode.Length > 0)
                                     {
-                                        string text13 = "";
+                                        string departmentName = "";
                                         string filterExpression6 = _g.d.erp_department_list._code + "='" + departmentcode + "' ";
-                                        DataRow[] array30 = this._departmentTable.Select(filterExpression6);
-                                        if (array30.Length != 0)
+                                        DataRow[] departmentRows = this._departmentTable.Select(filterExpression6);
+                                        if (departmentRows.Length != 0)
                                         {
-                                            text13 = array30[0][_g.d.erp_department_list._name_1].ToString();
+                                            departmentName = departmentRows[0][_g.d.erp_department_list._name_1].ToString();
                                         }
-                                        _glDetailOtherStruct _glDetailOtherStruct6 = new _glDetailOtherStruct();
-                                        _glDetailOtherStruct6._accountCode = accountCodeFound;
-                                        _glDetailOtherStruct6._accountName = nowCodeName;
-                                        _glDetailOtherStruct6._code = departmentcode;
-                                        _glDetailOtherStruct6._name_1 = text13;
-                                        _glDetailOtherStruct6._accountDescription = descripName;
-                                        _glDetailOtherStruct6._debitOrCredit = (isDebit ? 0 : 1);
-                                        _glDetailOtherStruct6._lineNumber = i + 1;
-                                        _glDetailOtherStruct6._percent = 100.0m;
-                                        _glDetailOtherStruct6._amount = amount;
-                                        _glDetailOtherStruct6._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
-                                        _glDetailOtherStruct6._lineNumberDetail = this._lineNumberDepartment;
+                                        _glDetailOtherStruct newGLItem = new _glDetailOtherStruct();
+                                        newGLItem._accountCode = accountCodeFound;
+                                        newGLItem._accountName = nowCodeName;
+                                        newGLItem._code = departmentcode;
+                                        newGLItem._name_1 = departmentName;
+                                        newGLItem._accountDescription = descripName;
+                                        newGLItem._debitOrCredit = (isDebit ? 0 : 1);
+                                        newGLItem._lineNumber = i + 1;
+                                        newGLItem._percent = 100.0m;
+                                        newGLItem._amount = amount;
+                                        newGLItem._sortStr = (isDebit ? "0" : "1") + accountCodeFound;
+                                        newGLItem._lineNumberDetail = this._lineNumberDepartment;
                                         this._lineNumberDepartment++;
-                                        glTemp._glDepartmentDetail.Add(_glDetailOtherStruct6);
+                                        glTemp._glDepartmentDetail.Add(newGLItem);
                                     }
                                 }
                             }
