@@ -454,8 +454,7 @@ namespace VELRETEC {
                                                     decimal splitAmount = MyLib._myGlobal._decimalPhase(allocateDetailRows[l][_g.d.ic_trans_detail_allocate._amount].ToString());
                                                     string allocateCode = allocateDetailRows[l][_g.d.ic_trans_detail_allocate._allocate_code].ToString();
                                                     string allocateName = "";
-                                                    string filterExpression = _g.d.erp_allocate_list._code + "='" + allocateCode + "'";
-                                                    DataRow[] allocateRows = this._allocateTable.Select(filterExpression);
+                                                    DataRow[] allocateRows = this._allocateTable.Select(_g.d.erp_allocate_list._code + "='" + allocateCode + "'");
                                                     if (allocateRows.Length != 0)
                                                     {
                                                         allocateName = allocateRows[0][_g.d.erp_allocate_list._name_1].ToString();
@@ -479,8 +478,7 @@ namespace VELRETEC {
                                             else if (departmentcode.Length > 0)
                                             {
                                                 string allocateName = "";
-                                                string filterExpression2 = _g.d.erp_allocate_list._code + "='" + departmentcode + "' ";
-                                                DataRow[] allocateRows = this._allocateTable.Select(filterExpression2);
+                                                DataRow[] allocateRows = this._allocateTable.Select(_g.d.erp_allocate_list._code + "='" + departmentcode + "' ");
                                                 if (allocateRows.Length != 0)
                                                 {
                                                     allocateName = allocateRows[0][_g.d.erp_allocate_list._name_1].ToString();
@@ -516,8 +514,7 @@ namespace VELRETEC {
                                                 decimal splitAmount = MyLib._myGlobal._decimalPhase(projectDetailRows[m][_g.d.ic_trans_detail_project._amount].ToString());
                                                 string projectCode = projectDetailRows[m][_g.d.ic_trans_detail_project._project_code].ToString();
                                                 string projectName = "";
-                                                string filterExpression3 = _g.d.erp_project_list._code + "='" + projectCode + "'";
-                                                DataRow[] projectRows = this._projectTable.Select(filterExpression3);
+                                                DataRow[] projectRows = this._projectTable.Select(_g.d.erp_project_list._code + "='" + projectCode + "'");
                                                 if (projectRows.Length != 0)
                                                 {
                                                     projectName = projectRows[0][_g.d.erp_project_list._name_1].ToString();
@@ -541,8 +538,7 @@ namespace VELRETEC {
                                         else if (departmentcode.Length > 0)
                                         {
                                             string projectName = "";
-                                            string filterExpression4 = _g.d.erp_project_list._code + "='" + departmentcode + "' ";
-                                            DataRow[] projectRows = this._projectTable.Select(filterExpression4);
+                                            DataRow[] projectRows = this._projectTable.Select(_g.d.erp_project_list._code + "='" + departmentcode + "' ");
                                             if (projectRows.Length != 0)
                                             {
                                                 projectName = projectRows[0][_g.d.erp_project_list._name_1].ToString();
@@ -578,8 +574,7 @@ namespace VELRETEC {
                                             decimal splitAmount = MyLib._myGlobal._decimalPhase(departmentDetailRows[k][_g.d.ic_trans_detail_department._amount].ToString());
                                             string detailDepartmentCode = departmentDetailRows[k][_g.d.ic_trans_detail_department._department_code].ToString();
                                             string departmentName = "";
-                                            string filterExpression5 = _g.d.erp_department_list._code + "='" + detailDepartmentCode + "'";
-                                            DataRow[] departmentRows = this._departmentTable.Select(filterExpression5);
+                                            DataRow[] departmentRows = this._departmentTable.Select(_g.d.erp_department_list._code + "='" + detailDepartmentCode + "'");
                                             if (departmentRows.Length != 0)
                                             {
                                                 departmentName = departmentRows[0][_g.d.erp_department_list._name_1].ToString();
@@ -603,8 +598,7 @@ namespace VELRETEC {
                                     else if (departmentcode.Length > 0)
                                     {
                                         string departmentName = "";
-                                        string filterExpression6 = _g.d.erp_department_list._code + "='" + departmentcode + "' ";
-                                        DataRow[] departmentRows = this._departmentTable.Select(filterExpression6);
+                                        DataRow[] departmentRows = this._departmentTable.Select(_g.d.erp_department_list._code + "='" + departmentcode + "' ");
                                         if (departmentRows.Length != 0)
                                         {
                                             departmentName = departmentRows[0][_g.d.erp_department_list._name_1].ToString();
