@@ -27,62 +27,62 @@ namespace NorreRel.DataTransfer
 
         public override void LoadPage(int page)
         {
-            string str = " join (" + " select doc_no, trans_flag from ic_trans " + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 44 and last_status = 0 " + " and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + " AND upper(erp_doc_format.form_code_5) = 'R' " + this.addTransferFilterCommand(false) + " order by doc_date, doc_no limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString() + " ) as ic_trans on ic_trans.doc_no = {0} and ic_trans.trans_flag = {1} ";
+            string tableJoinIcTrans = " join (" + " select doc_no, trans_flag from ic_trans " + " join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 44 and last_status = 0 " + " and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + " AND upper(erp_doc_format.form_code_5) = 'R' " + this.addTransferFilterCommand(false) + " order by doc_date, doc_no limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString() + " ) as ic_trans on ic_trans.doc_no = {0} and ic_trans.trans_flag = {1} ";
             StringBuilder builder = new StringBuilder();
             builder.Append(MyLib._myGlobal._xmlHeader + "<node>");
-            string t = "select ic_trans.* from ic_trans join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 44 and last_status = 0  " + " and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + " AND upper(erp_doc_format.form_code_5) = 'R' " + this.addTransferFilterCommand(false) + " order by ic_trans.doc_date, ic_trans.doc_no limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString();
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(t));
-            string str3 = " select ic_trans_detail.* from ic_trans_detail " + string.Format(str, "ic_trans_detail.doc_no", "ic_trans_detail.trans_flag");
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str3));
-            string str4 = " select gl_journal_vat_sale.* from gl_journal_vat_sale " + string.Format(str, "gl_journal_vat_sale.doc_no", "gl_journal_vat_sale.trans_flag");
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str4));
-            string str5 = " select cb_trans.* from cb_trans " + string.Format(str, "cb_trans.doc_no", "cb_trans.trans_flag");
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str5));
-            string str6 = " select cb_trans_detail.* from cb_trans_detail " + string.Format(str, "cb_trans_detail.doc_no", "cb_trans_detail.trans_flag");
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str6));
-            string str7 = " select ic_trans_shipment.* from ic_trans_shipment " + string.Format(str, "ic_trans_shipment.doc_no", "ic_trans_shipment.trans_flag");
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str7));
+            string mainICTransQuery = "select ic_trans.* from ic_trans join erp_doc_format on erp_doc_format.code = ic_trans.doc_format_code " + " where ic_trans.trans_flag = 44 and last_status = 0  " + " and ic_trans.doc_date between '" + base.transferOption.fromDate + "' and '" + base.transferOption.toDate + "' " + " AND upper(erp_doc_format.form_code_5) = 'R' " + this.addTransferFilterCommand(false) + " order by ic_trans.doc_date, ic_trans.doc_no limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString();
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(mainICTransQuery));
+            string ic_trans_detail = " select ic_trans_detail.* from ic_trans_detail " + string.Format(tableJoinIcTrans, "ic_trans_detail.doc_no", "ic_trans_detail.trans_flag");
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(ic_trans_detail));
+            string gl_journal_vat_sale = " select gl_journal_vat_sale.* from gl_journal_vat_sale " + string.Format(tableJoinIcTrans, "gl_journal_vat_sale.doc_no", "gl_journal_vat_sale.trans_flag");
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(gl_journal_vat_sale));
+            string cb_trans = " select cb_trans.* from cb_trans " + string.Format(tableJoinIcTrans, "cb_trans.doc_no", "cb_trans.trans_flag");
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(cb_trans));
+            string cb_trans_detail = " select cb_trans_detail.* from cb_trans_detail " + string.Format(tableJoinIcTrans, "cb_trans_detail.doc_no", "cb_trans_detail.trans_flag");
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(cb_trans_detail));
+            string ic_trans_shipment = " select ic_trans_shipment.* from ic_trans_shipment " + string.Format(tableJoinIcTrans, "ic_trans_shipment.doc_no", "ic_trans_shipment.trans_flag");
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(ic_trans_shipment));
             builder.Append("</node>");
             ArrayList list = new MyLib._myFrameWork()._queryListGetData(MyLib._myGlobal._databaseName, builder.ToString());
             if (list.Count > 0)
             {
-                DataTable table = ((DataSet) list[0]).Tables[0];
-                DataTable table2 = ((DataSet) list[1]).Tables[0];
-                DataTable table3 = ((DataSet) list[2]).Tables[0];
-                DataTable table4 = ((DataSet) list[3]).Tables[0];
-                DataTable table5 = ((DataSet) list[4]).Tables[0];
-                DataTable table6 = ((DataSet) list[5]).Tables[0];
-                for (int i = 0; i < table.Rows.Count; i++)
+                DataTable inventoryHeadTable = ((DataSet) list[0]).Tables[0];
+                DataTable inventoryDetailTable = ((DataSet) list[1]).Tables[0];
+                DataTable inventoryVatSaleTable = ((DataSet) list[2]).Tables[0];
+                DataTable inventoryPayMentTable = ((DataSet) list[3]).Tables[0];
+                DataTable inventoryPayMentDetailTable = ((DataSet) list[4]).Tables[0];
+                DataTable inventoryShipmentTable = ((DataSet) list[5]).Tables[0];
+                for (int i = 0; i < inventoryHeadTable.Rows.Count; i++)
                 {
-                    DataRow dr = table.Rows[i];
-                    string item = dr["doc_no"].ToString();
+                    DataRow dr = inventoryHeadTable.Rows[i];
+                    string docNo = dr["doc_no"].ToString();
                     InventoryTransaction transaction = new InventoryTransaction();
                     transaction.LoadFromDataRow(dr);
-                    if (table2.Rows.Count > 0)
+                    if (inventoryDetailTable.Rows.Count > 0)
                     {
-                        DataRow[] drs = table2.Select("doc_no = '" + item + "' ");
-                        transaction.SetDataRowDetail(drs);
+                        DataRow[] findRow = inventoryDetailTable.Select("doc_no = '" + docNo + "' ");
+                        transaction.SetDataRowDetail(findRow);
                     }
-                    if (table3.Rows.Count > 0)
+                    if (inventoryVatSaleTable.Rows.Count > 0)
                     {
-                        DataRow[] rowArray2 = table3.Select("doc_no = '" + item + "' ");
-                        transaction.SetDataRowVatSale(rowArray2);
+                        DataRow[] findRow = inventoryVatSaleTable.Select("doc_no = '" + docNo + "' ");
+                        transaction.SetDataRowVatSale(findRow);
                     }
-                    if (table4.Rows.Count > 0)
+                    if (inventoryPayMentTable.Rows.Count > 0)
                     {
-                        DataRow[] rowArray3 = table4.Select("doc_no = '" + item + "' ");
-                        transaction.SetPayment(rowArray3);
+                        DataRow[] findRow = inventoryPayMentTable.Select("doc_no = '" + docNo + "' ");
+                        transaction.SetPayment(findRow);
                     }
-                    if (table5.Rows.Count > 0)
+                    if (inventoryPayMentDetailTable.Rows.Count > 0)
                     {
-                        transaction.SetPaymentDetail(table5, item);
+                        transaction.SetPaymentDetail(inventoryPayMentDetailTable, docNo);
                     }
-                    if (table6.Rows.Count > 0)
+                    if (inventoryShipmentTable.Rows.Count > 0)
                     {
-                        DataRow[] rowArray4 = table6.Select("doc_no = '" + item + "' ");
-                        if (rowArray4.Length > 0)
+                        DataRow[] findRow = inventoryShipmentTable.Select("doc_no = '" + docNo + "' ");
+                        if (findRow.Length > 0)
                         {
-                            transaction.SetShipment(rowArray4[0]);
+                            transaction.SetShipment(findRow[0]);
                         }
                     }
                     base.dataList.Add(transaction);
@@ -97,8 +97,7 @@ namespace NorreRel.DataTransfer
                 string docNo = ((InventoryTransaction) base.dataList[i]).doc_no;
                 if (docNo.StartsWith("R"))
                 {
-                    string str2 = "T" + docNo.Substring(1);
-                    ((InventoryTransaction) base.dataList[i]).setDocNo(str2, true);
+                    ((InventoryTransaction) base.dataList[i]).setDocNo("T" + docNo.Substring(1), true);
                 }
                 ((InventoryTransaction) base.dataList[i]).setVatType(_g.g._vatTypeEnum.รวมใน);
                 if (this._adjustSalePricePercent.Length > 0)
