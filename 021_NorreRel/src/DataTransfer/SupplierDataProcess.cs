@@ -16,32 +16,32 @@ namespace NorreRel.DataTransfer
 
         public override void LoadPage(int page)
         {
-            string str = " join (" + " select code from ap_supplier " + this.addTransferFilterCommand(true) + " order by code limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString() + " ) as ap_supplier on ap_supplier.code = {0}  ";
+            string tableFilterForJoin = " join (" + " select code from ap_supplier " + this.addTransferFilterCommand(true) + " order by code limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString() + " ) as ap_supplier on ap_supplier.code = {0}  ";
             StringBuilder builder = new StringBuilder();
             builder.Append(MyLib._myGlobal._xmlHeader + "<node>");
-            string t = "select * from ap_supplier " + this.addTransferFilterCommand(true) + " order by ap_supplier.code limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString();
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(t));
-            string str3 = " select ap_supplier_detail.* from ap_supplier_detail " + string.Format(str, "ap_supplier_detail.ap_code");
-            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(str3));
+            string strComm1 = "select * from ap_supplier " + this.addTransferFilterCommand(true) + " order by ap_supplier.code limit " + base.recordPerPage.ToString() + " offset " + this.offsetPage(page).ToString();
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(strComm1));
+            string strComm2 = " select ap_supplier_detail.* from ap_supplier_detail " + string.Format(tableFilterForJoin, "ap_supplier_detail.ap_code");
+            builder.Append(MyLib._myUtil._convertTextToXmlForQuery(strComm2));
             builder.Append("</node>");
             ArrayList list = new MyLib._myFrameWork()._queryListGetData(MyLib._myGlobal._databaseName, builder.ToString());
             if (list.Count > 0)
             {
                 DataTable table = ((DataSet) list[0]).Tables[0];
-                DataTable table2 = ((DataSet) list[1]).Tables[0];
+                DataTable tableDetail = ((DataSet) list[1]).Tables[0];
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
                     DataRow dr = table.Rows[i];
-                    string item = dr["code"].ToString();
+                    string code = dr["code"].ToString();
                     APSupplier supplier = new APSupplier();
                     supplier.LoadFromDataRow(dr);
-                    if (table2.Rows.Count > 0)
+                    if (tableDetail.Rows.Count > 0)
                     {
-                        DataRow[] rowArray = table2.Select("ap_code = '" + item + "' ");
-                        if (rowArray.Length > 0)
+                        DataRow[] rowDetail = tableDetail.Select("ap_code = '" + code + "' ");
+                        if (rowDetail.Length > 0)
                         {
                             supplier.SupplierDetail = new APSupplierDetail();
-                            supplier.SupplierDetail.LoadFromDataRow(rowArray[0]);
+                            supplier.SupplierDetail.LoadFromDataRow(rowDetail[0]);
                         }
                     }
                     base.dataList.Add(supplier);
