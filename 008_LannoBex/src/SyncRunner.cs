@@ -2162,6 +2162,8 @@ namespace LannoBex
                                                                                             if (__dataRecord != null)
                                                                                             {
                                                                                                 System.Text.StringBuilder __commandList = new System.Text.StringBuilder(MyLib._myGlobal._xmlHeader + "<node>");
+                                                                                                // is_sync_in as the branch's database type takes it: 1 on SQL Server, true otherwise.
+                                                                                                string __syncInValue = (_localDataType == MyLib._myGlobal._databaseType.Sql2005 || _localDataType == MyLib._myGlobal._databaseType.Sql2008) ? "1" : "true";
                                                                                                 for (int __rowRecord = 0; __rowRecord < __dataRecordSelect.Rows.Count; __rowRecord++)
                                                                                                 {
                                                                                                     System.Text.StringBuilder __queryCommand = new StringBuilder();
@@ -2217,7 +2219,7 @@ namespace LannoBex
                                                                                                                     break;
                                                                                                             }
                                                                                                         }
-                                                                                                        __queryCommand.Append(", is_sync_in=" + ((_localDataType == MyLib._myGlobal._databaseType.Sql2005 || _localDataType == MyLib._myGlobal._databaseType.Sql2008) ? "1" : "true") + " ");
+                                                                                                        __queryCommand.Append(", is_sync_in=" + __syncInValue + " ");
                                                                                                         __queryCommand.Append(" where guid='" + __guid + "'");
                                                                                                     }
                                                                                                     else
@@ -2269,7 +2271,7 @@ namespace LannoBex
                                                                                                                     break;
                                                                                                             }
                                                                                                         }
-                                                                                                        __queryCommand.Append(",'" + __guid + "', " + ((_localDataType == MyLib._myGlobal._databaseType.Sql2005 || _localDataType == MyLib._myGlobal._databaseType.Sql2008) ? "1" : "true") + ")");
+                                                                                                        __queryCommand.Append(",'" + __guid + "', " + __syncInValue + ")");
                                                                                                     }
 
                                                                                                     __commandList.Append(MyLib._myUtil._convertTextToXmlForQuery(__queryCommand.ToString()));
