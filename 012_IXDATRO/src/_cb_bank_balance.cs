@@ -110,7 +110,7 @@ namespace IXDATRO
                     // re-inserts the row, can carry them over instead of stamping the editing user
                     // as creator.
                     _lastCreaterCode = _ictransDatatable.Rows[0][_g.d.ic_trans._creator_code].ToString();
-                    _createDateTime = (_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? ((DateTime)_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime]).ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US")) : "";
+                    _createDateTime = (_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? MyLib._myGlobal._convertDateTimeToQuery((DateTime)_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime]) : "";
                 }
                 return true;
             }// try

@@ -83,7 +83,7 @@ namespace IXDATRO
                     // Creator and creation time are kept so the delete and re-insert done by an
                     // edit preserves them.
                     _lastCreaterCode = _ictransDatatable.Rows[0][_g.d.ic_trans._creator_code].ToString();
-                    _createDateTime = (_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? ((DateTime)_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime]).ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US")) : "";
+                    _createDateTime = (_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? MyLib._myGlobal._convertDateTimeToQuery((DateTime)_ictransDatatable.Rows[0][_g.d.ic_trans._create_datetime]) : "";
                 }
                 return true;
             }// try

@@ -447,7 +447,7 @@ namespace VELRETEC.JournalProductSaleCost
                     // The creator and creation time are kept so that an edit can write them back
                     // when the header row is replaced.
                     this._lastCreaterCode = dataTable.Rows[0][_g.d.ic_trans._creator_code].ToString();
-                    this._createDateTime = (dataTable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? ((DateTime)dataTable.Rows[0][_g.d.ic_trans._create_datetime]).ToString("yyyy-MM-dd HH:mm:ss", new System.Globalization.CultureInfo("en-US")) : "";
+                    this._createDateTime = (dataTable.Rows[0][_g.d.ic_trans._create_datetime] is DateTime) ? _myGlobal._convertDateTimeToQuery((DateTime)dataTable.Rows[0][_g.d.ic_trans._create_datetime]) : "";
                 }
                 return true;
             }

@@ -279,7 +279,7 @@ namespace VELRETEC.JournalSummary
                 crud = "," + _g.d.gl_journal_summary._creator_code + "," + _g.d.gl_journal_summary._create_datetime + "," + _g.d.gl_journal_summary._last_editor_code + "," + _g.d.gl_journal_summary._lastedit_datetime;
                 // createDateTime is written in a fixed yyyy-MM-dd HH:mm:ss format; if the
                 // document had no create time it is written as null.
-                crud2 = ",'" + _sqlText(lastCreaterCode) + "', " + (this.createDateTime == new DateTime() ? "null" : "'" + this.createDateTime.ToString("yyyy-MM-dd HH:mm:ss", new CultureInfo("en-US")) + "'") + " ,'" + _myGlobal._userCode + "', now()";
+                crud2 = ",'" + _sqlText(lastCreaterCode) + "', " + (this.createDateTime == new DateTime() ? "null" : "'" + _myGlobal._convertDateTimeToQuery(this.createDateTime) + "'") + " ,'" + _myGlobal._userCode + "', now()";
             }
             else
             {
