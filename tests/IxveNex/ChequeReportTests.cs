@@ -55,6 +55,9 @@ namespace Tests.IxveNex
             Assert.Equal(4, Rows(Qc.Export(new report_chq_pay_by_status(), condition)).Count);
             condition._screen._setComboBox("chq_status", 2);
             Assert.Contains("\tรวม : 10/03/2024 เช็คผ่าน 1 ฉบับ\t700.00\t", Rows(Qc.Export(new report_chq_pay_by_status(), condition)));
+            // The document type box looks up document formats, the pass book box pass books.
+            Assert.Equal("search_erp_doc_format", ((System.Collections.ArrayList)Qc.Call(condition, "_getSearchName", "doc_format_code", "doc_format_code"))[0]);
+            Assert.Equal("screen_pass_book", ((System.Collections.ArrayList)Qc.Call(condition, "_getSearchName", "pass_book_code", "pass_book_code"))[0]);
         }
 
         [Fact]
@@ -74,6 +77,7 @@ namespace Tests.IxveNex
             }, Rows(Qc.Export(new _report_chq_receive_by_status(), condition)));
             condition._screen._setComboBox("chq_status", 2);
             Assert.Contains("\tรวม : 10/03/2024 เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t300.00\t", Rows(Qc.Export(new _report_chq_receive_by_status(), condition)));
+            Assert.Equal("search_erp_doc_format", ((System.Collections.ArrayList)Qc.Call(condition, "_getSearchName", "doc_format_code", "doc_format_code"))[0]);
         }
 
         /// <summary>CHQ200 received on RC001 (1 March) and deposited on 5 March; CHQ201 received the same day and set up as a new debt on 7 March.</summary>

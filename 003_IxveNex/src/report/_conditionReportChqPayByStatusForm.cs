@@ -42,11 +42,15 @@ namespace IxveNex.report
         }
 
         /// <summary>
-        /// Every search box, whatever its name, opens the account book lookup; the three empty
-        /// strings fill the remaining slots.
+        /// The document type box opens the document format lookup, every other box the account
+        /// book lookup; the empty strings fill the remaining slots.
         /// </summary>
         protected override ArrayList _getSearchName(string code, string textboxName)
         {
+            if (textboxName == "doc_format_code")
+            {
+                return new ArrayList() { _g.g._search_screen_erp_doc_format, _g.d.erp_doc_format._table, "", "" };
+            }
             return new ArrayList()
             {
                 "screen_pass_book","","",""
