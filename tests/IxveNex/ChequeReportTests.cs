@@ -127,6 +127,8 @@ namespace Tests.IxveNex
                 "เช็คในมือ", "\tรวม : เช็คในมือ 1 ฉบับ เช็คในเขต 1 ฉบับ\t2,000.00\t0.00\t2,000.00\t",
                 "เช็คนำฝาก", "\tรวม : เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t", "\tรวมทั้งสิ้น : 2 ฉบับ เช็คในเขต 2 ฉบับ รวมมูลค่า 12,000.00 บาท\t\t\t\t"
             }, Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), AtDate(name, new DateTime(2024, 3, 5)))));
+            // After its new debt (418) on 7 March CHQ201 is no longer in hand, though that status is not listed.
+            Assert.DoesNotContain("เช็คในมือ", Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), AtDate(name, new DateTime(2024, 3, 10)))));
             Assert.Equal(new[]
             {
                 "05/03/2024", "เช็คนำฝาก", "\tรวม : 05/03/2024 เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t", "07/03/2024", "เช็คตั้งหนี้ใหม่"
@@ -150,6 +152,11 @@ namespace Tests.IxveNex
             books._screen._setDataStr("pass_book_code", "PA:PC,PX:PZ");
             Assert.Equal(new[] { "01/03/2024", "เช็คนำฝาก", "\tรวม : 01/03/2024 เช็คนำฝาก 1 ฉบับ เช็คในเขต 1 ฉบับ\t10,000.00\t0.00\t10,000.00\t" },
                 Groups(Qc.Export(new _report_chq_receive_status_by_date(), books)).Take(3));
+            Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), books)));
+            Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_last_status_by_date(), books)));
+            // A single code and a range are alternatives too.
+            books._screen._setDataStr("pass_book_code", "PB1,PX:PZ");
+            Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_status_by_date(), books)));
             Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_status_by_date_2(), books)));
             Assert.Contains("เช็คนำฝาก", Groups(Qc.Export(new _report_chq_receive_last_status_by_date(), books)));
         }
@@ -176,6 +183,9 @@ namespace Tests.IxveNex
             _report_chq_pay_status_by_date_condition passBook = Pay(new DateTime(2024, 3, 9));
             passBook._screen._setDataStr("pass_book_code", "PB1");
             Assert.Equal(new[] { "02/03/2024", "เช็คจ่ายผ่าน" }, Groups(Qc.Export(new _report_chq_pay_status_by_date(), passBook)).Take(2));
+            passBook._screen._setDataStr("pass_book_code", "PB1,PX:PZ");
+            Assert.Equal(new[] { "02/03/2024", "เช็คจ่ายผ่าน" }, Groups(Qc.Export(new _report_chq_pay_status_by_date(), passBook)).Take(2));
+            Assert.Contains("เช็คจ่ายผ่าน", Groups(Qc.Export(new _report_chq_pay_last_status_by_date(), passBook)));
 
             List<string> last = Qc.Export(new _report_chq_pay_last_status_by_date(), Pay(new DateTime(2024, 3, 9)));
             Assert.Equal("รายงานรายละเอียดเช็คจ่าย - ณ วันที่", last[0]);

@@ -149,13 +149,13 @@ namespace IxveNex.report
                         }
                     }
 
-                    // When both plain codes and ranges are given, they are ANDed together, so a
-                    // code must satisfy both the IN list and the ranges.
+                    // When both plain codes and ranges are given, they are alternatives (OR), so a
+                    // code may match either the IN list or a range.
                     if (passBookStr.Length > 0)
                     {
-                        if (whereStr.Length > 0)
-                            whereStr.Append(" AND ");
-                        whereStr.Append(" pass_book_code in (" + passBookStr + ") ");
+                        if (passBookStr2.Length > 0)
+                            passBookStr2.Append(" OR ");
+                        passBookStr2.Append(" pass_book_code in (" + passBookStr + ") ");
                     }
 
                     if (passBookStr2.Length > 0)

@@ -117,8 +117,8 @@ namespace IxveNex.report
 
                 // The field is a comma list. Plain entries are collected into one IN list. Entries
                 // of the form A:B become BETWEEN ranges, and the ranges are joined with OR.
-                // Example: "P01,P05:P09" gives pass_book_code in ('P01') AND (pass_book_code
-                // between 'P05' and 'P09').
+                // Example: "P01,P05:P09" gives (( pass_book_code between 'P05' and 'P09') OR
+                // pass_book_code in ('P01')).
                 if (_passBookCode.Length > 0)
                 {
                     StringBuilder _tempString = new StringBuilder();
@@ -152,10 +152,10 @@ namespace IxveNex.report
                     }
                     if (_tempString.Length > 0)
                     {
-                        if (_queryWhere.Length > 0) _queryWhere.Append(" AND ");
-                        // The IN list and the range group are added as separate AND terms, so a
-                        // row must satisfy both when both kinds of entry are given.
-                        _queryWhere.Append(" pass_book_code in (" + _tempString + ") ");
+                        if (_tempStringAnd.Length > 0) _tempStringAnd.Append(" OR ");
+                        // The IN list joins the range group as one more alternative, so a row
+                        // may match either kind of entry.
+                        _tempStringAnd.Append(" pass_book_code in (" + _tempString + ") ");
                     }
                     if (_tempStringAnd.Length > 0)
                     {

@@ -119,7 +119,7 @@ namespace IxveNex.report
 
                 // The passbook filter is a comma-separated list. An entry with a colon is a range
                 // and any other entry is a single code. For example, "A01,B01:B09" yields
-                // pass_book_code in ('A01') AND ((pass_book_code between 'B01' and 'B09')).
+                // ((pass_book_code between 'B01' and 'B09') OR pass_book_code in ('A01')).
                 if (pass_book_code.Length > 0)
                 {
                     StringBuilder chooseWhere = new StringBuilder();
@@ -160,11 +160,11 @@ namespace IxveNex.report
                     }
                     if (chooseWhere.Length > 0)
                     {
-                        if (fullDateChqSql.Length > 0)
+                        if (rangeWhere.Length > 0)
                         {
-                            fullDateChqSql.Append(" AND ");
+                            rangeWhere.Append(" OR ");
                         }
-                        fullDateChqSql.Append(" pass_book_code in (" + chooseWhere + ") ");
+                        rangeWhere.Append(" pass_book_code in (" + chooseWhere + ") ");
                     }
                     if (rangeWhere.Length > 0)
                     {

@@ -127,13 +127,13 @@ namespace IxveNex.report
                         }
 
                     }
-                    // The IN list and the range group are both ANDed into the filter, so a row
-                    // must satisfy both when both are given.
+                    // The IN list joins the ranges as one more alternative (OR), and the group is
+                    // ANDed into the filter.
                     if (_passBookList.Length > 0)
                     {
-                        if (_where.Length > 0)
-                            _where.Append(" AND ");
-                        _where.Append(" pass_book_code in (" + _passBookList + ") ");
+                        if (_passBookRange.Length > 0)
+                            _passBookRange.Append(" OR ");
+                        _passBookRange.Append(" pass_book_code in (" + _passBookList + ") ");
                     }
                     if (_passBookRange.Length > 0)
                     {

@@ -76,7 +76,7 @@ namespace IxveNex.report
                 // at date: it started on or before that date and the next movement came after
                 // it. Every later condition is joined with AND, so whereCmd is never empty
                 // after this line and the length checks below always add the AND.
-                whereCmd.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) ");
+                whereCmd.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) and status not in (7,8) ");
                 // Only the from date is checked for "null". A from date given without a to date
                 // still puts the to value into the between clause.
                 if (cqReceiveDateFrom != "null")
@@ -94,8 +94,8 @@ namespace IxveNex.report
                 }
 
                 // The list is comma separated. An item such as "A:B" becomes a between range and
-                // any other item is an exact match. Example: "100,200:250" gives pass_book_code in
-                // ('100') AND ((pass_book_code between '200' and '250')). Single quotes are
+                // any other item is an exact match. Example: "100,200:250" gives ((pass_book_code
+                // between '200' and '250') OR pass_book_code in ('100')). Single quotes are
                 // doubled so that a code cannot end the literal.
                 if (chqNumberList.Length > 0)
                 {
@@ -133,9 +133,9 @@ namespace IxveNex.report
                     }//foreach
                     if (chqNumberString.Length > 0)
                     {
-                        if (whereCmd.Length > 0)
-                        whereCmd.Append(" AND ");
-                        whereCmd.Append(" pass_book_code in (" + chqNumberString + ") ");
+                        if (rangeChqString.Length > 0)
+                            rangeChqString.Append(" OR ");
+                        rangeChqString.Append(" pass_book_code in (" + chqNumberString + ") ");
                     }
                     if (rangeChqString.Length > 0)
                     {
@@ -325,10 +325,10 @@ namespace IxveNex.report
                 commandBuilder.Append(" , doc_ref ");
                 commandBuilder.Append(" , external_chq, doc_format_code ");
                 commandBuilder.Append(" from chq_movement ");
-                // Statuses 7 and 8 are dropped from the listing, yet their rows still take part in
-                // the LEAD above because the window runs before this filter. They can therefore
-                // end the period of an earlier status without being shown themselves.
-                commandBuilder.Append(" ) as chq_trans where status not in (7,8) ");
+                // Statuses 7 and 8 are dropped from the listing by the outer filter (whereCmd),
+                // so their rows still take part in the LEAD above. They can therefore end the
+                // period of an earlier status without being shown themselves.
+                commandBuilder.Append(" ) as chq_trans ");
                 commandBuilder.Append(" order by status, chq_number");
                 commandBuilder.Append(" ) ");
 
