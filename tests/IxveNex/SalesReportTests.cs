@@ -132,6 +132,9 @@ namespace Tests.IxveNex
                 "C\tItem C\t0.00\t0.00\t2.00\t200.00\t0.00 %\t12.50 %",
                 "\tรวม\t10.00\t900.00\t17.00\t1,600.00\t100.00\t100.00"
             }, rows);
+            // A product filter keeps the line's own share of the bill discount.
+            condition._screen._setDataStr(_g.d.resource_report._item_code, "A");
+            Assert.Contains("A\tItem A\t6.00\t540.00\t11.00\t1,040.00\t100.00 %\t100.00 %", Qc.Export(new report_product_sale_monthly(), condition));
         }
     }
 }

@@ -77,7 +77,8 @@ namespace IxveNex.report
                 _where.Append(" ( " + productWhere + " ) ");
             }
 
-            String whereCustom = _where.Length > 0 ? " and " + _where.ToString() : "";
+            // The filters pick lines after the bill discount was shared over all lines of the bill.
+            String whereCustom = _where.Length > 0 ? " where " + _where.ToString() : "";
 
             var queryCommon1 =
 @"with sale_return_data as (
@@ -86,7 +87,7 @@ namespace IxveNex.report
 	, sum_amount
 	, (select total_value from ic_trans where ic_trans.doc_no = ic_trans_detail.doc_no and ic_trans.trans_flag = ic_trans_detail.trans_flag) as bill_total_value
 	, (select total_discount from ic_trans where ic_trans.doc_no = ic_trans_detail.doc_no and ic_trans.trans_flag = ic_trans_detail.trans_flag) as discount_billing
-	from ic_trans_detail where trans_flag in (" + (dataMode == 1 ? "44" : "44, 48") + @") and last_status = 0 " + whereCustom + @"), detail_data_row_amount as (
+	from ic_trans_detail where trans_flag in (" + (dataMode == 1 ? "44" : "44, 48") + @") and last_status = 0 ), detail_data_row_amount as (
 	select doc_no, max(line) as last_row from sale_return_data where (sum_amount > 0 or qty > 0)
 	group by doc_no), data_discount as  (select sale_return_data.* , detail_data_row_amount.last_row
 	, case when (bill_total_value=0 ) then 0 else round(sum_amount / bill_total_value, 2) end as discout_ratio
@@ -102,7 +103,7 @@ namespace IxveNex.report
 	select doc_date, doc_no, trans_flag, cust_code, sale_code, item_code
 	, case when trans_flag = 48 then -1*qty else qty end as qty
 	, case when trans_flag = 48 then -1 else 1 end*(sum_amount - extra_discount) as sale_amount
-	from ic_trans_detail_and_discount )";
+	from ic_trans_detail_and_discount " + whereCustom + @")";
 
             var queryHeadByGroupMain =
 @", data_detail_sum as (
