@@ -300,6 +300,17 @@ namespace Tests.IxveNex
 
                 GridRowData row = new GridRowData();
                 row["ic_quality_control.doc_no"] = "QCR-0002";
+                // Saved again after an edit, it replaces only itself, not another kind of record under its number.
+                _db.Sql("insert into ic_quality_control (doc_no, doc_date, trans_flag) values ('QCR-0002', '2024-03-01', 0)");
+                Assert.True((bool)Qc.Call(screen, "loadToScreen", row, " where doc_no = 'QCR-0002' and trans_flag = 4002", true));
+                Qc.Set(screen, "_mode", 2);
+                Assert.Equal("Success", Save(() => Qc.Call(screen, "saveData"), "t_qc_retest", printed)[0]);
+                Assert.Equal(new[] { "0", "4002" }, _db.Rows("select trans_flag from ic_quality_control where doc_no = 'QCR-0002' order by trans_flag"));
+                // Its lab was written by the first save.
+                Assert.Equal(new[] { "1" }, _db.Rows("select count(*) from ic_qc_lab where lab_no = 'LAB-0002'"));
+                _db.Sql("delete from ic_quality_control where trans_flag = 0");
+                Printed("t_qc_retest");
+
                 List<string> seen = new List<string>();
                 Dialogs.Run(() => Qc.Call(screen, "deleteData", (object)new GridRowData[] { row }), seen);
                 Assert.Equal(new[] { "Success" }, seen);

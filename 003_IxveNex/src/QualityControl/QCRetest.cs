@@ -77,8 +77,8 @@ namespace IxveNex.QualityControl
         protected override string DataListExtraWhere()
         {
             // The list shows only rows with trans_flag 4002, the value saveData writes. The header
-            // delete appends this filter, so a doc_no shared with another kind of record is not
-            // removed here.
+            // deletes of deleteData and of an edit save append this filter, so a doc_no shared
+            // with another kind of record is not removed here.
             return _g.d.ic_quality_control._trans_flag + @"=4002 ";
         }
 
@@ -238,11 +238,12 @@ namespace IxveNex.QualityControl
 
             // In edit mode the old master and detail rows are deleted and then everything is
             // inserted again in the same batch. An empty _oldDocNo deletes only rows whose doc_no
-            // is empty.
+            // is empty. The header delete keeps to retest records (trans_flag 4002), as deleteData
+            // does; the detail table has no trans_flag, so details go by doc_no alone.
             if (_mode == 2)
             {
                 string _oldDocNoValue = (_oldDocNo ?? "").Replace("'", "''");
-                _query.Append(_myUtil._convertTextToXmlForQuery(@"DELETE FROM " + _g.d.ic_quality_control._table + @" where doc_no = '" + _oldDocNoValue + @"' "));
+                _query.Append(_myUtil._convertTextToXmlForQuery(@"DELETE FROM " + _g.d.ic_quality_control._table + @" where doc_no = '" + _oldDocNoValue + @"' AND " + DataListExtraWhere()));
                 _query.Append(_myUtil._convertTextToXmlForQuery(@"DELETE FROM " + _g.d.ic_quality_control_detail._table + @" where " + _g.d.ic_quality_control_detail._doc_no + @" = '" + _oldDocNoValue + @"' "));
             }
 
@@ -269,7 +270,7 @@ namespace IxveNex.QualityControl
             string _labCode = retestScreenTop1._getDataStr(_g.d.ic_quality_control._lab_retest).ToString();
             // A lab record is written only when a retest lab number was entered and a lab was
             // picked (not on an edit, whose lab was written when it was first saved).
-            if (_labCode.Trim().Length > 0 && retestScreenTop1.SelectedLab != null)
+            if (_labCode.Trim().Length > 0 && retestScreenTop1.SelectedLab != null && this._mode == 1)
             {
                 QCLab _lab = retestScreenTop1.SelectedLab;
                 // The lab record picked earlier is reused with the new lab number put in its
