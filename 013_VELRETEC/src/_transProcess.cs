@@ -393,14 +393,17 @@ namespace VELRETEC
                         _listTransDataStructs[__row].arType = __arCustomer.arStatus;
                     }
                 }
-                // shareMaster
+                // shareMaster: a code missing from its master table leaves the name as it is.
                 if (_listTransDataStructs[__row].departmentCode.Length > 0)
                 {
                     shareMaster __departmentMaster = __departmentList.Find(delegate (shareMaster x)
                     {
                         return x.code == _listTransDataStructs[__row].departmentCode;
                     });
-                    _listTransDataStructs[__row].departmentName = __departmentMaster.name;
+                    if (__departmentMaster != null)
+                    {
+                        _listTransDataStructs[__row].departmentName = __departmentMaster.name;
+                    }
                 }
                 if (_listTransDataStructs[__row].projectCode.Length > 0)
                 {
@@ -408,7 +411,10 @@ namespace VELRETEC
                     {
                         return x.code == _listTransDataStructs[__row].projectCode;
                     });
-                    _listTransDataStructs[__row].projectName = __projectMaster.name;
+                    if (__projectMaster != null)
+                    {
+                        _listTransDataStructs[__row].projectName = __projectMaster.name;
+                    }
                 }
                 if (_listTransDataStructs[__row].allocateCode.Length > 0)
                 {
@@ -416,7 +422,10 @@ namespace VELRETEC
                     {
                         return x.code == _listTransDataStructs[__row].allocateCode;
                     });
-                    _listTransDataStructs[__row].allocateName = __allocateMaster.name;
+                    if (__allocateMaster != null)
+                    {
+                        _listTransDataStructs[__row].allocateName = __allocateMaster.name;
+                    }
                 }
                 if (_listTransDataStructs[__row].sideCode.Length > 0)
                 {
@@ -424,7 +433,10 @@ namespace VELRETEC
                     {
                         return x.code == _listTransDataStructs[__row].sideCode;
                     });
-                    _listTransDataStructs[__row].sideName = __sideMaster.name;
+                    if (__sideMaster != null)
+                    {
+                        _listTransDataStructs[__row].sideName = __sideMaster.name;
+                    }
                 }
                 if (_listTransDataStructs[__row].jobCode.Length > 0)
                 {
@@ -432,7 +444,10 @@ namespace VELRETEC
                     {
                         return x.code == _listTransDataStructs[__row].jobCode;
                     });
-                    _listTransDataStructs[__row].jobName = __jobMaster.name;
+                    if (__jobMaster != null)
+                    {
+                        _listTransDataStructs[__row].jobName = __jobMaster.name;
+                    }
                 }
             }
             // clear ตัวแปร

@@ -443,7 +443,7 @@ namespace VELRETEC {
                                 {
                                     if (distType == _accountDistType.การจัดสรร)
                                     {
-                                        DataRow[] allocateDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_allocate._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_allocate._doc_no + " = '" + docNo + "' " + extraWhere);
+                                        DataRow[] allocateDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_allocate._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_allocate._doc_no + " = '" + docNo + "' and " + _g.d.ic_trans_detail_allocate._doc_line_number + " = " + row[_g.d.ic_trans_detail._line_number].ToString() + " " + extraWhere);
                                         if (allocateDetailRows != null && allocateDetailRows.Length != 0 || departmentcode.Length > 0)
                                         {
                                             if (allocateDetailRows != null && allocateDetailRows.Length != 0)
@@ -503,7 +503,7 @@ namespace VELRETEC {
                                 }
                                 else
                                 {
-                                    DataRow[] projectDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_project._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_project._doc_no + " = '" + docNo + "' " + extraWhere);
+                                    DataRow[] projectDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_project._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_project._doc_no + " = '" + docNo + "' and " + _g.d.ic_trans_detail_project._doc_line_number + " = " + row[_g.d.ic_trans_detail._line_number].ToString() + " " + extraWhere);
                                     if (projectDetailRows != null && projectDetailRows.Length != 0 || departmentcode.Length > 0)
                                     {
                                         if (projectDetailRows != null && projectDetailRows.Length != 0)
@@ -563,7 +563,7 @@ namespace VELRETEC {
                             }
                             else
                             {
-                                DataRow[] departmentDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_department._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_department._doc_no + " = '" + docNo + "' " + extraWhere);
+                                DataRow[] departmentDetailRows = (depaermentTransDetailTable.Rows.Count == 0) ? null : depaermentTransDetailTable.Select(_g.d.ic_trans_detail_department._trans_flag + " = " + _g.g._transFlagGlobal._transFlag(transFlagCompare).ToString() + " and " + _g.d.ic_trans_detail_department._doc_no + " = '" + docNo + "' and " + _g.d.ic_trans_detail_department._doc_line_number + " = " + row[_g.d.ic_trans_detail._line_number].ToString() + " " + extraWhere);
                                 if (departmentDetailRows != null && departmentDetailRows.Length != 0 || departmentcode.Length > 0)
                                 {
                                     if (departmentDetailRows != null && departmentDetailRows.Length != 0)

@@ -106,6 +106,14 @@ namespace Tests.VELRETEC
         }
 
         [Fact]
+        public void ADocumentWithADepartmentNotOnFileIsStillPosted()
+        {
+            GlData.Exec(_db, "update ic_trans set department_code = 'D99' where doc_no = 'SI-001'");
+            _post();
+            Assert.Equal(1L, Convert.ToInt64(GlData.Query("select count(*) from gl_journal where doc_no = 'SI-001'").Rows[0][0]));
+        }
+
+        [Fact]
         public void ADocumentInAClosedPeriodIsNotPosted()
         {
             GlData.Exec(_db, "update erp_account_period set status = 1 where period_year = 2024 and period_number = 1");
