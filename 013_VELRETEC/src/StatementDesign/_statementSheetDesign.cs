@@ -206,7 +206,12 @@ namespace VELRETEC.StatementDesign
 
         private void _removeCellButton_Click(object sender, EventArgs e)
         {
-            foreach (_myGridCell _cell in _gridDetailData.selectedCell)
+            // The cells are taken from the last to the first, so a removal does not move the
+            // cells and rows still to be removed.
+            List<_myGridCell> _cells = _gridDetailData.selectedCell;
+            _cells.Reverse();
+            bool _rowRemoved = false;
+            foreach (_myGridCell _cell in _cells)
             {
                 int col = _cell._column;
                 int row = _cell._row;
@@ -222,12 +227,18 @@ namespace VELRETEC.StatementDesign
                     else if (col == 0)
                     {
                         _contentSheet.contents.RemoveAt(row);
+                        _rowRemoved = true;
                         clearSelectedObject();
                         displayTree();
                     }
                 }
                 // The grid cell is blanked even when no content was removed.
                 _gridDetailData._cellUpdate(row, col, "", false);
+            }
+            // A removed row is taken out of the grid too, so grid rows and contents stay in step.
+            if (_rowRemoved)
+            {
+                loadSetting();
             }
             _gridDetailData.Invalidate();
             _removeCellButton.Enabled = false;
@@ -302,8 +313,8 @@ namespace VELRETEC.StatementDesign
             {
                 // Only rows that reach the selected column get a new cell there. Example: with
                 // column 1 selected, a 3-cell row becomes 4 cells and a 1-cell row is left as it
-                // is.
-                if (_contentSheet.contents[i].coluums.Count > _gridDetailData._selectColumn)
+                // is, as is a text row without cells.
+                if (_contentSheet.contents[i].coluums != null && _contentSheet.contents[i].coluums.Count > _gridDetailData._selectColumn)
                 {
                     _contentSheet.contents[i].coluums.Insert(_gridDetailData._selectColumn, new _financialContent());
                 }
