@@ -14,8 +14,7 @@ namespace FenvoLia
 
         /// <summary>
         /// Returns this entry followed by all descendants in depth-first pre-order, e.g. A with
-        /// children B(C) and D gives A, B, C, D. Side effect: every visited entry's Children list
-        /// is emptied, so a second call returns only this entry.
+        /// children B(C) and D gives A, B, C, D. The tree itself is left as it is.
         /// </summary>
         public _smlMenuObject[] ListAllChild()
         {
@@ -27,9 +26,6 @@ namespace FenvoLia
                 {
                     _tempReturn.AddRange(m.ListAllChild());                    
                 }
-                // Cleared after the loop so the foreach is not modifying the list it walks;
-                // children are already copied into the result.
-                Children.Clear();
             }
             return _tempReturn.ToArray();
         }

@@ -34,9 +34,12 @@ namespace Tests.FenvoLia
 
             using (StreamReader reader = new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(_menuJson))))
             {
-                _resourceStruct[] resources = new _fenbetoMenuManager(reader).ListResourceFromMenu();
+                _fenbetoMenuManager manager = new _fenbetoMenuManager(reader);
+                _resourceStruct[] resources = manager.ListResourceFromMenu();
                 Assert.Equal("A=a B=b C=c D=d E=e", string.Join(" ", resources.Select(r => r.Code + "=" + r.Name1)));
                 Assert.All(resources, r => Assert.Equal(0, r.Length));
+                // Listing leaves the menu tree whole.
+                Assert.Equal(5, manager.AllChildMenu().Length);
             }
         }
 
