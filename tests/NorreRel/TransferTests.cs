@@ -266,6 +266,9 @@ namespace Tests.Part021
             string withJournal = " where trans_flag not in (6, 8, 36, 52, 213, 235)";
             Assert.Equal(Scalar(A, "select count(*) from gl_journal" + withJournal), Scalar(B, "select count(*) from gl_journal" + withJournal));
             Assert.Equal(Scalar(A, "select count(*) from gl_journal_detail" + withJournal), Scalar(B, "select count(*) from gl_journal_detail" + withJournal));
+            // The other debts and notes of AP and AR bring their payment and its lines.
+            string otherDebts = " where trans_flag in (87, 89, 91, 99, 101, 103)";
+            Assert.Equal("6:6", Scalar(B, "select (select count(*) from cb_trans" + otherDebts + ") || ':' || (select count(*) from cb_trans_detail" + otherDebts + ")"));
         }
 
         [Fact]

@@ -89,11 +89,13 @@ namespace NorreRel.DataTransfer
                      if (tbCbTrans.Rows.Count > 0)
                     {
                         System.Data.DataRow[] tbCbTransFilter = tbCbTrans.Select("doc_no = '" + _docNo + "' ");
+                        data.SetPayment(tbCbTransFilter);
                     }
 
                     if (tbCbTransDetail.Rows.Count > 0)
                     {
                         System.Data.DataRow[] tbCbTransDetailFilter = tbCbTransDetail.Select("doc_no = '" + _docNo + "' ");
+                        data.SetPaymentDetail(tbCbTransDetail, _docNo);
                     }
 
                     data.journal = dataJournal.getDocNo(_docNo, 91);

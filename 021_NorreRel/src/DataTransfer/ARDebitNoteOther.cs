@@ -86,11 +86,12 @@ namespace NorreRel.DataTransfer
                     if (dtCBTrans.Rows.Count > 0)
                     {
                         System.Data.DataRow[] arrDr = dtCBTrans.Select("doc_no = '" + doc_no + "' ");
-
+                        transObj.SetPayment(arrDr);
                     }
                     if (dtCBTransDetail.Rows.Count > 0)
                     {
                         System.Data.DataRow[] arrDr = dtCBTransDetail.Select("doc_no = '" + doc_no + "' ");
+                        transObj.SetPaymentDetail(dtCBTransDetail, doc_no);
                     }
 
                     transObj.journal = dataJournal.getDocNo(doc_no, 101);
