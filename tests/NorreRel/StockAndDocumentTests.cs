@@ -114,6 +114,7 @@ namespace Tests.Part021
         {
             Line("SO001", 36, "2024-03-01", "09:00", "A001", "WH01", "SH01", 10, 0, "", 0, 12);
             Line("SI001", 44, "2024-03-02", "09:00", "A001", "WH01", "SH01", 60, -1, "SO001", 0);
+            Exec("update ic_trans_detail set wh_code_2 = 'WH02', shelf_code_2 = 'SH02' where doc_no = 'SO001'");
 
             global::NorreRel.DocRefProcess._docReferenceProcess process = new global::NorreRel.DocRefProcess._docReferenceProcess(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ);
             process.AddDocRef(new global::NorreRel.DocRefProcess.DocRef() { DocNo = "SO001" });
@@ -124,6 +125,7 @@ namespace Tests.Part021
             Assert.Equal(5M, response.ReferenceData.details[0].qty);
             Assert.Equal(500M, response.ReferenceData.details[0].sum_amount);
             Assert.Equal("SH01", response.ReferenceData.details[0].shelf_code);
+            Assert.Equal("WH02/SH02", response.ReferenceData.details[0].wh_code_2 + "/" + response.ReferenceData.details[0].shelf_code_2);
 
             process.OriginalQuantity = true;
             Assert.Equal(10M, process.ProcessDocRef().ReferenceData.details[0].qty);

@@ -235,7 +235,7 @@ namespace NorreRel.DocRefProcess
                                 // discount is carried through as text only.
                                 iTransDetail.sum_amount = _price * _qty;
                                 iTransDetail.wh_code_2 = _whCode2;
-                                iTransDetail.wh_code_2 = _shelfCode2;
+                                iTransDetail.shelf_code_2 = _shelfCode2;
                                 iTransDetail.discount = _discount;
                                 iTransDetail.vat_type = _vatType;
                                 iTransDetail.tax_type = _taxType;
