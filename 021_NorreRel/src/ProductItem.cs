@@ -164,11 +164,11 @@ namespace NorreRel
         {
             get
             {
-                // Any tax type other than 0 yields zero VAT, whatever the rate.
-                if (_taxType == 0)
+                // VAT is split out under the same condition as the net amount (tax type 0 with
+                // bill VAT type 1), so net and VAT add back up to the line amount; any other line
+                // yields zero VAT, whatever the rate.
+                if (_taxType == 0 && _vat_type == 1)
                 {
-                    // Same formula as the net amount but without the _vat_type check, so a tax
-                    // type 0 line reports VAT here even when the net amount keeps VAT in.
                     return MyLib._myGlobal._round((_amount * _vatRate) / (_vatRate + 100M), 2);
                 }
                 else

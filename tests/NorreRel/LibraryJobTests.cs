@@ -144,6 +144,9 @@ namespace Tests.Part021
             Assert.Equal(100M, item._sumAmountExcludeVat);
             Assert.Equal(7M, item._totalVatValue);
             Assert.Equal("10%,T:5", item.DiscountDescription);
+            // On a bill whose VAT is not included the line keeps its whole amount and no VAT.
+            item._vat_type = 0;
+            Assert.Equal(107M, item._sumAmountExcludeVat + item._totalVatValue);
         }
     }
 }
