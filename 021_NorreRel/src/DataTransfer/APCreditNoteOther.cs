@@ -94,7 +94,6 @@ namespace NorreRel.DataTransfer
 
                     if (tbCbTransDetail.Rows.Count > 0)
                     {
-                        System.Data.DataRow[] tbCbTransDetailFilter = tbCbTransDetail.Select("doc_no = '" + _docNo + "' ");
                         data.SetPaymentDetail(tbCbTransDetail, _docNo);
                     }
 

@@ -91,7 +91,6 @@ namespace NorreRel.DataTransfer
                     }
                     if (dtCBTransDetail.Rows.Count > 0)
                     {
-                        System.Data.DataRow[] arrDr = dtCBTransDetail.Select("doc_no = '" + doc_no + "' ");
                         transObj.SetPaymentDetail(dtCBTransDetail, doc_no);
                     }
 
