@@ -8,17 +8,23 @@ namespace Tests.VELRETEC
     /// <summary>The statement designer's sheet (J5): rows pasted from the clipboard, column names.</summary>
     public class StatementDesignTests
     {
+        /// <summary>A sheet shown in the form, with the text pasted from the clipboard.</summary>
+        static _statementSheetDesign Pasted(Form form, string text)
+        {
+            _statementSheetDesign sheet = new _statementSheetDesign();
+            form.Controls.Add(sheet);
+            form.Show();
+            Application.DoEvents();
+            Clipboard.SetText(text);
+            Screen.Call(sheet, "_pasteClipboardButton_Click", null, EventArgs.Empty);
+            return sheet;
+        }
         [Fact]
         public void PastedLinesBecomeRowsOfCellsOrTextRows()
         {
             using (Form form = new Form())
             {
-                _statementSheetDesign sheet = new _statementSheetDesign();
-                form.Controls.Add(sheet);
-                form.Show();
-                Application.DoEvents();
-                Clipboard.SetText("A\tB\nTitle");
-                Screen.Call(sheet, "_pasteClipboardButton_Click", null, EventArgs.Empty);
+                _statementSheetDesign sheet = Pasted(form, "A\tB\nTitle");
                 contentSheet content = sheet.ContentSheet;
                 Assert.Equal(2, content.contents.Count);
                 Assert.Equal(2, content.contents[0].coluums.Count);
@@ -35,12 +41,7 @@ namespace Tests.VELRETEC
         {
             using (Form form = new Form())
             {
-                _statementSheetDesign sheet = new _statementSheetDesign();
-                form.Controls.Add(sheet);
-                form.Show();
-                Application.DoEvents();
-                Clipboard.SetText("A\tB\tC\nTitle\nD\tE");
-                Screen.Call(sheet, "_pasteClipboardButton_Click", null, EventArgs.Empty);
+                _statementSheetDesign sheet = Pasted(form, "A\tB\tC\nTitle\nD\tE");
                 contentSheet content = sheet.ContentSheet;
                 global::MyLib._myGrid grid = Screen.Field<global::MyLib._myGrid>(sheet, "_gridDetailData");
                 DataGridView view = Screen.Field<DataGridView>(grid, "_dgv");
