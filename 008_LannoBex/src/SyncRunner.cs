@@ -1552,6 +1552,7 @@ namespace LannoBex
                                                                                                                     }
 
                                                                                                                 case "varchar":
+                                                                                                                case "char":
                                                                                                                 case "uniqueidentifier":
                                                                                                                 case "uuid":
                                                                                                                     string _write = (_fieldDetailS[_columnRecord]._fieldDefaultValue.Length > 0) ? _fieldDetailS[_columnRecord]._fieldDefaultValue :
@@ -1596,6 +1597,7 @@ namespace LannoBex
                                                                                                                         break;
                                                                                                                     }
                                                                                                                 case "varchar":
+                                                                                                                case "char":
                                                                                                                 case "uniqueidentifier":
                                                                                                                 case "uuid":
                                                                                                                     string _write = (_fieldDetailS[_columnRecord]._fieldDefaultValue.Length > 0) ? _fieldDetailS[_columnRecord]._fieldDefaultValue :
@@ -1841,6 +1843,7 @@ namespace LannoBex
                                                                                                     break;
                                                                                                 }
                                                                                             case "varchar":
+                                                                                            case "char":
                                                                                             case "uniqueidentifier":
                                                                                             case "uuid":
                                                                                                 string _write = (__selectTable.Rows[_loop11][_loop12].ToString()).Replace("'", "''");
@@ -2189,6 +2192,7 @@ namespace LannoBex
                                                                                                                     }
 
                                                                                                                 case "varchar":
+                                                                                                                case "char":
                                                                                                                 case "uniqueidentifier":
                                                                                                                 case "uuid":
                                                                                                                     string _write = (_fieldDetailS[_columnRecord]._fieldDefaultValue.Length > 0) ? _fieldDetailS[_columnRecord]._fieldDefaultValue :
@@ -2241,6 +2245,7 @@ namespace LannoBex
                                                                                                                         break;
                                                                                                                     }
                                                                                                                 case "varchar":
+                                                                                                                case "char":
                                                                                                                 case "uniqueidentifier":
                                                                                                                 case "uuid":
                                                                                                                     string _write = (_fieldDetailS[_columnRecord]._fieldDefaultValue.Length > 0) ? _fieldDetailS[_columnRecord]._fieldDefaultValue :
@@ -2559,6 +2564,7 @@ namespace LannoBex
                                                                                                         break;
                                                                                                     }
                                                                                                 case "varchar":
+                                                                                                case "char":
                                                                                                 case "uniqueidentifier":
                                                                                                 case "uuid":
                                                                                                     string _write3 = __selectTable.Rows[_loop11][_loop12].ToString().Replace("'", "''");
@@ -2607,6 +2613,7 @@ namespace LannoBex
                                                                                                         break;
                                                                                                     }
                                                                                                 case "varchar":
+                                                                                                case "char":
                                                                                                 case "uniqueidentifier":
                                                                                                 case "uuid":
                                                                                                     string _write3 = __selectTable.Rows[_loop11][_loop12].ToString().Replace("'", "''");

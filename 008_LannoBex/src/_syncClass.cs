@@ -509,6 +509,7 @@ namespace LannoBex
                                                                                                 case "uuid":
                                                                                                 case "uniqueidentifier":
                                                                                                 case "varchar":
+                                                                                                case "char":
                                                                                                     string _defaultValue = (_fieldListTo[_c]._fieldDefaultValue.Length > 0) ? _fieldListTo[_c]._fieldDefaultValue : _t.Rows[_r][_fieldListTo[_c]._fieldNameForInsertUpdate].ToString().Replace("'", "''");
                                                                                                     _query.Append("'" + _defaultValue + "'");
                                                                                                     break;
@@ -547,6 +548,7 @@ namespace LannoBex
                                                                                                 case "uuid":
                                                                                                 case "uniqueidentifier":
                                                                                                 case "varchar":
+                                                                                                case "char":
                                                                                                     string _defaultValue = (_fieldListTo[_c]._fieldDefaultValue.Length > 0) ? _fieldListTo[_c]._fieldDefaultValue : _t.Rows[_r][_fieldListTo[_c]._fieldNameForInsertUpdate].ToString().Replace("'", "''");
                                                                                                     _query.Append("'" + _defaultValue + "'");
                                                                                                     break;
@@ -1122,6 +1124,7 @@ namespace LannoBex
                                                                                                 case "uuid":
                                                                                                 case "uniqueidentifier":
                                                                                                 case "varchar":
+                                                                                                case "char":
                                                                                                     string _defaultValue = (_fieldListTo[_c]._fieldDefaultValue.Length > 0) ? _fieldListTo[_c]._fieldDefaultValue : _t.Rows[_r][_fieldListTo[_c]._fieldNameForInsertUpdate].ToString().Replace("'", "''");
                                                                                                     if (_fieldListTo[_c]._fieldNameForInsertUpdate.Equals("guid_code") && _defaultValue.Length == 0)
                                                                                                     {
@@ -1167,6 +1170,7 @@ namespace LannoBex
                                                                                                 case "uuid":
                                                                                                 case "uniqueidentifier":
                                                                                                 case "varchar":
+                                                                                                case "char":
                                                                                                     string _defaultValue = (_fieldListTo[_c]._fieldDefaultValue.Length > 0) ? _fieldListTo[_c]._fieldDefaultValue : _t.Rows[_r][_fieldListTo[_c]._fieldNameForInsertUpdate].ToString().Replace("'", "''");
                                                                                                     if (_fieldListTo[_c]._fieldNameForInsertUpdate.Equals("guid_code") && _defaultValue.Length == 0)
                                                                                                     {
@@ -1456,6 +1460,7 @@ namespace LannoBex
                                                                                     case "uuid":
                                                                                     case "uniqueidentifier":
                                                                                     case "varchar":
+                                                                                    case "char":
                                                                                         string _defaultValue = sendDataTable.Rows[_r][z].ToString().Replace("'", "''");
                                                                                         if (_fieldList[z]._fieldNameForInsertUpdate.Equals("guid_code") && _defaultValue.Length == 0)
                                                                                         {
@@ -1503,6 +1508,7 @@ namespace LannoBex
                                                                                     case "uuid":
                                                                                     case "uniqueidentifier":
                                                                                     case "varchar":
+                                                                                    case "char":
                                                                                         string _defaultValue = sendDataTable.Rows[_r][_c].ToString().Replace("'", "''");
                                                                                         if (_fieldList[_c]._fieldNameForInsertUpdate.Equals("guid_code") && _defaultValue.Length == 0)
                                                                                         {
@@ -1822,6 +1828,7 @@ namespace LannoBex
                     case "uniqueidentifier":
                     case "uuid":
                     case "varchar":
+                    case "char":
                         string _defaultValue = (row[i].ToString()).Replace("'", "''");
                         _x.Append("'" + _defaultValue + "'");
                         break;

@@ -41,23 +41,28 @@ namespace Tests.LannoBex
 
         /// <summary>
         /// The centre lists branch b01 (access code KEY) on the computer named; it holds customer
-        /// C1 queued for b01, receives ic_trans from the branches and sends ar_customer (code and
-        /// name). The branch, whose profile writes its code in upper case, holds document X1.
+        /// C1 queued for b01, receives ic_trans from the branches and sends ar_customer (code, name
+        /// and a char grade). The branch, whose profile writes its code in upper case, holds
+        /// document X1 with a char mark.
         /// </summary>
         static void _setUp(string branchComputerName)
         {
             TestDb.Create(Central);
             _run(Central, "alter table ar_customer add guid uuid");
             _run(Central, "alter table ic_trans add guid uuid");
+            _run(Central, "alter table ar_customer add grade char(1)");
+            _run(Central, "alter table ic_trans add mark char(1)");
             _run(Central, "insert into sync_branch_list (branch_code, active, access_code, branch_computer_name, wait_time, sync_time_active, start_sync_time, end_sync_time) values ('b01', '1', 'KEY', '" + branchComputerName + "', '1', '0', '', '')");
             _run(Central, "insert into sync_table_list (table_name, trans_type, trans_command, always_sync) values ('ar_customer', 1, '', 0), ('ic_trans', 2, '', 0)");
-            _run(Central, "insert into sync_field_list (table_name, field_name, default_value) values ('ar_customer', 'code', ''), ('ar_customer', 'name_1', '')");
-            _run(Central, "insert into ar_customer (code, name_1, guid) values ('C1', 'Alpha', '" + CustomerGuid + "')");
+            _run(Central, "insert into sync_field_list (table_name, field_name, default_value) values ('ar_customer', 'code', ''), ('ar_customer', 'name_1', ''), ('ar_customer', 'grade', '')");
+            _run(Central, "insert into ar_customer (code, name_1, grade, guid) values ('C1', 'Alpha', 'A', '" + CustomerGuid + "')");
             _run(Central, "insert into sync_send_data (branch_code, table_name, guid, command_mode) values ('b01', 'ar_customer', '" + CustomerGuid + "', 1)");
 
             TestDb.Create(Branch);
+            _run(Branch, "alter table ar_customer add grade char(1)");
+            _run(Branch, "alter table ic_trans add mark char(1)");
             _run(Branch, "update erp_company_profile set active_sync = 1, active_sync_server = 'central', active_sync_database = '" + Central + "', active_sync_branch_code = 'B01', active_sync_access_code = 'key'");
-            _run(Branch, "insert into ic_trans (doc_no, doc_date, trans_flag, total_amount) values ('X1', '2024-03-05', 44, 250.5)");
+            _run(Branch, "insert into ic_trans (doc_no, doc_date, trans_flag, total_amount, mark) values ('X1', '2024-03-05', 44, 250.5, 'T')");
         }
 
         static string _machineId()
@@ -74,19 +79,21 @@ namespace Tests.LannoBex
             Assert.Equal(0, global::ErpMain.SyncCommand.Run(new string[] { "sync", "1" }));
 
             // Centre to branch: the queued customer arrives with its guid and leaves the queue.
-            DataTable customers = _rows(Branch, "select code, name_1, guid from ar_customer");
+            DataTable customers = _rows(Branch, "select code, name_1, grade, guid from ar_customer");
             Assert.Equal(1, customers.Rows.Count);
             Assert.Equal("C1", customers.Rows[0]["code"]);
             Assert.Equal("Alpha", customers.Rows[0]["name_1"]);
+            Assert.Equal("A", customers.Rows[0]["grade"]);
             Assert.Equal(new Guid(CustomerGuid), customers.Rows[0]["guid"]);
             Assert.Equal(0, _rows(Central, "select * from sync_send_data").Rows.Count);
 
             // Branch to centre: the document arrives marked with the branch and is marked sent.
-            DataTable documents = _rows(Central, "select doc_no, total_amount, branch_sync from ic_trans");
+            DataTable documents = _rows(Central, "select doc_no, total_amount, branch_sync, mark from ic_trans");
             Assert.Equal(1, documents.Rows.Count);
             Assert.Equal("X1", documents.Rows[0]["doc_no"]);
             Assert.Equal(250.5M, documents.Rows[0]["total_amount"]);
             Assert.Equal("B01", documents.Rows[0]["branch_sync"]);
+            Assert.Equal("T", documents.Rows[0]["mark"]);
             Assert.Equal(true, _rows(Branch, "select send_success from ic_trans").Rows[0][0]);
             Assert.NotEqual(0, _rows(Central, "select * from sync_access_log where branch_code = 'b01'").Rows.Count);
 
@@ -164,15 +171,17 @@ namespace Tests.LannoBex
             TestDb.Create(Center);
             _run(Center, "alter table ic_trans add guid uuid");
             _run(Center, "alter table ic_trans add branch_sync varchar(100) default ''");
+            _run(Center, "alter table ic_trans add mark char(1)");
             _run(Center, "insert into sync_table_list (table_name, trans_type, trans_command, always_sync) values ('ic_trans', 2, '', 0)");
             _run(Center, "insert into ic_trans (roworder, doc_no, trans_flag, guid) values (1000, 'D1', 44, '22222222-2222-2222-2222-222222222222')");
             // The client as a branch set-up leaves it: guid, send_success and the delete log.
             TestDb.Create(Client);
             _run(Client, "alter table ic_trans add guid uuid");
             _run(Client, "alter table ic_trans add send_success boolean default false");
+            _run(Client, "alter table ic_trans add mark char(1)");
             _run(Client, "insert into guid_delete (table_name, guid) values ('ic_trans', '22222222-2222-2222-2222-222222222222')");
-            _run(Client, "insert into ic_trans (doc_no, trans_flag, total_amount, guid) values "
-                + "('X1', 44, 1, '33333333-3333-3333-3333-333333333331'), ('X2', 44, 2, '33333333-3333-3333-3333-333333333332'), ('X3', 44, 3, '33333333-3333-3333-3333-333333333333')");
+            _run(Client, "insert into ic_trans (doc_no, trans_flag, total_amount, mark, guid) values "
+                + "('X1', 44, 1, 'T', '33333333-3333-3333-3333-333333333331'), ('X2', 44, 2, 'T', '33333333-3333-3333-3333-333333333332'), ('X3', 44, 3, 'T', '33333333-3333-3333-3333-333333333333')");
 
             global::LannoBex._syncClass sync = new global::LannoBex._syncClass("center", "", Center, "client", "", Client, "b01");
             Thread thread = new Thread(sync._start);
@@ -192,11 +201,12 @@ namespace Tests.LannoBex
                 thread.Join();
             }
             Assert.Equal(0, _rows(Client, "select * from guid_delete").Rows.Count);
-            DataTable center = _rows(Center, "select doc_no, total_amount, branch_sync from ic_trans order by doc_no");
+            DataTable center = _rows(Center, "select doc_no, total_amount, branch_sync, mark from ic_trans order by doc_no");
             Assert.Equal(3, center.Rows.Count);
             Assert.Equal("X1", center.Rows[0]["doc_no"]);
             Assert.Equal(3M, center.Rows[2]["total_amount"]);
             Assert.Equal("b01", center.Rows[2]["branch_sync"]);
+            Assert.Equal("T", center.Rows[2]["mark"]);
             Assert.Equal(0, _rows(Client, "select * from ic_trans where send_success = false").Rows.Count);
         }
     }
