@@ -15,7 +15,8 @@ namespace Tests.VELRETEC
             _g._docFormatClass format = new _glData().getDocFormat(_g.g._transControlTypeEnum.คลัง_สินค้าสำเร็จรูป);
             Assert.Equal("IF", format._docCode);
             Assert.Equal(2, format._actionGL.Count);
-            Assert.Null(new _glData().getDocFormat(_g.g._transControlTypeEnum.คลัง_เบิกใช้วัตถุดิบ));
+            Assert.Equal("IO", new _glData().getDocFormat(_g.g._transControlTypeEnum.คลัง_เบิกใช้วัตถุดิบ)._docCode);
+            Assert.Null(new _glData().getDocFormat(_g.g._transControlTypeEnum.ขาย_ขายสินค้าและบริการ));
             string current = Directory.GetCurrentDirectory();
             string empty = Path.Combine(Path.GetTempPath(), "t_gl_lib_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(empty);

@@ -25,13 +25,33 @@ namespace VELRETEC._data
 
         public _g._docFormatClass getDocFormat(_g.g._transControlTypeEnum controlType)
         {
-            // Only the finished-goods control type is mapped here. Every other value falls through
-            // to the null return, so callers must handle null.
+            // Each control type that has a template below is mapped to it. Any other value falls
+            // through to the null return, so callers must handle null.
             switch (controlType)
             {
                                 
                 case _g.g._transControlTypeEnum.คลัง_สินค้าสำเร็จรูป:
                     return docFinishGoods();
+                case _g.g._transControlTypeEnum.คลัง_เบิกใช้วัตถุดิบ:
+                    return docInventoryIssue();
+                case _g.g._transControlTypeEnum.คลัง_รับคืนเบิกใช้วัตถุดิบ:
+                    return docInventoryIssueReturn();
+                case _g.g._transControlTypeEnum.คลัง_โอนสินค้า_ออก:
+                    return docInventoryTransferOut();
+                case _g.g._transControlTypeEnum.คลัง_ปรับสต็อกเพิ่ม:
+                    return docInventoryAdjust();
+                case _g.g._transControlTypeEnum.คลัง_ปรับสต็อกลง:
+                    return docInventoryAdjustDown();
+                case _g.g._transControlTypeEnum.เจ้าหนี้_จ่ายชำระหนี้:
+                    return docAPAdvancePayment();
+                case _g.g._transControlTypeEnum.เจ้าหนี้_รับชำระหนี้:
+                    return docAPAdvancePaymentReturn();
+                case _g.g._transControlTypeEnum.เจ้าหนี้_จ่ายเงินมัดจำ:
+                    return docAPDepositPayment();
+                case _g.g._transControlTypeEnum.เจ้าหนี้_รับชำระเงินมัดจำ:
+                    return docAPDepositPaymentReturn();
+                case _g.g._transControlTypeEnum.เจ้าหนี้_ซื้อสินค้าและบริการ:
+                    return docAPPurchase();
             }
             
             // Null means there is no template for this control type.
