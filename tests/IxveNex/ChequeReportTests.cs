@@ -147,6 +147,11 @@ namespace Tests.IxveNex
             due._screen._setDataDate(_g.d.resource_report._from_date, new DateTime(2024, 4, 1));
             due._screen._setDataDate(_g.d.resource_report._to_date, new DateTime(2024, 4, 30));
             Assert.Contains("\tรวมทั้งสิ้น : 2 ฉบับ เช็คในเขต 2 ฉบับ รวมมูลค่า 12,000.00 บาท\t\t\t\t", Groups(Qc.Export(new _report_chq_receive_status_by_date(), due)));
+            // A receive date with no end date takes the cheques received from it on.
+            _conditionReportChqReceivedByStatusForm from = AtDate(name, new DateTime(2024, 3, 3));
+            from._screen._setDataDate(_g.d.resource_report._from_receive_date, new DateTime(2024, 3, 1));
+            foreach (SMLReport._report._viewReport report in new SMLReport._report._viewReport[] { new _report_chq_receive_status_by_date(), new _report_chq_receive_status_by_date_2(), new _report_chq_receive_last_status_by_date() })
+                Assert.Contains("เช็คในมือ", Groups(Qc.Export(report, from)));
             // Of two passbook ranges, PB1 (where CHQ200 was deposited) lies in the first.
             _conditionReportChqReceivedByStatusForm books = AtDate(name, new DateTime(2024, 3, 10));
             books._screen._setDataStr("pass_book_code", "PA:PC,PX:PZ");
@@ -186,6 +191,11 @@ namespace Tests.IxveNex
             passBook._screen._setDataStr("pass_book_code", "PB1,PX:PZ");
             Assert.Equal(new[] { "02/03/2024", "เช็คจ่ายผ่าน" }, Groups(Qc.Export(new _report_chq_pay_status_by_date(), passBook)).Take(2));
             Assert.Contains("เช็คจ่ายผ่าน", Groups(Qc.Export(new _report_chq_pay_last_status_by_date(), passBook)));
+            // A receive date with no end date takes the cheques paid from it on.
+            _report_chq_pay_status_by_date_condition from = Pay(new DateTime(2024, 3, 9));
+            from._screen._setDataDate(_g.d.resource_report._from_receive_date, new DateTime(2024, 3, 1));
+            Assert.Contains("เช็คจ่ายผ่าน", Groups(Qc.Export(new _report_chq_pay_status_by_date(), from)));
+            Assert.Contains("เช็คจ่ายผ่าน", Groups(Qc.Export(new _report_chq_pay_last_status_by_date(), from)));
 
             List<string> last = Qc.Export(new _report_chq_pay_last_status_by_date(), Pay(new DateTime(2024, 3, 9)));
             Assert.Equal("รายงานรายละเอียดเช็คจ่าย - ณ วันที่", last[0]);

@@ -96,11 +96,11 @@ namespace IxveNex.report
                 whereStr.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) ");
 
                 // _getDataStrQuery returns the text "null" for an empty date, so the range is
-                // added only when the from-date was entered. The to-date is then used as given.
+                // added only when the from-date was entered. An empty to-date leaves it open.
                 if (fromReceiveDate != "null")
                 {
                     whereStr.Append(" AND ");
-                    whereStr.Append(" chq_get_date between " + fromReceiveDate + " and " + toReceiveDate + " ");
+                    whereStr.Append(" chq_get_date between " + fromReceiveDate + " and " + ((toReceiveDate != "null") ? toReceiveDate : "date '9999-12-31'") + " ");
                 }
 
                 // This due date range is tested against chq_due_date.

@@ -103,9 +103,8 @@ namespace IxveNex.report
                 if (_fromReceiveDate != "null")
                 {
                     _queryWhere.Append(" AND ");
-                    // The to-date is not checked on its own, so both ends of the range are
-                    // expected to be filled together.
-                    _queryWhere.Append(" chq_get_date between " + _fromReceiveDate + " and " + _toReceiveDate + " ");
+                    // An empty to-date leaves the range open at its end.
+                    _queryWhere.Append(" chq_get_date between " + _fromReceiveDate + " and " + ((_toReceiveDate != "null") ? _toReceiveDate : "date '9999-12-31'") + " ");
                 }
 
                 if (_fromDate != "null")

@@ -99,12 +99,12 @@ namespace IxveNex.report
                 // every later filter is prefixed with AND.
                 fullDateChqSql.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) ");
 
-                // Both receive-date bounds are assumed to be set together. Only the "from" value
-                // is checked, and the "to" value is used as is.
+                // The range is added when the "from" value is set; an empty "to" value leaves it
+                // open at its end.
                 if (fromDateReceive != "null")
                 {
                     fullDateChqSql.Append(" AND ");
-                    fullDateChqSql.Append(" chq_get_date between " + fromDateReceive + " and " + toDateReceive + " ");
+                    fullDateChqSql.Append(" chq_get_date between " + fromDateReceive + " and " + ((toDateReceive != "null") ? toDateReceive : "date '9999-12-31'") + " ");
                 }
 
                 // The second date pair is the due date range and filters chq_due_date.

@@ -82,7 +82,7 @@ namespace IxveNex.report
                 if (_fromReceiveDate != "null")
                 {
                     _where.Append(" AND ");
-                    _where.Append(" chq_get_date between " + _fromReceiveDate + " and " + _toReceiveDate + " ");
+                    _where.Append(" chq_get_date between " + _fromReceiveDate + " and " + ((_toReceiveDate != "null") ? _toReceiveDate : "date '9999-12-31'") + " ");
                 }
                 if (_fromDate != "null")
                 {

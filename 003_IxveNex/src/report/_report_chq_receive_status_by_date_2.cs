@@ -78,11 +78,11 @@ namespace IxveNex.report
                 // after this line and the length checks below always add the AND.
                 whereCmd.Append(" (n_date > " + atDate + " and doc_date <= " + atDate + " ) and status not in (7,8) ");
                 // Only the from date is checked for "null". A from date given without a to date
-                // still puts the to value into the between clause.
+                // gives a range open at its end.
                 if (cqReceiveDateFrom != "null")
                 {
                     whereCmd.Append(" AND ");
-                    whereCmd.Append(" chq_get_date between "+cqReceiveDateFrom+" and "+cqReceiveDateTo+" ");
+                    whereCmd.Append(" chq_get_date between "+cqReceiveDateFrom+" and "+((cqReceiveDateTo != "null") ? cqReceiveDateTo : "date '9999-12-31'")+" ");
                 }
                 // This range is the due date range of the condition screen and filters
                 // chq_due_date, beside the receive-date range on chq_get_date.
